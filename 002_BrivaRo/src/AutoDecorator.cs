@@ -1,0 +1,8 @@
+using UnityEngine;
+using AdvancedInspector;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+[AdvancedInspector, ExecuteInEditMode]
+public class AutoDecorator : MonoBehaviour {}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using AdvancedInspector;
+
+/// <summary>
+/// Registers through the BaseRow behaviour unchanged.
+/// </summary>
+public class BranchRow : BaseRow
+{	
+}

@@ -1,0 +1,11 @@
+using PGTools;
+using UnityEngine;
+using BrivaRo;
+
+/// <summary>
+/// Empty singleton.
+/// </summary>
+public class CoinController: SingletonMonoBehaviour<CoinController>
+{
+
+}

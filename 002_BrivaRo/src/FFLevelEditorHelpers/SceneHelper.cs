@@ -1,0 +1,19 @@
+using UnityEngine;
+using FFPrefabs;
+
+namespace FFLevelEditorHelpers
+{
+	public class SceneHelper
+	{
+		/// <summary>
+		/// Empty; callers get no level created.
+		/// </summary>
+		public static void CreateNewLevel()
+		{
+		}
+
+		public static void CreateNewCollectables()
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// FxMath Float.
+/// </summary>
+public class FxMathFloat : PropertyAttribute
+{
+  public FxMathFloat()
+  {
+  }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty settings holder with no members.
+/// </summary>
+public class LevelEditorSettings
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+using AdvancedInspector;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+[ExecuteInEditMode]
+[AdvancedInspector]
+public class LevelPathManager : MonoBehaviour {}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base behaviour unchanged.
+/// </summary>
+public class ProjectileBomb : ProjectileBase 
+{
+
+}

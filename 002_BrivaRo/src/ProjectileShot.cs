@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base behaviour unchanged.
+/// </summary>
+public class ProjectileShot : ProjectileBase 
+{
+}

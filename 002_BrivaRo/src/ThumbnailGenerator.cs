@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs in edit mode too, but has no members.
+/// </summary>
+[ExecuteInEditMode]
+public class ThumbnailGenerator : MonoBehaviour {
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Does nothing.
+/// </summary>
+public class UIPanelScreenShot : SingletonMonoBehaviour<UIPanelScreenShot> {
+    public void TakeScreenshot(object name)
+    {
+    }
+}
