@@ -1,5 +1,4 @@
 using UnityEngine;
-using MoonBug;
 using ZenveVio;
 
 public class DisclaimerPopup : UISingletonScreen<DisclaimerPopup>{

@@ -19,7 +19,7 @@ public class GameSparksController : SingletonMonoBehaviour<GameSparksController>
 	/// <summary>
 	/// Subscribes to GameSparks events and starts the periodic authentication check. 
 	/// </summary>
-	protected override void Awake() 
+	public override void Awake() 
 	{       
 		base.Awake();
 

@@ -3,7 +3,6 @@ using UnityEngine;
 
 
 using ZenveVio;
-using MoonBug;
 using FFMetrics;
 using FFMetrics.Events;
 using FFMetrics.Events.Store;

@@ -1,4 +1,3 @@
-using MoonBug;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AdvancedInspector;
+using AdvancedInspector; using RangeInt = AdvancedInspector.RangeInt;
 using UnityEngine.Serialization;
 
 [Serializable]

@@ -9,7 +9,7 @@ public class PlatformScoreTarget : MonoBehaviour
     /// </summary>
     [SerializeField]
     [RangeValue(0,1000)]
-    RangeInt m_ScoreRange = new RangeInt(10, 200);
+    AdvancedInspector.RangeInt m_ScoreRange = new AdvancedInspector.RangeInt(10, 200);
     [SerializeField]
     float m_Radius = 2.5f;
 

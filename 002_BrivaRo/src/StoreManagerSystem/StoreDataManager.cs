@@ -5,7 +5,6 @@ using UnityEngine.Purchasing;
 using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
 
-using MoonBug.Cloud;
 using AdvancedInspector;
 using System;
 

@@ -10,7 +10,7 @@ namespace Game.UI
     /// <summary>
     /// A plain notice with one OK button; all panel stack hooks are empty and sealed.
     /// </summary>
-    public class BetaPopup : UIPanel
+    public class BetaPopup : ZenveVio.UI.UIPanel
     {
         [SerializeField] Text                               m_PopupText                     = null;
 

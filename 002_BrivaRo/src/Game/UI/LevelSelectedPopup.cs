@@ -10,7 +10,7 @@ namespace Game.UI
     /// current character, and holds the four boost toggles. Initialize must run before the play
     /// buttons, because they pass m_LevelField on.
     /// </summary>
-    public class LevelSelectedPopup : UIPanel
+    public class LevelSelectedPopup : ZenveVio.UI.UIPanel
     {
         private LevelField m_LevelField;
 

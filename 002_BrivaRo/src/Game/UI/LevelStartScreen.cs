@@ -7,7 +7,7 @@ namespace Game.UI
     /// <summary>
     /// Banner that slides the level name in from the left edge of the screen and then out again.
     /// </summary>
-    public class LevelStartScreen : UIPanel
+    public class LevelStartScreen : ZenveVio.UI.UIPanel
     {
         [SerializeField]
         private EasyTween m_NameBannerTween;

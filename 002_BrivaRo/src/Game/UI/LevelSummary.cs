@@ -8,7 +8,7 @@ namespace Game.UI
     /// End-of-level summary. SetText must run before DisplayPopup, because the coroutine counts up
     /// to the values stored there.
     /// </summary>
-    public class LevelSummary : UIPanel
+    public class LevelSummary : ZenveVio.UI.UIPanel
     {
         [SerializeField]
         private GameObject m_LevelSummaryPopup;

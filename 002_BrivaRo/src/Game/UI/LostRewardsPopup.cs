@@ -8,7 +8,7 @@ namespace Game.UI
     /// Popup shown when a run is interrupted. Each continue button is hidden on push, and the
     /// caller then activates only the one that applies.
     /// </summary>
-    public class LostRewardsPopup : UIPanel
+    public class LostRewardsPopup : ZenveVio.UI.UIPanel
     {
         [Header("~Text~")]
         [SerializeField]

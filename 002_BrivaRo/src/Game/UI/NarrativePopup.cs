@@ -8,7 +8,7 @@ namespace Game.UI
     /// <summary>
     /// Message popup with a single OK button and an optional callback.
     /// </summary>
-    public class NarrativePopup : UIPanel
+    public class NarrativePopup : ZenveVio.UI.UIPanel
     {
         [SerializeField]
         private Text m_PopupText;

@@ -6,7 +6,7 @@ namespace Game.UI
     /// <summary>
     /// Popup with a single button that only closes itself.
     /// </summary>
-    public class NoFundsPopup : UIPanel
+    public class NoFundsPopup : ZenveVio.UI.UIPanel
     {
 
         protected override void OnPushedToStack() { }

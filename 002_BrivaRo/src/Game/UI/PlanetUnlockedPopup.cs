@@ -9,7 +9,7 @@ namespace Game.UI
     /// <summary>
     /// Announcement of a newly unlocked planet with its star and bean totals.
     /// </summary>
-    public class PlanetUnlockedPopup : UIPanel
+    public class PlanetUnlockedPopup : ZenveVio.UI.UIPanel
     {
         [SerializeField] private Text m_PlanetNameText;
         [SerializeField] private Text m_StarCountText;

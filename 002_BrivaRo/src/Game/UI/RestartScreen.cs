@@ -6,7 +6,7 @@ namespace Game.UI
     /// <summary>
     /// Screen whose only button requests the instant restart popup.
     /// </summary>
-    public class RestartScreen : UIPanel
+    public class RestartScreen : ZenveVio.UI.UIPanel
     {
         protected override void OnPushedToStack() { }
         protected override void OnPoppedFromStack() { }

@@ -8,7 +8,7 @@ namespace Game.UI
     /// <summary>
     /// Confirmation for a room upgrade, showing its bean cost against the player's current beans.
     /// </summary>
-    public class RoomUpgradePopup : UIPanel
+    public class RoomUpgradePopup : ZenveVio.UI.UIPanel
     {
         [SerializeField] private Text m_RoomNameText;
         [SerializeField] private CostBar m_CostBar;

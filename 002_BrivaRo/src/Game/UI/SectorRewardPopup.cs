@@ -10,7 +10,7 @@ namespace Game.UI
     /// <summary>
     /// Shown when a sector is finished; the last sector gets the world-complete header.
     /// </summary>
-    public class SectorRewardPopup : UIPanel
+    public class SectorRewardPopup : ZenveVio.UI.UIPanel
     {
         //Texts
         [SerializeField] private Text m_HeaderText;

@@ -7,7 +7,7 @@ namespace Game.UI
     /// <summary>
     /// Volume settings that apply slider changes live and save or revert them on close.
     /// </summary>
-    public class SettingsPopup : UIPanel
+    public class SettingsPopup : ZenveVio.UI.UIPanel
     {
         //Sliders
         [SerializeField] private Slider m_MusicSlider;

@@ -8,7 +8,7 @@ namespace Game.UI
     /// <summary>
     /// Simple message popup with one OK button and an optional callback.
     /// </summary>
-    public class TextAlertPopup : UIPanel
+    public class TextAlertPopup : ZenveVio.UI.UIPanel
     {
         [SerializeField] private Text m_PopupText;
 

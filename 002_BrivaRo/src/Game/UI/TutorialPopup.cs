@@ -8,7 +8,7 @@ namespace Game.UI
     /// <summary>
     /// Tutorial message with an optional image placed under the image parent.
     /// </summary>
-    public class TutorialPopup : UIPanel
+    public class TutorialPopup : ZenveVio.UI.UIPanel
     {
         [SerializeField] private Text m_PopupText;
         [SerializeField] private Transform m_PopupImageParent;

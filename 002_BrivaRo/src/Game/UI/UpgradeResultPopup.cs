@@ -8,7 +8,7 @@ namespace Game.UI
     /// <summary>
     /// Shows the result of an upgrade, with an optional callback run after OK.
     /// </summary>
-    public class UpgradeResultPopup : UIPanel
+    public class UpgradeResultPopup : ZenveVio.UI.UIPanel
     {
         [SerializeField] private Text m_PopupText;
 

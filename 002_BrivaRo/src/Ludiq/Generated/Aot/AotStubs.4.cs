@@ -10,7 +10,7 @@ namespace Ludiq.Generated.Aot {
 /// UnityEngine.Object rather than declaring their own. The bodies exist so the ahead-of-time
 /// compiler sees each operator call and each StaticFunctionInvoker instantiation in advance.
 /// </summary>
-public class AotStubs {
+public partial class AotStubs {
 /// <summary>
 /// Inequality stub. The operands stay typed as UnityEngine.Object so that its overloaded != is
 /// bound, not plain reference comparison on object.

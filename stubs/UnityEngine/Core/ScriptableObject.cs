@@ -1,0 +1,96 @@
+// Stand-in for the Unity engine's ScriptableObject (engine not shipped): data objects made by CreateInstance or Resources.Load, with Awake/OnEnable/OnDisable/OnDestroy sent by reflection.
+using System;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        EngineMessages m_Messages;
+        bool m_Enabled;
+        internal bool m_BeingDestroyed;
+
+        EngineMessages Messages
+        {
+            get
+            {
+                if (m_Messages == null)
+                {
+                    m_Messages = EngineMessages.For(GetType());
+                }
+                return m_Messages;
+            }
+        }
+
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)CreateInstance(typeof(T));
+        }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject lInstance = CreateWithoutMessages(type);
+            if (lInstance != null)
+            {
+                lInstance.SendAwakeAndEnable();
+            }
+            return lInstance;
+        }
+
+        public static ScriptableObject CreateInstance(string className)
+        {
+            foreach (Assembly lAssembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] lTypes;
+                try
+                {
+                    lTypes = lAssembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    lTypes = e.Types;
+                }
+                foreach (Type lType in lTypes)
+                {
+                    if (lType != null && (lType.Name == className || lType.FullName == className) && typeof(ScriptableObject).IsAssignableFrom(lType))
+                    {
+                        return CreateInstance(lType);
+                    }
+                }
+            }
+            Debug.LogError("Instance of " + className + " couldn't be created because there is no script with that name.");
+            return null;
+        }
+
+        // The object with its field initialisers run but no message sent yet (loading fills it first).
+        internal static ScriptableObject CreateWithoutMessages(Type type)
+        {
+            if (type == null || type.IsAbstract || !typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                Debug.LogError("Instance of " + type + " couldn't be created because it is not a ScriptableObject type.");
+                return null;
+            }
+            return (ScriptableObject)Activator.CreateInstance(type, true);
+        }
+
+        internal void SendAwakeAndEnable()
+        {
+            EngineMessages.Call(this, Messages.Awake, null);
+            if (!m_Destroyed)
+            {
+                m_Enabled = true;
+                EngineMessages.Call(this, Messages.OnEnable, null);
+            }
+        }
+
+        internal void SendDisableAndDestroy()
+        {
+            if (m_Enabled)
+            {
+                m_Enabled = false;
+                EngineMessages.Call(this, Messages.OnDisable, null);
+            }
+            EngineMessages.Call(this, Messages.OnDestroy, null);
+        }
+    }
+}
