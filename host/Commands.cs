@@ -1,6 +1,9 @@
-// The host's typed input: a tap on a named object reaches it the way the engine's input would.
+// The host's typed input: a tap on a named object reaches it the way the engine's input would:
+// NGUI objects get NGUI's press and click, uGUI objects a pointer click, 3D objects a screen tap
+// where the main camera sees them, which the game's own input code raycasts.
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public static class Commands
 {
@@ -12,6 +15,22 @@ public static class Commands
             Console.WriteLine("no active object named " + lName);
             return;
         }
-        lTarget.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+
+        if (lTarget.GetComponent<UIWidget>() != null || lTarget.GetComponent<UIButton>() != null || lTarget.GetComponent<UIEventTrigger>() != null)
+        {
+            UICamera.Tap(lTarget);
+        }
+        else if (lTarget.GetComponent<RectTransform>() != null)
+        {
+            EventSystem.Tap(lTarget);
+        }
+        else if (lTarget.GetComponent<Collider>() != null && Camera.main != null)
+        {
+            Input.QueueTap(Camera.main.WorldToScreenPoint(lTarget.GetComponent<Collider>().bounds.center));
+        }
+        else
+        {
+            UICamera.Tap(lTarget);
+        }
     }
 }

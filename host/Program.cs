@@ -32,7 +32,7 @@ public static class Program
                     break;
                 case "tap":
                     Commands.Tap(lArg);
-                    EngineLoop.Step();
+                    EngineLoop.Step(2);
                     break;
                 case "key":
                     KeyCode lKey;

@@ -58,4 +58,17 @@ public static class Generic
             lChild.gameObject.SetActive(lShow);
         }
     }
+
+    /// <summary>
+    /// The object's path from its root, as GameObject.Find takes it ("/Root/Child/Object").
+    /// </summary>
+    public static string GameObjectPath(GameObject lObject)
+    {
+        string lPath = "/" + lObject.name;
+        for (Transform lParent = lObject.transform.parent; lParent != null; lParent = lParent.parent)
+        {
+            lPath = "/" + lParent.name + lPath;
+        }
+        return lPath;
+    }
 }

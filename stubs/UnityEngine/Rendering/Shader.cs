@@ -1,0 +1,56 @@
+// Stand-in for the Unity engine's Shader (engine not shipped): named shader handles, stable property ids and the global shader values and keywords as plain state.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Shader : Object
+    {
+        static readonly Dictionary<string, int> s_PropertyIds = new Dictionary<string, int>();
+        static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
+
+        // Global values by property id, and the enabled global keywords.
+        static readonly Dictionary<int, object> s_Globals = new Dictionary<int, object>();
+        static readonly HashSet<string> s_GlobalKeywords = new HashSet<string>();
+
+        internal Shader() { }
+
+        /// <summary>No shader files ship, so every name finds a blank shader of that name (the same one each time).</summary>
+        public static Shader Find(string name)
+        {
+            Shader lShader;
+            if (!s_Shaders.TryGetValue(name, out lShader) || lShader == null)
+            {
+                lShader = new Shader();
+                lShader.name = name;
+                s_Shaders[name] = lShader;
+            }
+            return lShader;
+        }
+
+        /// <summary>The same id for the same name for the whole run.</summary>
+        public static int PropertyToID(string name)
+        {
+            int lId;
+            if (!s_PropertyIds.TryGetValue(name, out lId))
+            {
+                lId = s_PropertyIds.Count + 1;
+                s_PropertyIds[name] = lId;
+            }
+            return lId;
+        }
+
+        public static void SetGlobalFloat(int nameID, float value) { s_Globals[nameID] = value; }
+        public static void SetGlobalFloat(string name, float value) { SetGlobalFloat(PropertyToID(name), value); }
+        public static void SetGlobalVector(int nameID, Vector4 value) { s_Globals[nameID] = value; }
+        public static void SetGlobalVector(string name, Vector4 value) { SetGlobalVector(PropertyToID(name), value); }
+        public static void SetGlobalColor(int nameID, Color value) { s_Globals[nameID] = value; }
+        public static void SetGlobalColor(string name, Color value) { SetGlobalColor(PropertyToID(name), value); }
+        public static void SetGlobalTexture(int nameID, Texture value) { s_Globals[nameID] = value; }
+        public static void SetGlobalTexture(string name, Texture value) { SetGlobalTexture(PropertyToID(name), value); }
+        public static void SetGlobalMatrix(int nameID, Matrix4x4 value) { s_Globals[nameID] = value; }
+        public static void SetGlobalMatrix(string name, Matrix4x4 value) { SetGlobalMatrix(PropertyToID(name), value); }
+
+        public static void EnableKeyword(string keyword) { s_GlobalKeywords.Add(keyword); }
+        public static void DisableKeyword(string keyword) { s_GlobalKeywords.Remove(keyword); }
+    }
+}

@@ -1,0 +1,55 @@
+// Stand-in for the Unity engine's Android Java bridge (engine not shipped): there is no Android device here, so each call logs a line and answers its type's default.
+namespace UnityEngine
+{
+    /// <summary>
+    /// A Java object reached through JNI. Without a device nothing is called: each call is
+    /// logged and answers default(T), so an object fetched this way is null.
+    /// </summary>
+    public class AndroidJavaObject
+    {
+        private readonly string m_ClassName;
+
+        protected AndroidJavaObject(string className)
+        {
+            m_ClassName = className;
+        }
+
+        public T Call<T>(string methodName, params object[] args)
+        {
+            NoDevice("Call<" + typeof(T).Name + ">", methodName);
+            return default(T);
+        }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+            NoDevice("CallStatic", methodName);
+        }
+
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            NoDevice("CallStatic<" + typeof(T).Name + ">", methodName);
+            return default(T);
+        }
+
+        public T GetStatic<T>(string fieldName)
+        {
+            NoDevice("GetStatic<" + typeof(T).Name + ">", fieldName);
+            return default(T);
+        }
+
+        private void NoDevice(string call, string member)
+        {
+            Debug.Log(string.Format("[AndroidJNI] {0}.{1}(\"{2}\"): no Android device, answering the default", m_ClassName, call, member));
+        }
+    }
+
+    /// <summary>
+    /// A Java class, for its static members.
+    /// </summary>
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className)
+        {
+        }
+    }
+}
