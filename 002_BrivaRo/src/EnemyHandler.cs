@@ -165,7 +165,7 @@ public class EnemyHandler : TargetHandler
 
         if (MissionManager.Instance != null)
         {
-            MissionManager.Instance.IncrementMissionScore(Mission.EObjectiveType.k_shootEnemies);
+            MissionManager.Instance.IncrementMissionScore(Mission.EObjectiveType.k_shootEnemies, 1);
         }
 
         if (m_DeathTrigger != null)

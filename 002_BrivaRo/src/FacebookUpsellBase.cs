@@ -25,7 +25,7 @@ public abstract class FacebookUpsellBase<T> : UISingletonScreen<T>, MessageScree
     {
         m_PendingClose = false;
         UISingletonScreen<FacebookReward>.Instance.PopulateGrid(m_Grid,
-            SingletonMonoBehaviour<HTR2GlobalConfig>.Instance.FacebookRewards(), null);
+            SingletonMonoBehaviour<HTR2GlobalConfig>.Instance.FacebookRewards(), null, "");
         base.ShowMenu();
         
         // Only logged as an error; the popup still shows for a player who logged in before.

@@ -73,7 +73,7 @@ public class MiderelAdverts : SingletonMonoBehaviour<MiderelAdverts>
 
 		bool lVerbose;
 		if (!User.Instance.GetSetting("MiderelAdverts.VerboseLogging", out lVerbose)) { lVerbose = false; }
-		_adManager = FuzzNetAdManager.CreateInstance(lVerbose ? FuzzNetAdManager.LoggingMode.Verbose : FuzzNetAdManager.LoggingMode.Standard);
+		_adManager = FuzzNetAdManager.CreateInstance(lVerbose ? FuzzNetAdManager.LoggingMode.Verbose : FuzzNetAdManager.LoggingMode.Silent);
 		FuzzNetAdManager.OnPluginCreated += _OnProviderInit;
 		FuzzNetAdManager.CustomMetaDataValidationMethod = _CustomMetaDataValidation;
 
@@ -89,7 +89,7 @@ public class MiderelAdverts : SingletonMonoBehaviour<MiderelAdverts>
 		GameController.Instance.PauseCallback += ApplicationPause;
 
 		MoonBug.AddToggle(-1, "Advert Logs", FuzzNetAdManager.LogMode == FuzzNetAdManager.LoggingMode.Verbose,
-			(bool lValue) => { FuzzNetAdManager.LogMode = lValue ? FuzzNetAdManager.LoggingMode.Verbose : FuzzNetAdManager.LoggingMode.Standard;
+			(bool lValue) => { FuzzNetAdManager.LogMode = lValue ? FuzzNetAdManager.LoggingMode.Verbose : FuzzNetAdManager.LoggingMode.Silent;
 			User.Instance.SetSetting("MiderelAdverts.VerboseLogging", lValue);
 		});
 	}

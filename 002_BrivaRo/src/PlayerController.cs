@@ -2522,5 +2522,6 @@ public class PlayerController : FFEndlessRunnerBase<PlayerController, DoodleCont
 		Damaged = 2,
 		LevelComplete = 3,
 		Finish = 4,
+		Crashed = 5,
 	}
 }

@@ -196,7 +196,7 @@ public class PromoPopup : UIScreen
 		{
 			// One day or more shows only whole days; one minute or less shows seconds; otherwise
 			// hours:minutes with days folded into hours.
-			result = string.Format(Singleton<LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.Days.ToString()), span.Days);
+			result = string.Format(ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.Days.ToString()), span.Days);
 		}
 		else if (span.TotalMinutes <= 1.0)
 		{
@@ -226,7 +226,7 @@ public class PromoPopup : UIScreen
 		// Without a valid price the buy shows a connectivity error instead of purchasing.
 		if (!m_IsValidPrice)
 		{
-			UISingletonScreen<Message>.Instance.DisplaySimpleMessage(Singleton<LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.Error_Title.ToString()), Singleton<LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.Error_Connectivity.ToString()));
+			UISingletonScreen<Message>.Instance.DisplaySimpleMessage(ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.Error_Title.ToString()), ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.Error_Connectivity.ToString()));
 		}
 		else
 		{

@@ -192,7 +192,7 @@ public abstract class ShopBase : UIScreen
         Generic.ObjectAttach(lTitleTransform, m_storeGrid.transform);
 
         UILabel lLabelToSet = lTitle.GetComponentInChildren<UILabel>();
-        lLabelToSet.text = Singleton<LocalisationManager>.Instance.GetLocalisation(itemName);
+        lLabelToSet.text = ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(itemName);
     }
 
     public void SetupBuyButtonFull(UIButton lButtonRoot, StoreItem lStoreItem, string lStoreFrontName, PriceRewardLabel lPriceLabel = null)

@@ -100,9 +100,9 @@ public class TargetHandler : MonoBehaviour
 
             if(lProjectile != null)
             {
-                // Ability None accepts every projectile; otherwise only the matching ability does
+                // Ability All accepts every projectile; otherwise only the matching ability does
                 // damage.
-                if(m_CanBeHitBy == eProjectileAbility.None || lProjectile.ProjectileAbility == m_CanBeHitBy)
+                if(m_CanBeHitBy == eProjectileAbility.All || lProjectile.ProjectileAbility == m_CanBeHitBy)
                 {
                     Hit();
                 }

@@ -528,7 +528,7 @@ public class TriggerReceiver
     {
         if (m_ScreenEffect)
         {
-            if (m_ScreenEffectType == eScreenEffects.Bool)
+            if (m_ScreenEffectType == eScreenEffects.BossSplat)
             {
                 // This effect type also gets the player's x offset from the receiver, so it needs
                 // m_Receiver set.

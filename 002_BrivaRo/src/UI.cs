@@ -544,7 +544,7 @@ public class UI : UIBase<UI>
     {
         ServiceLocator.Instance.GetService<FFPickupManager>().ClearPickups();
         SingletonMonoBehaviour<PlayerController>.Instance.RunEnd();
-        SingletonMonoBehaviour<PlayerController>.Instance.EndGame();
+        SingletonMonoBehaviour<PlayerController>.Instance.EndGame(false);
         SingletonMonoBehaviour<GameController>.Instance.RunEnd();
         SingletonMonoBehaviour<GameController>.Instance.BeginExitGame(lOnComplete);
     }

@@ -19,9 +19,9 @@ public class UILocalisation : MonoBehaviour
 
 		// Fonts listed in doNotOverride keep their own font and size; only other labels get the
 		// reference font and scaling.
-		if( m_Label != null && SingletonMonoBehaviour<LocalisationManager>.Instance && System.Array.IndexOf(SingletonMonoBehaviour<LocalisationManager>.Instance.doNotOverride, m_Label.bitmapFont) == -1 )
+		if( m_Label != null && ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance && System.Array.IndexOf(ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.doNotOverride, m_Label.bitmapFont) == -1 )
 		{
-			m_Label.bitmapFont = SingletonMonoBehaviour<LocalisationManager>.Instance.referenceFont;
+			m_Label.bitmapFont = ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.referenceFont;
 			// The size is captured before any scaling so that later scaling always starts from the
 			// authored size, not an already scaled one.
 			m_OriginalSize = m_Label.fontSize;
@@ -31,9 +31,9 @@ public class UILocalisation : MonoBehaviour
 
 	void ResizeCheck()
 	{
-		if(SingletonMonoBehaviour<LocalisationManager>.Instance != null)
+		if(ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance != null)
 		{
-			int newFontSize = SingletonMonoBehaviour<LocalisationManager>.Instance.GetScaledFontSize( m_OriginalSize );
+			int newFontSize = ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetScaledFontSize( m_OriginalSize );
 			// A scaled size of zero is ignored, so the label keeps its current size.
 			if( m_Label.fontSize != newFontSize && newFontSize != 0 )
 			{
@@ -48,9 +48,9 @@ public class UILocalisation : MonoBehaviour
 		
 		m_Id = lId;
 		
-		if(m_Label != null && SingletonMonoBehaviour<LocalisationManager>.Instance != null)
+		if(m_Label != null && ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance != null)
 		{
-			m_Label.text = SingletonMonoBehaviour<LocalisationManager>.Instance.GetLocalisationComponent(lId);
+			m_Label.text = ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisationComponent(lId);
 		}
 	}
 	
@@ -101,7 +101,7 @@ public class UILocalisation : MonoBehaviour
 		{
 			// Uses the editor instance so the text can be previewed from the context menu outside
 			// play mode.
-			m_Label.text = SingletonMonoBehaviour<LocalisationManager>.EditorInstance.GetLocalisation(m_Id);
+			m_Label.text = ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(m_Id);
 		}
 	}
 

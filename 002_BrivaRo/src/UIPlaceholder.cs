@@ -102,7 +102,7 @@ public class UIPlaceholder : UIPlaceholderBase<UIPlaceholderTarget>
         {
             // The localisation key comes from LabelTextLocalised. LabelText is used only when
             // IsLocalised is false.
-            lLabel.text = LocalisationManager.Instance.GetLocalisation(lMod.LabelTextLocalised);
+            lLabel.text = ZenveVio.LocalisationManager.Instance.GetLocalisation(lMod.LabelTextLocalised);
         }
         else
         {

@@ -11,8 +11,6 @@ using ZenveVio.Validation;
 
 using UnityEngine;
 
-using LocalisationEnum = ZenveVio.LocalisationManager.LocalisationEnum;
-
 using UserDataNamespace;
 using StoreManagerSystem;
 

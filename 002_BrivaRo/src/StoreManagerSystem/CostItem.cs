@@ -66,7 +66,7 @@ namespace StoreManagerSystem
 
         public override string GetName
         {
-            get { return LocalisationManager.Instance.GetLocalisation(LocalisationManager.LocalisationEnum.CurrencyPremiumSingle); }
+            get { return LocalisationManager.Instance.GetLocalisation(LocalisationEnum.CurrencyPremiumSingle); }
         }
         public override int GetAmount
         {
@@ -151,7 +151,7 @@ namespace StoreManagerSystem
 					vItem,
 					delegate
 					{
-						vItem.Purchase(lPurchasedItem => lPurchasedItem.ShowSuccessPopup(), null);
+						vItem.Purchase(lPurchasedItem => lPurchasedItem.ShowSuccessPopup(null), null);
 						vItem.LogPurchaseStarted_Location("BlueCoinCostFail");
 					}, true
 				);
@@ -283,7 +283,7 @@ namespace StoreManagerSystem
 						vItem.Purchase(
 							lPurchasedItem =>
 							{
-								lPurchasedItem.ShowSuccessPopup();
+								lPurchasedItem.ShowSuccessPopup(null);
 							},
 							null
 						);
@@ -361,7 +361,7 @@ namespace StoreManagerSystem
 				// When GameSparks is unavailable no failure callback runs; only the no-internet
 				// popup is shown.
 				TextAlertPopup vPopup = UIManager.Instance.Push<TextAlertPopup>();
-				vPopup.InitialSetup(LocalisationManager.Instance.GetLocalisation(LocalisationManager.LocalisationEnum.Error_NoInternet), null);
+				vPopup.InitialSetup(LocalisationManager.Instance.GetLocalisation(LocalisationEnum.Error_NoInternet), null);
 			}
 
 			return false;

@@ -26,7 +26,7 @@ namespace StoreManagerSystem
 			get
 			{
 				// Picks the plural string only for amounts above one.
-				return m_RewardAmount > 1 ? LocalisationManager.Instance.GetLocalisation(LocalisationManager.LocalisationEnum.CurrencyPremiumPlural) : LocalisationManager.Instance.GetLocalisation(LocalisationManager.LocalisationEnum.CurrencyPremiumSingle);
+				return m_RewardAmount > 1 ? LocalisationManager.Instance.GetLocalisation(LocalisationEnum.CurrencyPremiumPlural) : LocalisationManager.Instance.GetLocalisation(LocalisationEnum.CurrencyPremiumSingle);
 			}
 		}
 

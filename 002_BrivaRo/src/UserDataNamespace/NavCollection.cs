@@ -4,13 +4,6 @@ namespace UserDataNamespace
 	using System.Collections;
 	using System.Collections.Generic;
 	
-	public interface INavColletion<T>
-	{
-		T this [int index] { get; }
-		int GetIndex(T lInstance);
-		int Length { get; }
-	}
-	
 	public interface INavLeaf<PARENT>
 	{
 		PARENT Parent { get; }

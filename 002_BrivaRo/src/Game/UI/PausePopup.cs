@@ -70,11 +70,11 @@ namespace Game.UI
         /// </summary>
         public void ButtonEvent_BackToShip()
         {
-            bool lShowPopup = SingletonMonoBehaviour<GameController>.Instance.ShowLostRewardsPopup(true);
+            bool lShowPopup = SingletonMonoBehaviour<GameController>.Instance.ShowLostRewardsPopup(true, false);
             
             if (!lShowPopup)
             {
-                SingletonMonoBehaviour<PlayerController>.Instance.EndGame(restartAllowed: false);
+                SingletonMonoBehaviour<PlayerController>.Instance.EndGame(false);
             }
         }
 

@@ -99,7 +99,7 @@ namespace Game.UI
             if(m_IsRestart)
             {
                 //go back to the ship
-                SingletonMonoBehaviour<PlayerController>.Instance.EndGame(restartAllowed: false);
+                SingletonMonoBehaviour<PlayerController>.Instance.EndGame(false);
             }
             else if (m_IsPaidForContinue)
             {
@@ -107,7 +107,7 @@ namespace Game.UI
 
                 if (!lShowPopup)
                 {
-                    SingletonMonoBehaviour<PlayerController>.Instance.EndGame(restartAllowed: false);
+                    SingletonMonoBehaviour<PlayerController>.Instance.EndGame(false);
                 }
             }
             else
@@ -116,7 +116,7 @@ namespace Game.UI
 
                 if (!lShowPopup)
                 {
-                    SingletonMonoBehaviour<PlayerController>.Instance.EndGame(restartAllowed: false);
+                    SingletonMonoBehaviour<PlayerController>.Instance.EndGame(false);
                 }
             }
         }

@@ -41,27 +41,27 @@ namespace Game.UI
         /// </summary>
         public void ButtonEvent_AddCoins()
         {
-            StorefrontManager lStore = ZenveVio.Singleton<StoreDataManager>.Instance.GetStorefront("Coins");
+            Storefront lStore = ZenveVio.Singleton<StoreDataManager>.Instance.GetStorefront("Coins");
             StoreItem lStoreItem = lStore.GetStoreItem(0);
 
             SingletonMonoBehaviour<GameController>.Instance.ShowBuyNowPopup(lStoreItem, () =>
                                                                                            {
-                                                                                               lStoreItem.Purchase(lPurchasedItem => { lPurchasedItem.ShowSuccessPopup(null); });
+                                                                                               lStoreItem.Purchase(lPurchasedItem => { lPurchasedItem.ShowSuccessPopup(null); }, null);
                                                                                                lStoreItem.LogPurchaseStarted_Location("ShipHUDAddCoins");
-                                                                                           }
+                                                                                           }, false
                                                                                );
 
         }
 
         public void ButtonEvent_AddBlueCoins()
         {
-            StorefrontManager lStore = ZenveVio.Singleton<StoreDataManager>.Instance.GetStorefront("Blue Coins");
+            Storefront lStore = ZenveVio.Singleton<StoreDataManager>.Instance.GetStorefront("Blue Coins");
             StoreItem lStoreItem = lStore.GetStoreItem(0);
 
             SingletonMonoBehaviour<GameController>.Instance.ShowBuyNowPopup(lStoreItem, () => {
-                lStoreItem.Purchase(lPurchasedItem => { lPurchasedItem.ShowSuccessPopup(null); });
+                lStoreItem.Purchase(lPurchasedItem => { lPurchasedItem.ShowSuccessPopup(null); }, null);
                 lStoreItem.LogPurchaseStarted_Location("ShipHUDAddBlueCoins");
-            }
+            }, false
             );
         }
 

@@ -1,0 +1,137 @@
+// Stand-in for the Facebook SDK for Unity (service not reachable): initialises, but never signs in; a login answers as cancelled and app-link queries answer that the app was not opened from a link, each on a later frame.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+    public delegate void InitDelegate();
+
+    public interface IResult
+    {
+        /// <summary>Null when the call succeeded.</summary>
+        string Error { get; }
+    }
+
+    public interface ILoginResult : IResult
+    {
+    }
+
+    public interface IAppLinkResult : IResult
+    {
+        string Url { get; }
+        string TargetUrl { get; }
+        IDictionary<string, object> Extras { get; }
+    }
+
+    /// <summary>The signed-in user's token; there is none, since nobody signs in.</summary>
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; private set; }
+
+        public string TokenString { get; private set; }
+        public string UserId { get; private set; }
+    }
+
+    public static class FB
+    {
+        public static bool IsInitialized { get; private set; }
+
+        public static bool IsLoggedIn
+        {
+            get { return AccessToken.CurrentAccessToken != null; }
+        }
+
+        /// <summary>Initialises on a later frame, then calls onInitComplete.</summary>
+        public static void Init(InitDelegate onInitComplete = null)
+        {
+            Later(delegate
+            {
+                IsInitialized = true;
+                if (onInitComplete != null)
+                {
+                    onInitComplete();
+                }
+            });
+        }
+
+        /// <summary>Would report an app activation to Facebook; nothing is sent.</summary>
+        public static void ActivateApp()
+        {
+        }
+
+        /// <summary>The login dialog cannot be shown, so the login answers as cancelled on a later frame.</summary>
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        {
+            Answer(callback, new Result());
+        }
+
+        public static void LogOut()
+        {
+        }
+
+        /// <summary>Answers on a later frame that the app was not opened from a link.</summary>
+        public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback)
+        {
+            Answer(callback, new Result());
+        }
+
+        public static class Mobile
+        {
+            /// <summary>Answers on a later frame that there is no deferred app link.</summary>
+            public static void FetchDeferredAppLinkData(FacebookDelegate<IAppLinkResult> callback = null)
+            {
+                Answer(callback, new Result());
+            }
+        }
+
+        static void Answer<T>(FacebookDelegate<T> callback, T result) where T : IResult
+        {
+            if (callback != null)
+            {
+                Later(delegate { callback(result); });
+            }
+        }
+
+        // A login cancelled by the user, or an app-link answer without a link: no error, nothing in it.
+        sealed class Result : ILoginResult, IAppLinkResult
+        {
+            public string Error { get { return null; } }
+            public string Url { get { return string.Empty; } }
+            public string TargetUrl { get { return string.Empty; } }
+            public IDictionary<string, object> Extras { get { return new Dictionary<string, object>(); } }
+        }
+
+        static Runner s_Runner;
+
+        // Runs action on a later frame, from a hidden object's Update.
+        static void Later(Action action)
+        {
+            if (s_Runner == null)
+            {
+                GameObject lObject = new GameObject("Facebook (stand-in)");
+                lObject.hideFlags = HideFlags.HideAndDontSave;
+                UnityEngine.Object.DontDestroyOnLoad(lObject);
+                s_Runner = lObject.AddComponent<Runner>();
+            }
+            s_Runner.m_Pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
+        }
+
+        sealed class Runner : MonoBehaviour
+        {
+            internal readonly List<KeyValuePair<int, Action>> m_Pending = new List<KeyValuePair<int, Action>>();
+
+            void Update()
+            {
+                List<KeyValuePair<int, Action>> lDue = m_Pending.FindAll(p => p.Key < Time.frameCount);
+                m_Pending.RemoveAll(p => p.Key < Time.frameCount);
+                foreach (KeyValuePair<int, Action> lEntry in lDue)
+                {
+                    lEntry.Value();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,113 @@
+// Stand-in-only hooks for the GameSparks SDK stand-in (server not reachable): tests set a request type's answer and the service's availability; a hidden object runs answers on a later frame.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+namespace GameSparks.Core
+{
+    public static class GameSparksStandIn
+    {
+        static readonly Dictionary<Type, string> s_Answers = new Dictionary<Type, string>();
+        static Runner s_Runner;
+
+        /// <summary>From now on every sent request of type TRequest is answered with this response JSON (an "error" object makes it a failure).</summary>
+        public static void SetAnswer<TRequest>(string responseJson)
+        {
+            s_Answers[typeof(TRequest)] = responseJson;
+        }
+
+        /// <summary>Sets GS.Available; a change raises GS.GameSparksAvailable on a later frame.</summary>
+        public static void SetAvailable(bool available)
+        {
+            if (GS.s_Available == available)
+            {
+                return;
+            }
+            GS.s_Available = available;
+            Later(delegate { GS.RaiseAvailable(available); });
+        }
+
+        /// <summary>Forgets every answer; the service is unavailable and nobody is authenticated.</summary>
+        public static void Reset()
+        {
+            s_Answers.Clear();
+            GS.s_Available = false;
+            GS.s_Authenticated = false;
+        }
+
+        internal static Dictionary<string, object> AnswerFor(Type requestType)
+        {
+            string lJson;
+            if (!s_Answers.TryGetValue(requestType, out lJson))
+            {
+                lJson = "{\"error\":{\"error\":\"NOT_CONNECTED\"}}";
+            }
+            using (JsonTextReader lReader = new JsonTextReader(new StringReader(lJson)) { DateParseHandling = DateParseHandling.None })
+            {
+                return (Dictionary<string, object>)FromToken(JToken.ReadFrom(lReader));
+            }
+        }
+
+        static object FromToken(JToken token)
+        {
+            switch (token.Type)
+            {
+                case JTokenType.Object:
+                    Dictionary<string, object> lObject = new Dictionary<string, object>();
+                    foreach (JProperty lProperty in ((JObject)token).Properties())
+                    {
+                        lObject[lProperty.Name] = FromToken(lProperty.Value);
+                    }
+                    return lObject;
+                case JTokenType.Array:
+                    List<object> lList = new List<object>();
+                    foreach (JToken lItem in (JArray)token)
+                    {
+                        lList.Add(FromToken(lItem));
+                    }
+                    return lList;
+                case JTokenType.Integer:
+                    return token.Value<long>();
+                case JTokenType.Float:
+                    return token.Value<double>();
+                case JTokenType.Boolean:
+                    return token.Value<bool>();
+                case JTokenType.Null:
+                    return null;
+                default:
+                    return token.Value<string>();
+            }
+        }
+
+        /// <summary>Runs action on a later frame, from a hidden object's Update.</summary>
+        internal static void Later(Action action)
+        {
+            if (s_Runner == null)
+            {
+                GameObject lObject = new GameObject("GameSparks (stand-in)");
+                lObject.hideFlags = HideFlags.HideAndDontSave;
+                UnityEngine.Object.DontDestroyOnLoad(lObject);
+                s_Runner = lObject.AddComponent<Runner>();
+            }
+            s_Runner.m_Pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
+        }
+
+        sealed class Runner : MonoBehaviour
+        {
+            internal readonly List<KeyValuePair<int, Action>> m_Pending = new List<KeyValuePair<int, Action>>();
+
+            void Update()
+            {
+                List<KeyValuePair<int, Action>> lDue = m_Pending.FindAll(p => p.Key < Time.frameCount);
+                m_Pending.RemoveAll(p => p.Key < Time.frameCount);
+                foreach (KeyValuePair<int, Action> lEntry in lDue)
+                {
+                    lEntry.Value();
+                }
+            }
+        }
+    }
+}
