@@ -1,5 +1,4 @@
 using UnityEngine;
-using CellBlast.Audio;
 
 //Class to control the boost UI
 public class BoostStartUIController : SingletonMonoBehaviour<BoostStartUIController>

@@ -1,4 +1,3 @@
-using PGTools;
 using UnityEngine;
 using BrivaRo;
 

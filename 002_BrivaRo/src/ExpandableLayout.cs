@@ -1,5 +1,4 @@
 using UnityEngine;
-using FuzzyFunctions;
 using EvneDor.Store.Core;
 using EvneDor.MiderelTrollRace2.StoreItems;
 

@@ -226,7 +226,7 @@ public class FFAchievementManager : SingletonMonoBehaviour<FFAchievementManager>
 		return m_Loggedin ? Social.localUser.userName : "Guest";
 	}
 	
-	public string GetLeaderboardId(LeaderboardOverride.LeaderboardType lLeaderboardType)
+	public string GetLeaderboardId(EvneDor.MiderelTrollRace2.LeaderboardOverride.LeaderboardType lLeaderboardType)
 	{
 		// Leaderboards are matched by the enum's name, so m_Name must equal it exactly.
 		string lLeaderboardFriendlyName = lLeaderboardType.ToString();

@@ -346,9 +346,9 @@ public abstract class FFEndlessRunnerBase<V,S> : SingletonMonoBehaviour<V> where
 
 	protected virtual void UpdateControllerInput()
 	{
-		// Idle still runs the lane change so a switch in progress can finish, but reads no new
+		// Off still runs the lane change so a switch in progress can finish, but reads no new
 		// input and zeroes tilt.
-		if (m_ControlState != eControlState.Idle)
+		if (m_ControlState != eControlState.Off)
 		{
 			ControlsAccelerometer();
 			

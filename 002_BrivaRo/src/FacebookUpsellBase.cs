@@ -1,7 +1,4 @@
 using System.Diagnostics;
-using FFMetrics;
-using FFMetrics.Events;
-using FFMetrics.Events.Popups;
 using MessageScreens;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

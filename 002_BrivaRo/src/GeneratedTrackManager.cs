@@ -1,5 +1,4 @@
 using UnityEngine;
-using omnilib;
 using AdvancedInspector;
 using System.IO;
 using System.Collections;

@@ -5,20 +5,14 @@ using EvneDor;
 using EvneDor.MiderelTrollRace2;
 using EvneDor.MiderelTrollRace2.Flourish;
 using ZenveVio;
-using Strategies.StandardRace;
 using UnityEngine.Serialization;
 
-using Game.Game.Race;
-using Game.Tutorial;
 using ResourceManagerSystem;
 using ShipRooms;
 using LevelManagerNamespace;
 using ReplicatorItemsManagerSystem;
 using StoreManagerSystem;
 using Game.UI;
-using Analytics.MiderelTrollRace2;
-using Analytics;
-using Validation;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

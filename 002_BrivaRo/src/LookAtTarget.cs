@@ -1,5 +1,4 @@
 using UnityEngine;
-using omnilib;
 using Random = UnityEngine.Random;
 
 public class LookAtTarget : MonoBehaviour {

@@ -3,9 +3,6 @@ using UnityEngine;
 
 
 using ZenveVio;
-using FFMetrics;
-using FFMetrics.Events;
-using FFMetrics.Events.Store;
 
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mission = CMission.CMissionData;
 
 /// <summary>
 /// Card view for one mission, bound to its data through a refresh callback that redraws it.

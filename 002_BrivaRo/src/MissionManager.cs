@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AdvancedInspector;
-using FFMetrics;
 using BrivaRo.MiniJSON;
 
 using EvneDor;

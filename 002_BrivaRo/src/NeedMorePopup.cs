@@ -1,8 +1,4 @@
 using UnityEngine;
-using FFMetrics;
-using FFMetrics.Events;
-using FFMetrics.Events.Store;
-using FFMetrics.StoreEvents;
 using ZenveVio;
 using EvneDor.Store.Core;
 

@@ -85,7 +85,7 @@ public class PauseMenu : UISingletonScreen<PauseMenu>
 			DisplayPanel("HUDEndless", true);
 		}
 		
-		UiInstance.Unpause();
+		UiInstance.Unpause(true);
 	}
     
     public void PauseMenuRestartCallback()

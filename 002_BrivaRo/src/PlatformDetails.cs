@@ -93,7 +93,7 @@ public class PlatformDetails: DetailDescriptorBase
 
 	public override string ToString()
 	{
-		if (m_PlatformProperty != ePlatformProperty.NONE)
+		if (m_PlatformProperty != ePlatformProperty.None)
 		{
 			return string.Format("{0} ( {1} )", m_ObjectName, m_PlatformProperty.ToString());
 		}

@@ -128,4 +128,26 @@ public class PriceRewardLabel : MonoBehaviour {
 		// been applied.
 		HasReceivedCosts = true;
 	}
+
+	/// <summary>
+	/// Shows the item's first cost: coins or gems as their amount, an in-app purchase as the store's
+	/// price for the item's name (none while the store is not ready).
+	/// </summary>
+	public void SetFromItem(EvneDor.Store.Core.StoreItem lStoreItem)
+	{
+		EvneDor.Store.Core.StoreCostPackage lCost = lStoreItem.Costs[0];
+		if (lCost is EvneDor.MiderelTrollRace2.StoreItems.CoinPackage)
+		{
+			Set(((EvneDor.MiderelTrollRace2.StoreItems.CoinPackage)lCost).decryptedCoins.ToString(), PriceRewardType.Coins);
+		}
+		else if (lCost is EvneDor.MiderelTrollRace2.StoreItems.GemPackage)
+		{
+			Set(((EvneDor.MiderelTrollRace2.StoreItems.GemPackage)lCost).decryptedGems.ToString(), PriceRewardType.Gems);
+		}
+		else
+		{
+			BrivaRo.Store.IAPManager.IAPProvider lProvider = BrivaRo.Store.IAPManager.Provider;
+			Set(lProvider != null ? lProvider.GetCostOfItem(lStoreItem.Name) : null, PriceRewardType.IAP);
+		}
+	}
 }

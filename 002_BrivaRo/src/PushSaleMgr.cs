@@ -71,6 +71,6 @@ public class PushSaleMgr : SingletonMonoBehaviour<PushSaleMgr>
 		lBulletin.TimeWindow = 0;
 		
 		Debug.Log("[PushSalePopup] Triggering debug sale");
-		BulletinManager.Instance.HandleBulletins(lBulletin);
+		BulletinManager.Instance.HandleBulletins(new[] { lBulletin });
 	}
 }

@@ -157,7 +157,7 @@ public class RandomRows : BaseRow
 
 					for (int i = 0; i < lResult.Count; ++i)
 					{
-						if (Math.Abs(lXPos - lResult[i].m_XPos) < (lHalf + lSpace + (lResult[i].m_PlatformDetails.m_Size.x / 2)))
+						if (System.Math.Abs(lXPos - lResult[i].m_XPos) < (lHalf + lSpace + (lResult[i].m_PlatformDetails.m_Size.x / 2)))
 						{
 							lValid = false;
 

@@ -281,7 +281,7 @@ public class SaveMeScreen : UISingletonScreen<SaveMeScreen>, SaveMeGemsPopup.IPu
     /// <summary>
     /// Handles the result of a continue purchase.
     /// </summary>
-    public void PurchaseCompleteHandler(IAPManager.IAPProvider.PurchaseResult lResult)
+    public void PurchaseCompleteHandler(BrivaRo.Store.IAPManager.IAPProvider.PurchaseResult lResult)
     {
         if (lResult.Success)
         {

@@ -111,7 +111,7 @@ public class ScreenFade : SingletonMonoBehaviour<ScreenFade>
     /// lFadeIn covers the screen and lFadeIn false uncovers it. lTime of zero or less applies the
     /// result at once. lDelay holds the tween back in the Delay state.
     /// </summary>
-    public void FadeScreen(bool lFadeIn, Color lColor, UICallback lCallback, float lDelay, float lTime)
+    public void FadeScreen(bool lFadeIn, Color lColor, UICallback lCallback, float lDelay = 0.0f, float lTime = 0.5f)
     {   
         m_FadeCallback = lCallback;
         // The tween is stopped here; Update restarts it in the chosen direction.

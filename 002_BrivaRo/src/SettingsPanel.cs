@@ -1,5 +1,4 @@
 using UnityEngine;
-using AnimUI;
 
 public class SettingsPanel : MonoBehaviour {
 

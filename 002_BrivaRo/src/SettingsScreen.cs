@@ -2,10 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ZenveVio;
-using StoreFront;
-using FFStoreInterface;
 using BrivaRo.Store;
-using FFInterfaces;
 
 public class SettingsScreen : UISingletonScreen<SettingsScreen> {
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using FFMetrics;
 
 /// <summary>
 /// Hub-screen controller: routes taps on the ship to room objects and forwards camera commands to

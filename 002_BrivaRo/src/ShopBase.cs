@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using StoreFront;
 using EvneDor.Store.Core;
 using EvneDor.MiderelTrollRace2.StoreItems;
 

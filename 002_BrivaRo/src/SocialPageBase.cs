@@ -1,4 +1,3 @@
-using FuzzService;
 using UnityEngine;
 using FullSerializer;
 

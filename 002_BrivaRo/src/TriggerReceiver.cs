@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine;
-using Game.Cinematics;
 
 /// <summary>
 /// One configured reaction. Each group flag turns on an action, and the Is* methods below hide

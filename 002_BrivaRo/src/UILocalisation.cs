@@ -99,7 +99,7 @@ public class UILocalisation : MonoBehaviour
 		
 		if(m_Label != null)
 		{
-			// Uses the editor instance so the text can be previewed from the context menu outside
+			// Uses the singleton asset so the text can be previewed from the context menu outside
 			// play mode.
 			m_Label.text = ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(m_Id);
 		}

@@ -39,6 +39,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         {
             return plainValue.ToString();
         }
+
+        public string ToString(string format)
+        {
+            return plainValue.ToString(format);
+        }
     }
 
     [Serializable]

@@ -65,6 +65,8 @@ namespace EvneDor
     /// <summary>Sends requests on behalf of the signed-in user.</summary>
     public class AuthenticatedFuzzNetter : BasicFuzzNetter
     {
+        /// <summary>The lowest client version the server accepts; the server sends it, so here it is never set.</summary>
+        public string RequiredClientVersion { get; set; }
     }
 
     /// <summary>Holds one AuthenticatedFuzzNetter per name, made on first use.</summary>

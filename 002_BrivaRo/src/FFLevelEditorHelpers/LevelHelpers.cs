@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using System;
-using FFPrefabs;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 

@@ -2,7 +2,7 @@ using ZenveVio;
 using UnityEngine;
 using ZenveVio.Validation;
 using AdvancedInspector;
-using FullSerializer;
+using ZenveVio.FullSerializer;
 
 namespace LevelManagerNamespace
 {

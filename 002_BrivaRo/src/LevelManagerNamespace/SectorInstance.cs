@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ZenveVio.Validation;
 using UnityEngine;
+using PlanetMenu;
 
 namespace LevelManagerNamespace
 {

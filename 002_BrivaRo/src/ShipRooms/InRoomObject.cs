@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using CodeStage.AntiCheat.ObscuredTypes;
 using AdvancedInspector;
-using DefaultNamespace;
 
 namespace ShipRooms
 {

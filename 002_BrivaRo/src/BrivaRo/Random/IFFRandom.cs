@@ -131,3 +131,12 @@ namespace BrivaRo.Random {
         }
     }
 }
+
+namespace BrivaRo.Random {
+    /// <summary>
+    /// A source of random ints that the shuffles draw from.
+    /// </summary>
+    public interface IFFRandom {
+        int NextInt();
+    }
+}

@@ -36,7 +36,7 @@ namespace Game.UI
         {
             SetPopupText(lRoomName);
             int lPlayersDoodleBeans = SingletonMonoBehaviour<User>.Instance.PlayersCurrentDoodleBeans;
-            m_CostBar.Init(lDoodleBeanCost, lPlayersDoodleBeans);
+            m_CostBar.Init(lDoodleBeanCost, lPlayersDoodleBeans, null);
 
             m_BuyCallback = lBuyCallback;
             m_CancelCallback = lCancelCallback;

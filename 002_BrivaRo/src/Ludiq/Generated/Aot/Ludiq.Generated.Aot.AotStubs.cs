@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using UnityEngine.Subsystems;
 using UnityEngine.Advertisements;
 using UnityEngine.XR.iOS.Providers;
-using Daydreamer.NeuralNetwork;
 using UnityEngine;
 using UnityEngine.Audio;
 using Ludiq;
