@@ -1,21 +1,26 @@
-// The host's typed input: a tap on a named object reaches it the way the engine's input would:
-// NGUI objects get NGUI's press and click, uGUI objects a pointer click, 3D objects a screen tap
-// where the main camera sees them, which the game's own input code raycasts.
+// The host's typed input: a tap on a named object reaches it the way the engine's input would: NGUI objects get
+// NGUI's press and click, uGUI objects a pointer click, 3D objects a finger on the screen where an enabled camera sees
+// them (the game's InputManager turns it into a touch and the game's own code raycasts); drags and swipes are a finger
+// moving on the InputManager's surface, which the swipe interpreter and the ship camera read.
 using System;
+using System.Collections;
+using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UIManager = ZenveVio.UI.UIManager;
 
 public static class Commands
 {
     public static void Tap(string lName)
     {
-        GameObject lTarget = GameObject.Find(lName);
-        if (lTarget == null || !lTarget.activeInHierarchy)
+        GameObject lTarget = Find(lName);
+        if (lTarget == null)
         {
             Console.WriteLine("no active object named " + lName);
             return;
         }
 
+        Collider lCollider = lTarget.GetComponent<Collider>();
         if (lTarget.GetComponent<UIWidget>() != null || lTarget.GetComponent<UIButton>() != null || lTarget.GetComponent<UIEventTrigger>() != null)
         {
             UICamera.Tap(lTarget);
@@ -24,13 +29,112 @@ public static class Commands
         {
             EventSystem.Tap(lTarget);
         }
-        else if (lTarget.GetComponent<Collider>() != null && Camera.main != null)
+        else if (lCollider != null)
         {
-            Input.QueueTap(Camera.main.WorldToScreenPoint(lTarget.GetComponent<Collider>().bounds.center));
+            Vector3 lScreen;
+            if (!OnScreen(lCollider, out lScreen))
+            {
+                Console.WriteLine("no camera sees " + lName);
+                return;
+            }
+            Finger(lScreen, lScreen);
         }
         else
         {
             UICamera.Tap(lTarget);
+        }
+    }
+
+    /// <summary>A finger moving from one screen point to another.</summary>
+    public static void Drag(Vector2 lFrom, Vector2 lTo)
+    {
+        Finger(lFrom, lTo);
+    }
+
+    /// <summary>A swipe from the screen's centre a fifth of its height up, down, left or right.</summary>
+    public static bool Swipe(string lDirection)
+    {
+        Vector2 lCentre = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+        float lLength = Screen.height * 0.2f;
+        switch (lDirection.ToLowerInvariant())
+        {
+            case "up": Finger(lCentre, lCentre + Vector2.up * lLength); return true;
+            case "down": Finger(lCentre, lCentre + Vector2.down * lLength); return true;
+            case "left": Finger(lCentre, lCentre + Vector2.left * lLength); return true;
+            case "right": Finger(lCentre, lCentre + Vector2.right * lLength); return true;
+        }
+        return false;
+    }
+
+    /// <summary>The game state and the UI stack, bottom to top.</summary>
+    public static string State()
+    {
+        StringBuilder lText = new StringBuilder("state: ");
+        GameController lGame = SingletonMonoBehaviour<GameController>.Instance;
+        lText.Append(lGame != null ? lGame.state.ToString() : "(no game)");
+        lText.Append("; panels:");
+        UIManager lUIManager = SingletonMonoBehaviour<UIManager>.Instance;
+        if (lUIManager != null)
+        {
+            foreach (ZenveVio.UI.UIPanel lPanel in (IList)Build.Get(lUIManager, "m_Stack"))
+            {
+                lText.Append(' ').Append(lPanel.GetType().Name);
+            }
+        }
+        return lText.ToString();
+    }
+
+    // The named object, looked for first on the UI stack's top panel (so its buttons win), then anywhere.
+    static GameObject Find(string lName)
+    {
+        UIManager lUIManager = SingletonMonoBehaviour<UIManager>.Instance;
+        if (lUIManager != null && lUIManager.TopPanel != null)
+        {
+            foreach (Transform lChild in lUIManager.TopPanel.GetComponentsInChildren<Transform>())
+            {
+                if (lChild.name == lName)
+                {
+                    return lChild.gameObject;
+                }
+            }
+        }
+        return GameObject.Find(lName);
+    }
+
+    // Where an enabled camera that renders the object's layer sees the collider's centre.
+    static bool OnScreen(Collider lCollider, out Vector3 lScreen)
+    {
+        foreach (Camera lCamera in UnityEngine.Object.FindObjectsOfType<Camera>())
+        {
+            if (!lCamera.enabled || (lCamera.cullingMask & (1 << lCollider.gameObject.layer)) == 0)
+            {
+                continue;
+            }
+            lScreen = lCamera.WorldToScreenPoint(lCollider.bounds.center);
+            if (lScreen.z > 0f && lScreen.x >= 0f && lScreen.y >= 0f && lScreen.x <= Screen.width && lScreen.y <= Screen.height)
+            {
+                return true;
+            }
+        }
+        lScreen = Vector3.zero;
+        return false;
+    }
+
+    // A finger on the game's input surface (the InputManager), or on the screen when there is none.
+    static void Finger(Vector2 lFrom, Vector2 lTo)
+    {
+        InputManager lInput = SingletonMonoBehaviour<InputManager>.Instance;
+        if (lInput == null)
+        {
+            Input.QueueTap(lFrom);
+        }
+        else if (lFrom == lTo)
+        {
+            EventSystem.Tap(lInput.gameObject, lFrom);
+        }
+        else
+        {
+            EventSystem.Drag(lInput.gameObject, lFrom, lTo);
         }
     }
 }

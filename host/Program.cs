@@ -1,5 +1,5 @@
-// The start: does what the Unity player does for this game and no more. It registers a builder for
-// each scene the code loads, loads scene 0, steps frames and reads typed commands as input.
+// The start: does what the Unity player does for this game and no more. It registers a builder for each scene the code
+// loads, loads scene 0, steps frames and reads typed commands as input.
 using System;
 using System.IO;
 using UnityEngine;
@@ -7,13 +7,12 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
+    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | key KEY | pause | resume | state | quit";
+
     public static int Main(string[] args)
     {
         PlayerPrefs.FilePath = Path.Combine(AppContext.BaseDirectory, "save", "PlayerPrefs.json");
-        Scenes.Register();
-
-        SceneManager.LoadScene(0);
-        EngineLoop.Step();
+        Start();
 
         string lLine;
         while ((lLine = Console.ReadLine()) != null)
@@ -32,7 +31,25 @@ public static class Program
                     break;
                 case "tap":
                     Commands.Tap(lArg);
-                    EngineLoop.Step(2);
+                    EngineLoop.Step(3);
+                    break;
+                case "drag":
+                    float[] lPoints = Numbers(lArg, 4);
+                    if (lPoints == null)
+                    {
+                        Console.WriteLine("drag X1 Y1 X2 Y2 (screen pixels)");
+                        break;
+                    }
+                    Commands.Drag(new Vector2(lPoints[0], lPoints[1]), new Vector2(lPoints[2], lPoints[3]));
+                    EngineLoop.Step(8);
+                    break;
+                case "swipe":
+                    if (!Commands.Swipe(lArg))
+                    {
+                        Console.WriteLine("swipe up|down|left|right");
+                        break;
+                    }
+                    EngineLoop.Step(8);
                     break;
                 case "key":
                     KeyCode lKey;
@@ -46,14 +63,48 @@ public static class Program
                         Console.WriteLine("unknown key " + lArg);
                     }
                     break;
+                case "pause":
+                case "resume":
+                    EngineLoop.SendApplicationMessage("OnApplicationPause", lWords[0] == "pause");
+                    EngineLoop.Step();
+                    break;
+                case "state":
+                    Console.WriteLine(Commands.State());
+                    break;
                 case "quit":
                     return Quit();
                 default:
-                    Console.WriteLine("commands: frames N | tap NAME | key KEY | quit");
+                    Console.WriteLine(kHelp);
                     break;
             }
         }
         return Quit();
+    }
+
+    /// <summary>Registers the scene builders, loads scene 0 and steps its first frame (also what the tests call).</summary>
+    public static void Start()
+    {
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        EngineLoop.Step();
+    }
+
+    static float[] Numbers(string lText, int lCount)
+    {
+        string[] lParts = lText.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        float[] lNumbers = new float[lCount];
+        if (lParts.Length != lCount)
+        {
+            return null;
+        }
+        for (int i = 0; i < lCount; i++)
+        {
+            if (!float.TryParse(lParts[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out lNumbers[i]))
+            {
+                return null;
+            }
+        }
+        return lNumbers;
     }
 
     static int Quit()

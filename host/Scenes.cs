@@ -1,19 +1,362 @@
-// The scene builders: each creates the objects of a scene with the real components it holds. Engine
-// scenes and art are not shipped, so the objects are bare.
+// The scene builders: each creates the objects of a scene that the code loads, with the real components it holds and
+// their serialized references set to fresh objects of the needed type. Engine scenes and art are not shipped, so the
+// objects are bare: no layouts, no art.
+using System;
+using System.Reflection;
+using BrivaRo.DesignPatterns.ServiceLocators;
+using BrivaRo.FFBundleManager;
+using BrivaRo.PickupManager;
+using Game.UI;
+using LevelManagerNamespace;
+using PlanetMenu;
+using ShipRooms;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UIManager = ZenveVio.UI.UIManager;
+using Object = UnityEngine.Object;
 
 public static class Scenes
 {
+    public const string kGame = "Game";
+
     public static void Register()
     {
         SceneManager.RegisterScene("Landing", 0, BuildLanding);
+        SceneManager.RegisterScene(kGame, 1, BuildGame);
+        SceneManager.RegisterScene("Game_UI", 2, BuildGameUI);
+        SceneManager.RegisterScene("Game_Ship", 3, BuildShip);
+        SceneManager.RegisterScene("Game_PlanetNavigation", 4, BuildPlanetNavigation);
+        // The level scenes named in the level meta table, by their file names.
+        int lIndex = 5;
+        foreach (LevelMetaTable.Element lLevel in (System.Collections.IList)Build.Get(Build.Get(Resources.Load<LevelMetaTable>("LevelMetaTable"), "m_MetaTable"), "values"))
+        {
+            LevelMeta lMeta = lLevel.Meta;
+            SceneManager.RegisterScene(System.IO.Path.GetFileNameWithoutExtension(lLevel.Path), lIndex++, () => BuildLevel(lMeta));
+        }
     }
+
+    #region Landing (scene 0)
 
     static void BuildLanding()
     {
-        GameObject lAudio = new GameObject("AudioPoolManager");
-        lAudio.AddComponent<AudioPoolManager>();
+        GameObject lAudio = Build.Object("AudioPoolManager");
+        Build.Add<AudioPoolManager>(lAudio);
         Object.DontDestroyOnLoad(lAudio);
+
+        Build.Add<User>(Build.Object("User"));
+
+        LandingSceneController lLanding = Build.Add<LandingSceneController>(Build.Object("LandingSceneController"));
+        InitialLoadingScreen lLoadingScreen = Build.Add<InitialLoadingScreen>(Build.Object("InitialLoadingScreen", Canvas("Canvas").transform));
+        Build.Set(lLanding, "m_InitialLoadingScreen", lLoadingScreen);
+
+        Prefabs.Make();
+        Build.Finish();
     }
+
+    #endregion
+
+    #region Game (scene 1)
+
+    static void BuildGame()
+    {
+        Build.Add<GameController>(Build.Object("GameController"));
+
+        // UIBase collects the NGUI panels under its parent.
+        GameObject lUIRoot = Build.Object("UI Root");
+        Build.Add<UIRoot>(lUIRoot);
+        UI lUI = Build.Child<UI>(lUIRoot.transform, "UI");
+        UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
+        lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
+        Build.Set(lUI, "m_dynamicFontCache", lFont);
+
+        // The stack's panels: every Game/UI panel, inactive until pushed.
+        UIManager lUIManager = Build.Add<UIManager>(Canvas("UIManager"));
+        foreach (Type lType in typeof(ShipHUD).Assembly.GetTypes())
+        {
+            if (typeof(ZenveVio.UI.UIPanel).IsAssignableFrom(lType) && !lType.IsAbstract)
+            {
+                GameObject lPanel = Build.Object(lType.Name, lUIManager);
+                lPanel.AddComponent<RectTransform>();
+                lPanel.SetActive(false);
+                Build.Add(lPanel, lType);
+                Buttons(lPanel.GetComponent(lType));
+            }
+        }
+
+        // The player: its root, collision and model transforms, the character anchor and the "Floor".
+        GameObject lPlayerObject = Build.Object("Player");
+        PlayerController lPlayer = Build.Add<PlayerController>(lPlayerObject);
+        Build.Object("Floor", lPlayer);
+        GameObject lAnchor = Build.Object("CharacterAnchor", lPlayer);
+        Build.Add<FFSequencer>(lAnchor);
+        Build.Set(lPlayer, "m_CharacterAnchor", lAnchor.transform);
+        DoodleControlSettings[] lControls = new DoodleControlSettings[Enum.GetValues(typeof(LevelType)).Length];
+        for (int i = 0; i < lControls.Length; i++)
+        {
+            lControls[i] = JsonUtility.FromJson<DoodleControlSettings>("{}");
+            lControls[i].m_ControlName = ((LevelType)i).ToString();
+        }
+        Build.Set(lPlayer, "m_ControlSettings", lControls);
+
+        // The main camera and the camera modes, keyed by the text after "_".
+        GameObject lCameraObject = Build.Object("Main Camera");
+        lCameraObject.tag = "MainCamera";
+        Camera lCamera = Build.Add<Camera>(lCameraObject);
+        Build.Add<AudioListener>(lCameraObject);
+        Build.Set(Build.Add<MainCamera>(lCameraObject), "m_Camera", lCamera);
+        CameraController lCameraController = Build.Add<CameraController>(Build.Object("CameraController"));
+        Build.Set(lCameraController, "m_MainCamera", lCamera);
+        Build.Set(lCameraController, "m_MainCameraTransform", lCameraObject.transform);
+        Build.Set(lCameraController, "m_DefaultBehaviour", "Follow");
+        Build.Set(lCameraController, "m_ShakeDetails", ShakeDetails());
+        CameraMode<CameraBehaviourFollow>(lCameraController, "Follow");
+        CameraMode<CameraBehaviourFollowIntro>(lCameraController, "FollowIntro");
+        CameraMode<CameraBehaviourFollowOutro>(lCameraController, "FollowOutro");
+        CameraMode<CameraBehaviourFollowCircle>(lCameraController, "FollowCircle");
+        CameraMode<CameraBehaviourFollowRocket>(lCameraController, "FollowRocket");
+        Build.Set(lUI, "m_CutsceneCameraBehaviour", CameraMode<CameraBehaviourFollowCutscene>(lCameraController, "FollowCutscene"));
+        CameraMode<CameraBehaviourFollowWaterDeath>(lCameraController, "FollowFall");
+
+        CharacterManager lCharacters = Build.Add<CharacterManager>(Build.Object("CharacterManager"));
+        Build.Set(lCharacters, "m_CharacterList", new[] { Prefabs.Character });
+
+        PerformanceDetector lPerformance = Build.Add<PerformanceDetector>(Build.Object("PerformanceDetector"));
+        lPerformance._config = Resources.Load<TextAsset>("PerformanceDetectorConfig");
+
+        Build.Add<ServiceLocator>(Build.Object("ServiceLocator"));
+        Build.Add<AssetBundleManager>(Build.Object("AssetBundleManager"));
+        Build.Add<AssetBundleController>(Build.Object("AssetBundleController"));
+        Build.Add<FFAchievementManager>(Build.Object("FFAchievementManager"));
+        Build.Add<HTR2GlobalConfig>(Build.Object("HTR2GlobalConfig"));
+
+        GameObject lMusic = Build.Object("MusicBehaviour");
+        Build.Add<AudioSource>(lMusic);
+        Build.Add<MusicBehaviour>(lMusic);
+
+        Build.Add<MissionManager>(Build.Object("MissionManager"));
+        Build.Add<MiderelAdverts>(Build.Object("MiderelAdverts"));
+        Build.Add<SwipeInterpreter>(Build.Object("SwipeInterpreter"));
+
+        // What a level run uses.
+        Build.Add<GeneratedTrackManager>(Build.Object("GeneratedTrackManager"));
+        Build.Add<StandardShaderController>(Build.Object("StandardShaderController"));
+        ThemeManager lTheme = Build.Add<ThemeManager>(Build.Object("ThemeManager"));
+        Assets(lTheme);
+        BoostManager lBoosts = Build.Add<BoostManager>(Build.Object("BoostManager"));
+        Build.Set(lBoosts, "m_CheckpointFlag", Build.Child<CheckpointFlag>(lBoosts, "CheckpointFlag"));
+        Build.Set(lBoosts, "m_CoinMagnet", Build.Child<CoinMagnet>(lBoosts, "CoinMagnet"));
+        Build.Set(lBoosts, "m_CoinMultiplier", Build.Child<CoinMultiplier>(lBoosts, "CoinMultiplier"));
+        Build.Set(lBoosts, "m_Shield", Build.Child<Shield>(lBoosts, "Shield"));
+        Build.Add<ZoneParticlesController>(Build.Object("ZoneParticlesController"));
+        Build.Add<ScreenFade>(Build.Object("ScreenFade"));
+        Build.Add<ScreenEffects>(Build.Object("ScreenEffects"));
+
+        Build.Finish();
+    }
+
+    static T CameraMode<T>(CameraController lController, string lKey) where T : CameraBehaviourBase
+    {
+        return Build.Child<T>(lController, "Camera_" + lKey);
+    }
+
+    static CameraController.ShakeDetails[] ShakeDetails()
+    {
+        CameraController.ShakeDetails[] lDetails = new CameraController.ShakeDetails[Enum.GetValues(typeof(LevelType)).Length];
+        for (int i = 0; i < lDetails.Length; i++)
+        {
+            lDetails[i] = new CameraController.ShakeDetails();
+        }
+        return lDetails;
+    }
+
+    #endregion
+
+    #region Game_UI
+
+    // The input surface: a full-screen raycast target whose pointer events the InputManager turns into touches.
+    static void BuildGameUI()
+    {
+        GameObject lCanvas = Canvas("Game UI");
+        Build.Add<EventSystem>(Build.Object("EventSystem"));
+        GameObject lInput = Build.Object("InputManager", lCanvas.transform);
+        lInput.AddComponent<RectTransform>();
+        Build.Add<Image>(lInput);
+        Build.Add<InputManager>(lInput);
+        Build.Finish();
+    }
+
+    #endregion
+
+    #region Game_Ship
+
+    // The ship hub: its camera (with ShipTouchControls), the room manager and the rooms the code names (Cockpit holds
+    // the NavigationMachine that opens the planet map, Navigation the StarMachine), tappable on the "Ship" layer.
+    static void BuildShip()
+    {
+        ShipHubController lHub = Build.Add<ShipHubController>(Build.Object("ShipHubController"));
+        GameObject lCameraObject = Build.Object("ShipCamera");
+        Build.Add<ShipTouchControls>(lCameraObject);
+        Build.Set(lHub, "m_ShipCamera", lCameraObject.GetComponent<Camera>());
+        Build.Set(lHub, "m_InitialZoom", -60f);
+
+        ShipRoomManager lRooms = Build.Add<ShipRoomManager>(Build.Object("ShipRoomManager"));
+        Build.Set(lRooms, "m_ZoomSpeedMultiplier", 60f);
+
+        CockpitRoom lCockpit = Room<CockpitRoom>(lRooms, "Cockpit", "Room_Cockpit", 0f);
+        NavigationMachine lMachine = RoomObject<NavigationMachine>(lCockpit, "NavigationMachine");
+        Build.Set(lMachine, "m_ParentRoom", lCockpit);
+        Build.Set(lCockpit, "m_NavigationMachine", lMachine);
+
+        NavigationRoom lNavigation = Room<NavigationRoom>(lRooms, "Navigation", "Room_Navigation", 25f);
+        StarMachine lStars = RoomObject<StarMachine>(lNavigation, "StarMachine");
+        Build.Set(lStars, "m_StarCounterSequencePrefab", Prefabs.Template("StarCounterSequence", lCount => Build.Child<Animation>(lCount.transform, "StarCount")));
+        Build.Set(lStars, "m_StaticStars", new[] { Build.Object("Star0", lStars), Build.Object("Star1", lStars), Build.Object("Star2", lStars) });
+
+        Build.Set(lRooms, "m_ShipRooms", new ShipRoomBase[] { lCockpit, lNavigation });
+        Build.Finish();
+    }
+
+    // A room with the ID whose RoomIDTable path ends in lID, its collider and its upgrade machine, on the "Ship" layer.
+    static T Room<T>(ShipRoomManager lRooms, string lID, string lName, float lX) where T : ShipRoomBase
+    {
+        GameObject lObject = Build.Object(lID, lRooms);
+        lObject.layer = LayerMask.NameToLayer("Ship");
+        lObject.transform.position = new Vector3(lX, 0f, 0f);
+        T lRoom = Build.Add<T>(lObject);
+        BoxCollider lCollider = lObject.GetComponent<BoxCollider>();
+        lCollider.size = new Vector3(20f, 10f, 10f);
+        Build.Set(lRoom, "m_ID", RoomID(lID));
+        Build.Set(lRoom, "m_RoomName", lName);
+        Build.Set(lRoom, "m_RoomCollider", lCollider);
+        Build.Set(lRoom, "m_FocusOnRoomZoom", (CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat)20f);
+        Build.Set(lRoom, "m_UpgradeMachine", RoomObject<UpgradeMachine>(lRoom, "UpgradeMachine"));
+        return lRoom;
+    }
+
+    static T RoomObject<T>(ShipRoomBase lRoom, string lID) where T : InRoomObject
+    {
+        GameObject lObject = Build.Object(lID, lRoom);
+        lObject.layer = LayerMask.NameToLayer("Ship");
+        lObject.transform.localPosition = new Vector3(lRoom.transform.childCount * 4f - 8f, 0f, 0f);
+        Build.Add<BoxCollider>(lObject).size = new Vector3(2f, 2f, 2f);
+        T lInRoom = Build.Add<T>(lObject);
+        Build.Set(lInRoom, "m_ObjectID", lID);
+        return lInRoom;
+    }
+
+    // The RoomID asset the room ID table names at a path ending in lID (the one ShipRoomData finds).
+    static RoomID RoomID(string lID)
+    {
+        RoomIDTable lTable = Resources.Load<RoomIDTable>("RoomIDTable");
+        object lDictionary = Build.Get(lTable, "m_RoomIDTable");
+        System.Collections.IList lKeys = (System.Collections.IList)Build.Get(lDictionary, "keys");
+        System.Collections.IList lValues = (System.Collections.IList)Build.Get(lDictionary, "values");
+        for (int i = 0; i < lKeys.Count; i++)
+        {
+            if (System.IO.Path.GetFileNameWithoutExtension(((RoomIDTable.Element)lValues[i]).Path) == lID)
+            {
+                return RoomIDTable.RoomID((string)lKeys[i]);
+            }
+        }
+        return null;
+    }
+
+    #endregion
+
+    #region Game_PlanetNavigation
+
+    // The planet map: its controller (with its own AudioSource), the map camera (with an AudioSource), the counter and
+    // decoration prefabs; the planets come from the level data.
+    static void BuildPlanetNavigation()
+    {
+        Prefabs.Planets();
+        GameObject lObject = Build.Object("PlanetMenuController");
+        Build.Add<AudioSource>(lObject);
+        PlanetMenuController lMenu = Build.Add<PlanetMenuController>(lObject);
+        GameObject lCameraObject = Build.Object("PlanetMenuCamera");
+        lCameraObject.transform.position = new Vector3(0f, 0f, -10f);
+        Build.Add<AudioSource>(lCameraObject);
+        Build.Set(lMenu, "m_PlanetMenuCamera", Build.Add<Camera>(lCameraObject));
+        Build.Set(lMenu, "m_DecorationPrefabs", new[] { Prefabs.Template("Decoration", lDecoration => { }) });
+        Build.Set(lMenu, "m_CounterPrefab", Prefabs.Counter());
+        Build.Set(lMenu, "m_CounterNumbers", Prefabs.Numbers());
+        Assets(lMenu);
+        Build.Finish();
+    }
+
+    #endregion
+
+    #region Level scenes
+
+    // A level: the root "Level Data" with the level's root component, and the roots the track manager looks for.
+    static void BuildLevel(LevelMeta lMeta)
+    {
+        GameObject lLevelData = Build.Object("Level Data");
+        switch (lMeta.LevelType)
+        {
+            case LevelType.Boss:
+                Build.Add<BossRoot>(lLevelData);
+                break;
+            case LevelType.Rocket:
+                Build.Add<RocketRoot>(lLevelData);
+                break;
+            default:
+                Build.Add<LevelRoot>(lLevelData);
+                break;
+        }
+        Build.Object("Collectables");
+        Build.Object("Decorations");
+        Build.Object("Enemies");
+        Build.Finish();
+    }
+
+    #endregion
+
+    #region Helpers
+
+    static GameObject Canvas(string lName)
+    {
+        GameObject lCanvas = Build.Object(lName);
+        lCanvas.AddComponent<RectTransform>();
+        Build.Add<Canvas>(lCanvas);
+        return lCanvas;
+    }
+
+    // A uGUI button for each of the panel's ButtonEvent_ methods (the scene's buttons call them), named after it.
+    static void Buttons(Component lPanel)
+    {
+        foreach (MethodInfo lMethod in lPanel.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (lMethod.Name.StartsWith("ButtonEvent_") && lMethod.GetParameters().Length == 0)
+            {
+                GameObject lButtonObject = Build.Object(lMethod.Name.Substring("ButtonEvent_".Length), lPanel);
+                lButtonObject.AddComponent<RectTransform>();
+                Button lButton = Build.Add<Button>(lButtonObject);
+                MethodInfo lCall = lMethod;
+                lButton.onClick.AddListener(() => lCall.Invoke(lPanel, null));
+            }
+        }
+    }
+
+    // A fresh, empty data asset for each ScriptableObject reference nobody set.
+    static void Assets(Component lComponent)
+    {
+        for (Type lType = lComponent.GetType(); lType != typeof(MonoBehaviour); lType = lType.BaseType)
+        {
+            foreach (FieldInfo lField in lType.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+            {
+                if (typeof(ScriptableObject).IsAssignableFrom(lField.FieldType) && !lField.FieldType.IsAbstract && lField.GetValue(lComponent) as Object == null)
+                {
+                    ScriptableObject lAsset = ScriptableObject.CreateInstance(lField.FieldType);
+                    JsonUtility.FromJsonOverwrite("{}", lAsset);
+                    lAsset.name = lField.FieldType.Name;
+                    lField.SetValue(lComponent, lAsset);
+                }
+            }
+        }
+    }
+
+    #endregion
 }

@@ -48,7 +48,13 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
     {
         get
         {
-            return false;
+            if( !_musicEnabled.HasValue )
+            {
+                bool value;
+                _musicEnabled = ( SingletonMonoBehaviour<User>.Instance.GetSetting( "Music", out value ) ) ? value : true;
+            }
+
+            return _musicEnabled.Value;
         }
         set
         {

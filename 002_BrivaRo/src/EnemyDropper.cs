@@ -216,6 +216,7 @@ public class EnemyDropper : MonoBehaviour
 					}
 					else
 					{
+						m_Payload = m_Payload ?? new Dropperet(m_ObjectList[m_DropCount]);
 						m_ObjectList[m_DropCount].position = v_Ray.point;
 						
 						// Send event

@@ -56,9 +56,16 @@ public class FFAchievementManager : SingletonMonoBehaviour<FFAchievementManager>
 	private Dictionary<string, IScore[]>			m_ScoreList = null;
 	private AchievmentCallback						m_Callback;
 
+	/// <summary>
+	/// Starts the platform sign-in, which calls lCallback with its result; false when one is
+	/// already under way.
+	/// </summary>
 	public bool SignIn(AchievmentCallback lCallback)
 	{
-		return false;
+		if (m_LoggingIn)
+			return false;
+		StartCoroutine(SignInDelay(lCallback, 0f));
+		return true;
 	}
 	
 	/// <summary>
@@ -73,8 +80,13 @@ public class FFAchievementManager : SingletonMonoBehaviour<FFAchievementManager>
 		Social.localUser.Authenticate(OnAuthCB);
 	}
 
+	/// <summary>
+	/// Stops reporting, and stores the choice so the next launch does not sign in again.
+	/// </summary>
 	public void SignOut()
 	{
+		m_Loggedin = false;
+		SingletonMonoBehaviour<User>.Instance.SetSetting("GameCenter", false);
 	}
 
 	private void OnAuthCB(bool lResult)

@@ -135,10 +135,10 @@ public class FxMath
       i %= PI_2;
     }
 
-    int tablePosition = Mul(Mul(i, 10), (int)(5.7295779513 * One));
+    int tablePosition = Mul(i * 10, (int)(5.7295779513 * One)) >> SHIFT;
     if (i != 0 && i != PI_Half && i != PI && i != PI_OneDotHalf && i != PI_2)
     {
-      fromTable = Mul(Mul(i, 100), ((int)(5.7295779513 * One))) - Mul(tablePosition, 10);
+      fromTable = (Mul(i * 100, ((int)(5.7295779513 * One))) >> SHIFT) - tablePosition * 10;
     }
 
     if (tablePosition <= 90)
@@ -147,7 +147,7 @@ public class FxMath
     }
     else if (tablePosition <= 180)
     {
-      return sin_lookup(180 - tablePosition, fromTable);
+      return sin_lookup(180 - tablePosition, -fromTable);
     }
 
     else if (tablePosition <= 270)
@@ -155,13 +155,13 @@ public class FxMath
       return -sin_lookup(tablePosition - 180, fromTable);
     }
     else
-      return -sin_lookup(360 - tablePosition, fromTable);
+      return -sin_lookup(360 - tablePosition, -fromTable);
   }
 
-  // (i= 0 - 90)
+  // (i= 0 - 90; j = tenths of a degree past i, before i when negative)
   private static int sin_lookup(int i, int j)
   {
-    if (j > 0 && j < 10 && i < 90)
+    if (j != 0 && j < 10 && i < 90)
     {
       return (SIN_TABLE[i] + Mul(Div(SIN_TABLE[i + 1] - SIN_TABLE[i], 10), j));
     }

@@ -272,8 +272,7 @@ public class LeaderboardHelper
 
 		lGetLeaderboardRequest.fuzznetRequestCompleteCallback = delegate (FuzzNetRequest lReq)
 		{
-			// On error the callback gets null here, and then runs again below with the cast
-			// response. It can fire twice.
+			// On error the callback gets null once, here.
 			if (lReq.fuzznetError != null)
 			{
 				MoonBug.LogWarning("[Leaderboards]Error getting friend leaderboards: " + lReq.fuzznetError.message);
@@ -282,6 +281,7 @@ public class LeaderboardHelper
 				{
 					lCallback(null);
 				}
+				return;
 			}
 
 			if (lCallback != null)
@@ -331,6 +331,7 @@ public class LeaderboardHelper
 				{
 					lCallback(null);
 				}
+				return;
 			}
 
 			if (lCallback != null)
@@ -386,6 +387,7 @@ public class LeaderboardHelper
 				{
 					lCallback(null);
 				}
+				return;
 			}
 			
 			if (lCallback != null)
@@ -503,7 +505,7 @@ public class LeaderboardHelper
 	}
 
 	/// <summary>
-	/// Despite the name, this sorts RankIndex in ascending order, in place.
+	/// Sorts by RankIndex in descending order, in place.
 	/// </summary>
 	public static LeaderboardRank[] DescendingBubbleSortByRankID(LeaderboardRank[] data)
 	{
@@ -515,7 +517,7 @@ public class LeaderboardHelper
 
 			for (int i = 0; i < data.Length - 1; ++i)
 			{
-				if (data[i].RankIndex > data[i + 1].RankIndex)
+				if (data[i].RankIndex < data[i + 1].RankIndex)
 				{
 					rerun = true;
 

@@ -319,9 +319,8 @@ public class MiderelAdverts : SingletonMonoBehaviour<MiderelAdverts>
 		// year later does not.
 		if (lLastDayRecorded != DateTime.Now.DayOfYear)
 		{
-			// The stored DailyVideoCounter is not reset here, only the returned value, while
-			// LastVideoDay is updated.
 			lViewedCount = 0;
+			User.Instance.SetSetting("DailyVideoCounter", 0);
 
 			User.Instance.SetSetting("LastVideoDay", DateTime.Now.DayOfYear);
 		}

@@ -69,9 +69,7 @@ public class MissionManager : SingletonMonoBehaviour<MissionManager>
 	public int PointsForCurrentLevel
 	{
 		get {
-			// Reads the backing field, not CurrentLevel. Before the property has loaded it, the
-			// curve is evaluated at -1.
-			return (int)m_ScoreThresholdCurve.Evaluate ((float)m_CurrentLevel);
+			return (int)m_ScoreThresholdCurve.Evaluate ((float)CurrentLevel);
 		}
 	}
 
@@ -314,8 +312,16 @@ public class MissionManager : SingletonMonoBehaviour<MissionManager>
 
 	#region Toast
 
+	/// <summary>
+	/// Shows a progress toast for each of today's daily missions that is not complete yet.
+	/// </summary>
 	public void ToastCurrentProgress()
 	{
+		for (int i = 0; i < m_DailyMission.Count; i++)
+		{
+			if (!m_DailyMission [i].IsComplete ())
+				m_DailyMission [i].PushToast ();
+		}
 	}
 
 

@@ -12,6 +12,7 @@ public class NaughtyListHelper : SingletonMonoBehaviour<NaughtyListHelper>
         base.Awake();
 
         m_NaughtyList = new List<string>();
+        StartCoroutine(_LoadNaughtyList());
     }
 
     private IEnumerator _LoadNaughtyList()

@@ -321,7 +321,7 @@ public class PerformanceDetector : SingletonMonoBehaviour<PerformanceDetector>
 		//Kill the child
 		for(int i=0; i < transform.childCount; i++)
 		{
-			Transform child = transform.GetChild(0);
+			Transform child = transform.GetChild(i);
 			
 			if(child != null)
 			GameObject.Destroy(child.gameObject);

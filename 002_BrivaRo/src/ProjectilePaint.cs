@@ -53,6 +53,7 @@ public class ProjectilePaint : ProjectileBase
                 }
             }
         }
+        base.Hit(lCollision);
     }
 
     Color RandomColor()

@@ -34,6 +34,7 @@ public class ToastManager : SingletonMonoBehaviour<ToastManager>
 	
 	public void QueueToast(ToastMessageData pData)
 	{
+		m_messageQueue.Add(pData);
 	}
 	
 	public void Update()
@@ -74,9 +75,22 @@ public class ToastManager : SingletonMonoBehaviour<ToastManager>
 		}
 	}
 
+	/// <summary>
+	/// Slides the toast panel in with the data; ToastAnimFinished ends it once it has slid out.
+	/// </summary>
 	private void ShowToast(ToastMessageData data)
 	{
-	
+		m_activeData = data;
+		m_activeCallback = data.onComplete;
+		m_activeType = GameController.Instance.state == GameController.State.LevelGameplay ? eToastType.Game : eToastType.Frontend;
+
+		ToastInstance lToast = GetActiveToast();
+		lToast.m_Root.SetActive(true);
+		lToast.m_Toast.Set(data);
+		lToast.m_Toast.Show();
+		// From the start: after the last slide-out, ResetToBeginning would start at the end.
+		lToast.m_Tween.tweenFactor = 0f;
+		lToast.m_Tween.PlayForward();
 	}
 		
 		// Get the current active message.

@@ -36,8 +36,20 @@ public class ToastMessageData
 	
 	public static ToastMessageData CreateMessage(string pMessage, string pRewardSprite = null, string pRewardTexturePath = null, AudioPoolClip pSoundClip = null, Action pOnComplete = null, int pTotal = 0, int pAmount = 0)
 	{
-		Debug.LogError("Toast manager is still being called!");
-		return null;
+		// A given clip replaces the default in-sound; without one the default stays.
+		ToastMessageData lData = new ToastMessageData{
+			layout = LayoutType.Auto,
+			message = pMessage,
+			rewardSprite = pRewardSprite,
+			rewardTexturePath = pRewardTexturePath,
+			onComplete = pOnComplete,
+			total = pTotal,
+			amount = pAmount
+		};
+		if (pSoundClip != null) {
+			lData.rewardSoundIn = pSoundClip;
+		}
+		return lData;
 	}
 	
 	public static ToastMessageData CreateDailyWord(string pCodeWord, string pRawWord, Action pOnComplete = null, AudioPoolClip pSound = null)

@@ -46,9 +46,8 @@ public class TriggerEvent : MonoBehaviour
 		// With no-reset set, a trigger that has fired stays spent.
 		if (!m_NoReset)
 		{
-			// The call counter is not cleared, so after a reset the next matching call fires at
-			// once.
 			m_Triggered = false;
+			m_TriggerCounter = 0;
 			int i = 0;
 			TriggerReceiver[] receivers = m_Receivers;
 			for (int length = receivers.Length; i < length; i++)

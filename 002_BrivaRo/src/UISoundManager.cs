@@ -41,19 +41,19 @@ public class UISoundManager : SingletonMonoBehaviour<UISoundManager>
     }
 
     /// <summary>
-    /// Returns null for an empty or unset list without logging; only a non-empty list with no exact
-    /// name match logs an error.
+    /// Looks in the styles set in the scene (m_SoundSettingsList). Returns null for an empty or unset
+    /// list without logging; only a non-empty list with no exact name match logs an error.
     /// </summary>
     public AudioPoolRandomClip GetSound( string lName )
     {
 
-        if( m_SoundList != null && m_SoundList.Length > 0 )
+        if( m_SoundSettingsList != null && m_SoundSettingsList.Count > 0 )
         {
-            for (int S = 0; S < m_SoundList.Length; S++)
+            for (int S = 0; S < m_SoundSettingsList.Count; S++)
             {
-                if (m_SoundList[S].m_SoundName == lName )
+                if (m_SoundSettingsList[S].m_SoundName == lName )
                 {
-                    return m_SoundList[S].m_Audio;
+                    return m_SoundSettingsList[S].m_Audio;
                 }
             }
             Debug.LogError("Cant Find Sound:" + lName);

@@ -29,10 +29,10 @@ namespace Facebook.Unity
     /// <summary>The signed-in user's token; there is none, since nobody signs in.</summary>
     public class AccessToken
     {
-        public static AccessToken CurrentAccessToken { get; private set; }
+        public static AccessToken CurrentAccessToken { get; internal set; }
 
-        public string TokenString { get; private set; }
-        public string UserId { get; private set; }
+        public string TokenString { get; internal set; }
+        public string UserId { get; internal set; }
     }
 
     public static class FB
@@ -62,14 +62,19 @@ namespace Facebook.Unity
         {
         }
 
-        /// <summary>The login dialog cannot be shown, so the login answers as cancelled on a later frame.</summary>
+        /// <summary>
+        /// The login dialog cannot be shown, so the login answers as cancelled on a later frame, unless a test set
+        /// the account it signs in with (FacebookStandIn.SetLoginAnswer).
+        /// </summary>
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
+            Later(delegate { AccessToken.CurrentAccessToken = FacebookStandIn.s_LoginAnswer; });
             Answer(callback, new Result());
         }
 
         public static void LogOut()
         {
+            AccessToken.CurrentAccessToken = null;
         }
 
         /// <summary>Answers on a later frame that the app was not opened from a link.</summary>

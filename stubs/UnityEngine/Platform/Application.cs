@@ -57,11 +57,8 @@ namespace UnityEngine
             get { return SystemLanguage.English; }
         }
 
-        /// <summary>No network here.</summary>
-        public static NetworkReachability internetReachability
-        {
-            get { return NetworkReachability.NotReachable; }
-        }
+        /// <summary>No network here, so NotReachable; the setter is stand-in only (for tests).</summary>
+        public static NetworkReachability internetReachability { get; set; }
 
         public static string productName
         {
@@ -74,9 +71,10 @@ namespace UnityEngine
             get { return s_Root + "/Data"; }
         }
 
+        /// <summary>The folder 002_BrivaRo/StreamingAssets that ships beside Resources (the first Resources root's sibling).</summary>
         public static string streamingAssetsPath
         {
-            get { return s_Root + "/Data/StreamingAssets"; }
+            get { return Resources.Roots.Count > 0 ? Path.Combine(Path.GetDirectoryName(Resources.Roots[0]), "StreamingAssets").Replace('\\', '/') : s_Root + "/Data/StreamingAssets"; }
         }
 
         /// <summary>Unity's default, -1: the platform's own rate.</summary>

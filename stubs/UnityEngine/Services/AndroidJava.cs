@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Android Java bridge (engine not shipped): there is no Android device here, so each call logs a line and answers its type's default.
+// Stand-in for the Unity engine's Android Java bridge (engine not shipped): there is no Android device here, so each call logs a line and answers its type's default (a plugin that replies by message replies as on a device it cannot classify).
 namespace UnityEngine
 {
     /// <summary>
@@ -23,6 +23,20 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args)
         {
             NoDevice("CallStatic", methodName);
+            Reply(methodName);
+        }
+
+        // The game's Java plugins that answer through UnitySendMessage on a later frame: what they send on a device
+        // where they can tell nothing (delivered to every script that has the method).
+        private void Reply(string methodName)
+        {
+            if (m_ClassName == "com.facebook.device.yearclass.YearClass" && methodName == "calculateYearClass")
+            {
+                // The year-class library answers CLASS_UNKNOWN (-1) for a device it cannot classify.
+                AsyncOperation lLater = new AsyncOperation();
+                lLater.completed += lDone => EngineLoop.SendApplicationMessage("yearClassCalculated", "-1");
+                EngineLoop.CompleteLater(lLater);
+            }
         }
 
         public T CallStatic<T>(string methodName, params object[] args)

@@ -176,7 +176,8 @@ namespace BrivaRo.Adverts
 
         /// <summary>
         /// Does nothing without an OnPluginCreated subscriber. Names are matched
-        /// case-insensitively, so "Foo" and "foo" count as the same provider.
+        /// case-insensitively, so "Foo" and "foo" count as the same provider. After a crash in an
+        /// earlier check, only providers on the crash whitelist are generated.
         /// </summary>
         private void _InitProvider(string lProvider, string[] lTags)
         {
@@ -200,7 +201,18 @@ namespace BrivaRo.Adverts
                     return;
                 }
             }
+            if (WebViewCrashDetector.Instance != null && !WebViewCrashDetector.Instance.isWhitelisted(lProvider))
+            {
+                DebugLog("FNAP - Not initialising " + lProvider + " as it is not on the crash whitelist");
+                return;
+            }
             DebugLog("FNAP - Generating game object for provider: " + lProvider);
+            GameObject lObject = new GameObject(lProvider);
+            lObject.transform.SetParent(transform, false);
+            AdNetworkProvider lPlugin = lObject.AddComponent<AdNetworkProvider>();
+            lPlugin.SetName(lProvider);
+            m_Providers.Add(lPlugin);
+            OnPluginCreated(lPlugin, lTags);
         }
 
         public void GetOrLoadPriorityList()
@@ -374,6 +386,13 @@ namespace BrivaRo.Adverts
                 // tags from every sector it appears in.
                 Dictionary<string, List<string>> sectorTags = ConstructTagDictionary(validSectors);
 
+                // Provider start-up is where a web view crash happens, so the check is armed first.
+                if (WebViewCrashDetector.Instance != null)
+                {
+                    WebViewCrashDetector.Instance.beginCheck();
+                    WebViewCrashDetector.Instance.setCheckFlag();
+                }
+
                 //now finally actually construct us some sectors!
                 for (int i = 0; i < validSectors.Count; i++)
                 {
@@ -458,6 +477,15 @@ namespace BrivaRo.Adverts
             // Splitting an empty string gives one empty element, so listeners always get an array
             // of at least one entry.
             string[] split = lServerFlagString.Split(',');
+            for (int i = 0; i < split.Length; i++)
+            {
+                if (WebViewCrashDetector.Instance == null)
+                    break;
+                if (split[i].StartsWith(CRASH_TEST_WHITE_LIST_TAG))
+                    WebViewCrashDetector.Instance.setWhitelist(split[i]);
+                else if (split[i].StartsWith(CRASH_TEST_PREFIX))
+                    WebViewCrashDetector.Instance.setServerTriggerIndex(int.Parse(split[i].Substring(CRASH_TEST_PREFIX.Length)));
+            }
 
             //pass to extensions for further processing
             if(OnProcessServerFlags != null)
@@ -733,7 +761,7 @@ namespace BrivaRo.Adverts
                 for (i = 0; i < deviceBlacklist.Length; i++)
                 {
                     DebugLog("Comparing device model (" + m_DeviceModel + ") against blacklist(" + deviceBlacklist[i] + ")");
-                    if (m_DeviceModel.Equals(deviceBlacklist[i], StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(m_DeviceModel, deviceBlacklist[i], StringComparison.OrdinalIgnoreCase))
                     {
                         DebugLog("Sector '" + lSector.Name + "' invalid, device model is on the sectors blacklist.");
                         return false;

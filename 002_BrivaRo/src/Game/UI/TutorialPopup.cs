@@ -54,6 +54,11 @@ namespace Game.UI
 
         public void ButtonEvent_Dismiss()
         {
+            UIManager.Instance.Pop();
+            if (m_ButtonCallback != null)
+            {
+                m_ButtonCallback();
+            }
         }
 
         /// <summary>

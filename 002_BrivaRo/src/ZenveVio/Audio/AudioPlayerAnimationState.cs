@@ -90,7 +90,7 @@ namespace ZenveVio.Audio
                 return;
             }
 
-            if( lAudioSource.clip != m_AudioClip )
+            if( lAudioSource.clip != m_AudioClip.clip.audioClip )
             {
                 Debug.LogError( "AudioPlayerAnimationState: Audio source has unexpected audio clip" );
                 return;

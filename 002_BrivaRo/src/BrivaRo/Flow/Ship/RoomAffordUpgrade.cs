@@ -33,11 +33,10 @@ namespace BrivaRo.Flow.Ship {
 
 		private void ReadyToUpgrade(Bolt.Flow flow) {
 			ShipRoomBase lRoom = Room.GetValue<ShipRoomBase>();
-			// A missing room logs an error but still goes to True, so a graph cannot tell that
-			// from an affordable upgrade.
+			// A missing room logs an error and goes to False: no room, no upgrade to afford.
 			if (lRoom == null) {
 				UnityEngine.Debug.LogError("[RoomAffordUpgrade] Room value has not been set so unable to check costs.");
-				flow.Invoke(True);
+				flow.Invoke(False);
 				return;
 			}
 

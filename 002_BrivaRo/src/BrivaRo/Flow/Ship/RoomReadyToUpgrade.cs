@@ -33,10 +33,10 @@ namespace BrivaRo.Flow.Ship {
 
 		private void ReadyToUpgrade(Bolt.Flow flow) {
 			ShipRoomBase lRoom = Room.GetValue<ShipRoomBase>();
-			// A missing room logs an error but still goes to True, matching RoomAffordUpgrade.
+			// A missing room logs an error and goes to False, matching RoomAffordUpgrade.
 			if(lRoom == null) {
 				Debug.LogError("[RoomReadyToUpgrade] Room value has not been set so unable to check costs.");
-				flow.Invoke(True);
+				flow.Invoke(False);
 				return;
 			}
 

@@ -1,0 +1,132 @@
+// The prefabs the code instantiates, from Resources or from serialized fields: no prefab files ship, so the host makes
+// each as a bare template object with the components the code reads, kept under an inactive root that outlives the
+// scenes (so templates never wake); the code's Instantiate clones them awake.
+using System.Collections.Generic;
+using LevelManagerNamespace;
+using UnityEngine;
+
+public static class Prefabs
+{
+    static Transform s_Root;
+    static readonly Dictionary<string, GameObject> s_Templates = new Dictionary<string, GameObject>();
+
+    /// <summary>The first (and only) character: its body and animation-manager prefabs, default outfit "Default".</summary>
+    public static CharacterManager.CharacterData Character;
+
+    /// <summary>Makes the templates the start needs (again after EngineLoop.Reset destroyed them).</summary>
+    public static void Make()
+    {
+        GameObject lRoot = new GameObject("Prefabs");
+        lRoot.SetActive(false);
+        Object.DontDestroyOnLoad(lRoot);
+        s_Root = lRoot.transform;
+        s_Templates.Clear();
+
+        GameObject lBody = Template("Doodler");
+        Build.Add<Animation>(lBody);
+        Build.Add<CharacterHandlerMiderel>(lBody);
+        Build.Object("Nose0", Build.Object("Bones", Build.Object("SquashStretch", lBody.transform).transform).transform);
+        GameObject lAnimation = Template("AnimationManager");
+        Build.Add<AnimationManager>(lAnimation);
+        Character = JsonUtility.FromJson<CharacterManager.CharacterData>("{\"m_Name\":\"Doodler\",\"m_DefaultOutfit\":\"Default\"}");
+        Character.m_CharacterBase = lBody;
+        Character.m_AnimationManager = lAnimation;
+        Character.m_CharacterWindowPosition = Build.Object("CharacterWindowPosition", lBody.transform).transform;
+
+        // The outfit bundle "Default" holds the asset "outfit" (AssetBundleManager looks in Resources).
+        Resources.AddPrefab("Default/outfit", Template("outfit"));
+    }
+
+    /// <summary>A bare template object under the inactive root.</summary>
+    public static GameObject Template(string lName)
+    {
+        return Build.Object(lName, s_Root);
+    }
+
+    /// <summary>The template made once under this name by lMake.</summary>
+    public static GameObject Template(string lName, System.Action<GameObject> lMake)
+    {
+        GameObject lTemplate;
+        if (!s_Templates.TryGetValue(lName, out lTemplate) || lTemplate == null)
+        {
+            lTemplate = Template(lName);
+            lMake(lTemplate);
+            Build.Finish();
+            s_Templates[lName] = lTemplate;
+        }
+        return lTemplate;
+    }
+
+    /// <summary>
+    /// A planet prefab for each planet of the level data, at its PlanetPrefab path: a sector (with its lock) per
+    /// sector and a tappable counter per level, on the "WorldMap" layer.
+    /// </summary>
+    public static void Planets()
+    {
+        foreach (SolarSystem lSystem in ZenveVio.Singleton<LevelManager>.Instance)
+        {
+            for (int i = 0; i < lSystem.Length; i++)
+            {
+                string lPath = (string)Build.Get(Build.Get(lSystem[i], "m_PlanetPrefab"), "m_AssetPath");
+                lPath = lPath.Substring(lPath.LastIndexOf("Resources/") + "Resources/".Length);
+                lPath = lPath.Substring(0, lPath.Length - ".prefab".Length);
+                if (Resources.Load<PlanetInstance>(lPath) != null)
+                {
+                    continue;
+                }
+                GameObject lPlanet = Template(lSystem[i].InspectorName);
+                Build.Add<PlanetInstance>(lPlanet);
+                for (int s = 0; s < lSystem[i].Length; s++)
+                {
+                    GameObject lAnchor = Build.Object("GeoAnchor" + s, lPlanet.transform);
+                    Build.Add<GeoAnchor>(lAnchor);
+                    SectorInstance lSector = Build.Child<SectorInstance>(lAnchor.transform, "Sector" + s);
+                    Build.Set(lSector, "m_LockPrefab", Template("SectorLock", lLock => Build.Add<SectorLockPrefab>(lLock)));
+                    for (int c = 0; c < lSystem[i][s].Length; c++)
+                    {
+                        GameObject lCounter = Build.Object("Counter" + c, lSector.transform);
+                        lCounter.layer = LayerMask.NameToLayer("WorldMap");
+                        lCounter.transform.localPosition = new Vector3(c - 0.5f * (lSystem[i][s].Length - 1), 0f, 0f);
+                        Build.Add<SphereCollider>(lCounter).radius = 0.4f;
+                        Build.Add<CounterInstance>(lCounter);
+                    }
+                }
+                Resources.AddPrefab(lPath, lPlanet);
+            }
+        }
+        Build.Finish();
+    }
+
+    /// <summary>The planet menu's counter token and one number prefab per level index of the largest planet.</summary>
+    public static GameObject Counter()
+    {
+        return Template("Counter", lCounter =>
+        {
+            CounterPrefab lPrefab = Build.Add<CounterPrefab>(lCounter);
+            Build.Set(lPrefab, "m_CounterStars", new[] { Build.Child<MeshFilter>(lPrefab, "Star0"), Build.Child<MeshFilter>(lPrefab, "Star1"), Build.Child<MeshFilter>(lPrefab, "Star2") });
+        });
+    }
+
+    public static GameObject[] Numbers()
+    {
+        int lMost = 0;
+        foreach (SolarSystem lSystem in ZenveVio.Singleton<LevelManager>.Instance)
+        {
+            foreach (Planet lPlanet in lSystem)
+            {
+                int lLevels = 0;
+                foreach (Sector lSector in lPlanet)
+                {
+                    lLevels += lSector.Length;
+                }
+                lMost = Mathf.Max(lMost, lLevels);
+            }
+        }
+        List<GameObject> lNumbers = new List<GameObject>();
+        for (int i = 0; i < lMost; i++)
+        {
+            lNumbers.Add(Template("Number" + (i + 1), lNumber => { }));
+        }
+        return lNumbers.ToArray();
+    }
+}

@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using BrivaRo.DesignPatterns.ServiceLocators;
+using BrivaRo.MiniJSON;
+using BrivaRo.PickupManager;
+using UnityEngine;
+using Xunit;
+
+public class MissionTests
+{
+    readonly GameController m_Game;
+
+    public MissionTests()
+    {
+        EngineLoop.Reset();
+        EvneDor.FuzzNetStandIn.Reset();
+        new GameObject("User").AddComponent<User>();
+        new GameObject("ServiceLocator").AddComponent<ServiceLocator>();
+        m_Game = new GameObject("GameController").AddComponent<GameController>();
+    }
+
+    static Mission NewMission(string lName, Mission.EObjectiveType lType, Mission.EMissionType lMissionType, params int[] lTargets)
+    {
+        return new Mission { m_Name = lName, m_ObjectiveType = lType, m_MissionType = lMissionType, m_ScalingTarget = lTargets };
+    }
+
+    static MissionManager NewManager(List<Mission> lDaily, List<Mission> lBeans)
+    {
+        MissionManager lManager = new GameObject("MissionManager").AddComponent<MissionManager>();
+        lManager.Set("m_DailyMission", lDaily).Set("m_DoodlbeanMission", lBeans);
+        return lManager;
+    }
+
+    [Fact]
+    public void Pickups_CompleteADailyMission_WhichIsSavedAndLoadedBack()
+    {
+        Mission lCoins = NewMission("Coins", Mission.EObjectiveType.k_collectSpeficicPickup, Mission.EMissionType.Daily, 3);
+        lCoins.m_Param2 = "Coin";
+        Mission lChallenge = NewMission("Challenge", Mission.EObjectiveType.k_completeDailyChallenge, Mission.EMissionType.Long, 1);
+        MissionManager lManager = NewManager(new List<Mission> { lCoins }, new List<Mission> { lChallenge });
+        EngineLoop.Step();
+
+        PickupCoin lCoin = ScriptableObject.CreateInstance<PickupCoin>();
+        lCoin.name = "Coin";
+        FFPickupModel lModel = new GameObject("Coin").AddComponent<FFPickupModel>().Set("m_ModelType", lCoin);
+        for (int i = 0; i < 3; i++)
+        {
+            lModel.OnPickup();
+        }
+        // The finished daily mission counts toward the daily-challenge mission.
+        Assert.Equal(0, lCoins.GetRemain());
+        Assert.Equal(0, lChallenge.GetRemain());
+
+        // The next start loads the saved progress into the scene's missions.
+        UnityEngine.Object.Destroy(lManager.gameObject);
+        EngineLoop.Step();
+        Mission lLoaded = NewMission("Coins", Mission.EObjectiveType.k_collectSpeficicPickup, Mission.EMissionType.Daily, 3);
+        NewManager(new List<Mission> { lLoaded }, new List<Mission>());
+        EngineLoop.Step(2);
+        Assert.Equal(3f, lLoaded.CurrentCounter);
+        Assert.True(lLoaded.Collect());
+    }
+
+    [Fact]
+    public void DailyMissions_SavedOnAnEarlierUtcDay_AreResetOnTheFirstFrame()
+    {
+        long lToday = DateTime.UtcNow.Ticks / TimeSpan.TicksPerDay;
+        const string lEntry = "{{\"m_Name\":\"{0}\",\"m_Counter\":2.0,\"m_Complete\":{1},\"m_Collected\":false,\"m_MissionType\":\"Daily\",\"m_Day\":{2}}}";
+        User.Instance.SetSetting("Daily_Missions", Json.Serialize(new List<object> { string.Format(lEntry, "Old", "true", lToday - 1), string.Format(lEntry, "Today", "false", lToday) }));
+        Mission lOld = NewMission("Old", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Daily, 2);
+        Mission lCurrent = NewMission("Today", Mission.EObjectiveType.k_shootEnemies, Mission.EMissionType.Daily, 5);
+        NewManager(new List<Mission> { lOld, lCurrent }, new List<Mission>());
+
+        EngineLoop.Step(3);
+
+        Assert.Equal(0f, lOld.CurrentCounter);
+        Assert.Equal(2, lOld.GetRemain());
+        Assert.Equal(2f, lCurrent.CurrentCounter);
+    }
+
+    [Fact]
+    public void MissionLevel_PicksTheTargetBandAndPoints_AndIsReadAgainAfterACloudDownload()
+    {
+        User.Instance.SetSettingCloud("MissionLevel", 7);
+        Mission lJumps = NewMission("Jumps", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Short, 2, 4);
+        MissionManager lManager = NewManager(new List<Mission>(), new List<Mission> { lJumps });
+        lManager.Set("m_ScoreThresholdCurve", AnimationCurve.Linear(0f, 0f, 20f, 200f));
+        EngineLoop.Step();
+
+        for (int i = 0; i < 3; i++)
+        {
+            lManager.IncrementMissionScore(Mission.EObjectiveType.k_jumpCount, 1);
+        }
+        // Levels 6 to 10 use the second target.
+        Assert.Equal(1, lJumps.GetRemain());
+
+        User.Instance.SetSettingCloud("MissionLevel", 12);
+        User.Instance.ApplyDownloadedData();
+        Assert.Equal(120, lManager.PointsForCurrentLevel);
+        Assert.Equal(3f, lJumps.CurrentCounter);
+    }
+
+    [Fact]
+    public void SkipCostAndPayouts_FollowTheMissionType()
+    {
+        MissionManager lManager = NewManager(new List<Mission>(), new List<Mission>());
+        lManager.Set("m_SkipTypeCost", new[] { 0, 5, 10 });
+        Mission lRare = NewMission("Rare", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Rare, 1);
+        lRare.m_Bonus = Mission.EMissionBonus.Gems;
+        lRare.m_BonusCount = 4;
+        Mission lMedium = NewMission("Medium", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Medium, 1);
+        lMedium.m_Bonus = Mission.EMissionBonus.Coins;
+        lMedium.m_BonusCount = 7;
+        lManager.CurrentDoodlbeanMissions.AddRange(new[] { lRare, lMedium });
+        EngineLoop.Step();
+
+        Assert.Equal(10, lMedium.GetSkipCost);
+        Assert.Equal(1, lRare.GetSkipCost);
+
+        lManager.AwardBonus(lMedium);
+        lManager.AwardBonus(lRare);
+        Assert.False(lMedium.Collect());
+        lManager.IncrementMissionScore(Mission.EObjectiveType.k_jumpCount, 1);
+        Assert.True(lMedium.Collect());
+        Assert.False(lMedium.Collect());
+
+        int lCoins, lGems;
+        User.Instance.GetSetting("Currency_Coins", out lCoins);
+        User.Instance.GetSetting("Currency_Gems", out lGems);
+        Assert.Equal(7, lCoins);
+        Assert.Equal(4, lGems);
+    }
+
+    [Fact]
+    public void MissionCard_ShowsProgress_ThenCollectsOnce()
+    {
+        Mission lJumps = NewMission("Jumps", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Daily, 4);
+        lJumps.m_Bonus = Mission.EMissionBonus.Coins;
+        lJumps.m_BonusCount = 5;
+        MissionManager lManager = NewManager(new List<Mission> { lJumps }, new List<Mission>());
+        EngineLoop.Step();
+        lManager.IncrementMissionScore(Mission.EObjectiveType.k_jumpCount, 1);
+
+        MissionCard lCard = new GameObject("MissionCard").AddComponent<MissionCard>();
+        GameObject lNormal = new GameObject("Normal"), lComplete = new GameObject("Complete"), lCollect = new GameObject("Collect"), lParticles = new GameObject("Particles");
+        UILabel lGoal = lCard.gameObject.Child<UILabel>("Goal"), lProgress = lCard.gameObject.Child<UILabel>("Progress");
+        lCard.Set("m_NormalCard", lNormal).Set("m_CompleteCard", lComplete).Set("m_CollectButton", lCollect).Set("m_Particles", lParticles).Set("m_GoalLabel", lGoal).Set("m_ProgressLabel", lProgress);
+        lCard.Init(lJumps, null);
+
+        Assert.Equal("1/4", lProgress.text);
+        Assert.Equal(lJumps.GetMissionText(), lGoal.text);
+        Assert.True(lNormal.activeSelf);
+        Assert.False(lComplete.activeSelf);
+
+        lManager.IncrementMissionScore(Mission.EObjectiveType.k_jumpCount, 3);
+        lCard.RefreshCard();
+        Assert.True(lComplete.activeSelf && lCollect.activeSelf);
+
+        lCard.Button_Collect();
+        lCard.Button_Collect();
+        int lCoins;
+        User.Instance.GetSetting("Currency_Coins", out lCoins);
+        Assert.Equal(5, lCoins);
+        Assert.False(lCollect.activeSelf);
+        Assert.True(lParticles.activeSelf);
+    }
+
+    [Fact]
+    public void TutorialEnd_ToastsEachUnfinishedDailyMission_OneAtATime()
+    {
+        GameObject lRoot = new GameObject("UI Root");
+        UIPanel lPanel = lRoot.Child<UIPanel>("ToastMessage");
+        Toaster lToaster = BuildToaster(lPanel.gameObject);
+        lRoot.Child<UI>("UI").Set("m_AtlasList", new UIAtlas[0]);
+        new GameObject("ToastManager").AddComponent<ToastManager>();
+
+        Mission lJumps = NewMission("Jumps", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Daily, 3);
+        Mission lEnemies = NewMission("Enemies", Mission.EObjectiveType.k_shootEnemies, Mission.EMissionType.Daily, 2);
+        Mission lDone = NewMission("Done", Mission.EObjectiveType.k_boostStart, Mission.EMissionType.Daily, 1);
+        MissionManager lManager = NewManager(new List<Mission> { lJumps, lDone, lEnemies }, new List<Mission>());
+        EngineLoop.Step();
+        lManager.IncrementMissionScore(Mission.EObjectiveType.k_jumpCount, 1);
+        lManager.IncrementMissionScore(Mission.EObjectiveType.k_boostStart, 1);
+        m_Game.Result();
+
+        lManager.ToastCurrentProgress();
+        // Toasts wait until the state is a second old.
+        EngineLoop.Step(50);
+        Assert.False(lPanel.gameObject.activeSelf);
+        EngineLoop.Step(20);
+        Assert.True(lPanel.gameObject.activeSelf);
+        Assert.Equal(lJumps.GetMissionText(), lToaster.p_progressMessage.text);
+        Assert.Equal("1/3", lToaster.p_progressText.text);
+
+        // Shown for two seconds, then it slides out and the next one comes in.
+        EngineLoop.Step(150);
+        Assert.Equal("1/3", lToaster.p_progressText.text);
+        EngineLoop.Step(40);
+        Assert.Equal("0/2", lToaster.p_progressText.text);
+        EngineLoop.Step(200);
+        Assert.False(lPanel.gameObject.activeSelf);
+    }
+
+    static Toaster BuildToaster(GameObject lPanel)
+    {
+        Toaster lToaster = lPanel.Child<Toaster>("Toast");
+        GameObject lSlide = lToaster.gameObject.Child<TweenPosition>("Slide").gameObject;
+        lToaster.p_messageObject = new GameObject("Message");
+        lToaster.p_progressObject = new GameObject("Progress");
+        lToaster.p_dailyObject = new GameObject("Daily");
+        lToaster.p_messageIcon = lSlide.Child<UISprite>("MessageIcon");
+        lToaster.p_messageTexture = lSlide.Child<UITexture>("MessageTexture");
+        lToaster.p_progressMessage = lSlide.Child<UILabel>("ProgressMessage");
+        lToaster.p_progressIcon = lSlide.Child<UISprite>("ProgressIcon");
+        lToaster.p_progressText = lSlide.Child<UILabel>("ProgressText");
+        lToaster.p_progressBar = lSlide.Child<ClippedProgressBar>("ProgressBar");
+        return lToaster;
+    }
+}
