@@ -28,7 +28,7 @@ public static class Prefabs
         Build.Object("Nose0", Build.Object("Bones", Build.Object("SquashStretch", lBody.transform).transform).transform);
         GameObject lAnimation = Template("AnimationManager");
         Build.Add<AnimationManager>(lAnimation);
-        Character = JsonUtility.FromJson<CharacterManager.CharacterData>("{\"m_Name\":\"Doodler\",\"m_DefaultOutfit\":\"Default\"}");
+        Character = JsonUtility.FromJson<CharacterManager.CharacterData>("{\"m_Name\":\"Doodler\",\"m_LocalisedName\":\"DoodlerBasic\",\"m_DefaultOutfit\":\"Default\"}");
         Character.m_CharacterBase = lBody;
         Character.m_AnimationManager = lAnimation;
         Character.m_CharacterWindowPosition = Build.Object("CharacterWindowPosition", lBody.transform).transform;
@@ -59,7 +59,7 @@ public static class Prefabs
 
     /// <summary>
     /// A planet prefab for each planet of the level data, at its PlanetPrefab path: a sector (with its lock) per
-    /// sector and a tappable counter per level, on the "WorldMap" layer.
+    /// sector and a tappable counter per level (named after it), on the "WorldMap" layer.
     /// </summary>
     public static void Planets()
     {
@@ -78,13 +78,17 @@ public static class Prefabs
                 Build.Add<PlanetInstance>(lPlanet);
                 for (int s = 0; s < lSystem[i].Length; s++)
                 {
+                    // Sector s faces a quarter turn further round the planet; its up axis points out of the surface.
                     GameObject lAnchor = Build.Object("GeoAnchor" + s, lPlanet.transform);
+                    lAnchor.transform.localRotation = Quaternion.Euler(0f, s * 90f, 0f);
                     Build.Add<GeoAnchor>(lAnchor);
                     SectorInstance lSector = Build.Child<SectorInstance>(lAnchor.transform, "Sector" + s);
+                    lSector.transform.localPosition = new Vector3(0f, 0f, -0.5f);
+                    lSector.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
                     Build.Set(lSector, "m_LockPrefab", Template("SectorLock", lLock => Build.Add<SectorLockPrefab>(lLock)));
                     for (int c = 0; c < lSystem[i][s].Length; c++)
                     {
-                        GameObject lCounter = Build.Object("Counter" + c, lSector.transform);
+                        GameObject lCounter = Build.Object(lSystem[i][s][c].Meta.Name, lSector.transform);
                         lCounter.layer = LayerMask.NameToLayer("WorldMap");
                         lCounter.transform.localPosition = new Vector3(c - 0.5f * (lSystem[i][s].Length - 1), 0f, 0f);
                         Build.Add<SphereCollider>(lCounter).radius = 0.4f;

@@ -152,7 +152,13 @@ public static class Scenes
         Build.Add<ZoneParticlesController>(Build.Object("ZoneParticlesController"));
         Build.Add<ScreenFade>(Build.Object("ScreenFade"));
         Build.Add<ScreenEffects>(Build.Object("ScreenEffects"));
+        Build.Add<FollowManager>(Build.Object("FollowManager"));
 
+        Build.Finish();
+        foreach (ZenveVio.UI.UIPanel lPanel in lUIManager.GetComponentsInChildren<ZenveVio.UI.UIPanel>(true))
+        {
+            Widgets(lPanel);
+        }
         Build.Finish();
     }
 
@@ -272,11 +278,12 @@ public static class Scenes
     static void BuildPlanetNavigation()
     {
         Prefabs.Planets();
+        // Away from the ship, which shares the physics world: the map's taps ray-cast without a layer mask.
         GameObject lObject = Build.Object("PlanetMenuController");
+        lObject.transform.position = new Vector3(0f, 1000f, 0f);
         Build.Add<AudioSource>(lObject);
         PlanetMenuController lMenu = Build.Add<PlanetMenuController>(lObject);
         GameObject lCameraObject = Build.Object("PlanetMenuCamera");
-        lCameraObject.transform.position = new Vector3(0f, 0f, -10f);
         Build.Add<AudioSource>(lCameraObject);
         Build.Set(lMenu, "m_PlanetMenuCamera", Build.Add<Camera>(lCameraObject));
         Build.Set(lMenu, "m_DecorationPrefabs", new[] { Prefabs.Template("Decoration", lDecoration => { }) });
@@ -336,6 +343,33 @@ public static class Scenes
                 Button lButton = Build.Add<Button>(lButtonObject);
                 MethodInfo lCall = lMethod;
                 lButton.onClick.AddListener(() => lCall.Invoke(lPanel, null));
+            }
+        }
+    }
+
+    // A panel's button images (Image fields named ...Button) are buttons in the scene, its image objects (GameObject
+    // fields named ...Image...) images, and its widgets with their own script (a CostBar) are there too.
+    static void Widgets(Component lPanel)
+    {
+        for (Type lType = lPanel.GetType(); lType != typeof(MonoBehaviour); lType = lType.BaseType)
+        {
+            foreach (FieldInfo lField in lType.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+            {
+                Image lImage = lField.GetValue(lPanel) as Image;
+                GameObject lObject = lField.GetValue(lPanel) as GameObject;
+                if (lImage != null && lField.Name.EndsWith("Button"))
+                {
+                    Build.Add<Button>(lImage.gameObject);
+                }
+                else if (lObject != null && lField.Name.Contains("Image"))
+                {
+                    Build.Add<Image>(lObject);
+                }
+                else if (typeof(MonoBehaviour).IsAssignableFrom(lField.FieldType) && !lField.FieldType.IsAbstract && lField.GetValue(lPanel) as Object == null
+                    && lField.FieldType.Assembly == typeof(UI).Assembly && (lField.IsPublic || lField.IsDefined(typeof(SerializeField), false)))
+                {
+                    lField.SetValue(lPanel, Build.Add(Build.Object(lField.Name.Substring(2), lPanel), lField.FieldType));
+                }
             }
         }
     }

@@ -189,6 +189,9 @@ public class BossWave2 : MonoBehaviour
         int xE = Mathf.Min(m_Size, xEnd);
         int yS = Mathf.Max(0, yStart);
         int yE = Mathf.Min(m_Size, yEnd);
+        // The vertices are in local space, so the world point is taken there too.
+        Vector3 vLocal = transform.InverseTransformPoint(new Vector3(lPoint.x, 0, lPoint.y));
+        lPoint = new Vector2(vLocal.x, vLocal.z);
         for (int y = yS; y < yE; y++)
         {
             for (int x = xS; x < xE; x++)
@@ -251,6 +254,11 @@ public class BossWave2 : MonoBehaviour
         int xE = Mathf.Min(m_Size, xEnd);
         int yS = Mathf.Max(0, yStart);
         int yE = Mathf.Min(m_Size, yEnd);
+        // The vertices are in local space, so the world ends are taken there too.
+        vStart1 = transform.InverseTransformPoint(new Vector3(lStart.x, 0, lStart.y));
+        vEnd1 = transform.InverseTransformPoint(new Vector3(lEnd.x, 0, lEnd.y));
+        lStart = new Vector2(vStart1.x, vStart1.z);
+        lEnd = new Vector2(vEnd1.x, vEnd1.z);
         for (int y = yS; y < yE; y++)
         {
             for (int x = xS; x < xE; x++)
@@ -260,17 +268,17 @@ public class BossWave2 : MonoBehaviour
 
                 Vector2 n = lEnd - lStart;
                 Vector2 pa = v2Point - lStart;
-                Vector2 c = lStart + Mathf.Clamp01(Vector2.Dot(n, pa)) * n;
+                Vector2 c = lStart + Mathf.Clamp01(Vector2.Dot(n, pa) / n.sqrMagnitude) * n;
                 float mag = (c - v2Point).magnitude;
                 float str = 1.0f - Mathf.Clamp01(mag / lRadius);
                 if (lStrength > 0.0f)
                 {
-                    m_Velocity[y * m_Size + x] = str * str * lStrength;
+                    m_Velocity[y * m_Size + x] += str * str * lStrength;
                 }
                 else
                 {
                     // A negative strength is halved here: -10 gives -5 times str squared.
-                    m_Velocity[y * m_Size + x] = str * str * lStrength * -0.5f;
+                    m_Velocity[y * m_Size + x] += str * str * lStrength * -0.5f;
                 }
 
             }

@@ -416,6 +416,9 @@ public class GameController : SingletonMonoBehaviour<GameController>, Validation
                 UIManager.Instance.ClearStack();
 
                 m_LevelsStartedInCurrentSession++;
+                if (MessageScreens.MessageManager.Instance != null) {
+                    MessageScreens.MessageManager.Instance.OnNewRunStarted();
+                }
 
                 m_IntroUseTransporter = false;
                 m_OutroUseTransporter = false;
@@ -1663,6 +1666,13 @@ public class GameController : SingletonMonoBehaviour<GameController>, Validation
     public void StartShipHUD() {
         m_ShipHUD = UIManager.Instance.Push<Game.UI.ShipHUD>();
         UpdateShipHUD();
+        // The ship hub is the message space "MainMenu": each return to it is a visit, which may show a queued message.
+        MessageScreens.MessageManager lMessages = MessageScreens.MessageManager.Instance;
+        if (lMessages != null) {
+            lMessages.SetTutorialComplete(tutorialComplete);
+            lMessages.MarkSpaceAsVisited("MainMenu");
+            lMessages.TryShowMessage("MainMenu");
+        }
     }
 
     public void UpdateShipHUD() {

@@ -2,9 +2,9 @@ using ZenveVio;
 using UnityEngine;
 
 /// <summary>
-/// Lists selectable languages; choosing one stores its code under "GameLanguage" in PlayerPrefs.
+/// Lists selectable languages; choosing one stores its code under "GameLanguage" in PlayerPrefs and loads it.
 /// </summary>
-public class LanguagePopup : UISingletonScreen<UIScreen>{
+public class LanguagePopup : UISingletonScreen<LanguagePopup>{
 	
 	public UITable m_table;
 	public GameObject m_languageRowPrefab;
@@ -51,5 +51,7 @@ public class LanguagePopup : UISingletonScreen<UIScreen>{
 	void SwitchLanguage (string lang){
 		HideMenu();
 		PlayerPrefs.SetString("GameLanguage", lang);
+		// Loads the chosen table now, so the screens relabel when next shown.
+		Singleton<LocalisationManager>.Instance.LoadLocalisation(lang);
 	}
 }

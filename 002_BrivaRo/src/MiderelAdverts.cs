@@ -134,6 +134,12 @@ public class MiderelAdverts : SingletonMonoBehaviour<MiderelAdverts>
 	{
 		if(GameController.Instance != null)
 		{
+			// Once the message manager is up, the boot interstitial is queued for the first visit to the main menu.
+			if(m_NeedToCheckInterstitialFlag && MessageScreens.MessageManager.Instance != null)
+			{
+				m_NeedToCheckInterstitialFlag = false;
+				MainMenuInterstitialMessage.CreateMessage();
+			}
 		}
 	}
 

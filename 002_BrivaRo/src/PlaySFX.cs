@@ -94,7 +94,7 @@ public class PlaySFX : MonoBehaviour, ValidationUtility.IValidatable
         {
             _audioSource.volume = 0.0f;
         }
-        else
+        else if( distance >= 0 )
         {
             _audioSource.volume = Time.timeScale;
         }

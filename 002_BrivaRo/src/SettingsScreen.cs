@@ -250,9 +250,10 @@ public class SettingsScreen : UISingletonScreen<SettingsScreen> {
             {
                 m_VersionLabel.gameObject.SetActive(true);
                 m_VersionLabel.text = string.Format("v{0}.{1}", BuildConfig.GetData("AppVersion"), buildNumber);
-                // The suffix is always appended, so a label for AppVersion "1.2" and build "45"
-                // reads "v1.2.45.DEV".
-                m_VersionLabel.text += ".DEV";
+                // Builds on the dev server get a suffix: AppVersion "1.2" and build "45" read
+                // "v1.2.45.DEV".
+                if(BuildConfig.GetData(BuildConfig.USE_DEV_SERVER_KEY) == "True")
+                    m_VersionLabel.text += ".DEV";
             }
         }
 
@@ -464,7 +465,7 @@ public class SettingsScreen : UISingletonScreen<SettingsScreen> {
 #region language
     public void SettingsLanguageCallback(SettingInfo lSettingInfo)
     {
-        UISingletonScreen<UIScreen>.Instance.ShowMenu();
+        UISingletonScreen<LanguagePopup>.Instance.ShowMenu();
     }
 #endregion
 

@@ -24,8 +24,7 @@ public class UIStyleManager : SingletonMonoBehaviour<UIStyleManager>
     public List<UILabelStyleSettings> m_LabelStylesList;
 
     /// <summary>
-    /// Per-channel difference limit for CheckColour; the channels are 0..1 floats, so with this
-    /// range any value of 1 or more treats every colour as similar.
+    /// Per-channel difference limit for CheckColour, in 0..255 steps.
     /// </summary>
     [SerializeField, Range( 0, 255 )]
     private int m_Tolerance = 5;
@@ -158,12 +157,11 @@ public class UIStyleManager : SingletonMonoBehaviour<UIStyleManager>
     }
 
     /// <summary>
-    /// A strict less-than test on r, g and b; alpha is ignored. With tolerance 5, 0.2 and 0.9 still
-    /// count as similar.
+    /// A strict less-than test on r, g and b in 0..255 steps; alpha is ignored.
     /// </summary>
     public bool CheckColour(Color lColour, Color lOtherColour, int lTolerance)
     {
-        if ( Mathf.Abs( lColour.r - lOtherColour.r ) < lTolerance && Mathf.Abs( lColour.g - lOtherColour.g ) < lTolerance  && Mathf.Abs( lColour.b - lOtherColour.b ) < lTolerance  )
+        if ( Mathf.Abs( lColour.r - lOtherColour.r ) < lTolerance / 255f && Mathf.Abs( lColour.g - lOtherColour.g ) < lTolerance / 255f  && Mathf.Abs( lColour.b - lOtherColour.b ) < lTolerance / 255f  )
         {
            return true;
         }

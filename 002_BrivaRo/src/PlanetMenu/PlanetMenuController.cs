@@ -676,9 +676,9 @@ namespace PlanetMenu
 
             RaycastHit rch;
 
-            // The third argument of Physics.Raycast is maxDistance, so the layer index is used
-            // here as a ray length and no layer mask is applied.
-            if (Physics.Raycast(ray, out rch, LayerMask.NameToLayer("WorldMap")))
+            // Only colliders on the "WorldMap" layer count, so the ship's colliders behind the map
+            // do not catch the tap.
+            if (Physics.Raycast(ray, out rch, Mathf.Infinity, 1 << LayerMask.NameToLayer("WorldMap")))
             {
                 // DontRequireReceiver lets taps on colliders that have no PlanetMenuClick handler
                 // pass without an error.

@@ -224,8 +224,8 @@ public abstract class ShipRoomBase : MonoBehaviour {
     /// Check if the room meets requirements to be upgraded.
     /// </summary>
     public bool ReadyToUpgrade() {
-        // No max-level guard: calling this at MaxLevel indexes past the end of m_LevelData.
-        if(m_LevelData[m_CurrentLevel].UpgradeCost.CheckUnlockCriteria()) {
+        // A maxed room has no next level to check.
+        if(m_CurrentLevel < MaxLevel && m_LevelData[m_CurrentLevel].UpgradeCost.CheckUnlockCriteria()) {
             return true;
         }
         return false;
@@ -235,7 +235,7 @@ public abstract class ShipRoomBase : MonoBehaviour {
     /// Check if the room can be afforded to be upgraded.
     /// </summary>
     public bool AffordUpgrade() {
-        if(m_LevelData[m_CurrentLevel].UpgradeCost.CanAfford()) {
+        if(m_CurrentLevel < MaxLevel && m_LevelData[m_CurrentLevel].UpgradeCost.CanAfford()) {
             return true;
         }
         return false;
@@ -291,20 +291,20 @@ public abstract class ShipRoomBase : MonoBehaviour {
         SingletonMonoBehaviour<ShipHubController>.Instance.PreventTouchInput();
 
         // Upgrade animation triggered
-        if(m_CurrentLevel == 0 && m_RoomUnlockFlow != null) {
+        if(m_CurrentLevel == 1 && m_RoomUnlockFlow != null) {
             m_RoomUnlockFlow.Play();
         } 
-        else if (m_CurrentLevel > 0 && m_RoomUpgradeFlow != null) {   
+        else if (m_CurrentLevel > 1 && m_RoomUpgradeFlow != null) {   
             m_RoomUpgradeFlow.Play();
         }
         else {
             // If we reach here no animations have played showing room upgrade
             // We need to do the general work of upgrading a room ourselves
             // instead of playing the timeline that would have done it for us.
-            if(m_CurrentLevel == 0) {
+            if(m_CurrentLevel == 1) {
                 Debug.Log("Unable to find timeline for room unlocking animation");
             } 
-            else if(m_CurrentLevel > 0 ) {
+            else if(m_CurrentLevel > 1 ) {
                 Debug.Log("Unable to find timeline for room upgrade animation");
             }
             // Activate with room with the new upgrades.

@@ -33,8 +33,8 @@ namespace ShipRooms
                 return null;
             }
 
-            // First throws when no room has the ID; validated data has at most one match.
-            return m_Cache.Where(lRoom => lRoom.RoomID == lRoomID).First();
+            // Null when no room has the ID; validated data has at most one match.
+            return m_Cache.Where(lRoom => lRoom.RoomID == lRoomID).FirstOrDefault();
         }
 
         //--------------------------------------------------------------------------------------//

@@ -140,7 +140,7 @@ namespace StoreManagerSystem
             var popup = ZenveVio.SingletonMonoBehaviour<ZenveVio.UI.UIManager>.Instance.Push<Game.UI.IAPLoadingScreen>();
             popup.SetProductID(lProductID);
 
-            m_PurchasedItems.Add(lProductID, new PurchasedItem(lCallbackSuccess, lCallbackFailure));
+            m_PurchasedItems[lProductID] = new PurchasedItem(lCallbackSuccess, lCallbackFailure);
 
             BuyProductID(lProductID);
         }

@@ -96,8 +96,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// For tests: destroys every live object at once (OnDisable/OnDestroy sent), resets Time, clears the loaded scenes
-        /// (registered builders stay), reseeds Random with 0 and empties PlayerPrefs in memory (no file).
+        /// For tests: destroys every live object at once (OnDisable/OnDestroy sent) and empties the scripts' static fields
+        /// that held them, resets Time, clears the loaded scenes (registered builders stay), reseeds Random with 0 and
+        /// empties PlayerPrefs in memory (no file).
         /// </summary>
         public static void Reset()
         {
@@ -117,6 +118,7 @@ namespace UnityEngine
                 }
             }
             Object.s_Live.Clear();
+            ForgetDestroyedStatics();
             s_Behaviours.Clear();
             s_PendingStarts.Clear();
             s_Coroutines.Clear();
@@ -129,6 +131,47 @@ namespace UnityEngine
             UnityEngine.Random.InitState(0);
             PlayerPrefs.FilePath = null;
             PlayerPrefs.DeleteAll();
+        }
+
+        // A fresh start holds no object in a static field: the scripts' static caches of objects Reset destroyed (a loaded
+        // table asset kept with "??") are emptied, so they load again instead of keeping a dead object.
+        static void ForgetDestroyedStatics()
+        {
+            Assembly lEngine = typeof(Object).Assembly;
+            foreach (Assembly lAssembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (lAssembly == lEngine || lAssembly.IsDynamic || !lAssembly.GetReferencedAssemblies().Any(a => a.FullName == lEngine.FullName))
+                {
+                    continue;
+                }
+                Type[] lTypes;
+                try
+                {
+                    lTypes = lAssembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    lTypes = e.Types.Where(t => t != null).ToArray();
+                }
+                foreach (Type lType in lTypes)
+                {
+                    if (lType.ContainsGenericParameters)
+                    {
+                        continue;
+                    }
+                    foreach (FieldInfo lField in lType.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (!lField.IsLiteral && !lField.IsInitOnly && typeof(Object).IsAssignableFrom(lField.FieldType))
+                        {
+                            Object lValue = lField.GetValue(null) as Object;
+                            if (!ReferenceEquals(lValue, null) && lValue.m_Destroyed)
+                            {
+                                lField.SetValue(null, null);
+                            }
+                        }
+                    }
+                }
+            }
         }
 
         /// <summary>Calls message (OnApplicationPause(bool), OnApplicationFocus(bool), OnApplicationQuit()) on every live enabled script.</summary>

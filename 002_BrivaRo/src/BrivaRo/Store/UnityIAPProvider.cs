@@ -149,7 +149,7 @@ namespace BrivaRo.Store
       {
         PurchaseResult lPurchaseResult = new PurchaseResult();
         lPurchaseResult.Success = false;
-        lPurchaseResult.Error = lPurchaseResult.ToString();
+        lPurchaseResult.Error = lReason.ToString();
         lPurchaseResult.Item = m_ItemIdMapping[lProduct.definition.id];
         lPurchaseResult.LocalPrice = lProduct.metadata.localizedPrice;
         lPurchaseResult.PlatformSpecificId = lProduct.definition.storeSpecificId;

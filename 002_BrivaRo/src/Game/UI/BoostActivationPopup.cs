@@ -47,11 +47,11 @@ namespace Game.UI
 
 		/// <summary>
 		/// Quantity is refreshed on regaining focus, since a popup pushed above this one may have
-		/// changed the owned count.
+		/// changed the owned count. The first focus comes on the push, before InitialSetup.
 		/// </summary>
 		protected override void OnGainedFocus()
 		{
-			m_BoostQuantity.text = "x" + m_Boost.GetBoostQuantity().ToString();
+			if (m_Boost != null) m_BoostQuantity.text = "x" + m_Boost.GetBoostQuantity().ToString();
 		}
 
 		protected override void OnLostFocus()
@@ -61,10 +61,6 @@ namespace Game.UI
 
 		#endregion
 
-		/// <summary>
-		/// Must be called before the popup gains focus; OnGainedFocus reads m_Boost and assumes it
-		/// is set.
-		/// </summary>
 		public void InitialSetup(BoostBase lBoost)
 		{
 			m_Boost = lBoost;

@@ -1,0 +1,151 @@
+using System;
+using System.Reflection;
+using Bolt;
+using EvneDor;
+using EvneDor.StaticDataAPI.Core;
+using UnityEngine;
+using Xunit;
+using Texts = ZenveVio.Singleton<ZenveVio.LocalisationManager>;
+
+/// <summary>
+/// The text tables: the language choice, lookups, the online delta, localised labels and the flow unit.
+/// </summary>
+public class LocalisationTests
+{
+    public LocalisationTests()
+    {
+        EngineLoop.Reset();
+        FuzzNetStandIn.Reset();
+        GameSparks.Core.GameSparksStandIn.Reset();
+    }
+
+    // The asset's serialized fields changed, then loaded again (what Singleton.Instance does with an asset).
+    static ZenveVio.LocalisationManager Reload(Action<ZenveVio.LocalisationManager> lFields)
+    {
+        ZenveVio.LocalisationManager lManager = Texts.Instance;
+        lFields(lManager);
+        typeof(ZenveVio.LocalisationManager).GetMethod("Initialize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lManager, null);
+        return lManager;
+    }
+
+    // What the graph wires into the unit's ID.
+    sealed class Key : Unit
+    {
+        public LocalisationEnum Value;
+        public ValueOutput Out { get; private set; }
+
+        protected override void Definition()
+        {
+            Out = ValueOutput<LocalisationEnum>("Out", lRecursion => Value);
+        }
+    }
+
+    [Fact]
+    public void LocalisationManager_LoadsTheSavedLanguagesTable()
+    {
+        PlayerPrefs.SetString("GameLanguage", "fr");
+
+        Assert.Equal("fr", Texts.Instance.CurrentLanguage);
+        Assert.Equal("Allemand", Texts.Instance.GetLocalisation(LocalisationEnum.Language_de));
+        Assert.Equal("MISSING TEXT - Nope", Texts.Instance.GetLocalisation("Nope"));
+    }
+
+    [Fact]
+    public void LocalisationManager_WithoutASavedChoice_TakesTheDeviceLanguage_AndALanguageWithoutATableFallsBackToEnglish()
+    {
+        Assert.Equal("en", Texts.Instance.CurrentLanguage);
+        Assert.Equal("en", PlayerPrefs.GetString("GameLanguage"));
+
+        EngineLoop.Reset();
+        PlayerPrefs.SetString("GameLanguage", "ru");
+        Assert.Equal("en", Texts.Instance.CurrentLanguage);
+        Assert.NotEqual("Allemand", Texts.Instance.GetLocalisation(LocalisationEnum.Language_de));
+        Assert.Equal("ru", PlayerPrefs.GetString("GameLanguage"));
+    }
+
+    [Fact]
+    public void OnlineDelta_ChangesOnlyKnownTexts_IsKept_AndNoConnectionChangesNothing()
+    {
+        PlayerPrefs.SetString("GameLanguage", "fr");
+        ZenveVio.LocalisationManager lManager = Reload(m => m.m_OnlineUpdates = true);
+        bool? lChanged = null;
+
+        lManager.CheckOnlineLocalisation(c => lChanged = c);
+        EngineLoop.Step(3);
+        Assert.False(lChanged);
+        Assert.Equal("Italien", lManager.GetLocalisation(LocalisationEnum.Language_it));
+
+        FuzzNetStandIn.SetAnswer<GetStaticDocumentRequest>(r => r.fuzznetResponse = new GetStaticDocumentResponse { DocumentText = "{\"fr\":{\"Language_it\":\"Italien !\",\"Added\":\"x\"},\"de\":{\"Language_de\":\"Deutsch\"}}" });
+        lManager.CheckOnlineLocalisation(c => lChanged = c);
+        EngineLoop.Step(3);
+        Assert.True(lChanged);
+        Assert.Equal("Italien !", lManager.GetLocalisation(LocalisationEnum.Language_it));
+        Assert.Equal("Allemand", lManager.GetLocalisation(LocalisationEnum.Language_de));
+        Assert.False(lManager.HasLocalisation("Added"));
+
+        // The kept delta applies as soon as the table loads again.
+        lManager.PurgeLocalisation();
+        lManager.LoadLocalisation("fr");
+        Assert.Equal("Italien !", lManager.GetLocalisation(LocalisationEnum.Language_it));
+    }
+
+    [Fact]
+    public void UILocalisation_OnALabel_SetsTheText_TheLanguagesFontAndScale_AndItsStyle()
+    {
+        PlayerPrefs.SetString("GameLanguage", "fr");
+        UIFont lReference = new GameObject("Reference").AddComponent<UIFont>();
+        UIFont lFrench = new GameObject("French").AddComponent<UIFont>();
+        Type lScaleType = typeof(ZenveVio.LocalisationManager).GetNestedType("FontScaleOverride", BindingFlags.NonPublic);
+        Array lScales = Array.CreateInstance(lScaleType, 1);
+        object lScale = Activator.CreateInstance(lScaleType);
+        lScaleType.GetField("m_Language").SetValue(lScale, LanguageEnum.fr);
+        lScaleType.GetField("m_FontScale").SetValue(lScale, 0.5f);
+        lScales.SetValue(lScale, 0);
+        Reload(m =>
+        {
+            m.referenceFont = lReference;
+            m.doNotOverride = new UIFont[0];
+            m.LanguageOverrides = new[] { new ZenveVio.LocalisationManager.FontLanguageOverride { m_Language = LanguageEnum.fr, m_Font = lFrench } };
+            m.Set("m_FontScaleOverrides", lScales);
+        });
+        UIStyleManager lStyles = new GameObject("UIStyleManager").AddComponent<UIStyleManager>();
+        lStyles.m_LabelStylesList = new System.Collections.Generic.List<UIStyleManager.UILabelStyleSettings> { new UIStyleManager.UILabelStyleSettings { m_Tint = Color.red } };
+
+        GameObject lObject = new GameObject("Title");
+        lObject.SetActive(false);
+        UILabel lLabel = lObject.AddComponent<UILabel>();
+        lLabel.fontSize = 40;
+        lLabel.color = new Color(1f, 1f, 1f, 0.5f);
+        UILocalisation lLocalisation = lObject.AddComponent<UILocalisation>();
+        lLocalisation.m_Id = "Language_fr";
+        lLocalisation.m_StyleIndex = 0;
+        lObject.SetActive(true);
+
+        Assert.Equal("Français", lLabel.text);
+        Assert.Same(lReference, lLabel.bitmapFont);
+        Assert.Same(lFrench, lReference.replacement);
+        Assert.Equal(20, lLabel.fontSize);
+        Assert.Equal(new Color(1f, 0f, 0f, 0.5f), lLabel.color);
+    }
+
+    [Fact]
+    public void GetLocalisationUnit_GivesTheTextOfItsKey()
+    {
+        PlayerPrefs.SetString("GameLanguage", "fr");
+        BrivaRo.Flow.GetLocalisation lUnit = new BrivaRo.Flow.GetLocalisation();
+        lUnit.Define();
+        Key lKey = new Key { Value = LocalisationEnum.Language_it };
+        lKey.Define();
+        lKey.Out.ConnectToValid(lUnit.ID);
+
+        Assert.Equal("Italien", lUnit.Text.GetValue());
+    }
+
+    [Fact]
+    public void GetLocalisationSequence_ListsNumberedKeysUpToTheFirstGap()
+    {
+        Assert.Equal(new[] { LocalisationEnum.NarrativeScreen1, LocalisationEnum.NarrativeScreen2 }, Texts.Instance.GetLocalisationSequence("NarrativeScreen"));
+        Assert.Equal(new[] { LocalisationEnum.NarrativeScreen2 }, Texts.Instance.GetLocalisationSequence("NarrativeScreen", 2, 5));
+        Assert.Null(Texts.Instance.GetLocalisationSequence("NarrativeScreen", 3, 2));
+    }
+}
