@@ -30,8 +30,7 @@ public class EnemyDropper : MonoBehaviour
 
 		public void Reset()
 		{
-			// The snapped height is written to m_DropPosition after the transform is placed, so it
-			// affects the fall start only from the next Update.
+			// The object lands at its snap rule's height above the surface hit.
 			m_Transform.position = m_DropPosition;
 			ObjectReference v_Ref = m_Transform.GetComponent<ObjectReference>();
 			if (v_Ref != null)
@@ -39,7 +38,7 @@ public class EnemyDropper : MonoBehaviour
 				DetailDescriptorBase v_Desc = SingletonMonoBehaviour<ThemeManager>.Instance.GetDetailDescriptorById(v_Ref.ReferenceIdentifier);
 				if (v_Desc != null && v_Desc.m_SnapRule != null)
 				{
-					m_DropPosition.y = v_Desc.m_SnapRule.HeightOffset;
+					m_LandPosition.y += v_Desc.m_SnapRule.HeightOffset;
 				}
 			}
 			m_Lerp = 0f;

@@ -1484,20 +1484,6 @@ public class GameController : SingletonMonoBehaviour<GameController>, Validation
             spawnedJunkTotalScore = StarsPeristentCount;
         }
 
-        if (m_BossSummary != null)
-        {
-            if (GeneratedTrackManager.Instance.CurrentLevelField != null)
-            {
-                // This second SetText call replaces the bean values set above with the star values
-                // on the same summary screen.
-                m_BossSummary.SetText(spawnedJunkTotalScore, GeneratedTrackManager.Instance.CurrentLevelField.Meta.StarsInLevel);
-            }
-            else
-            {
-                m_BossSummary.SetText(spawnedJunkTotalScore, 0);
-            }
-        }
-
     }
 
     public void ShowLevelSummaryPopup() {

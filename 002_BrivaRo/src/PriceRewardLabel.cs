@@ -131,23 +131,25 @@ public class PriceRewardLabel : MonoBehaviour {
 
 	/// <summary>
 	/// Shows the item's first cost: coins or gems as their amount, an in-app purchase as the store's
-	/// price for the item's name (none while the store is not ready).
+	/// price for the item's name (none while the store is not ready). Returns the price shown.
 	/// </summary>
-	public void SetFromItem(EvneDor.Store.Core.StoreItem lStoreItem)
+	public string SetFromItem(EvneDor.Store.Core.StoreItem lStoreItem)
 	{
 		EvneDor.Store.Core.StoreCostPackage lCost = lStoreItem.Costs[0];
+		string lValue;
 		if (lCost is EvneDor.MiderelTrollRace2.StoreItems.CoinPackage)
 		{
-			Set(((EvneDor.MiderelTrollRace2.StoreItems.CoinPackage)lCost).decryptedCoins.ToString(), PriceRewardType.Coins);
+			Set(lValue = ((EvneDor.MiderelTrollRace2.StoreItems.CoinPackage)lCost).decryptedCoins.ToString(), PriceRewardType.Coins);
 		}
 		else if (lCost is EvneDor.MiderelTrollRace2.StoreItems.GemPackage)
 		{
-			Set(((EvneDor.MiderelTrollRace2.StoreItems.GemPackage)lCost).decryptedGems.ToString(), PriceRewardType.Gems);
+			Set(lValue = ((EvneDor.MiderelTrollRace2.StoreItems.GemPackage)lCost).decryptedGems.ToString(), PriceRewardType.Gems);
 		}
 		else
 		{
 			BrivaRo.Store.IAPManager.IAPProvider lProvider = BrivaRo.Store.IAPManager.Provider;
-			Set(lProvider != null ? lProvider.GetCostOfItem(lStoreItem.Name) : null, PriceRewardType.IAP);
+			Set(lValue = lProvider != null ? lProvider.GetCostOfItem(lStoreItem.Name) : null, PriceRewardType.IAP);
 		}
+		return lValue;
 	}
 }

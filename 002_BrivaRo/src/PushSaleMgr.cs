@@ -30,6 +30,7 @@ public class PushSaleMgr : SingletonMonoBehaviour<PushSaleMgr>
 			// not expired, since the app may have closed before the sale was viewed.
 			if (lastSeenIdentifier != sale.Identifier && sale.EndTimestamp > FuzzNetTime.ConvertToEpoch(FuzzNetTime.UtcNow, true)) //in case app closed before user could view it, we still present it
 			{
+				activeSale = sale;
 				MessageScreens.MessageManager.Instance.CreateMessage("PushSale", sale);
 			}
 		}

@@ -203,23 +203,21 @@ public abstract class SalePopupBase<T> : UISingletonScreen<T>, IMessage where T 
         }
 
         // Reward tile
-        m_NewCost.SetFromItem(_activeSale.RewardItem);
+        newCostFound = m_NewCost.SetFromItem(_activeSale.RewardItem);
 
         // Old cost tile
         if (_activeSale.OldCosts[0] is CoinPackage)
         {
-            m_OldCost.Set((_activeSale.OldCosts[0] as CoinPackage).decryptedCoins.ToString(), PriceRewardLabel.PriceRewardType.Coins, null);
+            m_OldCost.Set(oldCostFound = (_activeSale.OldCosts[0] as CoinPackage).decryptedCoins.ToString(), PriceRewardLabel.PriceRewardType.Coins, null);
         }
         else if (_activeSale.OldCosts[0] is GemPackage)
         {
-            m_OldCost.Set((_activeSale.OldCosts[0] as GemPackage).decryptedGems.ToString(), PriceRewardLabel.PriceRewardType.Gems, null);
+            m_OldCost.Set(oldCostFound = (_activeSale.OldCosts[0] as GemPackage).decryptedGems.ToString(), PriceRewardLabel.PriceRewardType.Gems, null);
         }
         else if (_activeSale.OldCosts[0] is EvneDor.Store.Core.InAppPurchaseCost)
         {
             m_OldCost.Set(Singleton<LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.Loading.ToString()), PriceRewardLabel.PriceRewardType.IAP, null);
             Debug.Log("[FLASHSALE] Looking up old cost");
-            // Only in-app purchase old costs fill oldCostFound, so coin and gem sales never show a
-            // percentage saved.
             string oldCostString = IAPManager.Provider.GetCostOfItem(_activeSale.Identifier);
             Debug.Log("[FLASHSALE] Found old cost " + oldCostString);
             oldCostFound = oldCostString;

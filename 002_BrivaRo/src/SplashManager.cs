@@ -85,6 +85,7 @@ public class SplashManager : PoolManagerBase<SplashManager>
 
         if (lAssetToken != null)
         {
+            SetParticleColors(lAssetToken, lColor);
             return lAssetToken;
         }
 
