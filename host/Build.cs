@@ -110,6 +110,11 @@ public static class Build
                     continue;
                 }
                 GameObject lChild = Object(lField.Name.StartsWith("m_") ? lField.Name.Substring(2) : lField.Name, lComponent);
+                if (lComponent.transform is RectTransform)
+                {
+                    // A child of a UI object is a UI object too.
+                    lChild.AddComponent<RectTransform>();
+                }
                 lField.SetValue(lComponent, lType == typeof(GameObject) ? (object)lChild : Add(lChild, lType));
             }
         }

@@ -101,6 +101,18 @@ public static class Prefabs
         Build.Finish();
     }
 
+    /// <summary>A theme platform: a block 4 units square whose top is at its origin, on the platform layer (15).</summary>
+    public static GameObject Platform()
+    {
+        return Template("Platform", lPlatform =>
+        {
+            lPlatform.layer = 15;
+            BoxCollider lCollider = Build.Add<BoxCollider>(lPlatform);
+            lCollider.size = new Vector3(4f, 0.5f, 4f);
+            lCollider.center = new Vector3(0f, -0.25f, 0f);
+        });
+    }
+
     /// <summary>The planet menu's counter token and one number prefab per level index of the largest planet.</summary>
     public static GameObject Counter()
     {

@@ -81,22 +81,43 @@ public static class Scenes
                 lPanel.AddComponent<RectTransform>();
                 lPanel.SetActive(false);
                 Build.Add(lPanel, lType);
+                if (lType == typeof(LevelStartScreen) || lType == typeof(BossNameScreen))
+                {
+                    // These panels measure the root canvas from their own (nested) canvas.
+                    Build.Add<Canvas>(lPanel);
+                }
                 Buttons(lPanel.GetComponent(lType));
             }
         }
 
-        // The player: its root, collision and model transforms, the character anchor and the "Floor".
+        // The player: the controller stays at the origin with the "Floor" and the collision transform (which copies the
+        // model's world position into its local one); the root moves along the lane with the camera pivot, the model hops
+        // under it carrying the character anchor and the collision capsule's ends. It runs a row (18 units) a second and
+        // hops the arc's full length; by default it lands as on a "Normal" platform.
         GameObject lPlayerObject = Build.Object("Player");
         PlayerController lPlayer = Build.Add<PlayerController>(lPlayerObject);
         Build.Object("Floor", lPlayer);
-        GameObject lAnchor = Build.Object("CharacterAnchor", lPlayer);
+        Transform lRoot = Build.Object("TransformRoot", lPlayer).transform;
+        Transform lModel = Build.Object("Model", lRoot).transform;
+        GameObject lAnchor = Build.Object("CharacterAnchor", lModel);
         Build.Add<FFSequencer>(lAnchor);
+        Build.Set(lPlayer, "m_TransformRoot", lRoot);
+        Build.Set(lPlayer, "m_ModelTransform", lModel);
+        Build.Set(lPlayer, "m_CollisionTransform", Build.Object("Collision", lPlayer).transform);
+        Build.Set(lPlayer, "m_CameraPivot", Build.Object("CameraPivot", lRoot).transform);
         Build.Set(lPlayer, "m_CharacterAnchor", lAnchor.transform);
+        Build.Set(lPlayer, "m_JumpArcScale", AnimationCurve.Linear(0f, 1f, 36f, 1f));
+        Build.Set(lPlayer, "m_DefaultPlatform", Platform("Normal", eArcType.Normal, ePlatformProperty.None, null));
+        Transform lCapsuleRoot = Build.Object("CC_Root", lModel).transform;
+        Transform lCapsuleStand = Build.Object("CC_Stand", lModel).transform;
         DoodleControlSettings[] lControls = new DoodleControlSettings[Enum.GetValues(typeof(LevelType)).Length];
         for (int i = 0; i < lControls.Length; i++)
         {
             lControls[i] = JsonUtility.FromJson<DoodleControlSettings>("{}");
             lControls[i].m_ControlName = ((LevelType)i).ToString();
+            lControls[i].m_Velocity = 18f;
+            lControls[i].m_CC_RootTransform = lCapsuleRoot;
+            lControls[i].m_CC_StandTransform = lCapsuleStand;
         }
         Build.Set(lPlayer, "m_ControlSettings", lControls);
 
@@ -111,6 +132,7 @@ public static class Scenes
         Build.Set(lCameraController, "m_MainCameraTransform", lCameraObject.transform);
         Build.Set(lCameraController, "m_DefaultBehaviour", "Follow");
         Build.Set(lCameraController, "m_ShakeDetails", ShakeDetails());
+        Build.Set(lCameraController, "m_EaseTween", AnimationCurve.Linear(0f, 0f, 1f, 1f));
         CameraMode<CameraBehaviourFollow>(lCameraController, "Follow");
         CameraMode<CameraBehaviourFollowIntro>(lCameraController, "FollowIntro");
         CameraMode<CameraBehaviourFollowOutro>(lCameraController, "FollowOutro");
@@ -139,11 +161,28 @@ public static class Scenes
         Build.Add<MiderelAdverts>(Build.Object("MiderelAdverts"));
         Build.Add<SwipeInterpreter>(Build.Object("SwipeInterpreter"));
 
-        // What a level run uses.
-        Build.Add<GeneratedTrackManager>(Build.Object("GeneratedTrackManager"));
+        // What a level run uses: the jump arcs by eArcType, and the theme with the platforms the code and the level
+        // scenes name (its scrolling surface takes the level root's "SetSpeed").
+        GeneratedTrackManager lTrack = Build.Add<GeneratedTrackManager>(Build.Object("GeneratedTrackManager"));
+        lTrack.m_PrecalculateArcs = new PrecalculateArc[Enum.GetValues(typeof(eArcType)).Length];
+        for (int i = 0; i < lTrack.m_PrecalculateArcs.Length; i++)
+        {
+            lTrack.m_PrecalculateArcs[i] = Arc();
+        }
         Build.Add<StandardShaderController>(Build.Object("StandardShaderController"));
         ThemeManager lTheme = Build.Add<ThemeManager>(Build.Object("ThemeManager"));
+        Build.Add<MeshRenderer>(lTheme.gameObject).sharedMaterial = new Material(Shader.Find("Standard"));
+        Build.Add<AnimateUVs>(lTheme.gameObject);
+        PlatformsScriptableObject lPlatforms = ScriptableObject.CreateInstance<PlatformsScriptableObject>();
+        lPlatforms.m_PlatformDetails = new[]
+        {
+            Platform("StartLine", eArcType.StartLine, ePlatformProperty.None, Prefabs.Platform()),
+            Platform("Normal", eArcType.Normal, ePlatformProperty.None, Prefabs.Platform()),
+            Platform("Finish", eArcType.Finish, ePlatformProperty.Finish, Prefabs.Platform()),
+        };
+        Build.Set(lTheme, "m_Platforms", lPlatforms);
         Assets(lTheme);
+        ((DeathEffectsScriptableObject)Build.Get(lTheme, "m_DeathEffects")).m_DeathEffects = new DeathEffectDetails[0];
         BoostManager lBoosts = Build.Add<BoostManager>(Build.Object("BoostManager"));
         Build.Set(lBoosts, "m_CheckpointFlag", Build.Child<CheckpointFlag>(lBoosts, "CheckpointFlag"));
         Build.Set(lBoosts, "m_CoinMagnet", Build.Child<CoinMagnet>(lBoosts, "CoinMagnet"));
@@ -160,6 +199,29 @@ public static class Scenes
             Widgets(lPanel);
         }
         Build.Finish();
+    }
+
+    // A jump: up and down again over one row (18 units), 3 units high at the top.
+    static PrecalculateArc Arc()
+    {
+        PrecalculateArc lArc = JsonUtility.FromJson<PrecalculateArc>("{\"m_JumpHeight\":3,\"m_JumpDistance\":18}");
+        AnimationCurve lCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+        Build.Set(lArc, "m_Curve", lCurve);
+        Build.Set(lArc, "m_CameraCurve", lCurve);
+        return lArc;
+    }
+
+    // A theme platform: its name, arc and property, and the prefab a PlatformReference of that name places.
+    static PlatformDetails Platform(string lName, eArcType lArc, ePlatformProperty lProperty, GameObject lPrefab)
+    {
+        PlatformDetails lDetails = JsonUtility.FromJson<PlatformDetails>("{}");
+        lDetails.m_ObjectName = lName;
+        lDetails.m_ArcType = lArc;
+        lDetails.m_PlatformProperty = lProperty;
+        lDetails.m_PlatformPrefabList = new[] { new PlatformDetails.PrefabList { PlatformPrefabs = new[] { lPrefab } } };
+        // Reading it gives the details their identifier, as the theme editor does.
+        string lIdentifier = lDetails.IdentifierAllPlatforms;
+        return lDetails;
     }
 
     static T CameraMode<T>(CameraController lController, string lKey) where T : CameraBehaviourBase
@@ -297,7 +359,9 @@ public static class Scenes
 
     #region Level scenes
 
-    // A level: the root "Level Data" with the level's root component, and the roots the track manager looks for.
+    // A level: the root "Level Data" with the level's root component, and the roots the track manager looks for. A
+    // general level is the level editor's manual rows 18 units apart, each with one platform reference: the start
+    // line, normal platforms, the finish.
     static void BuildLevel(LevelMeta lMeta)
     {
         GameObject lLevelData = Build.Object("Level Data");
@@ -311,6 +375,13 @@ public static class Scenes
                 break;
             default:
                 Build.Add<LevelRoot>(lLevelData);
+                string[] lPlatforms = { "StartLine", "Normal", "Normal", "Finish" };
+                for (int i = 0; i < lPlatforms.Length; i++)
+                {
+                    ManualRow lRow = Build.Child<ManualRow>(lLevelData.transform, string.Format("Rows {0:d2}", i));
+                    lRow.transform.localPosition = new Vector3(0f, 0f, i * 18f);
+                    Build.Set(Build.Child<PlatformReference>(lRow, lPlatforms[i]), "m_ReferencedTypeName", lPlatforms[i]);
+                }
                 break;
         }
         Build.Object("Collectables");

@@ -131,7 +131,8 @@ public class PaintManager : PoolManagerBase<PaintManager>
     void SetParticleColors(AssetToken lAssetToken, Color lColor)
     {
 
-        ParticleSystem[] lParticles = lAssetToken.assetGameObject.GetComponentsInChildren<ParticleSystem>();
+        // A taken splat is still inactive, so its inactive particles are included.
+        ParticleSystem[] lParticles = lAssetToken.assetGameObject.GetComponentsInChildren<ParticleSystem>(true);
 
         if (lParticles != null)
         {

@@ -67,8 +67,8 @@ public abstract class ProjectileBase : MonoBehaviour
     {
         if (m_Rigidbody == null)
         {
-            // Found once and cached across reuses.
-            m_Rigidbody = GetComponentInChildren<Rigidbody>();
+            // Found once and cached across reuses; a pooled shot is still inactive here.
+            m_Rigidbody = GetComponentInChildren<Rigidbody>(true);
         }
 
         // Without a Rigidbody the straight shot does not fire.

@@ -94,7 +94,8 @@ public class SplashManager : PoolManagerBase<SplashManager>
 
     void SetParticleColors(AssetToken lAssetToken, Color lColor)
     {
-        ParticleSystem[] lPartSys = lAssetToken.assetGameObject.GetComponentsInChildren<ParticleSystem>();
+        // A taken splat is still inactive, so its inactive particles are included.
+        ParticleSystem[] lPartSys = lAssetToken.assetGameObject.GetComponentsInChildren<ParticleSystem>(true);
 
         if (lPartSys != null)
         {

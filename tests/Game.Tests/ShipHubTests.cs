@@ -93,7 +93,6 @@ public class ShipHubTests
     {
         GameObject lObject = new GameObject(typeof(T).Name);
         lObject.layer = LayerMask.NameToLayer("Ship");
-        lObject.GetComponent<BoxCollider>();
         T lRoom = lObject.AddComponent<T>();
         lRoom.Set("m_ID", RoomIDTable.RoomID(lGuid)).Set("m_RoomName", "Room_Cockpit").Set("m_RoomCollider", lObject.GetComponent<BoxCollider>())
             .Set("m_UpgradeNotification", lObject.Child<Transform>("RoomNotification").gameObject).Set("m_FocusOnRoomZoom", (ObscuredFloat)20f);
@@ -394,13 +393,13 @@ public class ShipHubTests
     {
         Game(0b111);
         m_User.SetSettingCloud("StarsCollectedSinceShip", 1);
-        m_User.SetSettingCloud("Currency_Coins", 0);
         LevelManager.Instance[0][0][1].PersistentData.SectorUnlocked = true;
         NavigationRoom lRoom;
         StarMachine lMachine = StarMachine(out lRoom);
         Camera lCamera = Hub(lRoom);
-        // Two of the six stars between Sector 2 (3 stars) and World 2's sector (6 stars).
+        // Sector 2 (3 stars) is open and the star collected since the ship is held back for the flow to count in.
         Assert.Equal(new[] { false, false, false }, Lit(lMachine));
+        // The flow counts stars in: two of the three towards the next sector.
         lMachine.PlayStarCollectAnim(2f, 3f);
         Assert.Equal(new[] { false, true, false }, Lit(lMachine));
 
