@@ -101,15 +101,13 @@ public static class Prefabs
         Build.Finish();
     }
 
-    /// <summary>A theme platform: a block 4 units square whose top is at its origin, on the platform layer (15).</summary>
+    /// <summary>A theme platform: a slab 4 units square round its origin, on the platform layer (15).</summary>
     public static GameObject Platform()
     {
         return Template("Platform", lPlatform =>
         {
             lPlatform.layer = 15;
-            BoxCollider lCollider = Build.Add<BoxCollider>(lPlatform);
-            lCollider.size = new Vector3(4f, 0.5f, 4f);
-            lCollider.center = new Vector3(0f, -0.25f, 0f);
+            Build.Add<BoxCollider>(lPlatform).size = new Vector3(4f, 0.5f, 4f);
         });
     }
 

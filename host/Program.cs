@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | key KEY | pause | resume | state | quit";
+    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | key KEY | pause | resume | state | quit";
 
     public static int Main(string[] args)
     {
@@ -50,6 +50,16 @@ public static class Program
                         break;
                     }
                     EngineLoop.Step(8);
+                    break;
+                case "tilt":
+                    float[] lTilt = Numbers(lArg, 2);
+                    if (lTilt == null)
+                    {
+                        Console.WriteLine("tilt X N (sideways tilt -1 left to 1 right, for N frames)");
+                        break;
+                    }
+                    Input.QueueTilt(new Vector3(lTilt[0], 0f, 0f), (int)lTilt[1]);
+                    EngineLoop.Step((int)lTilt[1] + 1);
                     break;
                 case "key":
                     KeyCode lKey;

@@ -66,6 +66,20 @@ public static class Scenes
         // UIBase collects the NGUI panels under its parent.
         GameObject lUIRoot = Build.Object("UI Root");
         Build.Add<UIRoot>(lUIRoot);
+        // Its NGUI panels, registered by name when UI wakes: the toast (the Toaster's first child carries the tween
+        // that ends a toast), the wait panel with its back button, and the cloud screens each on a panel of its name.
+        GameObject lToaster = Build.Child<Toaster>(Build.Child<UIPanel>(lUIRoot.transform, "ToastMessage"), "Toaster").gameObject;
+        Build.Child<TweenPosition>(lToaster.transform, "Toast");
+        Build.Object("BackButton", Build.Child<UIPanel>(lUIRoot.transform, "Wait"));
+        Screen<CloudSyncRequiredScreen>(lUIRoot, "CloudSyncRequired");
+        Screen<CloudClientUpdateRequiredScreen>(lUIRoot, "CloudClientUpdateRequired");
+        Screen<CloudSyncScreens.CloudSynchronisingScreen>(lUIRoot, "CloudSynchronising");
+        CloudConflictScreen lConflict = Screen<CloudConflictScreen>(lUIRoot, "CloudConflict");
+        lConflict.m_LocalGrid = ConflictSide(lConflict, "Local");
+        lConflict.m_CloundGrid = ConflictSide(lConflict, "Cloud");
+        lConflict.m_DataPanel = Build.Object("DataPanel", lConflict);
+        Build.Child<UISprite>(lConflict.m_DataPanel.transform, "Sprite");
+        Build.Child<UILabel>(lConflict.m_DataPanel.transform, "Amount");
         UI lUI = Build.Child<UI>(lUIRoot.transform, "UI");
         UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
         lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
@@ -104,7 +118,13 @@ public static class Scenes
         Build.Set(lPlayer, "m_TransformRoot", lRoot);
         Build.Set(lPlayer, "m_ModelTransform", lModel);
         Build.Set(lPlayer, "m_CollisionTransform", Build.Object("Collision", lPlayer).transform);
-        Build.Set(lPlayer, "m_CameraPivot", Build.Object("CameraPivot", lRoot).transform);
+        Transform lCameraPivot = Build.Object("CameraPivot", lRoot).transform;
+        Build.Set(lPlayer, "m_CameraPivot", lCameraPivot);
+        // The intro and outro cameras sit on the pivot, placed behind and above the player.
+        foreach (string lField in new[] { "m_TransporterIntroCameraPos", "m_JetpackIntroCameraPos", "m_JetpackOutroCameraPos" })
+        {
+            Build.Set(lPlayer, lField, new Vector3(0f, 3f, -8f));
+        }
         Build.Set(lPlayer, "m_CharacterAnchor", lAnchor.transform);
         Build.Set(lPlayer, "m_JumpArcScale", AnimationCurve.Linear(0f, 1f, 36f, 1f));
         Build.Set(lPlayer, "m_DefaultPlatform", Platform("Normal", eArcType.Normal, ePlatformProperty.None, null));
@@ -116,16 +136,17 @@ public static class Scenes
             lControls[i] = JsonUtility.FromJson<DoodleControlSettings>("{}");
             lControls[i].m_ControlName = ((LevelType)i).ToString();
             lControls[i].m_Velocity = 18f;
+            lControls[i].m_TiltSensitivity = 10f;
             lControls[i].m_CC_RootTransform = lCapsuleRoot;
             lControls[i].m_CC_StandTransform = lCapsuleStand;
         }
         Build.Set(lPlayer, "m_ControlSettings", lControls);
 
-        // The main camera and the camera modes, keyed by the text after "_".
+        // The main camera (its listener chosen by the AudioController) and the camera modes, keyed by the text after "_".
         GameObject lCameraObject = Build.Object("Main Camera");
         lCameraObject.tag = "MainCamera";
         Camera lCamera = Build.Add<Camera>(lCameraObject);
-        Build.Add<AudioListener>(lCameraObject);
+        Build.Add<AudioListenerItem>(lCameraObject);
         Build.Set(Build.Add<MainCamera>(lCameraObject), "m_Camera", lCamera);
         CameraController lCameraController = Build.Add<CameraController>(Build.Object("CameraController"));
         Build.Set(lCameraController, "m_MainCamera", lCamera);
@@ -133,9 +154,11 @@ public static class Scenes
         Build.Set(lCameraController, "m_DefaultBehaviour", "Follow");
         Build.Set(lCameraController, "m_ShakeDetails", ShakeDetails());
         Build.Set(lCameraController, "m_EaseTween", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-        CameraMode<CameraBehaviourFollow>(lCameraController, "Follow");
-        CameraMode<CameraBehaviourFollowIntro>(lCameraController, "FollowIntro");
-        CameraMode<CameraBehaviourFollowOutro>(lCameraController, "FollowOutro");
+        // The running camera gives the player the controls.
+        Build.Set(CameraMode<CameraBehaviourFollow>(lCameraController, "Follow"), "m_ControlsState", eControlState.Normal);
+        CameraMode<CameraBehaviourFollowIntro>(lCameraController, "FollowIntro").m_CameraFollowTransform = lCameraPivot;
+        CameraMode<CameraBehaviourFollowOutro>(lCameraController, "FollowOutro").m_CameraFollowTransform = lCameraPivot;
+        CameraMode<CameraBehaviourFollow>(lCameraController, "FollowComplete");
         CameraMode<CameraBehaviourFollowCircle>(lCameraController, "FollowCircle");
         CameraMode<CameraBehaviourFollowRocket>(lCameraController, "FollowRocket");
         Build.Set(lUI, "m_CutsceneCameraBehaviour", CameraMode<CameraBehaviourFollowCutscene>(lCameraController, "FollowCutscene"));
@@ -158,6 +181,16 @@ public static class Scenes
         Build.Add<MusicBehaviour>(lMusic);
 
         Build.Add<MissionManager>(Build.Object("MissionManager"));
+        Build.Add<ToastManager>(Build.Object("ToastManager"));
+        Build.Add<BulletinManager>(Build.Object("BulletinManager"));
+        GameObject lFacebook = Build.Object("MiderelFacebookMgr");
+        Build.Add<FacebookLoginManager>(lFacebook);
+        Build.Add<MiderelFacebookMgr>(lFacebook);
+        Build.Add<NaughtyListHelper>(Build.Object("NaughtyListHelper"));
+        Build.Add<ValvadorMetrics>(Build.Object("ValvadorMetrics"));
+        Build.Add<BrivaRo.Adverts.WebViewCrashDetector>(Build.Object("WebViewCrashDetector"));
+        Build.Add<AudioController>(Build.Object("AudioController"));
+        Build.Add<WelsaNoSDKHelper>(Build.Object("WelsaNoSDKHelper"));
         Build.Add<MiderelAdverts>(Build.Object("MiderelAdverts"));
         Build.Add<SwipeInterpreter>(Build.Object("SwipeInterpreter"));
 
@@ -183,22 +216,56 @@ public static class Scenes
         Build.Set(lTheme, "m_Platforms", lPlatforms);
         Assets(lTheme);
         ((DeathEffectsScriptableObject)Build.Get(lTheme, "m_DeathEffects")).m_DeathEffects = new DeathEffectDetails[0];
+        // The boosts, each named by its text key (the store item is found by the translated name).
         BoostManager lBoosts = Build.Add<BoostManager>(Build.Object("BoostManager"));
-        Build.Set(lBoosts, "m_CheckpointFlag", Build.Child<CheckpointFlag>(lBoosts, "CheckpointFlag"));
-        Build.Set(lBoosts, "m_CoinMagnet", Build.Child<CoinMagnet>(lBoosts, "CoinMagnet"));
-        Build.Set(lBoosts, "m_CoinMultiplier", Build.Child<CoinMultiplier>(lBoosts, "CoinMultiplier"));
-        Build.Set(lBoosts, "m_Shield", Build.Child<Shield>(lBoosts, "Shield"));
+        Build.Set(lBoosts, "m_CheckpointFlag", Build.Set(Build.Child<CheckpointFlag>(lBoosts, "CheckpointFlag"), "m_BoostName", "Boost_CheckpointFlag"));
+        Build.Set(lBoosts, "m_CoinMagnet", Build.Set(Build.Child<CoinMagnet>(lBoosts, "CoinMagnet"), "m_BoostName", "Boost_CoinMagnet"));
+        Build.Set(lBoosts, "m_CoinMultiplier", Build.Set(Build.Child<CoinMultiplier>(lBoosts, "CoinMultiplier"), "m_BoostName", "Boost_CoinMultiplier"));
+        Build.Set(lBoosts, "m_Shield", Build.Set(Build.Child<Shield>(lBoosts, "Shield"), "m_BoostName", "Boost_MonsterShield"));
         Build.Add<ZoneParticlesController>(Build.Object("ZoneParticlesController"));
         Build.Add<ScreenFade>(Build.Object("ScreenFade"));
         Build.Add<ScreenEffects>(Build.Object("ScreenEffects"));
         Build.Add<FollowManager>(Build.Object("FollowManager"));
+        // The pools of shots and paint splats (no prefabs: nothing in these levels shoots or splats).
+        Build.Add<ProjectileManager>(Build.Object("ProjectileManager"));
+        Build.Add<PaintManager>(Build.Object("PaintManager"));
+        // The intro and outro vehicles.
+        Build.Add<Transporter>(Build.Object("Transporter"));
+        GameObject lJetPack = Build.Object("JetPack");
+        Build.Add<AudioSource>(lJetPack);
+        Build.Add<JetPack>(lJetPack);
 
         Build.Finish();
         foreach (ZenveVio.UI.UIPanel lPanel in lUIManager.GetComponentsInChildren<ZenveVio.UI.UIPanel>(true))
         {
             Widgets(lPanel);
         }
+        // The counts whose row the code shows and hides (the text's parent) sit in a row of their own; the level HUD's
+        // rows are the collected items in its grid.
+        InRow(lUIManager.GetComponentInChildren<RestartPopup>(true), null, "m_CoinsCollected", "m_BlueCoinsCollected");
+        InRow(lUIManager.GetComponentInChildren<LevelSelectedPopup>(true), null, "m_DoodleBeanCountText", "m_StarsCountText");
+        InRow(lUIManager.GetComponentInChildren<LevelHUD>(true), typeof(HUDCollectedItem), "m_DoodleBeanCount", "m_CoinsCollected", "m_BlueCoinsCollected",
+            "m_Resource1Collected", "m_Resource2Collected", "m_Resource3Collected", "m_StarCollected");
         Build.Finish();
+    }
+
+    // Each text field's object moves into a row of its own (carrying lRowType, if given) under the panel, or under its
+    // grid when it has one.
+    static void InRow(Component lPanel, Type lRowType, params string[] lFields)
+    {
+        FieldInfo lGridField = lPanel.GetType().GetField("m_CollectedGrid", BindingFlags.Instance | BindingFlags.NonPublic);
+        Component lParent = lGridField != null ? (Component)lGridField.GetValue(lPanel) : lPanel;
+        foreach (string lField in lFields)
+        {
+            Transform lText = ((Component)Build.Get(lPanel, lField)).transform;
+            GameObject lRow = Build.Object(lField.Substring(2) + "Row", lParent);
+            lRow.AddComponent<RectTransform>();
+            if (lRowType != null)
+            {
+                Build.Add(lRow, lRowType);
+            }
+            lText.SetParent(lRow.transform, false);
+        }
     }
 
     // A jump: up and down again over one row (18 units), 3 units high at the top.
@@ -222,6 +289,22 @@ public static class Scenes
         // Reading it gives the details their identifier, as the theme editor does.
         string lIdentifier = lDetails.IdentifierAllPlatforms;
         return lDetails;
+    }
+
+    // An NGUI screen on a panel of its name under the UI root.
+    static T Screen<T>(GameObject lUIRoot, string lName) where T : UIScreen
+    {
+        T lScreen = Build.Child<T>(lUIRoot.transform, lName);
+        Build.Add<UIPanel>(lScreen.gameObject);
+        return lScreen;
+    }
+
+    // One side of the cloud conflict screen: its grid, and the date panel beside it that the screen fills.
+    static UIGrid ConflictSide(CloudConflictScreen lScreen, string lName)
+    {
+        GameObject lSide = Build.Object(lName, lScreen);
+        Build.Child<UILabel>(Build.Object("LocalDateTimePanel", lSide.transform).transform, "Time Label");
+        return Build.Child<UIGrid>(lSide.transform, "Grid");
     }
 
     static T CameraMode<T>(CameraController lController, string lKey) where T : CameraBehaviourBase
@@ -252,6 +335,9 @@ public static class Scenes
         lInput.AddComponent<RectTransform>();
         Build.Add<Image>(lInput);
         Build.Add<InputManager>(lInput);
+        // The store's purchase provider and the UI sound styles.
+        Build.Add<BrivaRo.Store.IAPManager>(Build.Object("IAPManager"));
+        Build.Add<UISoundManager>(Build.Object("UISoundManager"));
         Build.Finish();
     }
 
@@ -359,6 +445,9 @@ public static class Scenes
 
     #region Level scenes
 
+    /// <summary>The rows of a general level: a run of about ten seconds from the start line to the finish.</summary>
+    public const int kRows = 10;
+
     // A level: the root "Level Data" with the level's root component, and the roots the track manager looks for. A
     // general level is the level editor's manual rows 18 units apart, each with one platform reference: the start
     // line, normal platforms, the finish.
@@ -375,12 +464,12 @@ public static class Scenes
                 break;
             default:
                 Build.Add<LevelRoot>(lLevelData);
-                string[] lPlatforms = { "StartLine", "Normal", "Normal", "Finish" };
-                for (int i = 0; i < lPlatforms.Length; i++)
+                for (int i = 0; i < kRows; i++)
                 {
+                    string lPlatform = i == 0 ? "StartLine" : i == kRows - 1 ? "Finish" : "Normal";
                     ManualRow lRow = Build.Child<ManualRow>(lLevelData.transform, string.Format("Rows {0:d2}", i));
                     lRow.transform.localPosition = new Vector3(0f, 0f, i * 18f);
-                    Build.Set(Build.Child<PlatformReference>(lRow, lPlatforms[i]), "m_ReferencedTypeName", lPlatforms[i]);
+                    Build.Set(Build.Child<PlatformReference>(lRow, lPlatform), "m_ReferencedTypeName", lPlatform);
                 }
                 break;
         }

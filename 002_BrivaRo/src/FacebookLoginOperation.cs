@@ -53,11 +53,12 @@ public class FacebookLoginOperation
 		FacebookLoginManager.FacebookLoginCompleteHandler lInternalCompleteHandler = null;
 		FacebookLoginManager.FacebookLoginCancelledHandler lInternalCancelledHandler = null;
 		FacebookLoginManager.FacebookLoginPreviousAccountConflictHandler lInternalConflictHandler = null;
-		// A previous-account conflict only moves the state on; lContinueWithFacebookLogin is not
-		// called here.
+		// A previous-account conflict switches accounts as the game's cloud sync job, whose end
+		// finishes the login.
 		lInternalConflictHandler = delegate(Action<bool> lContinueWithFacebookLogin)
 		{
 			State = eState.FacebookAccountConflict;
+			SingletonMonoBehaviour<GameController>.Instance.StartCloudSync(new CloudSyncScreens.SyncSwitchFacebookAccountsState(m_FacebookLoginMgr, () => lContinueWithFacebookLogin(true), Finish));
 		};
 		lInternalCompleteHandler = delegate(ConnectFacebook lConnectFacebookRequest)
 		{

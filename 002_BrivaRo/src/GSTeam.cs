@@ -110,9 +110,8 @@ public class GSTeam : MonoBehaviour
 	{
 		JoinTeamRequest lRequest = new JoinTeamRequest();
 		lRequest.SetTeamId( lTeamId );
-		// Adds the response id without checking HasErrors.
 		lRequest.Send( delegate( JoinTeamResponse lResponse ) {
-			TeamIds.Add( lResponse.TeamId );
+			if( !lResponse.HasErrors ) TeamIds.Add( lResponse.TeamId );
 			lCallback( lResponse );
 		});
 	}
@@ -126,7 +125,7 @@ public class GSTeam : MonoBehaviour
 			lRequest.SetOwnerId( lOwnerId );
 		}
 		lRequest.Send( delegate( JoinTeamResponse lResponse ) {
-			TeamIds.Add( lResponse.TeamId );
+			if( !lResponse.HasErrors ) TeamIds.Add( lResponse.TeamId );
 			lCallback( lResponse );
 		});
 	}

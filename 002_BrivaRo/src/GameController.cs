@@ -439,11 +439,15 @@ public class GameController : SingletonMonoBehaviour<GameController>, Validation
                 if (GeneratedTrackManager.Instance.CurrentLevelField != null)
                 {
                     LevelField currentLevelField = GeneratedTrackManager.Instance.CurrentLevelField;
-                    // Boss levels skip the level HUD, and StartBossHUD is expected to supply one
-                    // instead.
+                    // Boss levels skip the level HUD: the boss name screen starts the boss HUD
+                    // (StartBossHUD) when it pops.
                     if (currentLevelField.Meta.LevelType != LevelType.Boss)
                     {
                         StartLevelHUD();
+                    }
+                    else
+                    {
+                        UIManager.Instance.Push<Game.UI.BossNameScreen>();
                     }
                     m_LevelStartScreen = UIManager.Instance.Push<Game.UI.LevelStartScreen>();
                     m_LevelStartScreen.SetLevelNameText(currentLevelField.Meta.LocalisedName);

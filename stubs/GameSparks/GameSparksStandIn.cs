@@ -38,6 +38,18 @@ namespace GameSparks.Core
             GS.s_Authenticated = false;
         }
 
+        /// <summary>On a later frame, the server's message that matchmaking found a match (this JSON) reaches MatchFoundMessage.Listener.</summary>
+        public static void SendMatchFound(string messageJson)
+        {
+            Later(delegate
+            {
+                if (GameSparks.Api.Messages.MatchFoundMessage.Listener != null)
+                {
+                    GameSparks.Api.Messages.MatchFoundMessage.Listener(new GameSparks.Api.Messages.MatchFoundMessage(new GSData(Parse(messageJson))));
+                }
+            });
+        }
+
         internal static Dictionary<string, object> AnswerFor(Type requestType)
         {
             string lJson;
@@ -45,6 +57,11 @@ namespace GameSparks.Core
             {
                 lJson = "{\"error\":{\"error\":\"NOT_CONNECTED\"}}";
             }
+            return Parse(lJson);
+        }
+
+        static Dictionary<string, object> Parse(string lJson)
+        {
             using (JsonTextReader lReader = new JsonTextReader(new StringReader(lJson)) { DateParseHandling = DateParseHandling.None })
             {
                 return (Dictionary<string, object>)FromToken(JToken.ReadFrom(lReader));

@@ -36,8 +36,8 @@ namespace FFLevelEditorHelpers
 		}
 
 		/// <summary>
-		/// The component added and the theme lookup both depend on lType; lInfo is fetched but not
-		/// stored on the reference.
+		/// The component added and the theme lookup both depend on lType; the reference takes lInfo's
+		/// identifier, and with it the type name.
 		/// </summary>
 		public static GameObject CreateObjectReference(string lGameObjectName, string lReferencedTypeName, ObjectType lType, Transform lParent = null)
 		{
@@ -66,6 +66,10 @@ namespace FFLevelEditorHelpers
 				{
 					lRef = lObject.AddComponent<ObjectReference>();
 					lInfo = ThemeManager.Instance.GetObjectByName(lReferencedTypeName);
+				}
+				if(lInfo != null)
+				{
+					lRef.ReferenceIdentifierAllPlatforms = lInfo.IdentifierAllPlatforms;
 				}
 
 				// Without a parent the object stays at the scene root.

@@ -440,9 +440,9 @@ namespace LevelManagerNamespace
 				// within a planet points them at different saved data.
 				var vUserData = new SectorUserData("Planet:" + lSector.Planet.GUID + "Sector:" + lSector.Index, lSector.StarsToUnlockSector);
 
-				// Passes the new instance to the base Factory overload, which decides what object
-				// is returned.
-				return Factory(vUserData);
+				// A damaged stored value makes the base Factory return null; the fresh instance
+				// stands in for it, as LevelUserData does.
+				return Factory(vUserData) ?? vUserData;
 			}
 		}
 

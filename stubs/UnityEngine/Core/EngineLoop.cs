@@ -48,8 +48,8 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: time advances 1/60 s (times timeScale); Input.NextFrame(); scene loads asked for earlier; pending
-        /// Starts; FixedUpdate (once per fixed step reached); Update; Invokes and coroutines; LateUpdate; end-of-frame
-        /// coroutines; deferred destroys.
+        /// Starts; FixedUpdate (once per fixed step reached); Update; Invokes and coroutines; LateUpdate; the enabled
+        /// cameras' render callbacks; end-of-frame coroutines; deferred destroys.
         /// </summary>
         public static void Step()
         {
@@ -80,11 +80,33 @@ namespace UnityEngine
             ResumeCoroutines(Phase.Update);
             s_PhaseTick++;
             CallAll(Phase.LateUpdate);
+            RenderCameras();
             s_PhaseTick++;
             ResumeCoroutines(Phase.EndOfFrame);
             ProcessDestroys();
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
             s_Coroutines.RemoveAll(c => c.m_Done);
+        }
+
+        // Unity renders every enabled camera after LateUpdate, lowest depth first: nothing is drawn, but the render
+        // callbacks run; an exception is logged, as Unity logs it, and the next camera renders.
+        static void RenderCameras()
+        {
+            foreach (Camera lCamera in Object.FindObjectsOfType<Camera>().OrderBy(c => c.depth).ToArray())
+            {
+                if (!lCamera.isActiveAndEnabled)
+                {
+                    continue;
+                }
+                try
+                {
+                    lCamera.Render();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
         }
 
         public static void Step(int frames)

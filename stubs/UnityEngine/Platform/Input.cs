@@ -90,6 +90,7 @@ namespace UnityEngine
         // s_Scheduled[0] runs on the next NextFrame, s_Scheduled[1] on the one after, and so on.
         static readonly List<List<Action>> s_Scheduled = new List<List<Action>>();
         static Vector3 s_MousePosition;
+        static Vector3 s_Acceleration;
 
         #region Stand-in only
         /// <summary>Called by EngineLoop at the start of each frame: ends last frame's presses and releases,
@@ -153,6 +154,14 @@ namespace UnityEngine
                     s_Touches[lIndex] = lTouch;
                 }
             });
+        }
+
+        /// <summary>From the next frame the device reads this acceleration (its tilt) for the given number of
+        /// frames, then lies still again.</summary>
+        public static void QueueTilt(Vector3 acceleration, int frames)
+        {
+            At(0, () => s_Acceleration = acceleration);
+            At(frames, () => s_Acceleration = new Vector3(0f, 0f, 0f));
         }
         #endregion
 
@@ -278,10 +287,10 @@ namespace UnityEngine
             return Any(lAxis.m_Positive, s_Down) || Any(lAxis.m_Negative, s_Down);
         }
 
-        /// <summary>The device lies still: no tilt.</summary>
+        /// <summary>The device lies still (no tilt) unless a tilt was queued.</summary>
         public static Vector3 acceleration
         {
-            get { return new Vector3(0f, 0f, 0f); }
+            get { return s_Acceleration; }
         }
 
         /// <summary>Held sideways, matching the 1280 x 720 landscape Screen.</summary>

@@ -119,8 +119,12 @@ namespace UnityEngine
             current = this;
             try
             {
+                // The camera's own scripts hear each stage too.
+                gameObject.SendMessage("OnPreCull", SendMessageOptions.DontRequireReceiver);
                 if (onPreCull != null) onPreCull(this);
+                gameObject.SendMessage("OnPreRender", SendMessageOptions.DontRequireReceiver);
                 if (onPreRender != null) onPreRender(this);
+                gameObject.SendMessage("OnPostRender", SendMessageOptions.DontRequireReceiver);
                 if (onPostRender != null) onPostRender(this);
             }
             finally
