@@ -102,8 +102,8 @@ public class PlanetMapTests
         return lPanel.GetComponent<T>();
     }
 
-    // The objects the map works with: the game controller, the hub (its camera, the ship's room objects at the world's
-    // origin on the "Ship" layer), the swipe interpreter, the screen stack with its panels, and the map itself.
+    // The objects the map works with: the game controller, the hub (its camera, the ship's room objects in the same world
+    // space, on the "Ship" layer), the swipe interpreter, the screen stack with its panels, and the map itself.
     PlanetMenuController Map()
     {
         Planets();
@@ -113,7 +113,10 @@ public class PlanetMapTests
         lHub.SetActive(false);
         lHub.AddComponent<ShipHubController>().Set("m_ShipCamera", lHub.Child<Camera>("ShipCamera")).enabled = false;
         lHub.SetActive(true);
-        lHub.Child<BoxCollider>("NavigationMachine").gameObject.layer = LayerMask.NameToLayer("Ship");
+        BoxCollider lShipObject = lHub.Child<BoxCollider>("NavigationMachine");
+        lShipObject.gameObject.layer = LayerMask.NameToLayer("Ship");
+        lShipObject.transform.position = new Vector3(0f, 0f, 3f);
+        lShipObject.size = new Vector3(4f, 4f, 1f);
         new GameObject("SwipeInterpreter").AddComponent<SwipeInterpreter>().enabled = false;
         GameObject lBoosts = new GameObject("BoostManager");
         lBoosts.SetActive(false);
@@ -153,7 +156,6 @@ public class PlanetMapTests
     NavigationHUD Open()
     {
         NavigationHUD lHUD = m_UI.Push<NavigationHUD>();
-        lHUD.Set("m_DisabledControlsPanel", lHUD.transform.Find("m_DisabledControlsPanel").gameObject);
         lHUD.transform.Find("m_DisabledControlsPanel").gameObject.SetActive(false);
         lHUD.InitialSetup(false);
         EngineLoop.Step();

@@ -82,6 +82,34 @@ public class RunTests
         return lPanel;
     }
 
+    // A panel's serialized references to children of their own, named by the field ("Row/m_Field" nests it in a row):
+    // a GameObject, or a child holding the field's component type.
+    static T Children<T>(T lPanel, params string[] lPaths) where T : Component
+    {
+        foreach (string lPath in lPaths)
+        {
+            int lSlash = lPath.LastIndexOf('/');
+            string lField = lPath.Substring(lSlash + 1);
+            Transform lParent = lSlash < 0 ? lPanel.transform : lPanel.transform.Find(lPath.Substring(0, lSlash));
+            if (lParent == null)
+            {
+                lParent = lPanel.gameObject.Child<Transform>(lPath.Substring(0, lSlash));
+            }
+            Type lType = null;
+            for (Type lOwner = lPanel.GetType(); lType == null; lOwner = lOwner.BaseType)
+            {
+                lType = lOwner.GetField(lField, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)?.FieldType;
+            }
+            GameObject lChild = new GameObject(lField);
+            lChild.transform.SetParent(lParent, false);
+            lPanel.Set(lField, lType == typeof(GameObject) ? (object)lChild : lType == typeof(Transform) ? lChild.transform : lChild.AddComponent(lType));
+        }
+        return lPanel;
+    }
+
+    // What platform type each row of the level holds (null: a bare platform); the last is the finish.
+    internal static string[] s_RowPlatforms;
+
     /// <summary>
     /// The objects scene 1 holds for a run, and a level scene "World01_Level01" of kRows rows 18 units apart (the
     /// last a finish), loaded by its path. Steps through the loading to the ship hub and answers the GameController.
@@ -130,6 +158,15 @@ public class RunTests
             lHUD.Set(lCounter, lGrid.gameObject.Child<HUDCollectedItem>(lCounter).gameObject.Child<Text>("Count"));
         }
         Panel<PausePopup>(lManager, "m_DoodleBeanCountText");
+        Panel<RestartScreen>(lManager);
+        Panel<BetaPopup>(lManager, "m_PopupText");
+        Children(Panel<RestartPopup>(lManager, "m_CoinCostText"), "m_RestartObject", "m_FreeContinueObject", "m_CoinContinueObject", "m_CostSpriteParent", "Coins/m_CoinsCollected", "BlueCoins/m_BlueCoinsCollected");
+        Children(Panel<LostRewardsPopup>(lManager, "m_PlayersCoins", "m_PlayersBlueCoins", "m_StarsText", "m_ContinueCostText"), "m_CostSpriteParent", "m_CoinContinue", "m_FreeContinue", "m_PauseContinue");
+        LevelSummary lSummary = Children(Panel<LevelSummary>(lManager), "m_LevelSummaryPopup", "m_CollectionSound");
+        foreach (string lRow in new[] { "DoodleBeans", "Coins", "BlueCoins", "Resource1", "Resource2", "Resource3", "Stars" })
+        {
+            Children(lSummary, "m_" + lRow, "m_LevelSummaryPopup/m_" + lRow + "Text");
+        }
         Panel<ShipHUD>(lManager, "m_CoinsText", "m_BlueCoinsText");
         BossSummary lBoss = Panel<BossSummary>(lManager, "m_DoodleBeansText");
         lBoss.Set("m_LevelSummaryPopup", lBoss.gameObject.Child<Transform>("Popup").gameObject).Set("m_DoodleBeans", lBoss.gameObject.Child<EasyTween>("Beans"));
@@ -174,6 +211,7 @@ public class RunTests
         lPrefabs.SetActive(false);
         CharacterManager.CharacterData lCharacter = new CharacterManager.CharacterData { m_Name = "Doodler" };
         lCharacter.m_CharacterBase = lPrefabs.Child<CharacterHandlerMiderel>("Doodler").gameObject;
+        lCharacter.m_CharacterBase.GetComponent<CharacterHandler>().m_MeshTransform = lCharacter.m_CharacterBase.Child<Transform>("Mesh");
         lCharacter.m_AnimationManager = lPrefabs.Child<AnimationManager>("DoodlerAnimations").gameObject;
         CharacterManager lCharacters = new GameObject("CharacterManager").AddComponent<CharacterManager>().Set("m_CharacterList", new[] { lCharacter });
         lCharacters.m_AvatarCamera = lCharacters.gameObject.Child<Camera>("AvatarCamera");
@@ -187,6 +225,16 @@ public class RunTests
         }
         PlatformsScriptableObject lPlatforms = ScriptableObject.CreateInstance<PlatformsScriptableObject>();
         lPlatforms.m_PlatformDetails = new[] { Platform("StartLine", eArcType.StartLine, ePlatformProperty.None), Platform("Normal", eArcType.Normal, ePlatformProperty.None), Platform("Finish", eArcType.Finish, ePlatformProperty.Finish) };
+        // Each type also builds its own platform (a box on the platform layer) where a row's PlatformReference names it.
+        lPlatforms.m_PlatformDetails = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(lPlatforms.m_PlatformDetails, new[] { Platform("Checkpoint", eArcType.Normal, ePlatformProperty.Checkpoint), Platform("Spikes", eArcType.Normal, ePlatformProperty.Death) }));
+        foreach (PlatformDetails lDetails in lPlatforms.m_PlatformDetails)
+        {
+            GameObject lPlatform = lPrefabs.Child<BoxCollider>("Platform_" + lDetails.m_ObjectName).gameObject;
+            lPlatform.GetComponent<BoxCollider>().size = new Vector3(4f, 0.5f, 4f);
+            lPlatform.layer = 15;
+            lDetails.m_PlatformPrefabList = new[] { new PlatformDetails.PrefabList { PlatformPrefabs = new[] { lPlatform } } };
+            typeof(DetailDescriptorBase).GetField("m_InternalIdentifier", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(lDetails, "guid-" + lDetails.m_ObjectName);
+        }
         DeathEffectsScriptableObject lDeaths = ScriptableObject.CreateInstance<DeathEffectsScriptableObject>();
         lDeaths.m_DeathEffects = new DeathEffectDetails[0];
         new GameObject("ThemeManager").AddComponent<ThemeManager>().Set("m_Platforms", lPlatforms).Set("m_DeathEffects", lDeaths)
@@ -197,6 +245,18 @@ public class RunTests
         lBoosts.AddComponent<BoostManager>().Set("m_Shield", lBoosts.Child<Shield>("Shield")).Set("m_CoinMagnet", lBoosts.Child<CoinMagnet>("CoinMagnet"))
             .Set("m_CoinMultiplier", lBoosts.Child<CoinMultiplier>("CoinMultiplier")).Set("m_CheckpointFlag", lBoosts.Child<CheckpointFlag>("CheckpointFlag"));
 
+        // The rest of a run: the transporter and jetpack of the intro and outro, the shot pools, the prefab of a continue's cost.
+        Transporter lTransporter = new GameObject("Transporter").AddComponent<Transporter>();
+        lTransporter.Set("m_Model", lTransporter.gameObject.Child<Transform>("Model").gameObject).Set("m_TransporterAudio", new AudioPoolClip());
+        JetPack lJetPack = new GameObject("JetPack").AddComponent<JetPack>();
+        lJetPack.Set("m_Model", lJetPack.gameObject.Child<Transform>("Model").gameObject).Set("m_JetpackAudio", new AudioPoolClip()).Set("m_ScaleCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+        Serialized(new GameObject("ProjectileManager").AddComponent<ProjectileManager>());
+        Serialized(new GameObject("PaintManager").AddComponent<PaintManager>());
+        new GameObject("MiderelAdverts").AddComponent<MiderelAdverts>();
+        Resources.AddPrefab("Store/Cost/BlueCoin", lPrefabs.Child<Transform>("BlueCoin").gameObject);
+        s_RowPlatforms = new string[kRows];
+        s_RowPlatforms[kRows - 1] = "Finish";
+
         SceneManager.RegisterScene("World01_Level01", 5, Level);
         EngineLoop.Step(20);
         Assert.IsType<ShipHUD>(UIManager.Instance.TopPanel);
@@ -204,7 +264,7 @@ public class RunTests
     }
 
     // The level scene: its root and a row of one platform (layer 15) every 18 units; the last row is the finish.
-    static void Level()
+    internal static void Level()
     {
         GameObject lLevel = new GameObject("Level Data");
         lLevel.AddComponent<LevelRoot>();
@@ -213,6 +273,11 @@ public class RunTests
         {
             BaseRow lRow = lLevel.Child<BaseRow>("Row" + i);
             lRow.transform.position = new Vector3(0f, 0f, i * 18f);
+            if (s_RowPlatforms[i] != null)
+            {
+                lRow.gameObject.Child<PlatformReference>("Platform").Set("m_ReferencedTypeName", s_RowPlatforms[i]);
+                continue;
+            }
             GameObject lPlatform = lRow.gameObject.Child<BoxCollider>("Platform").gameObject;
             lPlatform.GetComponent<BoxCollider>().size = new Vector3(4f, 0.5f, 4f);
             lPlatform.layer = 15;

@@ -144,6 +144,7 @@ namespace UnityEngine.SceneManagement
             s_LoadingObjects.Clear();
             s_ActiveHandle = 0;
             s_BuildingHandle = 0;
+            s_Started = false;
             s_Scenes[kDontDestroyOnLoadHandle] = new SceneData { handle = kDontDestroyOnLoadHandle, name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
         }
 
@@ -369,8 +370,46 @@ namespace UnityEngine.SceneManagement
             }
         }
 
+        // Whether the game's [RuntimeInitializeOnLoadMethod] methods have run: once per start, around the first scene load.
+        static bool s_Started;
+
+        static void RunStartupMethods(RuntimeInitializeLoadType loadType)
+        {
+            foreach (System.Reflection.Assembly lAssembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (Array.Find(lAssembly.GetReferencedAssemblies(), a => a.Name == typeof(SceneManager).Assembly.GetName().Name) == null)
+                {
+                    continue;
+                }
+                foreach (Type lType in lAssembly.GetTypes())
+                {
+                    foreach (System.Reflection.MethodInfo lMethod in lType.GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        RuntimeInitializeOnLoadMethodAttribute lAttribute = (RuntimeInitializeOnLoadMethodAttribute)Attribute.GetCustomAttribute(lMethod, typeof(RuntimeInitializeOnLoadMethodAttribute));
+                        if (lAttribute != null && lAttribute.loadType == loadType && lMethod.GetParameters().Length == 0 && !lMethod.ContainsGenericParameters)
+                        {
+                            try
+                            {
+                                lMethod.Invoke(null, null);
+                            }
+                            catch (System.Reflection.TargetInvocationException e)
+                            {
+                                Debug.LogException(e.InnerException);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
         static void Load(Registration scene, LoadSceneMode mode)
         {
+            bool lFirst = !s_Started;
+            s_Started = true;
+            if (lFirst)
+            {
+                RunStartupMethods(RuntimeInitializeLoadType.BeforeSceneLoad);
+            }
             if (mode == LoadSceneMode.Single)
             {
                 foreach (GameObject lRoot in RootObjects())
@@ -417,6 +456,10 @@ namespace UnityEngine.SceneManagement
             if (sceneLoaded != null)
             {
                 sceneLoaded(new Scene(lData.handle), mode);
+            }
+            if (lFirst)
+            {
+                RunStartupMethods(RuntimeInitializeLoadType.AfterSceneLoad);
             }
         }
 

@@ -37,7 +37,8 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
+            // Unity keeps rotations normalised: a quaternion built by hand is scaled to unit length on assignment.
+            set { m_LocalRotation = Quaternion.Normalize(value); }
         }
 
         public Vector3 localScale
@@ -61,7 +62,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-            set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+            set { m_LocalRotation = Quaternion.Normalize(m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value); }
         }
 
         public Vector3 eulerAngles
