@@ -50,53 +50,7 @@ namespace EvneDor
         /// <summary>Parses JSON text the way MiniJSON does: objects become Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;, numbers long or double; null when the text is not JSON.</summary>
         internal static object ParseJson(string text)
         {
-            if (string.IsNullOrEmpty(text))
-            {
-                return null;
-            }
-            try
-            {
-                using (JsonTextReader lReader = new JsonTextReader(new StringReader(text)) { DateParseHandling = DateParseHandling.None })
-                {
-                    return FromToken(JToken.ReadFrom(lReader));
-                }
-            }
-            catch (JsonException)
-            {
-                return null;
-            }
-        }
-
-        static object FromToken(JToken token)
-        {
-            switch (token.Type)
-            {
-                case JTokenType.Object:
-                    Dictionary<string, object> lObject = new Dictionary<string, object>();
-                    foreach (JProperty lProperty in ((JObject)token).Properties())
-                    {
-                        lObject[lProperty.Name] = FromToken(lProperty.Value);
-                    }
-                    return lObject;
-                case JTokenType.Array:
-                    List<object> lArray = new List<object>();
-                    foreach (JToken lItem in (JArray)token)
-                    {
-                        lArray.Add(FromToken(lItem));
-                    }
-                    return lArray;
-                case JTokenType.Integer:
-                    return token.Value<long>();
-                case JTokenType.Float:
-                    return token.Value<double>();
-                case JTokenType.Boolean:
-                    return token.Value<bool>();
-                case JTokenType.Null:
-                case JTokenType.Undefined:
-                    return null;
-                default:
-                    return token.ToString();
-            }
+            return string.IsNullOrEmpty(text) ? null : global::MiniJSON.Json.Deserialize(text);
         }
 
         internal static object ToData(object value)

@@ -62,41 +62,7 @@ namespace GameSparks.Core
 
         static Dictionary<string, object> Parse(string lJson)
         {
-            using (JsonTextReader lReader = new JsonTextReader(new StringReader(lJson)) { DateParseHandling = DateParseHandling.None })
-            {
-                return (Dictionary<string, object>)FromToken(JToken.ReadFrom(lReader));
-            }
-        }
-
-        static object FromToken(JToken token)
-        {
-            switch (token.Type)
-            {
-                case JTokenType.Object:
-                    Dictionary<string, object> lObject = new Dictionary<string, object>();
-                    foreach (JProperty lProperty in ((JObject)token).Properties())
-                    {
-                        lObject[lProperty.Name] = FromToken(lProperty.Value);
-                    }
-                    return lObject;
-                case JTokenType.Array:
-                    List<object> lList = new List<object>();
-                    foreach (JToken lItem in (JArray)token)
-                    {
-                        lList.Add(FromToken(lItem));
-                    }
-                    return lList;
-                case JTokenType.Integer:
-                    return token.Value<long>();
-                case JTokenType.Float:
-                    return token.Value<double>();
-                case JTokenType.Boolean:
-                    return token.Value<bool>();
-                case JTokenType.Null:
-                    return null;
-                default:
-                    return token.Value<string>();
-            }
+            return (Dictionary<string, object>)global::MiniJSON.Json.Deserialize(lJson);
         }
 
         /// <summary>Runs action on a later frame, from a hidden object's Update.</summary>
