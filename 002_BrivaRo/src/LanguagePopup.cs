@@ -51,7 +51,7 @@ public class LanguagePopup : UISingletonScreen<LanguagePopup>{
 	void SwitchLanguage (string lang){
 		HideMenu();
 		PlayerPrefs.SetString("GameLanguage", lang);
-		// Loads the chosen table now, so the screens relabel when next shown.
-		Singleton<LocalisationManager>.Instance.LoadLocalisation(lang);
+		// Loads the chosen table (English if it has none), font and scale now, so the screens relabel when next shown.
+		Singleton<LocalisationManager>.Instance.FindLanguage();
 	}
 }

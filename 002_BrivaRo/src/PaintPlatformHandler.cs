@@ -37,8 +37,13 @@ public class PaintPlatformHandler : TargetHandler
         m_SplatterObject = null;
 
         Vector3 lPos = m_TargetTransform.localPosition;
-        m_MinY = lPos.y;
-        lPos.y += m_FallHeight;
+        // A reset of a platform still up (the level's ResetObject after its enable) keeps its rest
+        // height, so it is not raised twice.
+        if (lPos.y != m_MaxY)
+        {
+            m_MinY = lPos.y;
+        }
+        lPos.y = m_MinY + m_FallHeight;
         m_MaxY  = lPos.y;
         m_TargetTransform.localPosition = lPos;
         m_TargetTransform.rotation = Quaternion.Euler(m_StartRotation, 0, 0);

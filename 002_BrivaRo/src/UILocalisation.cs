@@ -64,6 +64,11 @@ public class UILocalisation : MonoBehaviour
 		{
 			SetID(m_Id);	
 		}
+		// Shown again, it takes the scale of a language chosen since.
+		if( m_OriginalSize != 0 )
+		{
+			ResizeCheck();
+		}
 		ApplyStyle();
 	}
 

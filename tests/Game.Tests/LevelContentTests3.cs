@@ -500,6 +500,8 @@ public class LevelContentTests3
         lObject.SetActive(true);
         PaintPlatformHandler lPlatform = lObject.GetComponent<PaintPlatformHandler>();
         EngineLoop.Step();
+        // The game's start resets the level's objects: a raised platform stays raised, not twice as high.
+        lObject.BroadcastMessage("ResetObject");
         Assert.Equal(4f, lBody.localPosition.y);
 
         lPlatform.OnCollisionEnter(new Collision(new GameObject("Sweeper").AddComponent<BoxCollider>(), null, Vector3.zero));

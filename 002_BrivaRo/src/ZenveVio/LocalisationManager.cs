@@ -81,6 +81,9 @@ namespace ZenveVio
         [UnityEngine.SerializeField]
         private float m_FontScale = 1.0f;
 
+        // The reference font's own replacement, kept for languages without a font override.
+        private UIFont m_DefaultFont;
+
         private string m_LetterListExtention = string.Empty;
 
         public string CurrentLanguage
@@ -138,11 +141,12 @@ namespace ZenveVio
         /// </summary>
         protected override void Initialize()
         {
+            m_DefaultFont = referenceFont != null ? referenceFont.replacement : null;
             PurgeLocalisation();
             FindLanguage();
         }
 
-        private void FindLanguage()
+        public void FindLanguage()
         {
             // Find the system language
             m_TempLanguage = GetLocalisationAs2CharCode();
@@ -159,6 +163,11 @@ namespace ZenveVio
             // Check Language Overrides
             if (LanguageOverrides != null)
             {
+                // A language chosen later without an override goes back to the default font.
+                if (referenceFont != null)
+                {
+                    referenceFont.replacement = m_DefaultFont;
+                }
                 for (int i = 0; i < LanguageOverrides.Length; i++)
                 {
                     // Font and scale overrides go by the requested language, not the fallback that
