@@ -80,6 +80,17 @@ public static class Commands
             {
                 lText.Append(' ').Append(lPanel.GetType().Name);
             }
+            // What the top panel shows.
+            if (lUIManager.TopPanel != null)
+            {
+                foreach (UnityEngine.UI.Text lShown in lUIManager.TopPanel.GetComponentsInChildren<UnityEngine.UI.Text>())
+                {
+                    if (!string.IsNullOrEmpty(lShown.text))
+                    {
+                        lText.Append(" | ").Append(lShown.name).Append(": ").Append(lShown.text.Replace("\n", " "));
+                    }
+                }
+            }
         }
         return lText.ToString();
     }

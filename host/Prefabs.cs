@@ -2,6 +2,7 @@
 // each as a bare template object with the components the code reads, kept under an inactive root that outlives the
 // scenes (so templates never wake); the code's Instantiate clones them awake.
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using LevelManagerNamespace;
 using UnityEngine;
 
@@ -35,6 +36,16 @@ public static class Prefabs
 
         // The outfit bundle "Default" holds the asset "outfit" (AssetBundleManager looks in Resources).
         Resources.AddPrefab("Default/outfit", Template("outfit"));
+
+        // The store's item and cost icons, at the Resources paths the store data names (Store/2D, Store/3D, Store/Cost).
+        foreach (Match lPath in Regex.Matches(Resources.Load<TextAsset>("PreCache/meta.StaticData_StoreDataManager").text, "/Resources/(Store/[^\"]+)\\.prefab"))
+        {
+            string lName = lPath.Groups[1].Value;
+            if (Resources.Load<GameObject>(lName) == null)
+            {
+                Resources.AddPrefab(lName, Template(lName.Substring(lName.LastIndexOf('/') + 1)));
+            }
+        }
     }
 
     /// <summary>A bare template object under the inactive root.</summary>

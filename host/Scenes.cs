@@ -61,6 +61,11 @@ public static class Scenes
 
     static void BuildGame()
     {
+        // Update order is creation order: the EventSystem delivers the pointer events first, so the code that reads
+        // touches (the swipe interpreter here) sees their Began and Ended phases before the InputManager (Game_UI)
+        // moves its touches on.
+        Build.Add<EventSystem>(Build.Object("EventSystem"));
+        Build.Add<SwipeInterpreter>(Build.Object("SwipeInterpreter"));
         Build.Add<GameController>(Build.Object("GameController"));
 
         // UIBase collects the NGUI panels under its parent.
@@ -80,6 +85,13 @@ public static class Scenes
         lConflict.m_DataPanel = Build.Object("DataPanel", lConflict);
         Build.Child<UISprite>(lConflict.m_DataPanel.transform, "Sprite");
         Build.Child<UILabel>(lConflict.m_DataPanel.transform, "Amount");
+        // The fade the ScreenFade tweens (its managed sprite), the sale popups (each showing a panel of its screen's
+        // name) and the purchase tutorial (no steps: nothing to teach).
+        Build.Child<TweenAlpha>(Build.Child<UIPanel>(lUIRoot.transform, "Fade"), "ManagedSprite Fade").gameObject.AddComponent<UISprite>();
+        SalePopup<FlashSalePopup>(lUIRoot, "FlashSale");
+        SalePopup<PushSalePopup>(lUIRoot, "PushSale");
+        Screen<PurchaseTutorial>(lUIRoot, "PurchaseTutorial");
+        Screen<MainMenuInterstitialMessage>(lUIRoot, "Interstitial");
         UI lUI = Build.Child<UI>(lUIRoot.transform, "UI");
         UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
         lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
@@ -192,7 +204,22 @@ public static class Scenes
         Build.Add<AudioController>(Build.Object("AudioController"));
         Build.Add<WelsaNoSDKHelper>(Build.Object("WelsaNoSDKHelper"));
         Build.Add<MiderelAdverts>(Build.Object("MiderelAdverts"));
-        Build.Add<SwipeInterpreter>(Build.Object("SwipeInterpreter"));
+        Build.Add<HTR2StaticConfig>(Build.Object("HTR2StaticConfig"));
+        Build.Add<UIConnectivityBridge>(Build.Object("UIConnectivityBridge"));
+        Build.Add<PushSaleMgr>(Build.Object("PushSaleMgr"));
+        Build.Add<FlashSaleMgr>(Build.Object("FlashSaleMgr"));
+        Build.Add<BamabooLog>(Build.Object("BamabooLog"));
+        Build.Add<LastPlayedHelper>(Build.Object("LastPlayedHelper"));
+        Build.Add<HintManager>(Build.Object("HintManager"));
+        // The controller checks its manager when it wakes.
+        GameObject lGameSparks = Build.Object("GameSparks");
+        lGameSparks.SetActive(false);
+        Build.Set(Build.Add<GameSparksController>(lGameSparks), "m_GameSparksManager", Build.Add<GameSparksManager>(lGameSparks));
+        lGameSparks.SetActive(true);
+        // The message spaces and types the code names: the ship hub is the space "MainMenu", where the sales and the interstitial show.
+        MessageScreens.MessageManager lMessages = Build.Add<MessageScreens.MessageManager>(Build.Object("MessageManager"));
+        lMessages.m_MsgSpaceData = new[] { new MessageScreens.MessageManager.MessageSpaceData { m_SpaceName = "MainMenu", m_MaxMessagesPerSpace = 1 } };
+        lMessages.MessagePriorities = new System.Collections.Generic.List<MessageScreens.MessageManager.MessageTypeData> { Message("FlashSale", "MainMenu"), Message("PushSale", "MainMenu"), Message("Interstitial", "MainMenu") };
 
         // What a level run uses: the jump arcs by eArcType, and the theme with the platforms the code and the level
         // scenes name (its scrolling surface takes the level root's "SetSpeed").
@@ -240,6 +267,15 @@ public static class Scenes
         {
             Widgets(lPanel);
         }
+        // The banners' tweens end by calling their panels: the level name's close pops its screen; the boss banner's
+        // open shows the tagline and its close pops the boss name screen.
+        LevelStartScreen lLevelStart = lUIManager.GetComponentInChildren<LevelStartScreen>(true);
+        ((EasyTween)Build.Get(lLevelStart, "m_NameBannerTween")).closeEnded.AddListener(lLevelStart.TweenCallback_EndPopup);
+        BossNameScreen lBossName = lUIManager.GetComponentInChildren<BossNameScreen>(true);
+        ((EasyTween)Build.Get(lBossName, "m_BossInfoBannerTween")).openEnded.AddListener(lBossName.TweenCallback_ShowTagline);
+        ((EasyTween)Build.Get(lBossName, "m_BossInfoBannerTween")).closeEnded.AddListener(lBossName.TweenCallback_EndPopup);
+        // The map's controls are covered only while the map says so.
+        ((GameObject)Build.Get(lUIManager.GetComponentInChildren<NavigationHUD>(true), "m_DisabledControlsPanel")).SetActive(false);
         // The counts whose row the code shows and hides (the text's parent) sit in a row of their own; the level HUD's
         // rows are the collected items in its grid.
         InRow(lUIManager.GetComponentInChildren<RestartPopup>(true), null, "m_CoinsCollected", "m_BlueCoinsCollected");
@@ -299,6 +335,23 @@ public static class Scenes
         return lScreen;
     }
 
+    // A sale popup under the UI root, showing a child panel of its screen's name, with its price labels.
+    static void SalePopup<T>(GameObject lUIRoot, string lPanelName) where T : UIScreen
+    {
+        T lPopup = Build.Child<T>(lUIRoot.transform, typeof(T).Name);
+        Build.Child<UIPanel>(lPopup, lPanelName);
+        Build.Set(lPopup, "m_NewCost", Build.Child<PriceRewardLabel>(lPopup, "NewCost"));
+        Build.Set(lPopup, "m_OldCost", Build.Child<PriceRewardLabel>(lPopup, "OldCost"));
+    }
+
+    // A message type shown in one space, on the panel of its name.
+    static MessageScreens.MessageManager.MessageTypeData Message(string lType, string lSpace)
+    {
+        MessageScreens.MessageManager.MessageTypeData lData = new MessageScreens.MessageManager.MessageTypeData { typeName = lType };
+        lData.screenData.Add(new MessageScreens.MessageManager.ScreenData { enabled = true, presentationSpaceName = lSpace, messagePanelName = lType });
+        return lData;
+    }
+
     // One side of the cloud conflict screen: its grid, and the date panel beside it that the screen fills.
     static UIGrid ConflictSide(CloudConflictScreen lScreen, string lName)
     {
@@ -330,7 +383,6 @@ public static class Scenes
     static void BuildGameUI()
     {
         GameObject lCanvas = Canvas("Game UI");
-        Build.Add<EventSystem>(Build.Object("EventSystem"));
         GameObject lInput = Build.Object("InputManager", lCanvas.transform);
         lInput.AddComponent<RectTransform>();
         Build.Add<Image>(lInput);
@@ -351,7 +403,7 @@ public static class Scenes
     {
         ShipHubController lHub = Build.Add<ShipHubController>(Build.Object("ShipHubController"));
         GameObject lCameraObject = Build.Object("ShipCamera");
-        Build.Add<ShipTouchControls>(lCameraObject);
+        Build.Set(Build.Add<ShipTouchControls>(lCameraObject), "m_TransitionCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
         Build.Set(lHub, "m_ShipCamera", lCameraObject.GetComponent<Camera>());
         Build.Set(lHub, "m_InitialZoom", -60f);
 
@@ -362,13 +414,30 @@ public static class Scenes
         NavigationMachine lMachine = RoomObject<NavigationMachine>(lCockpit, "NavigationMachine");
         Build.Set(lMachine, "m_ParentRoom", lCockpit);
         Build.Set(lCockpit, "m_NavigationMachine", lMachine);
+        // The narrative screens the machine shows in turn, by text key.
+        Type lNarrative = typeof(NavigationMachine).GetNestedType("NarrativeEnumToString", BindingFlags.NonPublic);
+        Array lScreens = Array.CreateInstance(lNarrative, 2);
+        for (int i = 0; i < lScreens.Length; i++)
+        {
+            lScreens.SetValue(Build.Set(Activator.CreateInstance(lNarrative), "m_LocalisationEnumString", "NarrativeScreen" + (i + 1)), i);
+        }
+        Build.Set(lMachine, "m_NarrativeEnums", lScreens);
 
         NavigationRoom lNavigation = Room<NavigationRoom>(lRooms, "Navigation", "Room_Navigation", 25f);
         StarMachine lStars = RoomObject<StarMachine>(lNavigation, "StarMachine");
         Build.Set(lStars, "m_StarCounterSequencePrefab", Prefabs.Template("StarCounterSequence", lCount => Build.Child<Animation>(lCount.transform, "StarCount")));
         Build.Set(lStars, "m_StaticStars", new[] { Build.Object("Star0", lStars), Build.Object("Star1", lStars), Build.Object("Star2", lStars) });
 
-        Build.Set(lRooms, "m_ShipRooms", new ShipRoomBase[] { lCockpit, lNavigation });
+        // The nursery's beans show once the player has one; the replicator offers an item from the "Boosts" bucket.
+        NurseryRoom lNursery = Room<NurseryRoom>(lRooms, "Nursery", "Room_Nursery", 50f);
+        ShipDoodleBeanActivator lBeans = RoomObject<ShipDoodleBeanActivator>(lNursery, "Beans");
+        Build.Set(lBeans, "m_DoodleBeansToShow", 1);
+        // Hidden, as the activator's Awake leaves the beans it finds.
+        Build.Object("Bean", lBeans).SetActive(false);
+        ReplicatorRoom lReplicator = Room<ReplicatorRoom>(lRooms, "Replicator", "Room_Replicators", -20f);
+        Build.Set(RoomObject<ReplicatorMachine>(lReplicator, "ReplicatorMachine"), "m_ItemBucketToUse", "Boosts");
+
+        Build.Set(lRooms, "m_ShipRooms", new ShipRoomBase[] { lCockpit, lNavigation, lNursery, lReplicator });
         Build.Finish();
     }
 
@@ -397,6 +466,9 @@ public static class Scenes
         Build.Add<BoxCollider>(lObject).size = new Vector3(2f, 2f, 2f);
         T lInRoom = Build.Add<T>(lObject);
         Build.Set(lInRoom, "m_ObjectID", lID);
+        // A room's machines stay at every level (rooms hide objects of earlier levels that are not kept; the upgrade
+        // machine is hidden only once the room is at its top level).
+        Build.Set(lInRoom, "m_KeepInFutureUpgrades", true);
         return lInRoom;
     }
 

@@ -1,10 +1,15 @@
-// Stand-in for the EasyTween UI animation script (plugin not shipped): a timed open/close state that, once given positions, moves the RectTransform's anchored position along curves.
+// Stand-in for the EasyTween UI animation script (plugin not shipped): a timed open/close state that, once given positions, moves the RectTransform's anchored position along curves, and calls what the scene wired to the end of an open or a close.
 using UnityEngine;
+using UnityEngine.Events;
 
 public class EasyTween : MonoBehaviour
 {
     // Seconds an open or close takes.
     public float duration = 0.5f;
+
+    // What the scene wires to the end of an open and of a close (the panels' TweenCallback_ methods).
+    public UnityEvent openEnded = new UnityEvent();
+    public UnityEvent closeEnded = new UnityEvent();
 
     private bool open;
     private bool animating;
@@ -73,12 +78,13 @@ public class EasyTween : MonoBehaviour
         }
         elapsed += Time.deltaTime;
         float t = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
+        // Opening runs start to end along the entry curve, closing end to start along the exit curve.
+        ApplyPosition(open ? t : 1f - t);
         if (t >= 1f)
         {
             animating = false;
+            (open ? openEnded : closeEnded).Invoke();
         }
-        // Opening runs start to end along the entry curve, closing end to start along the exit curve.
-        ApplyPosition(open ? t : 1f - t);
     }
 
     // progress 0 is the start position, 1 the end position.

@@ -24,6 +24,27 @@ public class BootTests
         Assert.IsType<ShipHUD>(UIManager.Instance.TopPanel);
     }
 
+    // The map as a player swipes it (the builders' update order lets the swipe interpreter see each touch begin and
+    // end): a left swipe moves to the planet's next sector, a right one back.
+    [Fact]
+    public void Start_TheMapTakesOneSwipeAfterAnother()
+    {
+        Program.Start();
+        EngineLoop.Step(600);
+        Commands.Tap("Cockpit");
+        EngineLoop.Step(120);
+        Commands.Tap("NavigationMachine");
+        EngineLoop.Step(120);
+        PlanetMenu.PlanetMenuController lMap = Object.FindObjectOfType<PlanetMenu.PlanetMenuController>();
+
+        Commands.Swipe("left");
+        EngineLoop.Step(60);
+        Assert.Equal(1, (int)Build.Get(lMap, "m_CurrentSector"));
+        Commands.Swipe("right");
+        EngineLoop.Step(60);
+        Assert.Equal(0, (int)Build.Get(lMap, "m_CurrentSector"));
+    }
+
     // A level from the hub as a player reaches it: the cockpit's navigation machine opens the map, a level's counter
     // its popup, Play loads it; the runner hops the rows to the finish, and the end screen goes back to the ship.
     [Fact]

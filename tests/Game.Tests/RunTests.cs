@@ -206,6 +206,10 @@ public class RunTests
             .Set("m_EaseTween", AnimationCurve.Linear(0f, 0f, 1f, 1f));
         Serialized(lCameraController.gameObject.Child<CameraBehaviourFollow>("Camera_Follow"));
         Serialized(lCameraController.gameObject.Child<CameraBehaviourFollowIntro>("Camera_FollowIntro"));
+        Serialized(lCameraController.gameObject.Child<CameraBehaviourFollowWaterDeath>("Camera_FollowWaterDeath"));
+        CameraBehaviourFollowCircle lCircle = Serialized(lCameraController.gameObject.Child<CameraBehaviourFollowCircle>("Camera_FollowCircle"));
+        lCircle.CameraPoint = lCircle.transform.parent.gameObject.Child<Transform>("CirclePoint");
+        lCircle.transform.SetParent(lCircle.CameraPoint, false);
 
         GameObject lPrefabs = new GameObject("Prefabs");
         lPrefabs.SetActive(false);
@@ -247,7 +251,8 @@ public class RunTests
 
         // The rest of a run: the transporter and jetpack of the intro and outro, the shot pools, the prefab of a continue's cost.
         Transporter lTransporter = new GameObject("Transporter").AddComponent<Transporter>();
-        lTransporter.Set("m_Model", lTransporter.gameObject.Child<Transform>("Model").gameObject).Set("m_TransporterAudio", new AudioPoolClip());
+        Animator lTransporterModel = lTransporter.gameObject.Child<Animator>("Model");
+        lTransporter.Set("m_Model", lTransporterModel.gameObject).Set("m_TransporterAudio", new AudioPoolClip()).Set("m_TransportAnim", lTransporterModel);
         JetPack lJetPack = new GameObject("JetPack").AddComponent<JetPack>();
         lJetPack.Set("m_Model", lJetPack.gameObject.Child<Transform>("Model").gameObject).Set("m_JetpackAudio", new AudioPoolClip()).Set("m_ScaleCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
         Serialized(new GameObject("ProjectileManager").AddComponent<ProjectileManager>());

@@ -175,7 +175,20 @@ namespace UnityEngine
                 {
                     lTypes = e.Types.Where(t => t != null).ToArray();
                 }
+                // A generic script's statics live in its closed forms (SingletonMonoBehaviour<User>), which are reached
+                // through the types that derive from them.
+                HashSet<Type> lAll = new HashSet<Type>(lTypes);
                 foreach (Type lType in lTypes)
+                {
+                    for (Type lBase = lType.BaseType; lBase != null; lBase = lBase.BaseType)
+                    {
+                        if (lBase.IsGenericType && !lBase.ContainsGenericParameters)
+                        {
+                            lAll.Add(lBase);
+                        }
+                    }
+                }
+                foreach (Type lType in lAll)
                 {
                     if (lType.ContainsGenericParameters)
                     {

@@ -8,6 +8,9 @@ namespace UnityEngine.Audio
         readonly Dictionary<string, float> m_Parameters = new Dictionary<string, float>();
         readonly Dictionary<string, AudioMixerSnapshot> m_Snapshots = new Dictionary<string, AudioMixerSnapshot>();
 
+        /// <summary>Stand-in only: the snapshot last transitioned to (null before any).</summary>
+        public AudioMixerSnapshot CurrentSnapshot { get; internal set; }
+
         /// <summary>The mixer asset is not shipped, so every parameter name counts as exposed.</summary>
         public bool SetFloat(string name, float value)
         {
@@ -29,6 +32,7 @@ namespace UnityEngine.Audio
             {
                 lSnapshot = new AudioMixerSnapshot();
                 lSnapshot.name = name;
+                lSnapshot.audioMixer = this;
                 m_Snapshots[name] = lSnapshot;
             }
             return lSnapshot;
@@ -41,9 +45,12 @@ namespace UnityEngine.Audio
 
     public class AudioMixerSnapshot : Object
     {
-        /// <summary>No sound is mixed, so there is nothing to blend to.</summary>
+        public AudioMixer audioMixer { get; internal set; }
+
+        /// <summary>No sound is mixed, so the mixer just takes this snapshot as its state.</summary>
         public void TransitionTo(float timeToReach)
         {
+            audioMixer.CurrentSnapshot = this;
         }
     }
 }
