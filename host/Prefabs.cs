@@ -112,6 +112,17 @@ public static class Prefabs
         Build.Finish();
     }
 
+    /// <summary>A level pickup: its model, whose type asset is named after the store it counts into ("DoodleBean", "Star").</summary>
+    public static GameObject Pickup<TModel, TType>(string lName) where TModel : BrivaRo.PickupManager.FFPickupModel where TType : BrivaRo.PickupManager.FFPickupDefinition
+    {
+        return Template(lName, lPickup =>
+        {
+            TType lType = ScriptableObject.CreateInstance<TType>();
+            lType.name = lName;
+            Build.Set(Build.Add<TModel>(lPickup), "m_ModelType", lType);
+        });
+    }
+
     /// <summary>A theme platform: a slab 4 units square round its origin, on the platform layer (15).</summary>
     public static GameObject Platform()
     {

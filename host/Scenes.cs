@@ -140,6 +140,7 @@ public static class Scenes
         Build.Set(lPlayer, "m_CharacterAnchor", lAnchor.transform);
         Build.Set(lPlayer, "m_JumpArcScale", AnimationCurve.Linear(0f, 1f, 36f, 1f));
         Build.Set(lPlayer, "m_DefaultPlatform", Platform("Normal", eArcType.Normal, ePlatformProperty.None, null));
+        Build.Set(lPlayer, "m_DefaultBossPlatform", Platform("Boss", eArcType.Boss, ePlatformProperty.None, null));
         Transform lCapsuleRoot = Build.Object("CC_Root", lModel).transform;
         Transform lCapsuleStand = Build.Object("CC_Stand", lModel).transform;
         DoodleControlSettings[] lControls = new DoodleControlSettings[Enum.GetValues(typeof(LevelType)).Length];
@@ -171,7 +172,9 @@ public static class Scenes
         CameraMode<CameraBehaviourFollowIntro>(lCameraController, "FollowIntro").m_CameraFollowTransform = lCameraPivot;
         CameraMode<CameraBehaviourFollowOutro>(lCameraController, "FollowOutro").m_CameraFollowTransform = lCameraPivot;
         CameraMode<CameraBehaviourFollow>(lCameraController, "FollowComplete");
-        CameraMode<CameraBehaviourFollowCircle>(lCameraController, "FollowCircle");
+        // The boss arena's camera hangs from the point it turns round the arena's centre.
+        Transform lCirclePoint = Build.Object("CirclePoint", lCameraController).transform;
+        Build.Child<CameraBehaviourFollowCircle>(lCirclePoint, "Camera_FollowCircle").CameraPoint = lCirclePoint;
         CameraMode<CameraBehaviourFollowRocket>(lCameraController, "FollowRocket");
         Build.Set(lUI, "m_CutsceneCameraBehaviour", CameraMode<CameraBehaviourFollowCutscene>(lCameraController, "FollowCutscene"));
         CameraMode<CameraBehaviourFollowWaterDeath>(lCameraController, "FollowFall");
@@ -241,6 +244,10 @@ public static class Scenes
             Platform("Finish", eArcType.Finish, ePlatformProperty.Finish, Prefabs.Platform()),
         };
         Build.Set(lTheme, "m_Platforms", lPlatforms);
+        // The collectables the levels place by name: the Doodle Bean and the Star, kept once collected (day and night).
+        CollectablesScriptableObject lCollectables = ScriptableObject.CreateInstance<CollectablesScriptableObject>();
+        lCollectables.m_CollectableDetails = new[] { Collectable("DoodleBean", Prefabs.Pickup<PickupModelDoodling, PickupDoodling>("DoodleBean")), Collectable("Star", Prefabs.Pickup<PickupModelStar, PickupStar>("Star")) };
+        Build.Set(lTheme, "m_Collectables", lCollectables);
         Assets(lTheme);
         ((DeathEffectsScriptableObject)Build.Get(lTheme, "m_DeathEffects")).m_DeathEffects = new DeathEffectDetails[0];
         // The boosts, each named by its text key (the store item is found by the translated name).
@@ -257,7 +264,10 @@ public static class Scenes
         Build.Add<ProjectileManager>(Build.Object("ProjectileManager"));
         Build.Add<PaintManager>(Build.Object("PaintManager"));
         // The intro and outro vehicles.
-        Build.Add<Transporter>(Build.Object("Transporter"));
+        Transporter lTransporter = Build.Add<Transporter>(Build.Object("Transporter"));
+        Animator lTransporterModel = Build.Child<Animator>(lTransporter, "Model");
+        Build.Set(lTransporter, "m_Model", lTransporterModel.gameObject);
+        Build.Set(lTransporter, "m_TransportAnim", lTransporterModel);
         GameObject lJetPack = Build.Object("JetPack");
         Build.Add<AudioSource>(lJetPack);
         Build.Add<JetPack>(lJetPack);
@@ -274,6 +284,8 @@ public static class Scenes
         BossNameScreen lBossName = lUIManager.GetComponentInChildren<BossNameScreen>(true);
         ((EasyTween)Build.Get(lBossName, "m_BossInfoBannerTween")).openEnded.AddListener(lBossName.TweenCallback_ShowTagline);
         ((EasyTween)Build.Get(lBossName, "m_BossInfoBannerTween")).closeEnded.AddListener(lBossName.TweenCallback_EndPopup);
+        // The boss banner shows at normal speed (an empty curve would stop time while it shows).
+        Build.Set(lBossName, "m_TimeDilation", AnimationCurve.Linear(0f, 1f, 1f, 1f));
         // The map's controls are covered only while the map says so.
         ((GameObject)Build.Get(lUIManager.GetComponentInChildren<NavigationHUD>(true), "m_DisabledControlsPanel")).SetActive(false);
         // The counts whose row the code shows and hides (the text's parent) sit in a row of their own; the level HUD's
@@ -323,6 +335,19 @@ public static class Scenes
         lDetails.m_PlatformProperty = lProperty;
         lDetails.m_PlatformPrefabList = new[] { new PlatformDetails.PrefabList { PlatformPrefabs = new[] { lPrefab } } };
         // Reading it gives the details their identifier, as the theme editor does.
+        string lIdentifier = lDetails.IdentifierAllPlatforms;
+        return lDetails;
+    }
+
+    // A persistent collectable: its name and the pickup a CollectableReference of that name places.
+    static CollectableDetails Collectable(string lName, GameObject lPrefab)
+    {
+        CollectableDetails lDetails = JsonUtility.FromJson<CollectableDetails>("{}");
+        lDetails.m_ObjectName = lName;
+        lDetails.m_ObjectPrefab = lPrefab;
+        lDetails.m_Persistent = true;
+        lDetails.m_Day = true;
+        lDetails.m_Night = true;
         string lIdentifier = lDetails.IdentifierAllPlatforms;
         return lDetails;
     }
@@ -427,6 +452,10 @@ public static class Scenes
         StarMachine lStars = RoomObject<StarMachine>(lNavigation, "StarMachine");
         Build.Set(lStars, "m_StarCounterSequencePrefab", Prefabs.Template("StarCounterSequence", lCount => Build.Child<Animation>(lCount.transform, "StarCount")));
         Build.Set(lStars, "m_StaticStars", new[] { Build.Object("Star0", lStars), Build.Object("Star1", lStars), Build.Object("Star2", lStars) });
+        // Its sector reveal ends by going to the map (which shows the sectors it unlocked); the Cockpit's scan (upgrades
+        // past the first) ends by giving the ship back.
+        Build.Set(TimelineEnd.Add<GoToPlanetNavigation>(Director(lStars, "m_SectorUnlockFlow"), 2f), "m_StarMachine", lStars);
+        Build.Set(TimelineEnd.Add<CockpitScannerEnded>(Director(lCockpit, "m_ScanningSequence"), 2f), "m_Cockpit", lCockpit);
 
         // The nursery's beans show once the player has one; the replicator offers an item from the "Boosts" bucket.
         NurseryRoom lNursery = Room<NurseryRoom>(lRooms, "Nursery", "Room_Nursery", 50f);
@@ -439,6 +468,20 @@ public static class Scenes
 
         Build.Set(lRooms, "m_ShipRooms", new ShipRoomBase[] { lCockpit, lNavigation, lNursery, lReplicator });
         Build.Finish();
+        // The rooms have no unlock or upgrade timelines: the code's own path without them shows the result popup.
+        foreach (ShipRoomBase lRoom in new ShipRoomBase[] { lCockpit, lNavigation, lNursery, lReplicator })
+        {
+            Build.Set(lRoom, "m_RoomUnlockFlow", null);
+            Build.Set(lRoom, "m_RoomUpgradeFlow", null);
+        }
+    }
+
+    // A timeline director on a child of the component, set as its field.
+    static UnityEngine.Playables.PlayableDirector Director(Component lOwner, string lField)
+    {
+        UnityEngine.Playables.PlayableDirector lDirector = Build.Child<UnityEngine.Playables.PlayableDirector>(lOwner, lField.Substring(2));
+        Build.Set(lOwner, lField, lDirector);
+        return lDirector;
     }
 
     // A room with the ID whose RoomIDTable path ends in lID, its collider and its upgrade machine, on the "Ship" layer.
@@ -520,16 +563,25 @@ public static class Scenes
     /// <summary>The rows of a general level: a run of about ten seconds from the start line to the finish.</summary>
     public const int kRows = 10;
 
+    // How high over a row's platform a pickup sits: where the runner lands.
+    const float kPickupHeight = 1f;
+
     // A level: the root "Level Data" with the level's root component, and the roots the track manager looks for. A
     // general level is the level editor's manual rows 18 units apart, each with one platform reference: the start
-    // line, normal platforms, the finish.
+    // line, normal platforms, the finish; over its normal rows, in the jump's path, the Doodle Beans and Stars its meta
+    // counts, one a row, each a CollectableReference named "<type>-<index>" (the index is its bit in the level's save).
+    // A boss level is its root on an arena floor (platform layer) that the runner circles.
     static void BuildLevel(LevelMeta lMeta)
     {
         GameObject lLevelData = Build.Object("Level Data");
+        GameObject lCollectables = Build.Object("Collectables");
         switch (lMeta.LevelType)
         {
             case LevelType.Boss:
                 Build.Add<BossRoot>(lLevelData);
+                BoxCollider lArena = Build.Child<BoxCollider>(lLevelData.transform, "Arena");
+                lArena.gameObject.layer = 15;
+                lArena.size = new Vector3(40f, 0.5f, 40f);
                 break;
             case LevelType.Rocket:
                 Build.Add<RocketRoot>(lLevelData);
@@ -543,9 +595,15 @@ public static class Scenes
                     lRow.transform.localPosition = new Vector3(0f, 0f, i * 18f);
                     Build.Set(Build.Child<PlatformReference>(lRow, lPlatform), "m_ReferencedTypeName", lPlatform);
                 }
+                for (int i = 0; i < lMeta.DoodleBeanInLevel + lMeta.StarsInLevel; i++)
+                {
+                    string lName = i < lMeta.DoodleBeanInLevel ? "DoodleBean-" + i : "Star-" + (i - lMeta.DoodleBeanInLevel);
+                    CollectableReference lPickup = Build.Child<CollectableReference>(lCollectables.transform, lName);
+                    lPickup.transform.localPosition = new Vector3(0f, kPickupHeight, (1 + i % (kRows - 2)) * 18f);
+                    Build.Set(lPickup, "m_ReferencedTypeName", lName.Split('-')[0]);
+                }
                 break;
         }
-        Build.Object("Collectables");
         Build.Object("Decorations");
         Build.Object("Enemies");
         Build.Finish();

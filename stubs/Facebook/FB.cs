@@ -37,7 +37,7 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        public static bool IsInitialized { get; private set; }
+        public static bool IsInitialized { get; internal set; }
 
         public static bool IsLoggedIn
         {

@@ -104,6 +104,13 @@ namespace GameSparks.Core
             get { return s_Instance; }
         }
 
+        // For EngineLoop.Reset: nobody listens to the connection's events.
+        internal static void ResetAll()
+        {
+            GameSparksAvailable = null;
+            GameSparksAuthenticated = null;
+        }
+
         internal static void RaiseAvailable(bool available)
         {
             if (GameSparksAvailable != null)

@@ -7,6 +7,14 @@ public static class Localization
 	static bool mLoaded;
 	static string mLanguage;
 
+	// For EngineLoop.Reset: the asset is read again and the language chosen again from PlayerPrefs.
+	internal static void ResetAll()
+	{
+		mLanguages = null;
+		mLoaded = false;
+		mLanguage = null;
+	}
+
 	/// <summary>The header's column names after "KEY", or null when there is no Localization asset.</summary>
 	public static string[] knownLanguages
 	{

@@ -174,6 +174,13 @@ namespace UnityEngine.Purchasing
             s_Approved[productId] = lCount + 1;
         }
 
+        // For EngineLoop.Reset: no purchase approved, transaction ids count from 1 again.
+        internal static void ResetAll()
+        {
+            s_Approved.Clear();
+            s_Transactions = 0;
+        }
+
         internal static bool TakeApproval(string productId)
         {
             int lCount;

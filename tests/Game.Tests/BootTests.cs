@@ -46,9 +46,10 @@ public class BootTests
     }
 
     // A level from the hub as a player reaches it: the cockpit's navigation machine opens the map, a level's counter
-    // its popup, Play loads it; the runner hops the rows to the finish, and the end screen goes back to the ship.
+    // its popup, Play loads it; the runner hops the rows to the finish, collecting the Doodle Beans over them, and the
+    // end screen goes back to the ship, where the beans pay for the Cockpit's first upgrade.
     [Fact]
-    public void Start_PlaysALevelToTheFinish_AndGoesBackToTheShip()
+    public void Start_PlaysALevelToTheFinish_AndItsBeansPayForTheCockpitsFirstUpgrade()
     {
         Program.Start();
         EngineLoop.Step(600);
@@ -68,5 +69,14 @@ public class BootTests
         EngineLoop.Step(200);
         Assert.Equal(GameController.State.MainMenu, GameController.Instance.state);
         Assert.IsType<ShipHUD>(UIManager.Instance.TopPanel);
+
+        Assert.Equal(5, User.Instance.PlayersCurrentDoodleBeans);
+        foreach (string lName in new[] { "Cockpit", "Cockpit/UpgradeMachine", "OkButton" })
+        {
+            Commands.Tap(lName);
+            EngineLoop.Step(120);
+        }
+        Assert.Equal("The Cockpit is now level 1!", ((UnityEngine.UI.Text)Build.Get(Assert.IsType<UpgradeResultPopup>(UIManager.Instance.TopPanel), "m_PopupText")).text);
+        Assert.Equal(0, User.Instance.PlayersCurrentDoodleBeans);
     }
 }

@@ -347,7 +347,7 @@ public class RunTests
         UnityEngine.Object.FindObjectOfType<BossSummary>().DisplayPopup();
         EngineLoop.Step(120);
 
-        Assert.Equal("2/3", UnityEngine.Object.FindObjectOfType<BossSummary>().transform.Find("m_DoodleBeansText").GetComponent<Text>().text);
+        Assert.Equal("2/5", UnityEngine.Object.FindObjectOfType<BossSummary>().transform.Find("m_DoodleBeansText").GetComponent<Text>().text);
         Assert.Equal(GameController.State.Result, lGame.state);
     }
 }

@@ -118,9 +118,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// For tests: destroys every live object at once (OnDisable/OnDestroy sent) and empties the scripts' static fields
-        /// that held them, resets Time, clears the loaded scenes (registered builders stay), reseeds Random with 0 and
-        /// empties PlayerPrefs in memory (no file).
+        /// For tests, the player as a fresh start finds it: destroys every live object at once (OnDisable/OnDestroy sent)
+        /// and empties the scripts' statics that held them, resets Time, forgets the scenes (loaded, registered and their
+        /// event handlers), reseeds Random with 0, empties PlayerPrefs in memory (no file), and puts the engine's and the
+        /// services' stand-ins back to their start (input, volume, platform settings, render callbacks and globals, the
+        /// log handler, the answers and sign-ins that tests set).
         /// </summary>
         public static void Reset()
         {
@@ -147,16 +149,55 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Destroys.Clear();
             s_Operations.Clear();
+            s_PhaseTick = 0;
             SceneManager.ResetAll();
             Time.ResetAll();
             Resources.ClearLoaded();
             UnityEngine.Random.InitState(0);
             PlayerPrefs.FilePath = null;
             PlayerPrefs.DeleteAll();
+            ResetStandIns();
         }
 
-        // A fresh start holds no object in a static field: the scripts' static caches of objects Reset destroyed (a loaded
-        // table asset kept with "??") are emptied, so they load again instead of keeping a dead object.
+        // The other stand-ins' statics, as the player and the services start (after the destroys, whose OnDestroy may use them).
+        static void ResetStandIns()
+        {
+            Input.ResetAll();
+            AudioListener.volume = 1f;
+            Application.platform = RuntimePlatform.Android;
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Application.targetFrameRate = -1;
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
+            QualitySettings.SetQualityLevel(0);
+            QualitySettings.lodBias = 1f;
+            Debug.ResetLogger();
+            Camera.onPreCull = null;
+            Camera.onPreRender = null;
+            Camera.onPostRender = null;
+            RenderTexture.active = null;
+            Shader.ResetAll();
+            GL.wireframe = false;
+            Gizmos.color = Color.white;
+            Gizmos.matrix = Matrix4x4.identity;
+            GUI.enabled = true;
+            Advertisements.Advertisement.TestReset();
+            Purchasing.UnityPurchasing.ResetAll();
+            EvneDor.FuzzNetStandIn.Reset();
+            GameSparks.Core.GameSparksStandIn.Reset();
+            GameSparks.Core.GS.ResetAll();
+            GameSparks.Api.Messages.MatchFoundMessage.Listener = null;
+            GameSparks.Api.Messages.MatchNotFoundMessage.Listener = null;
+            Facebook.Unity.FacebookStandIn.Reset();
+            Facebook.Unity.FB.IsInitialized = false;
+            Localization.ResetAll();
+            UICamera.currentScheme = UICamera.ControlScheme.Mouse;
+            UICamera.lastWorldPosition = Vector3.zero;
+        }
+
+        // A fresh start holds no object in a static field: the scripts' statics that still hold objects Reset destroyed are
+        // emptied, so they load, find or register again instead of keeping a dead object: a cached asset kept with "??", a
+        // destroyed script's handlers in a static event, the destroyed objects in a static list or dictionary, and a plain
+        // object that serves a destroyed one (the store connection made for a destroyed store manager).
         static void ForgetDestroyedStatics()
         {
             Assembly lEngine = typeof(Object).Assembly;
@@ -196,17 +237,79 @@ namespace UnityEngine
                     }
                     foreach (FieldInfo lField in lType.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (!lField.IsLiteral && !lField.IsInitOnly && typeof(Object).IsAssignableFrom(lField.FieldType))
+                        if (!lField.IsLiteral)
                         {
-                            Object lValue = lField.GetValue(null) as Object;
-                            if (!ReferenceEquals(lValue, null) && lValue.m_Destroyed)
-                            {
-                                lField.SetValue(null, null);
-                            }
+                            ForgetDestroyed(lField);
                         }
                     }
                 }
             }
+        }
+
+        static void ForgetDestroyed(FieldInfo field)
+        {
+            object lValue = field.GetValue(null);
+            Delegate lDelegate = lValue as Delegate;
+            IDictionary lDictionary = lValue as IDictionary;
+            IList lList = lValue as IList;
+            if (lDelegate != null)
+            {
+                Delegate[] lLive = lDelegate.GetInvocationList().Where(d => !IsDestroyed(d.Target)).ToArray();
+                if (!field.IsInitOnly && lLive.Length < lDelegate.GetInvocationList().Length)
+                {
+                    field.SetValue(null, Delegate.Combine(lLive));
+                }
+            }
+            else if (lDictionary != null)
+            {
+                foreach (object lKey in lDictionary.Keys.Cast<object>().ToArray())
+                {
+                    if (IsDestroyed(lKey) || IsDestroyed(lDictionary[lKey]))
+                    {
+                        lDictionary.Remove(lKey);
+                    }
+                }
+            }
+            else if (lList != null && !lList.IsFixedSize)
+            {
+                for (int i = lList.Count - 1; i >= 0; i--)
+                {
+                    if (IsDestroyed(lList[i]))
+                    {
+                        lList.RemoveAt(i);
+                    }
+                }
+            }
+            else if (!field.IsInitOnly && (IsDestroyed(lValue) || ServesDestroyed(lValue)))
+            {
+                field.SetValue(null, null);
+            }
+        }
+
+        static bool IsDestroyed(object value)
+        {
+            Object lObject = value as Object;
+            return !ReferenceEquals(lObject, null) && lObject.m_Destroyed;
+        }
+
+        // A plain object (not an engine object, a string or a collection) with a field that holds a destroyed object.
+        static bool ServesDestroyed(object value)
+        {
+            if (value == null || value is Object || value is string || value is Type || value is IEnumerable || value.GetType().IsValueType)
+            {
+                return false;
+            }
+            for (Type lType = value.GetType(); lType != null; lType = lType.BaseType)
+            {
+                foreach (FieldInfo lField in lType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (IsDestroyed(lField.GetValue(value)))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         /// <summary>Calls message (OnApplicationPause(bool), OnApplicationFocus(bool), OnApplicationQuit()) on every live enabled script.</summary>

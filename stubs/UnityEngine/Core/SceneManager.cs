@@ -136,8 +136,14 @@ namespace UnityEngine.SceneManagement
             ResetAll();
         }
 
+        // Also at EngineLoop.Reset: no scene loaded, registered or asked for, and nobody listening to their events.
         internal static void ResetAll()
         {
+            s_Registered.Clear();
+            sceneLoaded = null;
+            sceneUnloaded = null;
+            activeSceneChanged = null;
+            s_NextHandle = 1;
             s_Scenes.Clear();
             s_Loaded.Clear();
             s_Pending.Clear();

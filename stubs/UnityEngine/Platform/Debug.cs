@@ -124,6 +124,14 @@ namespace UnityEngine
             get { return s_Logger; }
         }
 
+        // For EngineLoop.Reset: the logger prints every level to the console again.
+        internal static void ResetLogger()
+        {
+            s_Logger.logHandler = new ConsoleLogHandler();
+            s_Logger.logEnabled = true;
+            s_Logger.filterLogType = LogType.Log;
+        }
+
         public static void Log(object message)
         {
             s_Logger.Log(LogType.Log, message, null);

@@ -124,6 +124,18 @@ namespace UnityEngine
             }
         }
 
+        // For EngineLoop.Reset: nothing held, queued or tilted, the mouse at the origin.
+        internal static void ResetAll()
+        {
+            s_Held.Clear();
+            s_Down.Clear();
+            s_Up.Clear();
+            s_Touches.Clear();
+            s_Scheduled.Clear();
+            s_MousePosition = new Vector3(0f, 0f, 0f);
+            s_Acceleration = new Vector3(0f, 0f, 0f);
+        }
+
         /// <summary>The key goes down on the next frame and up on the one after.</summary>
         public static void QueueKey(KeyCode key)
         {

@@ -27,6 +27,14 @@ namespace UnityEngine
             return lShader;
         }
 
+        // For EngineLoop.Reset: no shader found yet, no global value or keyword set (property ids stay, as scripts keep them).
+        internal static void ResetAll()
+        {
+            s_Shaders.Clear();
+            s_Globals.Clear();
+            s_GlobalKeywords.Clear();
+        }
+
         /// <summary>The same id for the same name for the whole run.</summary>
         public static int PropertyToID(string name)
         {
