@@ -30,7 +30,7 @@ public class FlowUnitTests
     }
 
     // What a graph holds around the units under test: an inline value, and a unit that control reaches.
-    sealed class Node : Unit
+    internal sealed class Node : Unit
     {
         public object Value;
         public int Entered;
@@ -44,13 +44,13 @@ public class FlowUnitTests
         }
     }
 
-    static T Define<T>(T lUnit) where T : Unit
+    internal static T Define<T>(T lUnit) where T : Unit
     {
         lUnit.Define();
         return lUnit;
     }
 
-    static Node Value(object lValue, params ValueInput[] lInputs)
+    internal static Node Value(object lValue, params ValueInput[] lInputs)
     {
         Node lNode = Define(new Node { Value = lValue });
         foreach (ValueInput lInput in lInputs)
@@ -60,7 +60,7 @@ public class FlowUnitTests
         return lNode;
     }
 
-    static Node Reached(params ControlOutput[] lOutputs)
+    internal static Node Reached(params ControlOutput[] lOutputs)
     {
         Node lNode = Define(new Node());
         foreach (ControlOutput lOutput in lOutputs)
@@ -70,7 +70,7 @@ public class FlowUnitTests
         return lNode;
     }
 
-    static void Enter(ControlInput lInput)
+    internal static void Enter(ControlInput lInput)
     {
         Bolt.Flow.New().Run(lInput);
     }

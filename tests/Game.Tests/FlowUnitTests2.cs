@@ -11,6 +11,7 @@ using PlanetMenu;
 using ShipRooms;
 using UnityEngine;
 using UnityEngine.UI;
+using static FlowUnitTests;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
 
@@ -27,51 +28,7 @@ public class FlowUnitTests2
         GameSparks.Core.GameSparksStandIn.Reset();
     }
 
-    // What a graph holds around the units under test: an inline value, and a unit that control reaches.
-    sealed class Node : Unit
-    {
-        public object Value;
-        public int Entered;
-        public ControlInput In { get; private set; }
-        public ValueOutput Out { get; private set; }
-
-        protected override void Definition()
-        {
-            In = ControlInput("In", lFlow => Entered++);
-            Out = ValueOutput<object>("Out", lRecursion => Value);
-        }
-    }
-
-    static T Define<T>(T lUnit) where T : Unit
-    {
-        lUnit.Define();
-        return lUnit;
-    }
-
-    static Node Value(object lValue, params ValueInput[] lInputs)
-    {
-        Node lNode = Define(new Node { Value = lValue });
-        foreach (ValueInput lInput in lInputs)
-        {
-            lNode.Out.ConnectToValid(lInput);
-        }
-        return lNode;
-    }
-
-    static Node Reached(params ControlOutput[] lOutputs)
-    {
-        Node lNode = Define(new Node());
-        foreach (ControlOutput lOutput in lOutputs)
-        {
-            lOutput.ConnectToValid(lNode.In);
-        }
-        return lNode;
-    }
-
-    static void Enter(ControlInput lInput)
-    {
-        Bolt.Flow.New().Run(lInput);
-    }
+    // The inline values and reached units a graph holds are FlowUnitTests' (Node, Value, Reached, Enter).
 
     /// <summary>
     /// The host's start through to the ship hub, for a player whose save holds the stars and beans of the first level

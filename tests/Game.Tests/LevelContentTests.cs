@@ -9,20 +9,6 @@ public class LevelContentTests
         EngineLoop.Reset();
     }
 
-    // Sets a serialized field of a plain serializable class (a theme entry, a receiver, a path point).
-    static T Field<T>(T lObject, string lName, object lValue)
-    {
-        for (System.Type lType = lObject.GetType(); lType != null; lType = lType.BaseType)
-        {
-            FieldInfo lInfo = lType.GetField(lName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (lInfo != null)
-            {
-                lInfo.SetValue(lObject, lValue);
-                return lObject;
-            }
-        }
-        throw new System.MissingFieldException(lName);
-    }
 
     static GameObject Marker(string lName)
     {
@@ -45,7 +31,7 @@ public class LevelContentTests
     public void PlatformReference_BuildsTheThemesPlatformAtItsNamedScale()
     {
         GameObject lPrefab = new GameObject("Platform_Normal_A");
-        PlatformDetails lNormal = Field(new PlatformDetails { m_ObjectName = "Normal" }, "m_InternalIdentifier", "guid-normal");
+        PlatformDetails lNormal = (new PlatformDetails { m_ObjectName = "Normal" }).Set("m_InternalIdentifier", "guid-normal");
         lNormal.m_PlatformPrefabList = new[] { new PlatformDetails.PrefabList { PlatformPrefabs = new[] { lPrefab } } };
         PlatformsScriptableObject lPlatforms = ScriptableObject.CreateInstance<PlatformsScriptableObject>();
         lPlatforms.m_PlatformDetails = new[] { lNormal };
@@ -261,15 +247,15 @@ public class LevelContentTests
     [Fact]
     public void ChaseHandler_WaitsForItsTrigger_ArcsToEachPoint_AndFiresTheLastPointOnArrival()
     {
-        PrecalculateArc lArc = Field(new PrecalculateArc(), "m_Curve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f)));
+        PrecalculateArc lArc = new PrecalculateArc().Set("m_Curve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f)));
         new GameObject("GeneratedTrackManager").AddComponent<GeneratedTrackManager>().m_PrecalculateArcs = new[] { null, null, null, null, null, null, lArc };
         new GameObject("PointA").transform.position = new Vector3(0f, 0f, 10f);
         GameObject lPointB = new GameObject("PointB");
         lPointB.transform.position = new Vector3(0f, 0f, 20f);
         GameObject lReached = Marker("Reached");
         OnTrigger(lPointB, string.Empty, Activates(lReached));
-        ChaseData lHop = Field(new ChaseData { m_ActionType = eChaseActionType.Bounce, m_Height = 2f }, "m_HierarchyPath", "/PointA");
-        ChaseData lEnd = Field(new ChaseData { m_ActionType = eChaseActionType.Finish, m_Height = 0f }, "m_HierarchyPath", "/PointB");
+        ChaseData lHop = (new ChaseData { m_ActionType = eChaseActionType.Bounce, m_Height = 2f }).Set("m_HierarchyPath", "/PointA");
+        ChaseData lEnd = (new ChaseData { m_ActionType = eChaseActionType.Finish, m_Height = 0f }).Set("m_HierarchyPath", "/PointB");
         ChaseHandler lChaser = new GameObject("Chaser").AddComponent<ChaseHandler>()
             .Set("m_PathPoints", new[] { lHop, lEnd }).Set("m_ChaseTriggered", true).Set("m_Velocity", 60f);
         EngineLoop.Step(10);

@@ -18,20 +18,6 @@ public class LevelContentTests2
         EngineLoop.Reset();
     }
 
-    // Sets a serialized field of a plain serializable class (a theme entry, a keyframe list).
-    static T Field<T>(T lObject, string lName, object lValue)
-    {
-        for (System.Type lType = lObject.GetType(); lType != null; lType = lType.BaseType)
-        {
-            FieldInfo lInfo = lType.GetField(lName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (lInfo != null)
-            {
-                lInfo.SetValue(lObject, lValue);
-                return lObject;
-            }
-        }
-        throw new System.MissingFieldException(lName);
-    }
 
     static void Near(Vector3 lExpected, Vector3 lActual)
     {
@@ -78,8 +64,7 @@ public class LevelContentTests2
 
     static CollectableDetails Collectable(string lName, GameObject lPrefab, bool lPersistent, int lBitOffset)
     {
-        return Field(new CollectableDetails { m_ObjectName = lName, m_ObjectPrefab = lPrefab, m_Persistent = lPersistent, m_BitOffset = lBitOffset, m_Day = true, m_Night = true },
-            "m_InternalIdentifier", "guid-" + lName);
+        return (new CollectableDetails { m_ObjectName = lName, m_ObjectPrefab = lPrefab, m_Persistent = lPersistent, m_BitOffset = lBitOffset, m_Day = true, m_Night = true }).Set("m_InternalIdentifier", "guid-" + lName);
     }
 
     // The first level of the level data, as LevelSelectedPopup hands it to the track before the level loads.
@@ -158,7 +143,7 @@ public class LevelContentTests2
         lPrefab.AddComponent<Rigidbody>();
         lPrefab.AddComponent<ProjectileShot>();
         new GameObject("Projectiles").AddComponent<ProjectileManager>().Set("m_PoolPrefab", new[] { lPrefab });
-        ProjectileData lData = Field(new ProjectileData(), "m_Name", "Shot");
+        ProjectileData lData = new ProjectileData().Set("m_Name", "Shot");
         new GameObject("Cannon").AddComponent<ProjectileCannon>().Set("m_ProjectileData", new[] { lData });
         string lKey = string.Format("ammo_{0}", CharacterManager.Instance.CurrentOutfit);
         lUser.SetSetting(lKey, 2);
@@ -638,7 +623,7 @@ public class LevelContentTests2
     [Fact]
     public void AutoDecorationPalette_PicksByWeightAmongTheThemesObjectsUnderTheThreshold()
     {
-        Theme(new[] { Field(new ObjectDetails { m_ObjectName = "Rock" }, "m_InternalIdentifier", "guid-rock"), Field(new ObjectDetails { m_ObjectName = "Tree" }, "m_InternalIdentifier", "guid-tree") }, null);
+        Theme(new[] { (new ObjectDetails { m_ObjectName = "Rock" }).Set("m_InternalIdentifier", "guid-rock"), (new ObjectDetails { m_ObjectName = "Tree" }).Set("m_InternalIdentifier", "guid-tree") }, null);
         AutoDecorationPalette lPalette = ScriptableObject.CreateInstance<AutoDecorationPalette>();
         lPalette.m_Items = new List<AutoDecorationItem>
         {
@@ -661,7 +646,7 @@ public class LevelContentTests2
     {
         SnapRule lRule = ScriptableObject.CreateInstance<SnapRule>();
         lRule.HeightOffset = 1f;
-        ObjectDetails lCrateDetails = Field(new ObjectDetails { m_ObjectName = "Crate", m_SnapRule = lRule }, "m_InternalIdentifier", "guid-crate");
+        ObjectDetails lCrateDetails = (new ObjectDetails { m_ObjectName = "Crate", m_SnapRule = lRule }).Set("m_InternalIdentifier", "guid-crate");
         Theme(new[] { lCrateDetails }, null);
         GameObject lGround = new GameObject("Ground");
         lGround.layer = 15;

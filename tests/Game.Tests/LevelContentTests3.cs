@@ -21,20 +21,6 @@ public class LevelContentTests3
         EvneDor.FuzzNetStandIn.Reset();
     }
 
-    // Sets a field of a plain serializable class (a path reference, a theme entry, a level's meta).
-    static T Field<T>(T lObject, string lName, object lValue)
-    {
-        for (Type lType = lObject.GetType(); lType != null; lType = lType.BaseType)
-        {
-            FieldInfo lInfo = lType.GetField(lName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (lInfo != null)
-            {
-                lInfo.SetValue(lObject, lValue);
-                return lObject;
-            }
-        }
-        throw new MissingFieldException(lName);
-    }
 
     static void Near(Vector3 lExpected, Vector3 lActual, float lTolerance = 1e-3f)
     {
@@ -56,7 +42,7 @@ public class LevelContentTests3
 
     static ResolvableTransformReference PathTo(string lPath)
     {
-        return Field(new ResolvableTransformReference(), "m_HierarchyPath", lPath);
+        return new ResolvableTransformReference().Set("m_HierarchyPath", lPath);
     }
 
     static ThemeManager Theme(params ObjectDetails[] lObjects)
@@ -118,7 +104,7 @@ public class LevelContentTests3
     public void BossLevelIntro_ShowsTheBossNameScreenInsteadOfTheLevelHUD_AndItsCloseStartsTheBossHUD()
     {
         RunTests.Game();
-        Field(LevelManager.Instance[0][0][0][0].Meta, "m_Type", LevelType.Boss);
+        LevelManager.Instance[0][0][0][0].Meta.Set("m_Type", LevelType.Boss);
         GameObject lStack = ZenveVio.UI.UIManager.Instance.gameObject;
         BossNameScreen lName = lStack.Child<BossNameScreen>("BossNameScreen");
         lName.gameObject.AddComponent<RectTransform>();
@@ -433,14 +419,14 @@ public class LevelContentTests3
     public void ObjectReference_BuildsTheThemesObjectByName_AndAPlatformsCompanionsBuildThemAtTheirOffsets()
     {
         GameObject lRockPrefab = Marker("RockModel");
-        Theme(Field(new ObjectDetails { m_ObjectName = "Rock", m_ObjectPrefab = lRockPrefab }, "m_InternalIdentifier", "guid-rock"));
+        Theme((new ObjectDetails { m_ObjectName = "Rock", m_ObjectPrefab = lRockPrefab }).Set("m_InternalIdentifier", "guid-rock"));
         ObjectReference lRock = new GameObject("Rock").AddComponent<ObjectReference>().Set("m_ReferencedTypeName", "Rock");
         GameObject lLoaded = null;
         lRock.RefLoadedCallback = lObject => lLoaded = lObject;
         GameObject lPlatform = new GameObject("Platform");
         lPlatform.AddComponent<PlatformReference>();
-        PlatformCompanionDetails lCompanion = Field(Field(new PlatformCompanionDetails(), "m_ReferencedTypeName", "Rock"), "m_PositionOffset", new Vector3(0f, 1f, 2f));
-        lPlatform.AddComponent<PlatformCompanion>().Set("m_ObjectsList", new[] { Field(lCompanion, "m_RotationOffset", new Vector3(0f, 90f, 0f)) });
+        PlatformCompanionDetails lCompanion = new PlatformCompanionDetails().Set("m_ReferencedTypeName", "Rock").Set("m_PositionOffset", new Vector3(0f, 1f, 2f));
+        lPlatform.AddComponent<PlatformCompanion>().Set("m_ObjectsList", new[] { lCompanion.Set("m_RotationOffset", new Vector3(0f, 90f, 0f)) });
         EngineLoop.Step(2);
 
         Assert.Same(lRock.ObjectInstance, lLoaded);

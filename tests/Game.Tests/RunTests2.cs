@@ -21,7 +21,7 @@ public class RunTests2
     static PlayerController Player { get { return PlayerController.Instance; } }
 
     // Steps frames until the condition holds (at most lFrames); answers whether it did.
-    static bool StepUntil(Func<bool> lCondition, int lFrames = 900)
+    internal static bool StepUntil(Func<bool> lCondition, int lFrames = 900)
     {
         for (int i = 0; i < lFrames && !lCondition(); i++)
         {
@@ -31,7 +31,7 @@ public class RunTests2
     }
 
     // The level played up to the run.
-    static GameController Running()
+    internal static GameController Running()
     {
         GameController lGame = RunTests.Game();
         RunTests.Play();

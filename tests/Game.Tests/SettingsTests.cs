@@ -41,21 +41,7 @@ public class SettingsTests
         m_Screen.m_table = Table(m_Screen.gameObject);
         m_Version = m_Screen.gameObject.Child<UILabel>("Version");
         m_Screen.Set("m_VersionLabel", m_Version);
-        GameObject lPrefab = new GameObject("SettingPanel");
-        lPrefab.SetActive(false);
-        SettingsPanel lPanel = lPrefab.AddComponent<SettingsPanel>();
-        lPanel.name = lPrefab.Child<UILabel>("Name");
-        lPanel.icon = lPrefab.Child<UISprite>("Icon");
-        lPanel.iconSnug = lPrefab.Child<UISprite>("IconSnug");
-        lPanel.mainBG = lPrefab.Child<UISprite>("MainBG");
-        lPanel.toggle = lPrefab.Child<UIButton>("Toggle");
-        lPanel.toggleSlider = lPanel.toggle.gameObject.Child<UISlider>("Slider");
-        lPanel.button = lPrefab.Child<UIButton>("Button");
-        lPanel.tick = lPrefab.Child<UISprite>("Tick");
-        lPanel.buttonBG = lPanel.button.gameObject.Child<UISprite>("ButtonBG");
-        lPanel.buttonText = lPanel.button.gameObject.Child<UILabel>("ButtonText");
-        lPanel.Set("toggleSliderSpeed", 10f);
-        m_Screen.m_settingPrefab = lPrefab;
+        m_Screen.m_settingPrefab = SettingPanelPrefab();
 
         m_Languages = Screen<LanguagePopup>("Language", false);
         m_Languages.m_table = Table(m_Languages.gameObject);
@@ -107,6 +93,26 @@ public class SettingsTests
     }
 
     #region Settings screen
+    // The settings screen's row prefab, as the scene holds it.
+    internal static GameObject SettingPanelPrefab()
+    {
+        GameObject lPrefab = new GameObject("SettingPanel");
+        lPrefab.SetActive(false);
+        SettingsPanel lPanel = lPrefab.AddComponent<SettingsPanel>();
+        lPanel.name = lPrefab.Child<UILabel>("Name");
+        lPanel.icon = lPrefab.Child<UISprite>("Icon");
+        lPanel.iconSnug = lPrefab.Child<UISprite>("IconSnug");
+        lPanel.mainBG = lPrefab.Child<UISprite>("MainBG");
+        lPanel.toggle = lPrefab.Child<UIButton>("Toggle");
+        lPanel.toggleSlider = lPanel.toggle.gameObject.Child<UISlider>("Slider");
+        lPanel.button = lPrefab.Child<UIButton>("Button");
+        lPanel.tick = lPrefab.Child<UISprite>("Tick");
+        lPanel.buttonBG = lPanel.button.gameObject.Child<UISprite>("ButtonBG");
+        lPanel.buttonText = lPanel.button.gameObject.Child<UILabel>("ButtonText");
+        lPanel.Set("toggleSliderSpeed", 10f);
+        return lPrefab;
+    }
+
     [Fact]
     public void SettingsScreen_ShowsALabelledPanelPerSetting_AndATappedToggleSwitchesAndRelabels()
     {

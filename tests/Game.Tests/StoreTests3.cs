@@ -4,6 +4,7 @@ using LevelManagerNamespace;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static RunTests2;
 using Xunit;
 using ZenveVio.UI;
 
@@ -22,14 +23,6 @@ public class StoreTests3
 
     static PlayerController Player { get { return PlayerController.Instance; } }
 
-    static bool StepUntil(Func<bool> lCondition, int lFrames = 900)
-    {
-        for (int i = 0; i < lFrames && !lCondition(); i++)
-        {
-            EngineLoop.Step();
-        }
-        return lCondition();
-    }
 
     static int Setting(string lKey)
     {
