@@ -8,7 +8,6 @@ namespace EvneDor
     public static class FuzzNetStandIn
     {
         static readonly Dictionary<Type, Action<FuzzNetRequest>> s_Answers = new Dictionary<Type, Action<FuzzNetRequest>>();
-        static Runner s_Runner;
 
         /// <summary>
         /// From now on every sent request of type TRequest is answered on a later frame by fill, which sets the
@@ -48,29 +47,7 @@ namespace EvneDor
         /// <summary>Runs action on a later frame, from a hidden object's Update.</summary>
         internal static void Later(Action action)
         {
-            if (s_Runner == null)
-            {
-                GameObject lObject = new GameObject("FuzzNet (stand-in)");
-                lObject.hideFlags = HideFlags.HideAndDontSave;
-                UnityEngine.Object.DontDestroyOnLoad(lObject);
-                s_Runner = lObject.AddComponent<Runner>();
-            }
-            s_Runner.m_Pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
-        }
-
-        sealed class Runner : MonoBehaviour
-        {
-            internal readonly List<KeyValuePair<int, Action>> m_Pending = new List<KeyValuePair<int, Action>>();
-
-            void Update()
-            {
-                List<KeyValuePair<int, Action>> lDue = m_Pending.FindAll(p => p.Key < Time.frameCount);
-                m_Pending.RemoveAll(p => p.Key < Time.frameCount);
-                foreach (KeyValuePair<int, Action> lEntry in lDue)
-                {
-                    lEntry.Value();
-                }
-            }
+            LaterFrame.Run("FuzzNet (stand-in)", action);
         }
     }
 }

@@ -109,34 +109,10 @@ namespace Facebook.Unity
             public IDictionary<string, object> Extras { get { return new Dictionary<string, object>(); } }
         }
 
-        static Runner s_Runner;
-
         // Runs action on a later frame, from a hidden object's Update.
         static void Later(Action action)
         {
-            if (s_Runner == null)
-            {
-                GameObject lObject = new GameObject("Facebook (stand-in)");
-                lObject.hideFlags = HideFlags.HideAndDontSave;
-                UnityEngine.Object.DontDestroyOnLoad(lObject);
-                s_Runner = lObject.AddComponent<Runner>();
-            }
-            s_Runner.m_Pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
-        }
-
-        sealed class Runner : MonoBehaviour
-        {
-            internal readonly List<KeyValuePair<int, Action>> m_Pending = new List<KeyValuePair<int, Action>>();
-
-            void Update()
-            {
-                List<KeyValuePair<int, Action>> lDue = m_Pending.FindAll(p => p.Key < Time.frameCount);
-                m_Pending.RemoveAll(p => p.Key < Time.frameCount);
-                foreach (KeyValuePair<int, Action> lEntry in lDue)
-                {
-                    lEntry.Value();
-                }
-            }
+            LaterFrame.Run("Facebook (stand-in)", action);
         }
     }
 }

@@ -11,7 +11,6 @@ namespace GameSparks.Core
     public static class GameSparksStandIn
     {
         static readonly Dictionary<Type, string> s_Answers = new Dictionary<Type, string>();
-        static Runner s_Runner;
 
         /// <summary>From now on every sent request of type TRequest is answered with this response JSON (an "error" object makes it a failure).</summary>
         public static void SetAnswer<TRequest>(string responseJson)
@@ -68,29 +67,7 @@ namespace GameSparks.Core
         /// <summary>Runs action on a later frame, from a hidden object's Update.</summary>
         internal static void Later(Action action)
         {
-            if (s_Runner == null)
-            {
-                GameObject lObject = new GameObject("GameSparks (stand-in)");
-                lObject.hideFlags = HideFlags.HideAndDontSave;
-                UnityEngine.Object.DontDestroyOnLoad(lObject);
-                s_Runner = lObject.AddComponent<Runner>();
-            }
-            s_Runner.m_Pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
-        }
-
-        sealed class Runner : MonoBehaviour
-        {
-            internal readonly List<KeyValuePair<int, Action>> m_Pending = new List<KeyValuePair<int, Action>>();
-
-            void Update()
-            {
-                List<KeyValuePair<int, Action>> lDue = m_Pending.FindAll(p => p.Key < Time.frameCount);
-                m_Pending.RemoveAll(p => p.Key < Time.frameCount);
-                foreach (KeyValuePair<int, Action> lEntry in lDue)
-                {
-                    lEntry.Value();
-                }
-            }
+            LaterFrame.Run("GameSparks (stand-in)", action);
         }
     }
 }
