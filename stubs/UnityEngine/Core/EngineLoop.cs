@@ -118,11 +118,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// For tests, the player as a fresh start finds it: destroys every live object at once (OnDisable/OnDestroy sent)
-        /// and empties the scripts' statics that held them, resets Time, forgets the scenes (loaded, registered and their
-        /// event handlers), reseeds Random with 0, empties PlayerPrefs in memory (no file), and puts the engine's and the
-        /// services' stand-ins back to their start (input, volume, platform settings, render callbacks and globals, the
-        /// log handler, the answers and sign-ins that tests set).
+        /// For tests, the player as a fresh start finds it: destroys every live object at once (OnDisable/OnDestroy sent),
+        /// puts the scripts' statics back as the first Reset found them (and empties any that still holds a destroyed
+        /// object), resets Time, forgets the scenes (loaded, registered and their event handlers), reseeds Random with 0,
+        /// empties PlayerPrefs in memory (no file), and puts the engine's and the services' stand-ins back to their start
+        /// (input, volume, platform settings, render callbacks and globals, the log handler, the answers and sign-ins that
+        /// tests set).
         /// </summary>
         public static void Reset()
         {
@@ -142,6 +143,7 @@ namespace UnityEngine
                 }
             }
             Object.s_Live.Clear();
+            RestoreStartStatics();
             ForgetDestroyedStatics();
             s_Behaviours.Clear();
             s_PendingStarts.Clear();
@@ -194,122 +196,168 @@ namespace UnityEngine
             UICamera.lastWorldPosition = Vector3.zero;
         }
 
-        // A fresh start holds no object in a static field: the scripts' statics that still hold objects Reset destroyed are
-        // emptied, so they load, find or register again instead of keeping a dead object: a cached asset kept with "??", a
-        // destroyed script's handlers in a static event, the destroyed objects in a static list or dictionary, and a plain
-        // object that serves a destroyed one (the store connection made for a destroyed store manager).
+        // A fresh start holds no object in a static field: the scripts' static caches of objects Reset destroyed (a loaded
+        // table asset kept with "??") are emptied, so they load again instead of keeping a dead object.
         static void ForgetDestroyedStatics()
         {
-            Assembly lEngine = typeof(Object).Assembly;
-            foreach (Assembly lAssembly in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Type lType in ScriptTypes())
             {
-                if (lAssembly == lEngine || lAssembly.IsDynamic || !lAssembly.GetReferencedAssemblies().Any(a => a.FullName == lEngine.FullName))
+                foreach (FieldInfo lField in lType.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!lField.IsLiteral && !lField.IsInitOnly && typeof(Object).IsAssignableFrom(lField.FieldType))
+                    {
+                        Object lValue = lField.GetValue(null) as Object;
+                        if (!ReferenceEquals(lValue, null) && lValue.m_Destroyed)
+                        {
+                            lField.SetValue(null, null);
+                        }
+                    }
+                }
+            }
+        }
+
+        // A script's static field as the start found it; a list or dictionary with its items then.
+        sealed class StartValue
+        {
+            public FieldInfo field;
+            public object value;
+            public object[] items;
+        }
+
+        static List<StartValue> s_StartStatics;
+
+        // A fresh start finds the scripts' statics as their initialisers leave them: the first Reset, before any script ran,
+        // notes them (running every static constructor), and each later Reset puts them back (a list or dictionary gets its
+        // first items back; other read-only fields stay as they are).
+        static void RestoreStartStatics()
+        {
+            if (s_StartStatics == null)
+            {
+                s_StartStatics = TakeStartStatics();
+                return;
+            }
+            foreach (StartValue lStart in s_StartStatics)
+            {
+                if (!lStart.field.IsInitOnly)
+                {
+                    lStart.field.SetValue(null, lStart.value);
+                }
+                if (lStart.items == null)
                 {
                     continue;
                 }
-                Type[] lTypes;
+                IDictionary lDictionary = lStart.value as IDictionary;
+                if (lDictionary != null)
+                {
+                    lDictionary.Clear();
+                    foreach (DictionaryEntry lEntry in lStart.items)
+                    {
+                        lDictionary.Add(lEntry.Key, lEntry.Value);
+                    }
+                    continue;
+                }
+                IList lList = (IList)lStart.value;
+                lList.Clear();
+                foreach (object lItem in lStart.items)
+                {
+                    lList.Add(lItem);
+                }
+            }
+        }
+
+        static List<StartValue> TakeStartStatics()
+        {
+            List<StartValue> lStatics = new List<StartValue>();
+            foreach (Type lType in ScriptTypes())
+            {
                 try
                 {
-                    lTypes = lAssembly.GetTypes();
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(lType.TypeHandle);
                 }
-                catch (ReflectionTypeLoadException e)
+                catch (TypeInitializationException)
                 {
-                    lTypes = e.Types.Where(t => t != null).ToArray();
+                    continue;
                 }
-                // A generic script's statics live in its closed forms (SingletonMonoBehaviour<User>), which are reached
-                // through the types that derive from them.
-                HashSet<Type> lAll = new HashSet<Type>(lTypes);
-                foreach (Type lType in lTypes)
+                foreach (FieldInfo lField in lType.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    for (Type lBase = lType.BaseType; lBase != null; lBase = lBase.BaseType)
-                    {
-                        if (lBase.IsGenericType && !lBase.ContainsGenericParameters)
-                        {
-                            lAll.Add(lBase);
-                        }
-                    }
-                }
-                foreach (Type lType in lAll)
-                {
-                    if (lType.ContainsGenericParameters)
+                    if (lField.IsLiteral || lField.FieldType.IsPointer)
                     {
                         continue;
                     }
-                    foreach (FieldInfo lField in lType.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    object lValue = lField.GetValue(null);
+                    IDictionary lDictionary = lValue as IDictionary;
+                    IList lList = lValue as IList;
+                    List<object> lItems = null;
+                    if (lDictionary != null && !lDictionary.IsReadOnly && !lDictionary.IsFixedSize)
                     {
-                        if (!lField.IsLiteral)
+                        lItems = new List<object>();
+                        foreach (DictionaryEntry lEntry in lDictionary)
                         {
-                            ForgetDestroyed(lField);
+                            lItems.Add(lEntry);
+                        }
+                    }
+                    else if (lList != null && !lList.IsReadOnly && !lList.IsFixedSize)
+                    {
+                        lItems = lList.Cast<object>().ToList();
+                    }
+                    if (lItems != null || !lField.IsInitOnly)
+                    {
+                        lStatics.Add(new StartValue { field = lField, value = lValue, items = lItems == null ? null : lItems.ToArray() });
+                    }
+                }
+            }
+            return lStatics;
+        }
+
+        // The scripts' types: those of the assemblies built on the engine (the ones they use too, loaded if need be), with
+        // the closed forms of their generic bases (SingletonMonoBehaviour<User>), where a generic script's statics live.
+        static List<Type> ScriptTypes()
+        {
+            Assembly lEngine = typeof(Object).Assembly;
+            List<Assembly> lAssemblies = AppDomain.CurrentDomain.GetAssemblies().Where(a => a != lEngine && !a.IsDynamic && UsesEngine(a)).ToList();
+            for (int i = 0; i < lAssemblies.Count; i++)
+            {
+                foreach (AssemblyName lName in lAssemblies[i].GetReferencedAssemblies())
+                {
+                    if (lName.FullName != lEngine.FullName && !lAssemblies.Any(a => a.FullName == lName.FullName))
+                    {
+                        Assembly lUsed = Assembly.Load(lName);
+                        if (UsesEngine(lUsed))
+                        {
+                            lAssemblies.Add(lUsed);
                         }
                     }
                 }
             }
-        }
-
-        static void ForgetDestroyed(FieldInfo field)
-        {
-            object lValue = field.GetValue(null);
-            Delegate lDelegate = lValue as Delegate;
-            IDictionary lDictionary = lValue as IDictionary;
-            IList lList = lValue as IList;
-            if (lDelegate != null)
+            HashSet<Type> lTypes = new HashSet<Type>();
+            foreach (Assembly lAssembly in lAssemblies)
             {
-                Delegate[] lLive = lDelegate.GetInvocationList().Where(d => !IsDestroyed(d.Target)).ToArray();
-                if (!field.IsInitOnly && lLive.Length < lDelegate.GetInvocationList().Length)
+                Type[] lDeclared;
+                try
                 {
-                    field.SetValue(null, Delegate.Combine(lLive));
+                    lDeclared = lAssembly.GetTypes();
                 }
-            }
-            else if (lDictionary != null)
-            {
-                foreach (object lKey in lDictionary.Keys.Cast<object>().ToArray())
+                catch (ReflectionTypeLoadException e)
                 {
-                    if (IsDestroyed(lKey) || IsDestroyed(lDictionary[lKey]))
+                    lDeclared = e.Types.Where(t => t != null).ToArray();
+                }
+                foreach (Type lType in lDeclared)
+                {
+                    for (Type lBase = lType; lBase != null; lBase = lBase.BaseType)
                     {
-                        lDictionary.Remove(lKey);
+                        if (!lBase.ContainsGenericParameters && (lAssemblies.Contains(lBase.Assembly) || (lBase.IsGenericType && lBase.Assembly == lEngine)))
+                        {
+                            lTypes.Add(lBase);
+                        }
                     }
                 }
             }
-            else if (lList != null && !lList.IsFixedSize)
-            {
-                for (int i = lList.Count - 1; i >= 0; i--)
-                {
-                    if (IsDestroyed(lList[i]))
-                    {
-                        lList.RemoveAt(i);
-                    }
-                }
-            }
-            else if (!field.IsInitOnly && (IsDestroyed(lValue) || ServesDestroyed(lValue)))
-            {
-                field.SetValue(null, null);
-            }
+            return lTypes.ToList();
         }
 
-        static bool IsDestroyed(object value)
+        static bool UsesEngine(Assembly assembly)
         {
-            Object lObject = value as Object;
-            return !ReferenceEquals(lObject, null) && lObject.m_Destroyed;
-        }
-
-        // A plain object (not an engine object, a string or a collection) with a field that holds a destroyed object.
-        static bool ServesDestroyed(object value)
-        {
-            if (value == null || value is Object || value is string || value is Type || value is IEnumerable || value.GetType().IsValueType)
-            {
-                return false;
-            }
-            for (Type lType = value.GetType(); lType != null; lType = lType.BaseType)
-            {
-                foreach (FieldInfo lField in lType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (IsDestroyed(lField.GetValue(value)))
-                    {
-                        return true;
-                    }
-                }
-            }
-            return false;
+            return assembly.GetReferencedAssemblies().Any(a => a.FullName == typeof(Object).Assembly.FullName);
         }
 
         /// <summary>Calls message (OnApplicationPause(bool), OnApplicationFocus(bool), OnApplicationQuit()) on every live enabled script.</summary>
