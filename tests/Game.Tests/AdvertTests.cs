@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using BrivaRo.Adverts;
 using EvneDor.AdPriority;
 using UnityEngine;
@@ -16,11 +15,6 @@ public class AdvertTests : IDisposable
         EvneDor.FuzzNetStandIn.Reset();
         Advertisement.TestReset();
         Application.internetReachability = NetworkReachability.NotReachable;
-        // The ad manager's events are statics, which outlive the objects of an earlier test.
-        foreach (string lEvent in new[] { "OnPresentSector", "OnPluginCreated", "OnProcessServerFlags" })
-        {
-            typeof(FuzzNetAdManager).GetField(lEvent, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        }
         m_User = new GameObject("User").AddComponent<User>();
     }
 

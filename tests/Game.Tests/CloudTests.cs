@@ -1,4 +1,3 @@
-using System.Reflection;
 using CloudSyncScreens;
 using EvneDor;
 using EvneDor.CloudDocument.Core;
@@ -42,7 +41,6 @@ public class CloudTests
 
     T Screen<T>(string lPanel) where T : UIScreen
     {
-        typeof(UISingletonScreen<T>).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         T lScreen = m_UIRoot.Child<T>(lPanel);
         lScreen.gameObject.AddComponent<UIPanel>();
         return lScreen;

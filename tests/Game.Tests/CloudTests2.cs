@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using CloudSyncScreens;
 using EvneDor;
 using EvneDor.Bulletin.Core;
@@ -39,7 +38,6 @@ public class CloudTests2 : IDisposable
     // An NGUI screen of scene 1's "UI Root", on a panel named after it.
     static T Screen<T>(string lPanel) where T : UIScreen
     {
-        typeof(UISingletonScreen<T>).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         T lScreen = GameObject.Find("UI Root").Child<T>(lPanel);
         lScreen.gameObject.AddComponent<UIPanel>();
         return lScreen;

@@ -116,8 +116,6 @@ public class RunTests
     /// </summary>
     internal static GameController Game()
     {
-        // A fresh start: the meta table the last test loaded went with EngineLoop.Reset.
-        typeof(LevelMetaTable).GetField("m_MetaTableAsset", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         new GameObject("User").AddComponent<User>().SetSetting("GameCenter", false);
         LevelManager.Instance.BeginUpdateFromGS(null);
         new GameObject("ServiceLocator").AddComponent<ServiceLocator>();

@@ -56,7 +56,6 @@ public class SettingsTests
     // A screen on its panel; a hidden one does not wake until shown.
     T Screen<T>(string lPanel, bool lActive = true) where T : UIScreen
     {
-        typeof(UISingletonScreen<T>).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GameObject lObject = new GameObject(lPanel);
         lObject.transform.SetParent(m_UIRoot.transform, false);
         lObject.SetActive(lActive);

@@ -25,11 +25,6 @@ public class StoreTests
     {
         EngineLoop.Reset();
         GameSparksStandIn.Reset();
-        // The data asset keeps its store connection in statics for the app's life; each test is a fresh app.
-        foreach (string lField in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-        {
-            typeof(StoreDataManager).GetField(lField, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
         m_User = new GameObject("User").AddComponent<User>();
         new GameObject("GameController").AddComponent<GameController>().enabled = false;
         AudioScriptableObject lAudio = ScriptableObject.CreateInstance<AudioScriptableObject>();

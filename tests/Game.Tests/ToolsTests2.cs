@@ -184,7 +184,6 @@ public class ToolsTests2
         new GameObject("User").AddComponent<User>();
         new GameObject("HintManager").AddComponent<HintManager>().Set("hintIdentifiers", new[] { "Loading" });
         UIScreenBase.ClearStack(true);
-        typeof(UISingletonScreen<DownloadScreen>).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         GameObject lRoot = new GameObject("UI Root");
         GameObject lObject = new GameObject("DownloadScreen");
         lObject.SetActive(false);
