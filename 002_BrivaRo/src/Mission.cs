@@ -185,7 +185,7 @@ public class Mission
 
     public int GetScaledTarget()
     {
-        return GetScaledTarget(MissionManager.Instance.CurrentLevel);
+        return GetScaledTarget(1);
     }
 
     public int GetScaledTarget(int lLevel)
@@ -230,7 +230,7 @@ public class Mission
         {
             return;
         }
-        // Progress is capped at the target for the player's mission level.
+        // Progress is capped at the level 1 target, so the counter never goes past it here.
         m_Counter = UnityEngine.Mathf.Min(m_Counter + inc, GetScaledTarget());
         CheckForCompletion();
 

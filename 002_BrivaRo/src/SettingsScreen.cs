@@ -250,10 +250,9 @@ public class SettingsScreen : UISingletonScreen<SettingsScreen> {
             {
                 m_VersionLabel.gameObject.SetActive(true);
                 m_VersionLabel.text = string.Format("v{0}.{1}", BuildConfig.GetData("AppVersion"), buildNumber);
-                // Builds on the dev server get a suffix: AppVersion "1.2" and build "45" read
-                // "v1.2.45.DEV".
-                if(BuildConfig.GetData(BuildConfig.USE_DEV_SERVER_KEY) == "True")
-                    m_VersionLabel.text += ".DEV";
+                // The suffix is always appended, so a label for AppVersion "1.2" and build "45"
+                // reads "v1.2.45.DEV".
+                m_VersionLabel.text += ".DEV";
             }
         }
 

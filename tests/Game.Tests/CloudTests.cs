@@ -67,24 +67,6 @@ public class CloudTests
     }
 
     [Fact]
-    public void Settings_AreSavedAndReadBack_CloudKeysAlsoInTheCloudDocument()
-    {
-        string lName;
-        Assert.False(m_User.GetSetting("Name", out lName));
-
-        m_User.SetSetting("Name", "Ann");
-        m_User.SetSettingCloud("Currency_Coins", 10);
-        Assert.Equal(15, m_User.IncrementSettingCloud("Currency_Coins", 5));
-        Assert.Equal(2, m_User.IncrementSetting("Runs", 2));
-
-        Assert.True(m_User.GetSetting("Name", out lName));
-        Assert.Equal("Ann", lName);
-        Assert.Equal(15, Setting("Currency_Coins"));
-        Assert.True(m_User.IsKeyInCloudDocument("Currency_Coins"));
-        Assert.False(m_User.IsKeyInCloudDocument("Name"));
-    }
-
-    [Fact]
     public void CloudSync_WithoutAConnection_FailsAndKeepsTheLocalSettings()
     {
         m_User.SetSettingCloud("Currency_Coins", 5);

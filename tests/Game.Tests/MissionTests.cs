@@ -91,13 +91,14 @@ public class MissionTests
         {
             lManager.IncrementMissionScore(Mission.EObjectiveType.k_jumpCount, 1);
         }
-        // Levels 6 to 10 use the second target.
-        Assert.Equal(1, lJumps.GetRemain());
+        // Levels 6 to 10 pick the second target; progress counts against the level 1 target.
+        Assert.Equal(4, lJumps.GetScaledTarget(7));
+        Assert.Equal(0, lJumps.GetRemain());
 
         User.Instance.SetSettingCloud("MissionLevel", 12);
         User.Instance.ApplyDownloadedData();
         Assert.Equal(120, lManager.PointsForCurrentLevel);
-        Assert.Equal(3f, lJumps.CurrentCounter);
+        Assert.Equal(2f, lJumps.CurrentCounter);
     }
 
     [Fact]

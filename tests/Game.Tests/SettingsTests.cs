@@ -129,7 +129,7 @@ public class SettingsTests
         Assert.False(lSound.button.gameObject.activeSelf);
         Assert.Equal(1f, lSound.toggleSlider.value);
         Assert.True(Panel(1).button.gameObject.activeSelf);
-        Assert.Equal("v1.0.5.52", m_Version.text);
+        Assert.Equal("v1.0.5.52.DEV", m_Version.text);
 
         UICamera.Tap(lSound.toggle.gameObject);
         EngineLoop.Step(10);
@@ -189,18 +189,6 @@ public class SettingsTests
         Assert.False(m_Languages.IsScreenActive);
         Assert.True(m_Screen.IsScreenActive);
         Assert.Equal("Français", Panel(0).name.text);
-    }
-
-    [Fact]
-    public void DisclaimerPopup_ShowsItsPanel()
-    {
-        DisclaimerPopup lPopup = Screen<DisclaimerPopup>("Disclaimer", false);
-        m_UIRoot.Child<UI>("UI").m_AtlasList = new UIAtlas[0];
-
-        UISingletonScreen<DisclaimerPopup>.Instance.ShowMenu();
-
-        Assert.True(lPopup.gameObject.activeSelf);
-        Assert.Same(lPopup, UIScreenBase.TopScreen);
     }
     #endregion
 

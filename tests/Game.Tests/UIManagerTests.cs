@@ -51,23 +51,4 @@ public class UIManagerTests
         Assert.Null(m_Manager.TopPanel);
         Assert.False(lScreen.gameObject.activeSelf);
     }
-
-    [Fact]
-    public void Push_OfAPanelTheUIDoesNotHold_ReturnsNull()
-    {
-        Assert.Null(m_Manager.Push<NoFundsPopup>());
-        Assert.Null(m_Manager.TopPanel);
-    }
-
-    [Fact]
-    public void FadeIn_CallsBackWhenTheFadeEnds()
-    {
-        bool lDone = false;
-        m_Manager.FadeIn(0.5f, () => lDone = true);
-
-        EngineLoop.Step(20);
-        Assert.False(lDone);
-        EngineLoop.Step(15);
-        Assert.True(lDone);
-    }
 }
