@@ -213,7 +213,8 @@ public static class Scenes
         Build.Add<FlashSaleMgr>(Build.Object("FlashSaleMgr"));
         Build.Add<BamabooLog>(Build.Object("BamabooLog"));
         Build.Add<LastPlayedHelper>(Build.Object("LastPlayedHelper"));
-        Build.Add<HintManager>(Build.Object("HintManager"));
+        // The loading hints, by text key.
+        Build.Set(Build.Add<HintManager>(Build.Object("HintManager")), "hintIdentifiers", new[] { "Hint1", "Hint2", "Hint3" });
         // The controller checks its manager when it wakes.
         GameObject lGameSparks = Build.Object("GameSparks");
         lGameSparks.SetActive(false);
@@ -256,6 +257,11 @@ public static class Scenes
         Build.Set(lBoosts, "m_CoinMagnet", Build.Set(Build.Child<CoinMagnet>(lBoosts, "CoinMagnet"), "m_BoostName", "Boost_CoinMagnet"));
         Build.Set(lBoosts, "m_CoinMultiplier", Build.Set(Build.Child<CoinMultiplier>(lBoosts, "CoinMultiplier"), "m_BoostName", "Boost_CoinMultiplier"));
         Build.Set(lBoosts, "m_Shield", Build.Set(Build.Child<Shield>(lBoosts, "Shield"), "m_BoostName", "Boost_MonsterShield"));
+        // Each boost's description is its name's "Detail" text.
+        foreach (BoostBase lBoost in lBoosts.GetComponentsInChildren<BoostBase>(true))
+        {
+            Build.Set(lBoost, "m_BoostDescription", Build.Get(lBoost, "m_BoostName") + "Detail");
+        }
         Build.Add<ZoneParticlesController>(Build.Object("ZoneParticlesController"));
         Build.Add<ScreenFade>(Build.Object("ScreenFade"));
         Build.Add<ScreenEffects>(Build.Object("ScreenEffects"));

@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Bolt;
 using EvneDor;
 using EvneDor.StaticDataAPI.Core;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 using Texts = ZenveVio.Singleton<ZenveVio.LocalisationManager>;
 
 /// <summary>
@@ -147,5 +152,43 @@ public class LocalisationTests
         Assert.Equal(new[] { LocalisationEnum.NarrativeScreen1, LocalisationEnum.NarrativeScreen2 }, Texts.Instance.GetLocalisationSequence("NarrativeScreen"));
         Assert.Equal(new[] { LocalisationEnum.NarrativeScreen2 }, Texts.Instance.GetLocalisationSequence("NarrativeScreen", 2, 5));
         Assert.Null(Texts.Instance.GetLocalisationSequence("NarrativeScreen", 3, 2));
+    }
+
+    // The keys the code names (LocalisationEnum members and literal GetLocalisation keys in its sources), the text keys in
+    // the shipped data and those the scene gives the boosts, rooms and hints: each shipped table holds all of them, and
+    // French holds the same keys as English.
+    [Fact]
+    public void EveryKeyTheCodeAsksFor_IsInEachShippedTable()
+    {
+        Program.Start();
+        EngineLoop.Step(600);
+        HashSet<string> lKeys = new HashSet<string>((string[])Build.Get(Object.FindObjectOfType<HintManager>(), "hintIdentifiers"));
+        foreach (BoostBase lBoost in Object.FindObjectsOfType<BoostBase>())
+        {
+            lKeys.Add((string)Build.Get(lBoost, "m_BoostName"));
+            lKeys.Add((string)Build.Get(lBoost, "m_BoostDescription"));
+        }
+        foreach (ShipRooms.ShipRoomBase lRoom in Object.FindObjectsOfType<ShipRooms.ShipRoomBase>())
+        {
+            lKeys.Add((string)Build.Get(lRoom, "m_RoomName"));
+        }
+        string lSources = Path.Combine(Resources.Roots[0], "..", "src");
+        foreach (string lFile in Directory.GetFiles(lSources, "*.cs", SearchOption.AllDirectories).Concat(Directory.GetFiles(Resources.Roots[0], "*.json", SearchOption.AllDirectories)))
+        {
+            foreach (Match lMatch in Regex.Matches(File.ReadAllText(lFile), "LocalisationEnum\\.(\\w+)|GetLocalisation\\(\"(\\w+)\"\\)|\"m_(?:Locali[sz]\\w*|RoomUpgrade\\w*)\"\\s*:\\s*\"(\\w+)\""))
+            {
+                lKeys.Add(lMatch.Groups[1].Value + lMatch.Groups[2].Value + lMatch.Groups[3].Value);
+            }
+        }
+
+        string[] lEnglish = null;
+        foreach (string lLanguage in new[] { "en", "fr" })
+        {
+            Texts.Instance.LoadLocalisation(lLanguage);
+            string[] lTable = Texts.Instance.FindLocalisationWithName(string.Empty).OrderBy(k => k).ToArray();
+            Assert.Equal(lEnglish ?? lTable, lTable);
+            Assert.Equal(new string[0], lKeys.Where(k => !Texts.Instance.HasLocalisation(k)).ToArray());
+            lEnglish = lTable;
+        }
     }
 }
