@@ -26,6 +26,7 @@ public static class Prefabs
         GameObject lBody = Template("Doodler");
         Build.Add<Animation>(lBody);
         Build.Add<CharacterHandlerMiderel>(lBody);
+        Scenes.Sounds(lBody.GetComponent<CharacterHandlerMiderel>(), "m_FootSound");
         Build.Object("Nose0", Build.Object("Bones", Build.Object("SquashStretch", lBody.transform).transform).transform);
         GameObject lAnimation = Template("AnimationManager");
         Build.Add<AnimationManager>(lAnimation);

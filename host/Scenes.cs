@@ -154,6 +154,7 @@ public static class Scenes
             lControls[i].m_CC_StandTransform = lCapsuleStand;
         }
         Build.Set(lPlayer, "m_ControlSettings", lControls);
+        Sounds(lPlayer, "m_AudioCelebration", "m_AudioRevive");
 
         // The main camera (its listener chosen by the AudioController) and the camera modes, keyed by the text after "_".
         GameObject lCameraObject = Build.Object("Main Camera");
@@ -197,6 +198,7 @@ public static class Scenes
 
         Build.Add<MissionManager>(Build.Object("MissionManager"));
         Build.Add<ToastManager>(Build.Object("ToastManager"));
+        Sounds(ToastManager.Instance, "m_toastIn", "m_toastOut");
         Build.Add<BulletinManager>(Build.Object("BulletinManager"));
         GameObject lFacebook = Build.Object("MiderelFacebookMgr");
         Build.Add<FacebookLoginManager>(lFacebook);
@@ -249,6 +251,8 @@ public static class Scenes
         lCollectables.m_CollectableDetails = new[] { Collectable("DoodleBean", Prefabs.Pickup<PickupModelDoodling, PickupDoodling>("DoodleBean")), Collectable("Star", Prefabs.Pickup<PickupModelStar, PickupStar>("Star")) };
         Build.Set(lTheme, "m_Collectables", lCollectables);
         Assets(lTheme);
+        // The theme's sounds by the names the code plays: the hop, the landing its platforms name, a purchase.
+        ((AudioScriptableObject)Build.Get(lTheme, "m_Audio")).m_ThemeAudio = Array.ConvertAll(new[] { "Jump", "Land", "PurchaseConfirmed" }, lName => new ThemeCip { m_Name = lName, m_AudioPoolRandomClip = RandomSound(lName) });
         ((DeathEffectsScriptableObject)Build.Get(lTheme, "m_DeathEffects")).m_DeathEffects = new DeathEffectDetails[0];
         // The boosts, each named by its text key (the store item is found by the translated name).
         BoostManager lBoosts = Build.Add<BoostManager>(Build.Object("BoostManager"));
@@ -268,11 +272,18 @@ public static class Scenes
         Animator lTransporterModel = Build.Child<Animator>(lTransporter, "Model");
         Build.Set(lTransporter, "m_Model", lTransporterModel.gameObject);
         Build.Set(lTransporter, "m_TransportAnim", lTransporterModel);
+        Sounds(lTransporter, "m_TransporterAudio");
         GameObject lJetPack = Build.Object("JetPack");
         Build.Add<AudioSource>(lJetPack);
         Build.Add<JetPack>(lJetPack);
+        Sounds(lJetPack.GetComponent<JetPack>(), "m_JetpackAudio");
 
         Build.Finish();
+        // The NGUI buttons (the sale popups' buy buttons, made by Finish) play the UI's click style when clicked.
+        foreach (UIButton lButton in lUIRoot.GetComponentsInChildren<UIButton>(true))
+        {
+            Build.Add<UIFFPlaySound>(lButton.gameObject).m_SoundName = "Button Click";
+        }
         foreach (ZenveVio.UI.UIPanel lPanel in lUIManager.GetComponentsInChildren<ZenveVio.UI.UIPanel>(true))
         {
             Widgets(lPanel);
@@ -333,6 +344,8 @@ public static class Scenes
         lDetails.m_ObjectName = lName;
         lDetails.m_ArcType = lArc;
         lDetails.m_PlatformProperty = lProperty;
+        // A landing on it plays the theme's "Land".
+        lDetails.m_SoundClip = "Land";
         lDetails.m_PlatformPrefabList = new[] { new PlatformDetails.PrefabList { PlatformPrefabs = new[] { lPrefab } } };
         // Reading it gives the details their identifier, as the theme editor does.
         string lIdentifier = lDetails.IdentifierAllPlatforms;
@@ -415,6 +428,8 @@ public static class Scenes
         // The store's purchase provider and the UI sound styles.
         Build.Add<BrivaRo.Store.IAPManager>(Build.Object("IAPManager"));
         Build.Add<UISoundManager>(Build.Object("UISoundManager"));
+        // Its style for the buttons' clicks, as its editor makes one from a clip ("Button_Click" gives "Button Click").
+        UISoundManager.Instance.CreateStyle(Resources.Load<AudioClip>("Audio/Button_Click"));
         Build.Finish();
     }
 
@@ -546,6 +561,7 @@ public static class Scenes
         lObject.transform.position = new Vector3(0f, 1000f, 0f);
         Build.Add<AudioSource>(lObject);
         PlanetMenuController lMenu = Build.Add<PlanetMenuController>(lObject);
+        Sounds(lMenu, "m_SwipeAudio", "m_CounterAudio");
         GameObject lCameraObject = Build.Object("PlanetMenuCamera");
         Build.Add<AudioSource>(lCameraObject);
         Build.Set(lMenu, "m_PlanetMenuCamera", Build.Add<Camera>(lCameraObject));
@@ -612,6 +628,29 @@ public static class Scenes
     #endregion
 
     #region Helpers
+
+    // Each named AudioPoolClip or AudioPoolRandomClip field gets the blank placeholder clip named after it (no audio ships).
+    public static void Sounds(object lOwner, params string[] lFields)
+    {
+        foreach (string lField in lFields)
+        {
+            AudioPoolClip lClip = Build.Get(lOwner, lField) as AudioPoolClip;
+            if (lClip != null)
+            {
+                lClip.m_Clip = Resources.Load<AudioClip>("Audio/" + lField.Substring(2));
+            }
+            else
+            {
+                Build.Set(lOwner, lField, RandomSound(lField.Substring(2)));
+            }
+        }
+    }
+
+    // A sound of one blank placeholder clip.
+    static AudioPoolRandomClip RandomSound(string lName)
+    {
+        return new AudioPoolRandomClip { m_Clips = new[] { new AudioPoolClip { m_Clip = Resources.Load<AudioClip>("Audio/" + lName) } } };
+    }
 
     static GameObject Canvas(string lName)
     {

@@ -154,7 +154,7 @@ public class PerformanceDetector : SingletonMonoBehaviour<PerformanceDetector>
 		{
 			int i = 0;
 			Dictionary<string, object> devSpec = null;
-			for(; i < _saveData.Count && _outstandingSettings != 0; ++i)
+			for(; i < _saveData?.Count && _outstandingSettings != 0; ++i)
 			{
 				devSpec = (Dictionary<string, object>)_saveData[i];
 				resolveSettingsDeviceSpec(ref devSpec);
