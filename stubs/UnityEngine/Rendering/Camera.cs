@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's Camera (engine not shipped): camera settings and a real perspective/orthographic projection over the screen; nothing is drawn.
+// Stand-in for the Unity engine's Camera (engine not shipped): camera settings, a real perspective/orthographic projection over the screen and the render messages; nothing is drawn.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -122,14 +123,51 @@ namespace UnityEngine
                 // The camera's own scripts hear each stage too.
                 gameObject.SendMessage("OnPreCull", SendMessageOptions.DontRequireReceiver);
                 if (onPreCull != null) onPreCull(this);
+                // The renderers it sees (enabled, on an active object, on a layer it draws) are told before drawing.
+                foreach (Renderer lRenderer in Object.FindObjectsOfType<Renderer>())
+                {
+                    if (lRenderer.isVisible && (m_CullingMask & (1 << lRenderer.gameObject.layer)) != 0)
+                        lRenderer.gameObject.SendMessage("OnWillRenderObject", SendMessageOptions.DontRequireReceiver);
+                }
                 gameObject.SendMessage("OnPreRender", SendMessageOptions.DontRequireReceiver);
                 if (onPreRender != null) onPreRender(this);
                 gameObject.SendMessage("OnPostRender", SendMessageOptions.DontRequireReceiver);
                 if (onPostRender != null) onPostRender(this);
+                RenderImage();
             }
             finally
             {
                 current = lPrevious;
+            }
+        }
+
+        // The image effects on the camera's object (its enabled scripts with OnRenderImage, [ImageEffectOpaque] ones
+        // first), chained: each gets the previous one's image and writes a temporary texture of the camera's size, the
+        // last writes the target texture (null: the screen).
+        void RenderImage()
+        {
+            List<KeyValuePair<MonoBehaviour, MethodInfo>> lEffects = new List<KeyValuePair<MonoBehaviour, MethodInfo>>();
+            int lOpaque = 0;
+            foreach (MonoBehaviour lBehaviour in GetComponents<MonoBehaviour>())
+            {
+                MethodInfo lMethod = lBehaviour.enabled ? EngineMessages.Find(lBehaviour.GetType(), "OnRenderImage", 2) : null;
+                if (lMethod == null)
+                    continue;
+                KeyValuePair<MonoBehaviour, MethodInfo> lEffect = new KeyValuePair<MonoBehaviour, MethodInfo>(lBehaviour, lMethod);
+                if (lMethod.IsDefined(typeof(ImageEffectOpaque), false))
+                    lEffects.Insert(lOpaque++, lEffect);
+                else
+                    lEffects.Add(lEffect);
+            }
+            if (lEffects.Count == 0)
+                return;
+            RenderTexture lSource = RenderTexture.GetTemporary(pixelWidth, pixelHeight, 24);
+            for (int i = 0; i < lEffects.Count; i++)
+            {
+                RenderTexture lDestination = i == lEffects.Count - 1 ? m_TargetTexture : RenderTexture.GetTemporary(pixelWidth, pixelHeight, 24);
+                EngineMessages.Call(lEffects[i].Key, lEffects[i].Value, new object[] { lSource, lDestination });
+                RenderTexture.ReleaseTemporary(lSource);
+                lSource = lDestination;
             }
         }
 
