@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | key KEY | pause | resume | state | quit";
+    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | key KEY | pause | resume | state | debug [NAME] | quit";
 
     public static int Main(string[] args)
     {
@@ -80,6 +80,10 @@ public static class Program
                     break;
                 case "state":
                     Console.WriteLine(Commands.State());
+                    break;
+                case "debug":
+                    Console.WriteLine(lArg.Length == 0 ? MoonBugConsole.Open() : MoonBugConsole.Press(lArg));
+                    EngineLoop.Step(3);
                     break;
                 case "quit":
                     return Quit();

@@ -54,9 +54,13 @@ public static class MoonBug
 
     static int s_NextId;
 
+    /// <summary>
+    /// OFF closes the console; Show still opens it.
+    /// </summary>
     public static void State(eBehaviors lBehavior)
     {
         Behavior = lBehavior;
+        Visible &= lBehavior == eBehaviors.ON;
     }
 
     public static void Show()
@@ -128,6 +132,23 @@ public static class MoonBug
         lId = Register(lId);
         Functions[lId] = new Function { m_Label = lLabel, m_IsToggle = true, m_State = lState, m_ToggleCallback = lCallback };
         return lId;
+    }
+
+    /// <summary>
+    /// Presses the entry with that id: a function is called, a toggle flips and is told its new state.
+    /// </summary>
+    public static void Press(int lId)
+    {
+        Function lFunction = Functions[lId];
+        if (lFunction.m_IsToggle)
+        {
+            lFunction.m_State = !lFunction.m_State;
+            lFunction.m_ToggleCallback(lFunction.m_State);
+        }
+        else
+        {
+            lFunction.m_Callback();
+        }
     }
 
     public static void RemoveFunction(int lId)
