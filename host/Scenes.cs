@@ -92,6 +92,20 @@ public static class Scenes
         SalePopup<PushSalePopup>(lUIRoot, "PushSale");
         Screen<PurchaseTutorial>(lUIRoot, "PurchaseTutorial");
         Screen<MainMenuInterstitialMessage>(lUIRoot, "Interstitial");
+        // The download screen: its hint, its progress bar and the skip button it shows after 5 s.
+        DownloadScreen lDownload = Screen<DownloadScreen>(lUIRoot, "DownloadScreen");
+        Build.Set(lDownload, "m_HintLabel", Build.Child<UILabel>(lDownload, "Hint"));
+        Build.Set(lDownload, "progressBar", Build.Child<ClippedProgressBar>(lDownload, "Progress"));
+        Build.Set(lDownload, "m_SkipButtonDelayFirstTime", 5f);
+        lDownload.m_SkipButtonRoot = Build.Child<UIButton>(lDownload, "Skip").gameObject;
+        lDownload.m_SkipButtonRoot.GetComponent<UIButton>().onClick.Add(new EventDelegate(lDownload, "SkipPressed"));
+        // The camera filter test (it adds the filters to the main camera) and its panel, whose buttons step through them.
+        DebugCameraFXManager lFilters = Build.Add<DebugCameraFXManager>(Build.Object("DebugCameraFXManager"));
+        UIPanel lFilterPanel = Build.Child<UIPanel>(lUIRoot.transform, "CameraFXDebug");
+        foreach (string lMethod in new[] { "NextFilter", "PrevFilter", "ClearFilter" })
+        {
+            Build.Child<UIButton>(lFilterPanel, lMethod).onClick.Add(new EventDelegate(lFilters, lMethod));
+        }
         UI lUI = Build.Child<UI>(lUIRoot.transform, "UI");
         UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
         lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
@@ -213,7 +227,8 @@ public static class Scenes
         Build.Add<FlashSaleMgr>(Build.Object("FlashSaleMgr"));
         Build.Add<BamabooLog>(Build.Object("BamabooLog"));
         Build.Add<LastPlayedHelper>(Build.Object("LastPlayedHelper"));
-        Build.Add<HintManager>(Build.Object("HintManager"));
+        // The download screen's hints: the boosts' descriptions.
+        Build.Set(Build.Add<HintManager>(Build.Object("HintManager")), "hintIdentifiers", new[] { "Boost_CheckpointFlagDetail", "Boost_CoinMagnetDetail", "Boost_CoinMultiplierDetail", "Boost_MonsterShieldDetail" });
         // The controller checks its manager when it wakes.
         GameObject lGameSparks = Build.Object("GameSparks");
         lGameSparks.SetActive(false);

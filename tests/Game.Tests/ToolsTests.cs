@@ -13,7 +13,7 @@ public class ToolsTests
     }
 
     // What Debug printed while lAction ran.
-    static string Logged(Action lAction)
+    internal static string Logged(Action lAction)
     {
         TextWriter lOut = Console.Out;
         StringWriter lCapture = new StringWriter();

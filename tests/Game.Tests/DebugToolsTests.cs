@@ -1,0 +1,77 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The debug tools from the start: the MoonBug console's entries, the camera filter test, the download screen, and
+/// the render messages the camera scripts rely on.
+/// </summary>
+public class DebugToolsTests
+{
+    public DebugToolsTests()
+    {
+        EngineLoop.Reset();
+        EvneDor.FuzzNetStandIn.Reset();
+        GameSparks.Core.GameSparksStandIn.Reset();
+    }
+
+    // The console opens on the entries the game added; Rendering steps to its next mode, the camera filter test shows
+    // its panel, whose Next button (in a level, where the main camera draws) enables the first filter.
+    [Fact]
+    public void Start_TheDebugConsolePressesRenderingAndTheCameraFilterTest()
+    {
+        string lLog = ToolsTests.Logged(() =>
+        {
+            Program.Start();
+            EngineLoop.Step(600);
+            Assert.Equal("the debug console is closed (debug opens it)", MoonBugConsole.Press("Rendering"));
+            string lListing = MoonBugConsole.Open();
+            Assert.Contains("[Camera Filter Test: OFF]", lListing);
+            string lRendering = lListing.Substring(lListing.IndexOf("[Rendering: "));
+            Assert.DoesNotContain(lRendering.Substring(0, lRendering.IndexOf(']')), MoonBugConsole.Press("Rendering"));
+            Assert.Contains("[Camera Filter Test: ON]", MoonBugConsole.Press("camera filter"));
+            Assert.True(UI.Instance.GetPanel("CameraFXDebug").gameObject.activeSelf);
+
+            foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
+            {
+                Commands.Tap(lName);
+                EngineLoop.Step(120);
+            }
+            Commands.Tap("NextFilter");
+            Assert.True(Camera.main.GetComponent<CameraFilterPack_AAA_SuperHexagon>().enabled);
+            Assert.False(Camera.main.GetComponent<CameraFilterPack_AAA_WaterDrop>().enabled);
+        });
+        Assert.DoesNotContain("[Exception]", lLog);
+        Assert.DoesNotContain("[Error]", lLog);
+    }
+
+    // Shown (as `show DownloadScreen` shows it), the screen offers its skip button after 5 s and a hint after 7 s.
+    [Fact]
+    public void Start_TheDownloadScreenShowsItsSkipButtonAndAHint()
+    {
+        Program.Start();
+        EngineLoop.Step(600);
+        DownloadScreen lScreen = UISingletonScreen<DownloadScreen>.Instance;
+        lScreen.ShowMenu();
+        EngineLoop.Step(5 * 60 + 2);
+        Assert.True(lScreen.m_SkipButtonRoot.activeSelf);
+        EngineLoop.Step(2 * 60);
+        Assert.EndsWith(".", lScreen.transform.Find("Hint").GetComponent<UILabel>().text);
+    }
+
+    // A render: the cull controller widens the view in OnPreCull and gets it back in OnWillRenderObject (its object
+    // has a renderer); the Sobel outline gets the camera's image in OnRenderImage.
+    [Fact]
+    public void CameraRender_SendsOnWillRenderObjectAfterTheCull_AndOnRenderImage()
+    {
+        Camera lCamera = new GameObject("Main Camera").AddComponent<Camera>();
+        lCamera.gameObject.AddComponent<MeshRenderer>();
+        Component lCull = lCamera.gameObject.AddComponent(typeof(MainCamera).Assembly.GetType("CameraCullController"));
+        Build.Set(lCull, "m_EnableOverdraw", true);
+        FFSobelOutline lOutline = lCamera.gameObject.AddComponent<FFSobelOutline>();
+
+        Assert.DoesNotContain("FOV hasn't been reset", ToolsTests.Logged(() => EngineLoop.Step(3)));
+        Assert.Equal(60f, lCamera.fieldOfView);
+        Texture lImage = ((Material)Build.Get(lOutline, "m_Material")).mainTexture;
+        Assert.Equal(Screen.width, lImage.width);
+    }
+}
