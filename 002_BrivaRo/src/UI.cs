@@ -273,7 +273,7 @@ public class UI : UIBase<UI>
 
     public void CloudSyncingEndCallback()
     {
-   	    this.StartFrontend();
+   	    if (!ShipHubController.Instance) this.StartFrontend();
    	    MainMenuDisplay();
     }
 

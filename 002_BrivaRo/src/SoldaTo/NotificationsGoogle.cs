@@ -79,7 +79,7 @@ namespace SoldaTo
 
 		void CancelNotification(int ID, int timeFromNowInMins, string body, string title = null, string sound = null)
 		{
-            CallActivityFunction("CancelNotification", ID, timeFromNowInMins, body, title, sound);
+            CallActivityFunction("CancelNotification", ID, timeFromNowInMins, title, body, sound);
 		}
         
         void CallActivityFunction(string methodName, params object[] args)
