@@ -45,6 +45,33 @@ public static class Commands
         }
     }
 
+    /// <summary>Sets the named uGUI slider's value, as a drag would (its onValueChanged runs).</summary>
+    public static void Slide(string lName, float lValue)
+    {
+        GameObject lTarget = Find(lName);
+        UnityEngine.UI.Slider lSlider = lTarget != null ? lTarget.GetComponent<UnityEngine.UI.Slider>() : null;
+        if (lSlider == null)
+        {
+            Console.WriteLine("no active slider named " + lName);
+            return;
+        }
+        lSlider.value = lValue;
+    }
+
+    /// <summary>The app losing (lPause) or regaining the foreground: Unity sends the focus before a pause and after a resume.</summary>
+    public static void Pause(bool lPause)
+    {
+        if (lPause)
+        {
+            EngineLoop.SendApplicationMessage("OnApplicationFocus", false);
+        }
+        EngineLoop.SendApplicationMessage("OnApplicationPause", lPause);
+        if (!lPause)
+        {
+            EngineLoop.SendApplicationMessage("OnApplicationFocus", true);
+        }
+    }
+
     /// <summary>A finger moving from one screen point to another.</summary>
     public static void Drag(Vector2 lFrom, Vector2 lTo)
     {

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | key KEY | pause | resume | state | quit";
+    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | slider NAME VALUE | key KEY | pause | resume | state | quit";
 
     public static int Main(string[] args)
     {
@@ -61,6 +61,17 @@ public static class Program
                     Input.QueueTilt(new Vector3(lTilt[0], 0f, 0f), (int)lTilt[1]);
                     EngineLoop.Step((int)lTilt[1] + 1);
                     break;
+                case "slider":
+                    int lSpace = lArg.LastIndexOf(' ');
+                    float[] lValue = lSpace < 0 ? null : Numbers(lArg.Substring(lSpace + 1), 1);
+                    if (lValue == null)
+                    {
+                        Console.WriteLine("slider NAME VALUE (0 to 1)");
+                        break;
+                    }
+                    Commands.Slide(lArg.Substring(0, lSpace).Trim(), lValue[0]);
+                    EngineLoop.Step(3);
+                    break;
                 case "key":
                     KeyCode lKey;
                     if (Enum.TryParse(lArg, true, out lKey))
@@ -75,7 +86,7 @@ public static class Program
                     break;
                 case "pause":
                 case "resume":
-                    EngineLoop.SendApplicationMessage("OnApplicationPause", lWords[0] == "pause");
+                    Commands.Pause(lWords[0] == "pause");
                     EngineLoop.Step();
                     break;
                 case "state":

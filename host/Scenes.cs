@@ -46,6 +46,10 @@ public static class Scenes
         Object.DontDestroyOnLoad(lAudio);
 
         Build.Add<User>(Build.Object("User"));
+        // The analytics, from the landing scene's first logs on, kept for the whole game.
+        GameObject lMetrics = Build.Object("ValvadorMetrics");
+        Build.Add<ValvadorMetrics>(lMetrics);
+        Build.Add<BrivaRo.Utils.DontDestoryOnLoad>(lMetrics);
 
         LandingSceneController lLanding = Build.Add<LandingSceneController>(Build.Object("LandingSceneController"));
         InitialLoadingScreen lLoadingScreen = Build.Add<InitialLoadingScreen>(Build.Object("InitialLoadingScreen", Canvas("Canvas").transform));
@@ -188,7 +192,9 @@ public static class Scenes
         Build.Add<ServiceLocator>(Build.Object("ServiceLocator"));
         Build.Add<AssetBundleManager>(Build.Object("AssetBundleManager"));
         Build.Add<AssetBundleController>(Build.Object("AssetBundleController"));
-        Build.Add<FFAchievementManager>(Build.Object("FFAchievementManager"));
+        FFAchievementManager lAchievements = Build.Add<FFAchievementManager>(Build.Object("FFAchievementManager"));
+        // The leaderboards the code asks for by friendly name (the leaderboard types); no achievement is named in the code.
+        lAchievements.m_Leaderboards = Array.ConvertAll(Enum.GetNames(typeof(EvneDor.MiderelTrollRace2.LeaderboardOverride.LeaderboardType)), lName => new FFAchievementManager.FLeaderboard { m_Name = lName, m_ID = lName });
         Build.Add<HTR2GlobalConfig>(Build.Object("HTR2GlobalConfig"));
 
         GameObject lMusic = Build.Object("MusicBehaviour");
@@ -201,8 +207,9 @@ public static class Scenes
         GameObject lFacebook = Build.Object("MiderelFacebookMgr");
         Build.Add<FacebookLoginManager>(lFacebook);
         Build.Add<MiderelFacebookMgr>(lFacebook);
+        // The local reminders (no push project ids).
+        Build.Add<MiderelNotificationMgr>(Build.Object("MiderelNotificationMgr"));
         Build.Add<NaughtyListHelper>(Build.Object("NaughtyListHelper"));
-        Build.Add<ValvadorMetrics>(Build.Object("ValvadorMetrics"));
         Build.Add<BrivaRo.Adverts.WebViewCrashDetector>(Build.Object("WebViewCrashDetector"));
         Build.Add<AudioController>(Build.Object("AudioController"));
         Build.Add<WelsaNoSDKHelper>(Build.Object("WelsaNoSDKHelper"));
@@ -286,6 +293,10 @@ public static class Scenes
         ((EasyTween)Build.Get(lBossName, "m_BossInfoBannerTween")).closeEnded.AddListener(lBossName.TweenCallback_EndPopup);
         // The boss banner shows at normal speed (an empty curve would stop time while it shows).
         Build.Set(lBossName, "m_TimeDilation", AnimationCurve.Linear(0f, 1f, 1f, 1f));
+        // The settings popup's sliders call its handlers as they move.
+        SettingsPopup lSettings = lUIManager.GetComponentInChildren<SettingsPopup>(true);
+        ((Slider)Build.Get(lSettings, "m_MusicSlider")).onValueChanged.AddListener(lValue => lSettings.OnMusicSliderChanged());
+        ((Slider)Build.Get(lSettings, "m_SFXSlider")).onValueChanged.AddListener(lValue => lSettings.OnSFXSliderChanged());
         // The map's controls are covered only while the map says so.
         ((GameObject)Build.Get(lUIManager.GetComponentInChildren<NavigationHUD>(true), "m_DisabledControlsPanel")).SetActive(false);
         // The counts whose row the code shows and hides (the text's parent) sit in a row of their own; the level HUD's
@@ -414,6 +425,8 @@ public static class Scenes
         Build.Add<InputManager>(lInput);
         // The store's purchase provider and the UI sound styles.
         Build.Add<BrivaRo.Store.IAPManager>(Build.Object("IAPManager"));
+        // The store, which prepares the provider once its store fronts are ready.
+        Build.Add<FFStoreManager>(Build.Object("FFStoreManager"));
         Build.Add<UISoundManager>(Build.Object("UISoundManager"));
         Build.Finish();
     }
