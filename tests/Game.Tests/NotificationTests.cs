@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// Local reminders: MiderelNotificationMgr registers when the connection comes up, schedules on pause through the
-/// Android platform (whose bridge is compiled out, so the saved list is the result), and cancels on resume.
+/// Android platform (with no device behind its bridge, so the saved list is the result), and cancels on resume.
 /// </summary>
 public class NotificationTests
 {
