@@ -42,7 +42,7 @@ public static class Build
         {
             if (!s_Made.Contains(lEach))
             {
-                Defaults(lEach);
+                SerializedDefaults.Fill(lEach);
                 s_Made.Add(lEach);
             }
         }
@@ -119,35 +119,6 @@ public static class Build
             }
         }
         s_Made.Clear();
-    }
-
-    // Unity's serializer leaves no serialized string, list, array, curve or serializable class null.
-    static void Defaults(Component lComponent)
-    {
-        if (!IsScript(lComponent.GetType()))
-        {
-            return;
-        }
-        JsonUtility.FromJsonOverwrite("{}", lComponent);
-        foreach (FieldInfo lField in SerializedFields(lComponent.GetType()))
-        {
-            if (lField.FieldType == typeof(string) && lField.GetValue(lComponent) == null)
-            {
-                lField.SetValue(lComponent, string.Empty);
-            }
-            else if (lField.FieldType == typeof(AnimationCurve) && lField.GetValue(lComponent) == null)
-            {
-                lField.SetValue(lComponent, new AnimationCurve());
-            }
-            else if (lField.FieldType.IsArray && lField.GetValue(lComponent) == null)
-            {
-                lField.SetValue(lComponent, Array.CreateInstance(lField.FieldType.GetElementType(), 0));
-            }
-            else if (lField.FieldType.IsGenericType && lField.FieldType.GetGenericTypeDefinition() == typeof(List<>) && lField.GetValue(lComponent) == null)
-            {
-                lField.SetValue(lComponent, Activator.CreateInstance(lField.FieldType));
-            }
-        }
     }
 
     static bool IsScript(Type lType)

@@ -62,7 +62,7 @@ namespace UnityEngine
             return null;
         }
 
-        // The object with its field initialisers run but no message sent yet (loading fills it first).
+        // The object with its field initialisers run and the serializer's defaults, but no message sent yet (loading fills it first).
         internal static ScriptableObject CreateWithoutMessages(Type type)
         {
             if (type == null || type.IsAbstract || !typeof(ScriptableObject).IsAssignableFrom(type))
@@ -70,7 +70,9 @@ namespace UnityEngine
                 Debug.LogError("Instance of " + type + " couldn't be created because it is not a ScriptableObject type.");
                 return null;
             }
-            return (ScriptableObject)Activator.CreateInstance(type, true);
+            ScriptableObject lInstance = (ScriptableObject)Activator.CreateInstance(type, true);
+            SerializedDefaults.Fill(lInstance);
+            return lInstance;
         }
 
         internal void SendAwakeAndEnable()
