@@ -11,8 +11,11 @@ public static class Prefabs
     static Transform s_Root;
     static readonly Dictionary<string, GameObject> s_Templates = new Dictionary<string, GameObject>();
 
-    /// <summary>The first (and only) character: its body and animation-manager prefabs, default outfit "Default".</summary>
+    /// <summary>The first character: its body and animation-manager prefabs, default outfit "Default".</summary>
     public static CharacterManager.CharacterData Character;
+
+    /// <summary>The second character, unlocked by the store's DoodlerAstro reward, default outfit "Astro".</summary>
+    public static CharacterManager.CharacterData Astro;
 
     /// <summary>Makes the templates the start needs (again after EngineLoop.Reset destroyed them).</summary>
     public static void Make()
@@ -23,19 +26,8 @@ public static class Prefabs
         s_Root = lRoot.transform;
         s_Templates.Clear();
 
-        GameObject lBody = Template("Doodler");
-        Build.Add<Animation>(lBody);
-        Build.Add<CharacterHandlerMiderel>(lBody);
-        Build.Object("Nose0", Build.Object("Bones", Build.Object("SquashStretch", lBody.transform).transform).transform);
-        GameObject lAnimation = Template("AnimationManager");
-        Build.Add<AnimationManager>(lAnimation);
-        Character = JsonUtility.FromJson<CharacterManager.CharacterData>("{\"m_Name\":\"Doodler\",\"m_LocalisedName\":\"DoodlerBasic\",\"m_DefaultOutfit\":\"Default\"}");
-        Character.m_CharacterBase = lBody;
-        Character.m_AnimationManager = lAnimation;
-        Character.m_CharacterWindowPosition = Build.Object("CharacterWindowPosition", lBody.transform).transform;
-
-        // The outfit bundle "Default" holds the asset "outfit" (AssetBundleManager looks in Resources).
-        Resources.AddPrefab("Default/outfit", Template("outfit"));
+        Character = MakeCharacter("Doodler", "DoodlerBasic", "Default");
+        Astro = MakeCharacter("DoodlerAstro", "DoodlerSpace", "Astro");
 
         // The store's item and cost icons, at the Resources paths the store data names (Store/2D, Store/3D, Store/Cost).
         foreach (Match lPath in Regex.Matches(Resources.Load<TextAsset>("PreCache/meta.StaticData_StoreDataManager").text, "/Resources/(Store/[^\"]+)\\.prefab"))
@@ -46,6 +38,24 @@ public static class Prefabs
                 Resources.AddPrefab(lName, Template(lName.Substring(lName.LastIndexOf('/') + 1)));
             }
         }
+    }
+
+    // A character: its body (with the nose bone under SquashStretch/Bones) and animation manager, and its default outfit
+    // bundle, which holds the asset "outfit" (AssetBundleManager looks in Resources).
+    static CharacterManager.CharacterData MakeCharacter(string lName, string lLocalisedName, string lOutfit)
+    {
+        GameObject lBody = Template(lName);
+        Build.Add<Animation>(lBody);
+        Build.Add<CharacterHandlerMiderel>(lBody);
+        Build.Object("Nose0", Build.Object("Bones", Build.Object("SquashStretch", lBody.transform).transform).transform);
+        GameObject lAnimation = Template("AnimationManager");
+        Build.Add<AnimationManager>(lAnimation);
+        CharacterManager.CharacterData lCharacter = JsonUtility.FromJson<CharacterManager.CharacterData>("{\"m_Name\":\"" + lName + "\",\"m_LocalisedName\":\"" + lLocalisedName + "\",\"m_DefaultOutfit\":\"" + lOutfit + "\"}");
+        lCharacter.m_CharacterBase = lBody;
+        lCharacter.m_AnimationManager = lAnimation;
+        lCharacter.m_CharacterWindowPosition = Build.Object("CharacterWindowPosition", lBody.transform).transform;
+        Resources.AddPrefab(lOutfit + "/outfit", Template("outfit"));
+        return lCharacter;
     }
 
     /// <summary>A bare template object under the inactive root.</summary>
@@ -126,11 +136,40 @@ public static class Prefabs
     /// <summary>A theme platform: a slab 4 units square round its origin, on the platform layer (15).</summary>
     public static GameObject Platform()
     {
-        return Template("Platform", lPlatform =>
+        return Template("Platform", Slab);
+    }
+
+    static void Slab(GameObject lPlatform)
+    {
+        lPlatform.layer = 15;
+        Build.Add<BoxCollider>(lPlatform).size = new Vector3(4f, 0.5f, 4f);
+    }
+
+    /// <summary>A flip platform: a slab whose "Pivot" turns half over in a second at each flip; both its sides flip.</summary>
+    public static GameObject FlipPlatform()
+    {
+        GameObject lTemplate = Template("FlipPlatform", lPlatform =>
         {
-            lPlatform.layer = 15;
-            Build.Add<BoxCollider>(lPlatform).size = new Vector3(4f, 0.5f, 4f);
+            Slab(lPlatform);
+            Build.Object("Pivot", lPlatform.transform);
+            PlatformFlip lFlip = Build.Add<PlatformFlip>(lPlatform);
+            Build.Set(lFlip, "m_SideType", new[] { ePlatformProperty.Flip, ePlatformProperty.Flip });
+            Build.Set(lFlip, "m_FlipCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
         });
+        // It turns on its pivot, with no animation.
+        Build.Set(lTemplate.GetComponent<PlatformFlip>(), "m_Animation", null);
+        return lTemplate;
+    }
+
+    /// <summary>A blank screen effect for each eScreenEffects, in the enum's order.</summary>
+    public static GameObject[] ScreenEffects()
+    {
+        List<GameObject> lEffects = new List<GameObject>();
+        foreach (eScreenEffects lType in System.Enum.GetValues(typeof(eScreenEffects)))
+        {
+            lEffects.Add(Template(lType.ToString(), lEffect => Build.Set(Build.Add<ScreenEffect>(lEffect), "m_EffectType", lType)));
+        }
+        return lEffects.ToArray();
     }
 
     /// <summary>The planet menu's counter token and one number prefab per level index of the largest planet.</summary>

@@ -75,6 +75,8 @@ public static class Scenes
         // that ends a toast), the wait panel with its back button, and the cloud screens each on a panel of its name.
         GameObject lToaster = Build.Child<Toaster>(Build.Child<UIPanel>(lUIRoot.transform, "ToastMessage"), "Toaster").gameObject;
         Build.Child<TweenPosition>(lToaster.transform, "Toast");
+        // Its progress toasts fill a bar.
+        Build.Set(lToaster.GetComponent<Toaster>(), "p_progressBar", Build.Child<ClippedProgressBar>(lToaster.transform, "ProgressBar"));
         Build.Object("BackButton", Build.Child<UIPanel>(lUIRoot.transform, "Wait"));
         Screen<CloudSyncRequiredScreen>(lUIRoot, "CloudSyncRequired");
         Screen<CloudClientUpdateRequiredScreen>(lUIRoot, "CloudClientUpdateRequired");
@@ -180,7 +182,7 @@ public static class Scenes
         CameraMode<CameraBehaviourFollowWaterDeath>(lCameraController, "FollowFall");
 
         CharacterManager lCharacters = Build.Add<CharacterManager>(Build.Object("CharacterManager"));
-        Build.Set(lCharacters, "m_CharacterList", new[] { Prefabs.Character });
+        Build.Set(lCharacters, "m_CharacterList", new[] { Prefabs.Character, Prefabs.Astro });
 
         PerformanceDetector lPerformance = Build.Add<PerformanceDetector>(Build.Object("PerformanceDetector"));
         lPerformance._config = Resources.Load<TextAsset>("PerformanceDetectorConfig");
@@ -242,6 +244,7 @@ public static class Scenes
             Platform("StartLine", eArcType.StartLine, ePlatformProperty.None, Prefabs.Platform()),
             Platform("Normal", eArcType.Normal, ePlatformProperty.None, Prefabs.Platform()),
             Platform("Finish", eArcType.Finish, ePlatformProperty.Finish, Prefabs.Platform()),
+            Platform("Flip", eArcType.Normal, ePlatformProperty.Flip, Prefabs.FlipPlatform()),
         };
         Build.Set(lTheme, "m_Platforms", lPlatforms);
         // The collectables the levels place by name: the Doodle Bean and the Star, kept once collected (day and night).
@@ -249,7 +252,10 @@ public static class Scenes
         lCollectables.m_CollectableDetails = new[] { Collectable("DoodleBean", Prefabs.Pickup<PickupModelDoodling, PickupDoodling>("DoodleBean")), Collectable("Star", Prefabs.Pickup<PickupModelStar, PickupStar>("Star")) };
         Build.Set(lTheme, "m_Collectables", lCollectables);
         Assets(lTheme);
-        ((DeathEffectsScriptableObject)Build.Get(lTheme, "m_DeathEffects")).m_DeathEffects = new DeathEffectDetails[0];
+        // A fall shakes the camera as the restart popup opens.
+        DeathEffectDetails lFall = JsonUtility.FromJson<DeathEffectDetails>("{\"m_ScreenShake\":true,\"m_DeathClock\":0}");
+        lFall.m_Type = ePlayerDeaths.Fall;
+        ((DeathEffectsScriptableObject)Build.Get(lTheme, "m_DeathEffects")).m_DeathEffects = new[] { lFall };
         // The boosts, each named by its text key (the store item is found by the translated name).
         BoostManager lBoosts = Build.Add<BoostManager>(Build.Object("BoostManager"));
         Build.Set(lBoosts, "m_CheckpointFlag", Build.Set(Build.Child<CheckpointFlag>(lBoosts, "CheckpointFlag"), "m_BoostName", "Boost_CheckpointFlag"));
@@ -258,7 +264,11 @@ public static class Scenes
         Build.Set(lBoosts, "m_Shield", Build.Set(Build.Child<Shield>(lBoosts, "Shield"), "m_BoostName", "Boost_MonsterShield"));
         Build.Add<ZoneParticlesController>(Build.Object("ZoneParticlesController"));
         Build.Add<ScreenFade>(Build.Object("ScreenFade"));
-        Build.Add<ScreenEffects>(Build.Object("ScreenEffects"));
+        // Its effects, by eScreenEffects; a splat lands up to one unit to the side.
+        ScreenEffects lScreenEffects = Build.Add<ScreenEffects>(Build.Object("ScreenEffects"));
+        Build.Set(lScreenEffects, "m_ScreenEffectTypes", Prefabs.ScreenEffects());
+        Build.Set(lScreenEffects, "m_MinSplatLimit", -1f);
+        Build.Set(lScreenEffects, "m_MaxSplatLimit", 1f);
         Build.Add<FollowManager>(Build.Object("FollowManager"));
         // The pools of shots and paint splats (no prefabs: nothing in these levels shoots or splats).
         Build.Add<ProjectileManager>(Build.Object("ProjectileManager"));
@@ -270,7 +280,16 @@ public static class Scenes
         Build.Set(lTransporter, "m_TransportAnim", lTransporterModel);
         GameObject lJetPack = Build.Object("JetPack");
         Build.Add<AudioSource>(lJetPack);
-        Build.Add<JetPack>(lJetPack);
+        // It follows the character's nose bone.
+        Build.Set(Build.Add<JetPack>(lJetPack), "m_WatchBone", "SquashStretch/Bones/Nose0");
+
+        // The end screen's Continue is the button the game shows only when the next level is unlocked; the level popup's
+        // arrows swap the character forward and back.
+        EndOfLevelScreen lEndOfLevel = lUIManager.GetComponentInChildren<EndOfLevelScreen>(true);
+        Build.Set(lEndOfLevel, "m_ContinueButton", lEndOfLevel.transform.Find("Continue").gameObject);
+        LevelSelectedPopup lLevelPopup = lUIManager.GetComponentInChildren<LevelSelectedPopup>(true);
+        Button(lLevelPopup, "NextCharacter", () => lLevelPopup.ButtonEvent_SwapCharacter(true));
+        Button(lLevelPopup, "PreviousCharacter", () => lLevelPopup.ButtonEvent_SwapCharacter(false));
 
         Build.Finish();
         foreach (ZenveVio.UI.UIPanel lPanel in lUIManager.GetComponentsInChildren<ZenveVio.UI.UIPanel>(true))
@@ -395,7 +414,7 @@ public static class Scenes
         CameraController.ShakeDetails[] lDetails = new CameraController.ShakeDetails[Enum.GetValues(typeof(LevelType)).Length];
         for (int i = 0; i < lDetails.Length; i++)
         {
-            lDetails[i] = new CameraController.ShakeDetails();
+            lDetails[i] = JsonUtility.FromJson<CameraController.ShakeDetails>("{}");
         }
         return lDetails;
     }
@@ -590,7 +609,7 @@ public static class Scenes
                 Build.Add<LevelRoot>(lLevelData);
                 for (int i = 0; i < kRows; i++)
                 {
-                    string lPlatform = i == 0 ? "StartLine" : i == kRows - 1 ? "Finish" : "Normal";
+                    string lPlatform = i == 0 ? "StartLine" : i == kRows - 1 ? "Finish" : i == kRows / 2 ? "Flip" : "Normal";
                     ManualRow lRow = Build.Child<ManualRow>(lLevelData.transform, string.Format("Rows {0:d2}", i));
                     lRow.transform.localPosition = new Vector3(0f, 0f, i * 18f);
                     Build.Set(Build.Child<PlatformReference>(lRow, lPlatform), "m_ReferencedTypeName", lPlatform);
@@ -628,13 +647,18 @@ public static class Scenes
         {
             if (lMethod.Name.StartsWith("ButtonEvent_") && lMethod.GetParameters().Length == 0)
             {
-                GameObject lButtonObject = Build.Object(lMethod.Name.Substring("ButtonEvent_".Length), lPanel);
-                lButtonObject.AddComponent<RectTransform>();
-                Button lButton = Build.Add<Button>(lButtonObject);
                 MethodInfo lCall = lMethod;
-                lButton.onClick.AddListener(() => lCall.Invoke(lPanel, null));
+                Button(lPanel, lMethod.Name.Substring("ButtonEvent_".Length), () => lCall.Invoke(lPanel, null));
             }
         }
+    }
+
+    // A uGUI button under the panel that calls lCall.
+    static void Button(Component lPanel, string lName, UnityEngine.Events.UnityAction lCall)
+    {
+        GameObject lButtonObject = Build.Object(lName, lPanel);
+        lButtonObject.AddComponent<RectTransform>();
+        Build.Add<Button>(lButtonObject).onClick.AddListener(lCall);
     }
 
     // A panel's button images (Image fields named ...Button) are buttons in the scene, its image objects (GameObject

@@ -289,7 +289,7 @@ public class GeneratedTrackManager : SingletonMonoBehaviour<GeneratedTrackManage
 
 
 	public void FlipPlatforms() {
-		m_ActiveTransform.BroadcastMessage( "Flip" ) ;
+		GameObject.Find( "/Level Data" ).BroadcastMessage( "Flip" ) ;
 	}
 	
 	public void RegisterRow(Vector3 lPosition, int lBranchIndex, string lBranchDescription, int lInstanceID, bool lIsPrimary, GameObject lInstance)

@@ -481,13 +481,13 @@ public class LevelContentTests2
     {
         Player(Vector3.zero);
         GeneratedTrackManager lTrack = new GameObject("GeneratedTrackManager").AddComponent<GeneratedTrackManager>();
-        lTrack.m_ActiveTransform = new GameObject("Active").transform;
+        Transform lLevel = new GameObject("Level Data").transform;
         PlatformFlip[] lFlips = new PlatformFlip[2];
         for (int i = 0; i < 2; i++)
         {
             GameObject lPlatform = new GameObject("Flip" + i);
             lPlatform.SetActive(false);
-            lPlatform.transform.SetParent(lTrack.m_ActiveTransform, false);
+            lPlatform.transform.SetParent(lLevel, false);
             lPlatform.transform.position = new Vector3(0f, 0f, 100f * i);
             lPlatform.Child<Transform>("Pivot");
             lFlips[i] = lPlatform.AddComponent<PlatformFlip>().Set("m_SideType", new[] { ePlatformProperty.Flip, ePlatformProperty.Death })
