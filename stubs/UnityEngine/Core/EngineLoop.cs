@@ -48,7 +48,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: time advances 1/60 s (times timeScale); Input.NextFrame(); scene loads asked for earlier; pending
-        /// Starts; FixedUpdate (once per fixed step reached); Update; Invokes and coroutines; LateUpdate; the enabled
+        /// Starts; FixedUpdate and the physics step (once per fixed step reached); Update; Invokes and coroutines; LateUpdate; the enabled
         /// cameras' render callbacks; end-of-frame coroutines; deferred destroys.
         /// </summary>
         public static void Step()
@@ -65,6 +65,7 @@ namespace UnityEngine
                 {
                     s_PhaseTick++;
                     CallAll(Phase.FixedUpdate);
+                    PhysicsStep.Simulate(Time.fixedDeltaTime);
                     s_PhaseTick++;
                     ResumeCoroutines(Phase.FixedUpdate);
                 }
@@ -165,6 +166,7 @@ namespace UnityEngine
         static void ResetStandIns()
         {
             Input.ResetAll();
+            PhysicsStep.Reset();
             AudioListener.volume = 1f;
             Application.platform = RuntimePlatform.Android;
             Application.internetReachability = NetworkReachability.NotReachable;

@@ -36,7 +36,7 @@ namespace UnityEngine
         Vector3 m_Point;
         Vector3 m_Normal;
 
-        /// <summary>Stand-in only: no contacts are simulated, so the host and tests make them.</summary>
+        /// <summary>Stand-in only: the physics step simulates no contact points, so the host and tests make them.</summary>
         public ContactPoint(Vector3 point, Vector3 normal)
         {
             m_Point = point;
@@ -54,7 +54,7 @@ namespace UnityEngine
         readonly ContactPoint[] m_Contacts;
         readonly Vector3 m_RelativeVelocity;
 
-        /// <summary>Stand-in only: no contacts are simulated, so the host and tests make collisions.</summary>
+        /// <summary>Stand-in only: the physics step makes collisions (without contact points), as the host and tests may.</summary>
         public Collision(Collider collider, ContactPoint[] contacts, Vector3 relativeVelocity)
         {
             m_Collider = collider;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Rigidbody (engine not shipped): velocity, constraints and forces as state; no physics step moves bodies or reports contacts.
+// Stand-in for the Unity engine's Rigidbody (engine not shipped): velocity, constraints and forces as state; the physics step (PhysicsStep) moves the non-kinematic bodies.
 namespace UnityEngine
 {
     public enum ForceMode
@@ -28,11 +28,15 @@ namespace UnityEngine
     {
         [SerializeField] float m_Mass = 1f;
         [SerializeField] RigidbodyConstraints m_Constraints;
+        [SerializeField] bool m_IsKinematic;
+        [SerializeField] bool m_UseGravity = true;
         [System.NonSerialized] Vector3 m_Velocity;
 
         public float mass { get { return m_Mass; } set { m_Mass = value; } }
         public RigidbodyConstraints constraints { get { return m_Constraints; } set { m_Constraints = value; } }
         public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
+        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
+        public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
 
         /// <summary>The body's world position (its transform's).</summary>
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
