@@ -92,6 +92,19 @@ public static class Commands
                 }
             }
         }
+        // A toast showing over them: its texts.
+        Toaster lToaster = UnityEngine.Object.FindObjectOfType<Toaster>();
+        if (lToaster != null)
+        {
+            lText.Append("; toast:");
+            foreach (UILabel lLabel in lToaster.GetComponentsInChildren<UILabel>())
+            {
+                if (!string.IsNullOrEmpty(lLabel.text))
+                {
+                    lText.Append(' ').Append(lLabel.text);
+                }
+            }
+        }
         return lText.ToString();
     }
 

@@ -133,6 +133,45 @@ public static class Prefabs
         });
     }
 
+    /// <summary>
+    /// The runner's shot (the projectile pool's prefab): a body that flies by its velocity without gravity, a small
+    /// collider on the projectile layer (9) and its mesh.
+    /// </summary>
+    public static GameObject Shot()
+    {
+        return Template("Shot", lShot =>
+        {
+            lShot.layer = 9;
+            Build.Add<Rigidbody>(lShot).useGravity = false;
+            Build.Add<SphereCollider>(lShot).radius = 0.25f;
+            ProjectileShot lProjectile = Build.Add<ProjectileShot>(lShot);
+            Build.Set(lProjectile, "m_Mesh", Build.Object("Mesh", lShot.transform));
+            Build.Set(lProjectile, "m_Velocity", 30f);
+        });
+    }
+
+    /// <summary>
+    /// A theme enemy: its body on the enemy layer (11; untagged, so running into it does no harm) that a shot kills, and
+    /// its lock-on point, whose trigger on the lock-on layer (8) hangs below it, where the cannon's sweep finds it.
+    /// </summary>
+    public static GameObject Enemy()
+    {
+        return Template("Enemy", lEnemy =>
+        {
+            lEnemy.layer = 11;
+            Build.Add<BoxCollider>(lEnemy).size = new Vector3(2f, 2f, 2f);
+            EnemyHandler lHandler = Build.Add<EnemyHandler>(lEnemy);
+            Build.Set(lHandler, "m_Object", Build.Object("Body", lEnemy.transform));
+            GameObject lLockOn = Build.Object("LockOn", lEnemy.transform);
+            lLockOn.layer = 8;
+            BoxCollider lZone = Build.Add<BoxCollider>(lLockOn);
+            lZone.isTrigger = true;
+            lZone.center = new Vector3(0f, -3f, 0f);
+            lZone.size = new Vector3(2f, 4f, 2f);
+            Build.Set(Build.Add<LockOnHandler>(lLockOn), "m_TargetHandler", lHandler);
+        });
+    }
+
     /// <summary>The planet menu's counter token and one number prefab per level index of the largest planet.</summary>
     public static GameObject Counter()
     {

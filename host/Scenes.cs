@@ -75,6 +75,7 @@ public static class Scenes
         // that ends a toast), the wait panel with its back button, and the cloud screens each on a panel of its name.
         GameObject lToaster = Build.Child<Toaster>(Build.Child<UIPanel>(lUIRoot.transform, "ToastMessage"), "Toaster").gameObject;
         Build.Child<TweenPosition>(lToaster.transform, "Toast");
+        Build.Set(lToaster.GetComponent<Toaster>(), "p_progressBar", Build.Child<ClippedProgressBar>(lToaster.transform, "ProgressBar"));
         Build.Object("BackButton", Build.Child<UIPanel>(lUIRoot.transform, "Wait"));
         Screen<CloudSyncRequiredScreen>(lUIRoot, "CloudSyncRequired");
         Screen<CloudClientUpdateRequiredScreen>(lUIRoot, "CloudClientUpdateRequired");
@@ -154,6 +155,10 @@ public static class Scenes
             lControls[i].m_CC_StandTransform = lCapsuleStand;
         }
         Build.Set(lPlayer, "m_ControlSettings", lControls);
+        // The cannon a tap fires while running, a little over the model: the pool's shot, locking on within 20 units.
+        ProjectileCannon lCannon = Build.Child<ProjectileCannon>(lModel, "ProjectileCannon");
+        lCannon.transform.localPosition = new Vector3(0f, 1f, 0f);
+        Build.Set(lCannon, "m_ProjectileData", new[] { JsonUtility.FromJson<ProjectileData>("{\"m_Name\":\"Shot\",\"m_LockonDistance\":20}") });
 
         // The main camera (its listener chosen by the AudioController) and the camera modes, keyed by the text after "_".
         GameObject lCameraObject = Build.Object("Main Camera");
@@ -195,7 +200,13 @@ public static class Scenes
         Build.Add<AudioSource>(lMusic);
         Build.Add<MusicBehaviour>(lMusic);
 
-        Build.Add<MissionManager>(Build.Object("MissionManager"));
+        // Today's missions (jumps, Doodle Beans) and the bean challenges (Stars, an enemy shot), paying coins; skips cost
+        // by mission type and the mission levels' points rise along the curve.
+        MissionManager lMissions = Build.Add<MissionManager>(Build.Object("MissionManager"));
+        Build.Set(lMissions, "m_DailyMission", new System.Collections.Generic.List<Mission> { NewMission("DailyJumps", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Daily, 10, null), NewMission("DailyBeans", Mission.EObjectiveType.k_collectSpeficicPickup, Mission.EMissionType.Daily, 5, "DoodleBean") });
+        Build.Set(lMissions, "m_DoodlbeanMission", new System.Collections.Generic.List<Mission> { NewMission("Stars", Mission.EObjectiveType.k_collectSpeficicPickup, Mission.EMissionType.Short, 3, "Star"), NewMission("ShootEnemy", Mission.EObjectiveType.k_shootEnemies, Mission.EMissionType.Short, 1, null) });
+        Build.Set(lMissions, "m_ScoreThresholdCurve", AnimationCurve.Linear(1f, 100f, 20f, 2000f));
+        Build.Set(lMissions, "m_SkipTypeCost", new[] { 1, 1, 2, 3, 5 });
         Build.Add<ToastManager>(Build.Object("ToastManager"));
         Build.Add<BulletinManager>(Build.Object("BulletinManager"));
         GameObject lFacebook = Build.Object("MiderelFacebookMgr");
@@ -250,6 +261,11 @@ public static class Scenes
         Build.Set(lTheme, "m_Collectables", lCollectables);
         Assets(lTheme);
         ((DeathEffectsScriptableObject)Build.Get(lTheme, "m_DeathEffects")).m_DeathEffects = new DeathEffectDetails[0];
+        // The enemy the levels place by name.
+        ObjectDetails lEnemy = JsonUtility.FromJson<ObjectDetails>("{\"m_ObjectName\":\"Enemy\"}");
+        lEnemy.m_ObjectPrefab = Prefabs.Enemy();
+        string lEnemyIdentifier = lEnemy.IdentifierAllPlatforms;
+        ((EnemiesScriptableObject)Build.Get(lTheme, "m_Enemies")).m_EnemiesDetails = new[] { lEnemy };
         // The boosts, each named by its text key (the store item is found by the translated name).
         BoostManager lBoosts = Build.Add<BoostManager>(Build.Object("BoostManager"));
         Build.Set(lBoosts, "m_CheckpointFlag", Build.Set(Build.Child<CheckpointFlag>(lBoosts, "CheckpointFlag"), "m_BoostName", "Boost_CheckpointFlag"));
@@ -260,8 +276,8 @@ public static class Scenes
         Build.Add<ScreenFade>(Build.Object("ScreenFade"));
         Build.Add<ScreenEffects>(Build.Object("ScreenEffects"));
         Build.Add<FollowManager>(Build.Object("FollowManager"));
-        // The pools of shots and paint splats (no prefabs: nothing in these levels shoots or splats).
-        Build.Add<ProjectileManager>(Build.Object("ProjectileManager"));
+        // The pools of shots (the runner's one shot) and paint splats (no prefabs: nothing in these levels splats).
+        Build.Set(Build.Add<ProjectileManager>(Build.Object("ProjectileManager")), "m_PoolPrefab", new[] { Prefabs.Shot() });
         Build.Add<PaintManager>(Build.Object("PaintManager"));
         // The intro and outro vehicles.
         Transporter lTransporter = Build.Add<Transporter>(Build.Object("Transporter"));
@@ -385,6 +401,12 @@ public static class Scenes
         return Build.Child<UIGrid>(lSide.transform, "Grid");
     }
 
+    // A mission of the scene's list: its objective (a pickup's name for a pickup mission), one target, 50 coins paid.
+    static Mission NewMission(string lName, Mission.EObjectiveType lObjective, Mission.EMissionType lType, int lTarget, string lPickup)
+    {
+        return new Mission { m_Name = lName, m_ObjectiveType = lObjective, m_MissionType = lType, m_ScalingTarget = new[] { lTarget }, m_Param2 = lPickup ?? string.Empty, m_Bonus = Mission.EMissionBonus.Coins, m_BonusCount = 50 };
+    }
+
     static T CameraMode<T>(CameraController lController, string lKey) where T : CameraBehaviourBase
     {
         return Build.Child<T>(lController, "Camera_" + lKey);
@@ -457,14 +479,14 @@ public static class Scenes
         Build.Set(TimelineEnd.Add<GoToPlanetNavigation>(Director(lStars, "m_SectorUnlockFlow"), 2f), "m_StarMachine", lStars);
         Build.Set(TimelineEnd.Add<CockpitScannerEnded>(Director(lCockpit, "m_ScanningSequence"), 2f), "m_Cockpit", lCockpit);
 
-        // The nursery's beans show once the player has one; the replicator offers an item from the "Boosts" bucket.
+        // The nursery's beans show once the player has one; the replicator offers an item from the "Boosts" bucket in its pod.
         NurseryRoom lNursery = Room<NurseryRoom>(lRooms, "Nursery", "Room_Nursery", 50f);
         ShipDoodleBeanActivator lBeans = RoomObject<ShipDoodleBeanActivator>(lNursery, "Beans");
         Build.Set(lBeans, "m_DoodleBeansToShow", 1);
         // Hidden, as the activator's Awake leaves the beans it finds.
         Build.Object("Bean", lBeans).SetActive(false);
         ReplicatorRoom lReplicator = Room<ReplicatorRoom>(lRooms, "Replicator", "Room_Replicators", -20f);
-        Build.Set(RoomObject<ReplicatorMachine>(lReplicator, "ReplicatorMachine"), "m_ItemBucketToUse", "Boosts");
+        Pod.Add(Build.Set(RoomObject<ReplicatorMachine>(lReplicator, "ReplicatorMachine"), "m_ItemBucketToUse", "Boosts"));
 
         Build.Set(lRooms, "m_ShipRooms", new ShipRoomBase[] { lCockpit, lNavigation, lNursery, lReplicator });
         Build.Finish();
@@ -575,6 +597,7 @@ public static class Scenes
     {
         GameObject lLevelData = Build.Object("Level Data");
         GameObject lCollectables = Build.Object("Collectables");
+        GameObject lEnemies = Build.Object("Enemies");
         switch (lMeta.LevelType)
         {
             case LevelType.Boss:
@@ -602,10 +625,23 @@ public static class Scenes
                     lPickup.transform.localPosition = new Vector3(0f, kPickupHeight, (1 + i % (kRows - 2)) * 18f);
                     Build.Set(lPickup, "m_ReferencedTypeName", lName.Split('-')[0]);
                 }
+                // An enemy hovers over the runner's path (above its hops), half a row past the middle row.
+                EnemyReference lEnemy = Build.Child<EnemyReference>(lEnemies.transform, "Enemy");
+                lEnemy.transform.localPosition = new Vector3(0f, 6f, (kRows / 2 + 0.5f) * 18f);
+                Build.Set(lEnemy, "m_ReferencedTypeName", "Enemy");
+                // The game's first level ends the tutorial over its third row.
+                if (lMeta.Name == ZenveVio.Singleton<LevelManager>.Instance[0][0][0][0].Meta.Name)
+                {
+                    BoxCollider lTutorialEnd = Build.Child<BoxCollider>(lLevelData.transform, "Tutorial_End");
+                    lTutorialEnd.gameObject.layer = 14;
+                    lTutorialEnd.tag = "Trigger_Tutorial";
+                    lTutorialEnd.isTrigger = true;
+                    lTutorialEnd.size = new Vector3(4f, 6f, 1f);
+                    lTutorialEnd.transform.localPosition = new Vector3(0f, 0f, 2.5f * 18f);
+                }
                 break;
         }
         Build.Object("Decorations");
-        Build.Object("Enemies");
         Build.Finish();
     }
 

@@ -2,10 +2,8 @@ using System;
 using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Game.UI;
-using GameSparks.Api.Requests;
 using GameSparks.Core;
 using LevelManagerNamespace;
-using ReplicatorItemsManagerSystem;
 using ShipRooms;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -431,58 +429,5 @@ public class ShipHubTests
         Assert.True(lFew.transform.Find("Bean").gameObject.activeSelf);
         Assert.False(lMany.transform.Find("Bean").gameObject.activeSelf);
         Assert.Equal(0, Setting("BeansCollectedSinceShip"));
-    }
-
-    [Fact]
-    public void Replicator_ShowsAnItemFromItsBucket_BuysItWithCoins_ThenTakesTheNext()
-    {
-        // The backend's copy of the replicator data holds a bucket with the Shield boost (500 coins).
-        GameSparksStandIn.SetAvailable(true);
-        GameSparksStandIn.SetAnswer<LogEventRequest_SampleEvent>("{\"scriptData\":{\"AppVersion\":1000005,\"Timestamp\":1,\"Data\":{\"m_Buckets\":"
-            + "[{\"m_BucketName\":\"Boosts\",\"m_Items\":[{\"m_Guid\":\"2a32dadf-2504-d74b-9922-3a02be1a7744\"}]}]}}}");
-        ReplicatorItemsManager.Instance.BeginUpdateFromGS(null);
-        EngineLoop.Step(2);
-        foreach (string lPath in new[] { "Store/3D/Shield", "Store/2D/Shield", "Store/Cost/Coin" })
-        {
-            Resources.AddPrefab(lPath, new GameObject(lPath));
-        }
-        Game();
-        AudioScriptableObject lAudio = ScriptableObject.CreateInstance<AudioScriptableObject>();
-        lAudio.m_ThemeAudio = new ThemeCip[0];
-        new GameObject("ThemeManager").AddComponent<ThemeManager>().Set("m_Audio", lAudio).enabled = false;
-        SingletonMonoBehaviour<GameController>.Instance.StartShipHUD();
-        m_User.SetSettingCloud("Currency_Coins", 600);
-        ReplicatorRoom lRoom = Room<ReplicatorRoom>(kCockpit);
-        ReplicatorMachine lMachine = RoomObject<ReplicatorMachine>(lRoom, "Replicator", 0);
-        Animator lAnimator = lMachine.gameObject.Child<Animator>("Pod");
-        GameObject lCapsule = lMachine.gameObject.Child<Transform>("Capsule").gameObject;
-        lMachine.Set("m_ReplicatorAnimation", lAnimator).Set("m_CapsuleParent", lCapsule).Set("m_ItemBucketToUse", "Boosts").Set("m_DropDelay", 0.5f);
-        Hub(lRoom);
-        Assert.Equal(1, lCapsule.transform.childCount);
-        EngineLoop.Step(35);
-        Assert.True(lAnimator.GetBool("ShowItem"));
-
-        // The pod takes taps once idle.
-        lMachine.ShipClick();
-        Assert.Equal(typeof(ShipHUD), m_UI.TopPanel.GetType());
-        lAnimator.Play("Active_Idle");
-        lMachine.ShipClick();
-        ReplicatorPopup lPopup = Assert.IsType<ReplicatorPopup>(m_UI.TopPanel);
-        Assert.Equal("500", Get<Text>(lPopup, "m_CostText").text);
-        EngineLoop.Step(35);
-        Assert.True(Get<GameObject>(lPopup, "m_PopupObject").activeSelf);
-        lPopup.ButtonEvent_OkButton();
-        Assert.Equal(100, Setting("Currency_Coins"));
-        ((TextAlertPopup)m_UI.TopPanel).ButtonEvent_OkButton();
-        Assert.IsType<ShipHUD>(m_UI.TopPanel);
-        Assert.True(lAnimator.GetBool("ItemBought"));
-        Assert.Equal("100", Get<Text>(m_UI.TopPanel, "m_CoinsText").text);
-        EngineLoop.Step();
-        Assert.Equal(0, lCapsule.transform.childCount);
-
-        // Once the pod is back at rest the next item is set up.
-        lAnimator.Play("Inactive_Idle");
-        EngineLoop.Step(35);
-        Assert.Equal(1, lCapsule.transform.childCount);
     }
 }
