@@ -17,7 +17,14 @@ namespace UnityEngine
 
         internal static void Simulate(float deltaTime)
         {
-            foreach (Rigidbody lBody in Object.FindObjectsOfType<Rigidbody>())
+            Rigidbody[] lBodies = Object.FindObjectsOfType<Rigidbody>();
+            if (lBodies.Length == 0)
+            {
+                // No pair without a body.
+                s_Touching.Clear();
+                return;
+            }
+            foreach (Rigidbody lBody in lBodies)
             {
                 if (lBody.isKinematic)
                     continue;
