@@ -203,8 +203,16 @@ public static class Scenes
         // Today's missions (jumps, Doodle Beans) and the bean challenges (Stars, an enemy shot), paying coins; skips cost
         // by mission type and the mission levels' points rise along the curve.
         MissionManager lMissions = Build.Add<MissionManager>(Build.Object("MissionManager"));
-        Build.Set(lMissions, "m_DailyMission", new System.Collections.Generic.List<Mission> { NewMission("DailyJumps", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Daily, 10, null), NewMission("DailyBeans", Mission.EObjectiveType.k_collectSpeficicPickup, Mission.EMissionType.Daily, 5, "DoodleBean") });
-        Build.Set(lMissions, "m_DoodlbeanMission", new System.Collections.Generic.List<Mission> { NewMission("Stars", Mission.EObjectiveType.k_collectSpeficicPickup, Mission.EMissionType.Short, 3, "Star"), NewMission("ShootEnemy", Mission.EObjectiveType.k_shootEnemies, Mission.EMissionType.Short, 1, null) });
+        Build.Set(lMissions, "m_DailyMission", new System.Collections.Generic.List<Mission>
+        {
+            NewMission("DailyJumps", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Daily, 10, null),
+            NewMission("DailyBeans", Mission.EObjectiveType.k_collectSpeficicPickup, Mission.EMissionType.Daily, 5, "DoodleBean"),
+        });
+        Build.Set(lMissions, "m_DoodlbeanMission", new System.Collections.Generic.List<Mission>
+        {
+            NewMission("Stars", Mission.EObjectiveType.k_collectSpeficicPickup, Mission.EMissionType.Short, 3, "Star"),
+            NewMission("ShootEnemy", Mission.EObjectiveType.k_shootEnemies, Mission.EMissionType.Short, 1, null),
+        });
         Build.Set(lMissions, "m_ScoreThresholdCurve", AnimationCurve.Linear(1f, 100f, 20f, 2000f));
         Build.Set(lMissions, "m_SkipTypeCost", new[] { 1, 1, 2, 3, 5 });
         Build.Add<ToastManager>(Build.Object("ToastManager"));
@@ -404,7 +412,11 @@ public static class Scenes
     // A mission of the scene's list: its objective (a pickup's name for a pickup mission), one target, 50 coins paid.
     static Mission NewMission(string lName, Mission.EObjectiveType lObjective, Mission.EMissionType lType, int lTarget, string lPickup)
     {
-        return new Mission { m_Name = lName, m_ObjectiveType = lObjective, m_MissionType = lType, m_ScalingTarget = new[] { lTarget }, m_Param2 = lPickup ?? string.Empty, m_Bonus = Mission.EMissionBonus.Coins, m_BonusCount = 50 };
+        return new Mission
+        {
+            m_Name = lName, m_ObjectiveType = lObjective, m_MissionType = lType, m_ScalingTarget = new[] { lTarget }, m_Param2 = lPickup ?? string.Empty,
+            m_Bonus = Mission.EMissionBonus.Coins, m_BonusCount = 50
+        };
     }
 
     static T CameraMode<T>(CameraController lController, string lKey) where T : CameraBehaviourBase
