@@ -4,6 +4,7 @@
 // moving on the InputManager's surface, which the swipe interpreter and the ship camera read.
 using System;
 using System.Collections;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -66,6 +67,21 @@ public static class Commands
         return false;
     }
 
+    /// <summary>Shows the NGUI screen of this class, as its scene button would; false when the UI root has none.</summary>
+    public static bool Show(string lName)
+    {
+        GameObject lUIRoot = GameObject.Find("UI Root");
+        foreach (UIScreenBase lScreen in lUIRoot != null ? lUIRoot.GetComponentsInChildren<UIScreenBase>(true) : new UIScreenBase[0])
+        {
+            if (lScreen.GetType().Name == lName)
+            {
+                lScreen.ShowMenu();
+                return true;
+            }
+        }
+        return false;
+    }
+
     /// <summary>The game state and the UI stack, bottom to top.</summary>
     public static string State()
     {
@@ -92,12 +108,45 @@ public static class Commands
                 }
             }
         }
+        // The NGUI screens shown, bottom to top, and the texts of the top one.
+        lText.Append("; screens:");
+        foreach (UIScreenBase lScreen in (IList)typeof(UIScreenBase).GetField("m_Stack", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+        {
+            lText.Append(' ').Append(lScreen.GetType().Name);
+        }
+        if (UIScreenBase.TopScreen != null)
+        {
+            lText.Append(' ').Append(UIScreenBase.TopScreen.GetType().Name);
+            foreach (UILabel lShown in UIScreenBase.TopScreen.GetComponentsInChildren<UILabel>())
+            {
+                if (!string.IsNullOrEmpty(lShown.text))
+                {
+                    lText.Append(" | ").Append(lShown.name).Append(": ").Append(lShown.text.Replace("\n", " "));
+                }
+            }
+        }
         return lText.ToString();
     }
 
-    // The named object, looked for first on the UI stack's top panel (so its buttons win), then anywhere.
+    // The named object, looked for first on the shown NGUI screen (a row's control also by the row's text: "TEXT/NAME")
+    // and the UI stack's top panel (so their buttons win), then anywhere.
     static GameObject Find(string lName)
     {
+        if (UIScreenBase.TopScreen != null)
+        {
+            foreach (Transform lChild in UIScreenBase.TopScreen.GetComponentsInChildren<Transform>())
+            {
+                Transform lControl = lChild.Find(lName.Substring(lName.LastIndexOf('/') + 1));
+                if (lChild.name == lName)
+                {
+                    return lChild.gameObject;
+                }
+                if (lControl != null && Array.Exists(lChild.GetComponentsInChildren<UILabel>(), lLabel => lName == lLabel.text + "/" + lControl.name))
+                {
+                    return lControl.gameObject;
+                }
+            }
+        }
         UIManager lUIManager = SingletonMonoBehaviour<UIManager>.Instance;
         if (lUIManager != null && lUIManager.TopPanel != null)
         {

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | key KEY | pause | resume | state | quit";
+    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | key KEY | show SCREEN | pause | resume | state | quit";
 
     public static int Main(string[] args)
     {
@@ -77,6 +77,14 @@ public static class Program
                 case "resume":
                     EngineLoop.SendApplicationMessage("OnApplicationPause", lWords[0] == "pause");
                     EngineLoop.Step();
+                    break;
+                case "show":
+                    if (!Commands.Show(lArg))
+                    {
+                        Console.WriteLine("no screen " + lArg);
+                        break;
+                    }
+                    EngineLoop.Step(3);
                     break;
                 case "state":
                     Console.WriteLine(Commands.State());

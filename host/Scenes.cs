@@ -92,6 +92,34 @@ public static class Scenes
         SalePopup<PushSalePopup>(lUIRoot, "PushSale");
         Screen<PurchaseTutorial>(lUIRoot, "PurchaseTutorial");
         Screen<MainMenuInterstitialMessage>(lUIRoot, "Interstitial");
+        // Every other NGUI screen, bare, showing a child panel of its screen name (a promo popup's setup names its panel
+        // after its class) that holds a button for each of its own handlers; the download screen is the debug tools'
+        // part. The message dialog's labels are found by name.
+        foreach (Type lType in typeof(UIScreen).Assembly.GetTypes())
+        {
+            if (typeof(UIScreen).IsAssignableFrom(lType) && !lType.IsAbstract && !lType.ContainsGenericParameters && lType != typeof(DownloadScreen)
+                && !Array.Exists(lUIRoot.GetComponentsInChildren<UIScreen>(true), lExisting => lExisting.GetType() == lType))
+            {
+                UIScreen lScreen = (UIScreen)Build.Add(Build.Object(lType.Name, lUIRoot.transform), lType);
+                if (lScreen is PromoPopup)
+                {
+                    Build.Set(lScreen, "m_PanelName", lType.Name);
+                }
+                ScreenButtons(lScreen, Build.Child<UIPanel>(lScreen, lScreen.ScreenName.Length > 0 ? lScreen.ScreenName : lType.Name));
+            }
+        }
+        UIPanel lMessagePanel = lUIRoot.GetComponentInChildren<Message>(true).GetComponentInChildren<UIPanel>(true);
+        Build.Child<UILabel>(lMessagePanel, "ManagedLabel MessageTitle");
+        Build.Child<UILabel>(lMessagePanel, "ManagedLabel MessageMessage");
+        // The debug page's sliders, one a value it tunes (0 to 100), and the camera mode it tunes.
+        DebugPage lDebug = lUIRoot.GetComponentInChildren<DebugPage>(true);
+        lDebug.m_DebugEntries = new DebugPage.DebugEntry[Enum.GetValues(typeof(DebugPage.eDebugTypes)).Length];
+        for (int i = 0; i < lDebug.m_DebugEntries.Length; i++)
+        {
+            UISlider lSlider = Build.Child<UISlider>(lDebug.GetComponentInChildren<UIPanel>(true), ((DebugPage.eDebugTypes)i).ToString());
+            lDebug.m_DebugEntries[i] = new DebugPage.DebugEntry { m_Slider = lSlider, m_Label = Build.Child<UILabel>(lSlider, "Label"), m_MaxFloat = 100f };
+        }
+        lDebug.m_CameraBehaviour = Build.Child<CameraBehaviourFollowCenter>(lDebug, "CameraBehaviour");
         UI lUI = Build.Child<UI>(lUIRoot.transform, "UI");
         UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
         lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
@@ -223,6 +251,31 @@ public static class Scenes
         MessageScreens.MessageManager lMessages = Build.Add<MessageScreens.MessageManager>(Build.Object("MessageManager"));
         lMessages.m_MsgSpaceData = new[] { new MessageScreens.MessageManager.MessageSpaceData { m_SpaceName = "MainMenu", m_MaxMessagesPerSpace = 1 } };
         lMessages.MessagePriorities = new System.Collections.Generic.List<MessageScreens.MessageManager.MessageTypeData> { Message("FlashSale", "MainMenu"), Message("PushSale", "MainMenu"), Message("Interstitial", "MainMenu") };
+        // The settings the scene lists, each calling its handler on the settings screen, with its row prefab and its
+        // table; the language list's row prefab and table.
+        SettingsScreen lSettings = lUIRoot.GetComponentInChildren<SettingsScreen>(true);
+        lSettings.m_settingPrefab = Build.Add<SettingsPanel>(Prefabs.Template("SettingPanel")).gameObject;
+        Build.Set(lSettings.m_settingPrefab.GetComponent<SettingsPanel>(), "toggleSliderSpeed", 10f);
+        AudioController lAudioSwitches = SingletonMonoBehaviour<AudioController>.Instance;
+        lSettings.AllSettings = new[]
+        {
+            Setting(lSettings, "Sound", "SettingsSoundCallback", "On", "Off", lAudioSwitches, "sfxEnabled"),
+            Setting(lSettings, "Music", "SettingsMusicCallback", "On", "Off", lAudioSwitches, "musicEnabled"),
+            Setting(lSettings, "Language", "SettingsLanguageCallback", "Language", "Language", null, null),
+            Setting(lSettings, "Facebook", "SettingsFacebookCallback", "On", "Off", lSettings, "SignedInToFacebook"),
+            Setting(lSettings, "GooglePlay_icon", "FFAchievementManagerCallback", "LogOut", "Login", SingletonMonoBehaviour<FFAchievementManager>.Instance, "LoggedIn"),
+            Setting(lSettings, "Notifications", "SettingsNotificationsCallback", "On", "Off", SingletonMonoBehaviour<GameController>.Instance, "UserNotificationsEnabled"),
+            Setting(lSettings, "RestorePurchases", "SettingsRestoreCallback", "RestorePurchases", "RestorePurchases", null, null),
+            Setting(lSettings, "TutorialReset", "SettingsTutorialCallback", "Reset", "Reset", null, null)
+        };
+        lSettings.m_table = Build.Child<UITable>(lSettings.GetComponentInChildren<UIPanel>(true), "Table");
+        Build.Add<FFGrid>(lSettings.m_table.gameObject);
+        LanguagePopup lLanguages = lUIRoot.GetComponentInChildren<LanguagePopup>(true);
+        lLanguages.m_languageRowPrefab = Prefabs.Template("LanguageRow");
+        Build.Child<UILabel>(lLanguages.m_languageRowPrefab.transform, "Label");
+        Build.Child<UIButton>(lLanguages.m_languageRowPrefab.transform, "Button");
+        lLanguages.m_table = Build.Child<UITable>(lLanguages.GetComponentInChildren<UIPanel>(true), "Table");
+        Build.Add<FFGrid>(lLanguages.m_table.gameObject);
 
         // What a level run uses: the jump arcs by eArcType, and the theme with the platforms the code and the level
         // scenes name (its scrolling surface takes the level root's "SetSpeed").
@@ -367,6 +420,35 @@ public static class Scenes
         Build.Child<UIPanel>(lPopup, lPanelName);
         Build.Set(lPopup, "m_NewCost", Build.Child<PriceRewardLabel>(lPopup, "NewCost"));
         Build.Set(lPopup, "m_OldCost", Build.Child<PriceRewardLabel>(lPopup, "OldCost"));
+        // Its close control: the push sale's tries to hide it, the flash sale's hides it.
+        Build.Child<UIButton>(lPopup, "Close").onClick.Add(new EventDelegate(lPopup, lPopup is PushSalePopup ? "TryHideMenu" : "HideMenu"));
+    }
+
+    // A setting as the scene lists it: shown on Android and in the pause menu, named and pictured by lName, its state
+    // read from lProperty on lTarget (none for a plain button).
+    static SettingsScreen.SettingInfo Setting(SettingsScreen lScreen, string lName, string lCallback, string lEnabled, string lDisabled, Component lTarget, string lProperty)
+    {
+        SettingsScreen.SettingInfo lInfo = JsonUtility.FromJson<SettingsScreen.SettingInfo>("{\"enabledFlags\":2,\"availableInPause\":true}");
+        lInfo.iconName = lInfo.settingName = lName;
+        lInfo.buttonNameEnabled = lEnabled;
+        lInfo.buttonNameDisabled = lDisabled;
+        lInfo.onClick = new EventDelegate(lScreen, lCallback);
+        lInfo.currentValue = new PropertyReference { target = lTarget, name = lProperty };
+        return lInfo;
+    }
+
+    // An NGUI button for each public no-argument handler the screen's own classes declare (the scene's buttons call
+    // them), named after it; Update and the message interface are not buttons.
+    static void ScreenButtons(UIScreen lScreen, UIPanel lPanel)
+    {
+        foreach (MethodInfo lMethod in lScreen.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (lMethod.ReturnType == typeof(void) && lMethod.GetParameters().Length == 0 && typeof(UIScreen).IsAssignableFrom(lMethod.GetBaseDefinition().DeclaringType)
+                && lMethod.Name != "Update" && typeof(MessageScreens.IMessage).GetMethod(lMethod.Name) == null)
+            {
+                Build.Child<UIButton>(lPanel, lMethod.Name).onClick.Add(new EventDelegate(lScreen, lMethod.Name));
+            }
+        }
     }
 
     // A message type shown in one space, on the panel of its name.

@@ -17,5 +17,9 @@ public class PushSalePopup : SalePopupBase<PushSalePopup>
 
 	public void TryHideMenu()
 	{
+		if (IsScreenActive)
+		{
+			HideMenu();
+		}
 	}
 }

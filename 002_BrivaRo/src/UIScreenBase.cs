@@ -263,6 +263,10 @@ public class UIScreenBase : MonoBehaviour
 
     virtual protected void SetBackButton(BackButtonCallback lBackbutton)
     {
+        if (SingletonMonoBehaviour<GameController>.Instance != null)
+        {
+            SingletonMonoBehaviour<GameController>.Instance.BackButtonFN = lBackbutton.Invoke;
+        }
     }
 
     public virtual void ViewChange(bool lStatus)
