@@ -93,8 +93,8 @@ public static class Scenes
         Screen<PurchaseTutorial>(lUIRoot, "PurchaseTutorial");
         Screen<MainMenuInterstitialMessage>(lUIRoot, "Interstitial");
         // Every other NGUI screen, bare, showing a child panel of its screen name (a promo popup's setup names its panel
-        // after its class) that holds a button for each of its own handlers; the download screen is the debug tools'
-        // part. The message dialog's labels are found by name.
+        // after its class) that holds a button for each of its own handlers, and its widgets; the download screen is the
+        // debug tools' part. The message dialog's labels are found by name.
         foreach (Type lType in typeof(UIScreen).Assembly.GetTypes())
         {
             if (typeof(UIScreen).IsAssignableFrom(lType) && !lType.IsAbstract && !lType.ContainsGenericParameters && lType != typeof(DownloadScreen)
@@ -106,12 +106,13 @@ public static class Scenes
                     Build.Set(lScreen, "m_PanelName", lType.Name);
                 }
                 ScreenButtons(lScreen, Build.Child<UIPanel>(lScreen, lScreen.ScreenName.Length > 0 ? lScreen.ScreenName : lType.Name));
+                Widgets(lScreen);
             }
         }
         UIPanel lMessagePanel = lUIRoot.GetComponentInChildren<Message>(true).GetComponentInChildren<UIPanel>(true);
         Build.Child<UILabel>(lMessagePanel, "ManagedLabel MessageTitle");
         Build.Child<UILabel>(lMessagePanel, "ManagedLabel MessageMessage");
-        // The debug page's sliders, one a value it tunes (0 to 100), and the camera mode it tunes.
+        // The debug page's sliders, one a value it tunes (0 to 100).
         DebugPage lDebug = lUIRoot.GetComponentInChildren<DebugPage>(true);
         lDebug.m_DebugEntries = new DebugPage.DebugEntry[Enum.GetValues(typeof(DebugPage.eDebugTypes)).Length];
         for (int i = 0; i < lDebug.m_DebugEntries.Length; i++)
@@ -119,7 +120,17 @@ public static class Scenes
             UISlider lSlider = Build.Child<UISlider>(lDebug.GetComponentInChildren<UIPanel>(true), ((DebugPage.eDebugTypes)i).ToString());
             lDebug.m_DebugEntries[i] = new DebugPage.DebugEntry { m_Slider = lSlider, m_Label = Build.Child<UILabel>(lSlider, "Label"), m_MaxFloat = 100f };
         }
-        lDebug.m_CameraBehaviour = Build.Child<CameraBehaviourFollowCenter>(lDebug, "CameraBehaviour");
+        // The Facebook rewards: tiles (a description and an item sprite, the sprite named after the reward type) in a grid,
+        // and a grid of their own on the upsell screens.
+        FacebookReward lRewards = lUIRoot.GetComponentInChildren<FacebookReward>(true);
+        lRewards.m_FaceBookRewardLeft = Prefabs.Template("FacebookRewardTile");
+        Build.Child<UILabel>(Build.Object("DescriptionAnchor", lRewards.m_FaceBookRewardLeft.transform).transform, "Description");
+        Build.Child<UISprite>(Build.Object("Item", lRewards.m_FaceBookRewardLeft.transform).transform, "Sprite");
+        lRewards.m_SpriteNames = Enum.GetNames(typeof(FacebookReward.ERewardType));
+        foreach (UIScreen lScreen in new UIScreen[] { lRewards, lUIRoot.GetComponentInChildren<FacebookUpsellPopup>(true), lUIRoot.GetComponentInChildren<FacebookUpsellFullScreen>(true) })
+        {
+            Build.Set(lScreen, "m_Grid", Build.Child<UIGrid>(lScreen.GetComponentInChildren<UIPanel>(true), "Grid").gameObject);
+        }
         UI lUI = Build.Child<UI>(lUIRoot.transform, "UI");
         UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
         lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
@@ -251,6 +262,9 @@ public static class Scenes
         MessageScreens.MessageManager lMessages = Build.Add<MessageScreens.MessageManager>(Build.Object("MessageManager"));
         lMessages.m_MsgSpaceData = new[] { new MessageScreens.MessageManager.MessageSpaceData { m_SpaceName = "MainMenu", m_MaxMessagesPerSpace = 1 } };
         lMessages.MessagePriorities = new System.Collections.Generic.List<MessageScreens.MessageManager.MessageTypeData> { Message("FlashSale", "MainMenu"), Message("PushSale", "MainMenu"), Message("Interstitial", "MainMenu") };
+        // The other types, each on its screen's panel: those the code creates, and the other message screens' own.
+        lMessages.MessagePriorities.AddRange(new[] { Message("UpdateAvailable", "MainMenu"), Message("NewContent", "MainMenu"), Message("StarterPackPromo", "MainMenu", "StarterPackPromoPopup"),
+            Message("NotificationsUpsell", "MainMenu"), Message("FacebookUpsellPopup", "MainMenu"), Message("FacebookUpsellFullScreen", "MainMenu"), Message("RateThisApp", "MainMenu") });
         // The settings the scene lists, each calling its handler on the settings screen, with its row prefab and its
         // table; the language list's row prefab and table.
         SettingsScreen lSettings = lUIRoot.GetComponentInChildren<SettingsScreen>(true);
@@ -451,11 +465,11 @@ public static class Scenes
         }
     }
 
-    // A message type shown in one space, on the panel of its name.
-    static MessageScreens.MessageManager.MessageTypeData Message(string lType, string lSpace)
+    // A message type shown in one space, on the panel of its name (or lPanel).
+    static MessageScreens.MessageManager.MessageTypeData Message(string lType, string lSpace, string lPanel = null)
     {
         MessageScreens.MessageManager.MessageTypeData lData = new MessageScreens.MessageManager.MessageTypeData { typeName = lType };
-        lData.screenData.Add(new MessageScreens.MessageManager.ScreenData { enabled = true, presentationSpaceName = lSpace, messagePanelName = lType });
+        lData.screenData.Add(new MessageScreens.MessageManager.ScreenData { enabled = true, presentationSpaceName = lSpace, messagePanelName = lPanel ?? lType });
         return lData;
     }
 

@@ -4,8 +4,12 @@ using UnityEngine;
 /// Main-menu interstitial: boot sector on the first visit, life-lost sector afterwards, gated so
 /// the life-lost one only shows after leaving the result screen.
 /// </summary>
-public class MainMenuInterstitialMessage : InterstitalMessage
+public class MainMenuInterstitialMessage : InterstitalMessage, MessageScreens.IMessageManagerSpace
 {
+	public bool AllowMessageManagerMessages => true;
+
+	public string MessageManagerSpaceName => "MainMenu";
+
 	// If set to true, this is a message triggered by the user dismissing the result screen
 	private bool m_LifeLostPending;
 

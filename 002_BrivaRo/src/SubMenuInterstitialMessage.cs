@@ -4,7 +4,11 @@ using UnityEngine;
 /// Interstitial for sub-menus; m_SubMenus lists the screens that count as sub-menus when checking
 /// the UI stack.
 /// </summary>
-public class SubMenuInterstitialMessage : InterstitalMessage {
+public class SubMenuInterstitialMessage : InterstitalMessage, MessageScreens.IMessageManagerSpace {
+
+	public bool AllowMessageManagerMessages => m_SubMenusActive;
+
+	public string MessageManagerSpaceName => kSubMenuSpaceName;
 
 	static string kSubMenuSpaceName = "SubMenuInterstitials";
 	static string kSubMenuInterstialMsgName = "Interstitial";
