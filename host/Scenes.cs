@@ -435,7 +435,7 @@ public static class Scenes
         Build.Set(lPopup, "m_NewCost", Build.Child<PriceRewardLabel>(lPopup, "NewCost"));
         Build.Set(lPopup, "m_OldCost", Build.Child<PriceRewardLabel>(lPopup, "OldCost"));
         // Its close control: the push sale's tries to hide it, the flash sale's hides it.
-        Build.Child<UIButton>(lPopup, "Close").onClick.Add(new EventDelegate(lPopup, lPopup is PushSalePopup ? "TryHideMenu" : "HideMenu"));
+        Build.Child<UIButton>(lPopup.GetComponentInChildren<UIPanel>(true), "Close").onClick.Add(new EventDelegate(lPopup, lPopup is PushSalePopup ? "TryHideMenu" : "HideMenu"));
     }
 
     // A setting as the scene lists it: shown on Android and in the pause menu, named and pictured by lName, its state
