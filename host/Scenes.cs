@@ -112,6 +112,10 @@ public static class Scenes
         UIPanel lMessagePanel = lUIRoot.GetComponentInChildren<Message>(true).GetComponentInChildren<UIPanel>(true);
         Build.Child<UILabel>(lMessagePanel, "ManagedLabel MessageTitle");
         Build.Child<UILabel>(lMessagePanel, "ManagedLabel MessageMessage");
+        // The loading screen's progress bar clips with a panel of its own name (the UI finds panels by name).
+        Component lBar = (Component)Build.Get(lUIRoot.GetComponentInChildren<LoadingScreen>(true), "progressBar");
+        lBar.name = "Progress";
+        Build.Set(lBar, "m_ClipPanel", Build.Child<UIPanel>(lBar, "LoadingClipPanel"));
         // The debug page's sliders, one a value it tunes (0 to 100).
         DebugPage lDebug = lUIRoot.GetComponentInChildren<DebugPage>(true);
         lDebug.m_DebugEntries = new DebugPage.DebugEntry[Enum.GetValues(typeof(DebugPage.eDebugTypes)).Length];

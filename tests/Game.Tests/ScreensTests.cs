@@ -30,6 +30,11 @@ public class ScreensTests
         }
     }
 
+    static string Text(string lKey)
+    {
+        return ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(lKey);
+    }
+
     static bool Shown<T>() where T : class
     {
         return (UISingletonScreen<T>.Instance as UIScreenBase).IsScreenActive;
@@ -42,12 +47,13 @@ public class ScreensTests
         EngineLoop.Step(3);
         bool lSound;
 
-        Tap("Sound/toggle");
+        // A row's control is tapped by the row's text.
+        Tap(Text("Sound") + "/toggle");
         Assert.True(User.Instance.GetSetting("Sound", out lSound) && !lSound);
-        Tap("Sound/toggle");
+        Tap(Text("Sound") + "/toggle");
         Assert.True(User.Instance.GetSetting("Sound", out lSound) && lSound);
 
-        Tap("Language/button", "French/Button");
+        Tap(Text("Language") + "/button", Text("Language_fr") + "/Button");
         Assert.Equal("fr", PlayerPrefs.GetString("GameLanguage"));
         Assert.False(Shown<LanguagePopup>());
         Assert.Same(UISingletonScreen<SettingsScreen>.Instance, UIScreenBase.TopScreen);
