@@ -271,23 +271,23 @@ public static class Scenes
             Message("NotificationsUpsell", "MainMenu"), Message("FacebookUpsellPopup", "MainMenu"), Message("FacebookUpsellFullScreen", "MainMenu"), Message("RateThisApp", "MainMenu") });
         // The settings the scene lists, each calling its handler on the settings screen, with its row prefab and its
         // table; the language list's row prefab and table.
-        SettingsScreen lSettings = lUIRoot.GetComponentInChildren<SettingsScreen>(true);
-        lSettings.m_settingPrefab = Build.Add<SettingsPanel>(Prefabs.Template("SettingPanel")).gameObject;
-        Build.Set(lSettings.m_settingPrefab.GetComponent<SettingsPanel>(), "toggleSliderSpeed", 10f);
+        SettingsScreen lSettingsScreen = lUIRoot.GetComponentInChildren<SettingsScreen>(true);
+        lSettingsScreen.m_settingPrefab = Build.Add<SettingsPanel>(Prefabs.Template("SettingPanel")).gameObject;
+        Build.Set(lSettingsScreen.m_settingPrefab.GetComponent<SettingsPanel>(), "toggleSliderSpeed", 10f);
         AudioController lAudioSwitches = SingletonMonoBehaviour<AudioController>.Instance;
-        lSettings.AllSettings = new[]
+        lSettingsScreen.AllSettings = new[]
         {
-            Setting(lSettings, "Sound", "SettingsSoundCallback", "On", "Off", lAudioSwitches, "sfxEnabled"),
-            Setting(lSettings, "Music", "SettingsMusicCallback", "On", "Off", lAudioSwitches, "musicEnabled"),
-            Setting(lSettings, "Language", "SettingsLanguageCallback", "Language", "Language", null, null),
-            Setting(lSettings, "Facebook", "SettingsFacebookCallback", "On", "Off", lSettings, "SignedInToFacebook"),
-            Setting(lSettings, "GooglePlay_icon", "FFAchievementManagerCallback", "LogOut", "Login", SingletonMonoBehaviour<FFAchievementManager>.Instance, "LoggedIn"),
-            Setting(lSettings, "Notifications", "SettingsNotificationsCallback", "On", "Off", SingletonMonoBehaviour<GameController>.Instance, "UserNotificationsEnabled"),
-            Setting(lSettings, "RestorePurchases", "SettingsRestoreCallback", "RestorePurchases", "RestorePurchases", null, null),
-            Setting(lSettings, "TutorialReset", "SettingsTutorialCallback", "Reset", "Reset", null, null)
+            Setting(lSettingsScreen, "Sound", "SettingsSoundCallback", "On", "Off", lAudioSwitches, "sfxEnabled"),
+            Setting(lSettingsScreen, "Music", "SettingsMusicCallback", "On", "Off", lAudioSwitches, "musicEnabled"),
+            Setting(lSettingsScreen, "Language", "SettingsLanguageCallback", "Language", "Language", null, null),
+            Setting(lSettingsScreen, "Facebook", "SettingsFacebookCallback", "On", "Off", lSettingsScreen, "SignedInToFacebook"),
+            Setting(lSettingsScreen, "GooglePlay_icon", "FFAchievementManagerCallback", "LogOut", "Login", SingletonMonoBehaviour<FFAchievementManager>.Instance, "LoggedIn"),
+            Setting(lSettingsScreen, "Notifications", "SettingsNotificationsCallback", "On", "Off", SingletonMonoBehaviour<GameController>.Instance, "UserNotificationsEnabled"),
+            Setting(lSettingsScreen, "RestorePurchases", "SettingsRestoreCallback", "RestorePurchases", "RestorePurchases", null, null),
+            Setting(lSettingsScreen, "TutorialReset", "SettingsTutorialCallback", "Reset", "Reset", null, null)
         };
-        lSettings.m_table = Build.Child<UITable>(lSettings.GetComponentInChildren<UIPanel>(true), "Table");
-        Build.Add<FFGrid>(lSettings.m_table.gameObject);
+        lSettingsScreen.m_table = Build.Child<UITable>(lSettingsScreen.GetComponentInChildren<UIPanel>(true), "Table");
+        Build.Add<FFGrid>(lSettingsScreen.m_table.gameObject);
         LanguagePopup lLanguages = lUIRoot.GetComponentInChildren<LanguagePopup>(true);
         lLanguages.m_languageRowPrefab = Prefabs.Template("LanguageRow");
         Build.Child<UILabel>(lLanguages.m_languageRowPrefab.transform, "Label");
