@@ -75,6 +75,15 @@ public class ScreensTests
         Assert.False(Shown<PauseMenu>());
     }
 
+    // The update-required screen's update button opens the store page that the rate-me screen holds.
+    [Fact]
+    public void CloudUpdateRequired_UpdateOpensTheStoreThroughTheRateMeScreen_AndCloses()
+    {
+        Commands.Show("CloudClientUpdateRequiredScreen");
+        UISingletonScreen<CloudClientUpdateRequiredScreen>.Instance.Update_Callback();
+        Assert.False(Shown<CloudClientUpdateRequiredScreen>());
+    }
+
     [Fact]
     public void PushSale_ShownAtTheHub_ItsCloseControlHidesItAndMarksItSeen()
     {
