@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | slider NAME VALUE | key KEY | pause | resume | state | debug [NAME] | quit";
+    const string kHelp = "commands: frames N | tap NAME | drag X1 Y1 X2 Y2 | swipe up|down|left|right | tilt X N | slider NAME VALUE | key KEY | show SCREEN | pause | resume | state | debug [NAME] | quit";
 
     public static int Main(string[] args)
     {
@@ -88,6 +88,14 @@ public static class Program
                 case "resume":
                     Commands.Pause(lWords[0] == "pause");
                     EngineLoop.Step();
+                    break;
+                case "show":
+                    if (!Commands.Show(lArg))
+                    {
+                        Console.WriteLine("no screen " + lArg);
+                        break;
+                    }
+                    EngineLoop.Step(3);
                     break;
                 case "state":
                     Console.WriteLine(Commands.State());

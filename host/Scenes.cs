@@ -114,6 +114,49 @@ public static class Scenes
         {
             Build.Child<UIButton>(lFilterPanel, lMethod).onClick.Add(new EventDelegate(lFilters, lMethod));
         }
+        // Every other NGUI screen, bare, showing a child panel of its screen name (a promo popup's setup names its panel
+        // after its class) that holds a button for each of its own handlers, and its widgets; the download screen is the
+        // debug tools' part. The message dialog's labels are found by name.
+        foreach (Type lType in typeof(UIScreen).Assembly.GetTypes())
+        {
+            if (typeof(UIScreen).IsAssignableFrom(lType) && !lType.IsAbstract && !lType.ContainsGenericParameters && lType != typeof(DownloadScreen)
+                && !Array.Exists(lUIRoot.GetComponentsInChildren<UIScreen>(true), lExisting => lExisting.GetType() == lType))
+            {
+                UIScreen lScreen = (UIScreen)Build.Add(Build.Object(lType.Name, lUIRoot.transform), lType);
+                if (lScreen is PromoPopup)
+                {
+                    Build.Set(lScreen, "m_PanelName", lType.Name);
+                }
+                ScreenButtons(lScreen, Build.Child<UIPanel>(lScreen, lScreen.ScreenName.Length > 0 ? lScreen.ScreenName : lType.Name));
+                Widgets(lScreen);
+            }
+        }
+        UIPanel lMessagePanel = lUIRoot.GetComponentInChildren<Message>(true).GetComponentInChildren<UIPanel>(true);
+        Build.Child<UILabel>(lMessagePanel, "ManagedLabel MessageTitle");
+        Build.Child<UILabel>(lMessagePanel, "ManagedLabel MessageMessage");
+        // The loading screen's progress bar clips with a panel of its own name (the UI finds panels by name).
+        Component lBar = (Component)Build.Get(lUIRoot.GetComponentInChildren<LoadingScreen>(true), "progressBar");
+        lBar.name = "Progress";
+        Build.Set(lBar, "m_ClipPanel", Build.Child<UIPanel>(lBar, "LoadingClipPanel"));
+        // The debug page's sliders, one a value it tunes (0 to 100).
+        DebugPage lDebug = lUIRoot.GetComponentInChildren<DebugPage>(true);
+        lDebug.m_DebugEntries = new DebugPage.DebugEntry[Enum.GetValues(typeof(DebugPage.eDebugTypes)).Length];
+        for (int i = 0; i < lDebug.m_DebugEntries.Length; i++)
+        {
+            UISlider lSlider = Build.Child<UISlider>(lDebug.GetComponentInChildren<UIPanel>(true), ((DebugPage.eDebugTypes)i).ToString());
+            lDebug.m_DebugEntries[i] = new DebugPage.DebugEntry { m_Slider = lSlider, m_Label = Build.Child<UILabel>(lSlider, "Label"), m_MaxFloat = 100f };
+        }
+        // The Facebook rewards: tiles (a description and an item sprite, the sprite named after the reward type) in a grid,
+        // and a grid of their own on the upsell screens.
+        FacebookReward lRewards = lUIRoot.GetComponentInChildren<FacebookReward>(true);
+        lRewards.m_FaceBookRewardLeft = Prefabs.Template("FacebookRewardTile");
+        Build.Child<UILabel>(Build.Object("DescriptionAnchor", lRewards.m_FaceBookRewardLeft.transform).transform, "Description");
+        Build.Child<UISprite>(Build.Object("Item", lRewards.m_FaceBookRewardLeft.transform).transform, "Sprite");
+        lRewards.m_SpriteNames = Enum.GetNames(typeof(FacebookReward.ERewardType));
+        foreach (UIScreen lScreen in new UIScreen[] { lRewards, lUIRoot.GetComponentInChildren<FacebookUpsellPopup>(true), lUIRoot.GetComponentInChildren<FacebookUpsellFullScreen>(true) })
+        {
+            Build.Set(lScreen, "m_Grid", Build.Child<UIGrid>(lScreen.GetComponentInChildren<UIPanel>(true), "Grid").gameObject);
+        }
         UI lUI = Build.Child<UI>(lUIRoot.transform, "UI");
         UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
         lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
@@ -269,6 +312,34 @@ public static class Scenes
         MessageScreens.MessageManager lMessages = Build.Add<MessageScreens.MessageManager>(Build.Object("MessageManager"));
         lMessages.m_MsgSpaceData = new[] { new MessageScreens.MessageManager.MessageSpaceData { m_SpaceName = "MainMenu", m_MaxMessagesPerSpace = 1 } };
         lMessages.MessagePriorities = new System.Collections.Generic.List<MessageScreens.MessageManager.MessageTypeData> { Message("FlashSale", "MainMenu"), Message("PushSale", "MainMenu"), Message("Interstitial", "MainMenu") };
+        // The other types, each on its screen's panel: those the code creates, and the other message screens' own.
+        lMessages.MessagePriorities.AddRange(new[] { Message("UpdateAvailable", "MainMenu"), Message("NewContent", "MainMenu"), Message("StarterPackPromo", "MainMenu", "StarterPackPromoPopup"),
+            Message("NotificationsUpsell", "MainMenu"), Message("FacebookUpsellPopup", "MainMenu"), Message("FacebookUpsellFullScreen", "MainMenu"), Message("RateThisApp", "MainMenu") });
+        // The settings the scene lists, each calling its handler on the settings screen, with its row prefab and its
+        // table; the language list's row prefab and table.
+        SettingsScreen lSettingsScreen = lUIRoot.GetComponentInChildren<SettingsScreen>(true);
+        lSettingsScreen.m_settingPrefab = Build.Add<SettingsPanel>(Prefabs.Template("SettingPanel")).gameObject;
+        Build.Set(lSettingsScreen.m_settingPrefab.GetComponent<SettingsPanel>(), "toggleSliderSpeed", 10f);
+        AudioController lAudioSwitches = SingletonMonoBehaviour<AudioController>.Instance;
+        lSettingsScreen.AllSettings = new[]
+        {
+            Setting(lSettingsScreen, "Sound", "SettingsSoundCallback", "On", "Off", lAudioSwitches, "sfxEnabled"),
+            Setting(lSettingsScreen, "Music", "SettingsMusicCallback", "On", "Off", lAudioSwitches, "musicEnabled"),
+            Setting(lSettingsScreen, "Language", "SettingsLanguageCallback", "Language", "Language", null, null),
+            Setting(lSettingsScreen, "Facebook", "SettingsFacebookCallback", "On", "Off", lSettingsScreen, "SignedInToFacebook"),
+            Setting(lSettingsScreen, "GooglePlay_icon", "FFAchievementManagerCallback", "LogOut", "Login", SingletonMonoBehaviour<FFAchievementManager>.Instance, "LoggedIn"),
+            Setting(lSettingsScreen, "Notifications", "SettingsNotificationsCallback", "On", "Off", SingletonMonoBehaviour<GameController>.Instance, "UserNotificationsEnabled"),
+            Setting(lSettingsScreen, "RestorePurchases", "SettingsRestoreCallback", "RestorePurchases", "RestorePurchases", null, null),
+            Setting(lSettingsScreen, "TutorialReset", "SettingsTutorialCallback", "Reset", "Reset", null, null)
+        };
+        lSettingsScreen.m_table = Build.Child<UITable>(lSettingsScreen.GetComponentInChildren<UIPanel>(true), "Table");
+        Build.Add<FFGrid>(lSettingsScreen.m_table.gameObject);
+        LanguagePopup lLanguages = lUIRoot.GetComponentInChildren<LanguagePopup>(true);
+        lLanguages.m_languageRowPrefab = Prefabs.Template("LanguageRow");
+        Build.Child<UILabel>(lLanguages.m_languageRowPrefab.transform, "Label");
+        Build.Child<UIButton>(lLanguages.m_languageRowPrefab.transform, "Button");
+        lLanguages.m_table = Build.Child<UITable>(lLanguages.GetComponentInChildren<UIPanel>(true), "Table");
+        Build.Add<FFGrid>(lLanguages.m_table.gameObject);
 
         // What a level run uses: the jump arcs by eArcType, and the theme with the platforms the code and the level
         // scenes name (its scrolling surface takes the level root's "SetSpeed").
@@ -455,13 +526,42 @@ public static class Scenes
         Build.Child<UIPanel>(lPopup, lPanelName);
         Build.Set(lPopup, "m_NewCost", Build.Child<PriceRewardLabel>(lPopup, "NewCost"));
         Build.Set(lPopup, "m_OldCost", Build.Child<PriceRewardLabel>(lPopup, "OldCost"));
+        // Its close control: the push sale's tries to hide it, the flash sale's hides it.
+        Build.Child<UIButton>(lPopup.GetComponentInChildren<UIPanel>(true), "Close").onClick.Add(new EventDelegate(lPopup, lPopup is PushSalePopup ? "TryHideMenu" : "HideMenu"));
     }
 
-    // A message type shown in one space, on the panel of its name.
-    static MessageScreens.MessageManager.MessageTypeData Message(string lType, string lSpace)
+    // A setting as the scene lists it: shown on Android and in the pause menu, named and pictured by lName, its state
+    // read from lProperty on lTarget (none for a plain button).
+    static SettingsScreen.SettingInfo Setting(SettingsScreen lScreen, string lName, string lCallback, string lEnabled, string lDisabled, Component lTarget, string lProperty)
+    {
+        SettingsScreen.SettingInfo lInfo = JsonUtility.FromJson<SettingsScreen.SettingInfo>("{\"enabledFlags\":2,\"availableInPause\":true}");
+        lInfo.iconName = lInfo.settingName = lName;
+        lInfo.buttonNameEnabled = lEnabled;
+        lInfo.buttonNameDisabled = lDisabled;
+        lInfo.onClick = new EventDelegate(lScreen, lCallback);
+        lInfo.currentValue = new PropertyReference { target = lTarget, name = lProperty };
+        return lInfo;
+    }
+
+    // An NGUI button for each public no-argument handler the screen's own classes declare (the scene's buttons call
+    // them), named after it; Update and the message interface are not buttons.
+    static void ScreenButtons(UIScreen lScreen, UIPanel lPanel)
+    {
+        foreach (MethodInfo lMethod in lScreen.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (lMethod.ReturnType == typeof(void) && lMethod.GetParameters().Length == 0 && typeof(UIScreen).IsAssignableFrom(lMethod.GetBaseDefinition().DeclaringType)
+                && lMethod.Name != "Update" && typeof(MessageScreens.IMessage).GetMethod(lMethod.Name) == null)
+            {
+                Build.Child<UIButton>(lPanel, lMethod.Name).onClick.Add(new EventDelegate(lScreen, lMethod.Name));
+            }
+        }
+    }
+
+    // A message type shown in one space, on the panel of its name (or lPanel).
+    static MessageScreens.MessageManager.MessageTypeData Message(string lType, string lSpace, string lPanel = null)
     {
         MessageScreens.MessageManager.MessageTypeData lData = new MessageScreens.MessageManager.MessageTypeData { typeName = lType };
-        lData.screenData.Add(new MessageScreens.MessageManager.ScreenData { enabled = true, presentationSpaceName = lSpace, messagePanelName = lType });
+        lData.screenData.Add(new MessageScreens.MessageManager.ScreenData { enabled = true, presentationSpaceName = lSpace, messagePanelName = lPanel ?? lType });
         return lData;
     }
 
