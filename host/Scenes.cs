@@ -743,7 +743,7 @@ public static class Scenes
     static void BuildPlanetNavigation()
     {
         Prefabs.Planets();
-        // Away from the ship, which shares the physics world: the map's taps ray-cast without a layer mask.
+        // Away from the ship, which shares the world; the map's taps ray-cast on its "WorldMap" layer only.
         GameObject lObject = Build.Object("PlanetMenuController");
         lObject.transform.position = new Vector3(0f, 1000f, 0f);
         Build.Add<AudioSource>(lObject);
