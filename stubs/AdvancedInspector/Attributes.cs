@@ -119,8 +119,6 @@ namespace AdvancedInspector
 
     public class DescriptorAttribute : Attribute
     {
-        public DescriptorAttribute() { }
-
         public DescriptorAttribute(string name, string description = "")
         {
             Name = name;

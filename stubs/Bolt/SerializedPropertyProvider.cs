@@ -1,4 +1,4 @@
-// Stand-in for Ludiq's serialized property providers (Bolt visual scripting not shipped): an asset that holds one value of a type for the inspector.
+// Stand-in for Ludiq's serialized property providers (Bolt visual scripting not shipped): an asset per value type, for the inspector; nothing reads a value from it.
 using System;
 using UnityEngine;
 
@@ -17,6 +17,5 @@ namespace Ludiq
 
     public abstract class SerializedPropertyProvider<T> : ScriptableObject
     {
-        public T item;
     }
 }

@@ -52,21 +52,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         [SerializeField]
         private uint plainValue;
 
-        private ObscuredUInt(uint value)
-        {
-            plainValue = value;
-        }
-
-        public static implicit operator ObscuredUInt(uint value)
-        {
-            return new ObscuredUInt(value);
-        }
-
-        public static implicit operator uint(ObscuredUInt value)
-        {
-            return value.plainValue;
-        }
-
         public override string ToString()
         {
             return plainValue.ToString();
@@ -106,21 +91,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         [SerializeField]
         private ulong plainValue;
 
-        private ObscuredULong(ulong value)
-        {
-            plainValue = value;
-        }
-
-        public static implicit operator ObscuredULong(ulong value)
-        {
-            return new ObscuredULong(value);
-        }
-
-        public static implicit operator ulong(ObscuredULong value)
-        {
-            return value.plainValue;
-        }
-
         public override string ToString()
         {
             return plainValue.ToString();
@@ -132,21 +102,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     {
         [SerializeField]
         private short plainValue;
-
-        private ObscuredShort(short value)
-        {
-            plainValue = value;
-        }
-
-        public static implicit operator ObscuredShort(short value)
-        {
-            return new ObscuredShort(value);
-        }
-
-        public static implicit operator short(ObscuredShort value)
-        {
-            return value.plainValue;
-        }
 
         public override string ToString()
         {
@@ -187,21 +142,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         [SerializeField]
         private double plainValue;
 
-        private ObscuredDouble(double value)
-        {
-            plainValue = value;
-        }
-
-        public static implicit operator ObscuredDouble(double value)
-        {
-            return new ObscuredDouble(value);
-        }
-
-        public static implicit operator double(ObscuredDouble value)
-        {
-            return value.plainValue;
-        }
-
         public override string ToString()
         {
             return plainValue.ToString();
@@ -241,21 +181,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         [SerializeField]
         private Vector2 plainValue;
 
-        private ObscuredVector2(Vector2 value)
-        {
-            plainValue = value;
-        }
-
-        public static implicit operator ObscuredVector2(Vector2 value)
-        {
-            return new ObscuredVector2(value);
-        }
-
-        public static implicit operator Vector2(ObscuredVector2 value)
-        {
-            return value.plainValue;
-        }
-
         public override string ToString()
         {
             return plainValue.ToString();
@@ -268,21 +193,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         [SerializeField]
         private Vector3 plainValue;
 
-        private ObscuredVector3(Vector3 value)
-        {
-            plainValue = value;
-        }
-
-        public static implicit operator ObscuredVector3(Vector3 value)
-        {
-            return new ObscuredVector3(value);
-        }
-
-        public static implicit operator Vector3(ObscuredVector3 value)
-        {
-            return value.plainValue;
-        }
-
         public override string ToString()
         {
             return plainValue.ToString();
@@ -294,21 +204,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     {
         [SerializeField]
         private string plainValue;
-
-        private ObscuredString(string value)
-        {
-            plainValue = value;
-        }
-
-        public static implicit operator ObscuredString(string value)
-        {
-            return value == null ? null : new ObscuredString(value);
-        }
-
-        public static implicit operator string(ObscuredString value)
-        {
-            return value == null ? null : value.plainValue;
-        }
 
         public override string ToString()
         {

@@ -27,12 +27,6 @@ public class EasyTween : MonoBehaviour
         get { return open; }
     }
 
-    // Stand-in only: whether an open or close is still running.
-    public bool IsAnimating
-    {
-        get { return animating; }
-    }
-
     public void SetAnimationPosition(Vector2 start, Vector2 end, AnimationCurve entry, AnimationCurve exit)
     {
         hasPositions = true;

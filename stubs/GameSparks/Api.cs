@@ -3,14 +3,6 @@ using System.Collections.Generic;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
 
-namespace GameSparks.Api
-{
-    // The files name this namespace in a using directive only.
-    internal static class NamespaceAnchor
-    {
-    }
-}
-
 namespace GameSparks.Api.Requests
 {
     /// <summary>Runs a server event script by its key, with attributes.</summary>

@@ -6,8 +6,6 @@ public class UIAtlas : MonoBehaviour
 {
 	[SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
 
-	public List<UISpriteData> spriteList { get { return mSprites; } set { mSprites = value; } }
-
 	/// <summary>The sprite with that name, or null.</summary>
 	public UISpriteData GetSprite(string name)
 	{

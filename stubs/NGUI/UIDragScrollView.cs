@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIDragScrollView (NGUI not shipped): passes presses, drags and wheel scrolls on its object to a scroll view.
+// Stand-in for NGUI's UIDragScrollView (NGUI not shipped): passes presses on its object to a scroll view.
 using UnityEngine;
 
 public class UIDragScrollView : MonoBehaviour
@@ -18,15 +18,5 @@ public class UIDragScrollView : MonoBehaviour
 	void OnPress(bool pressed)
 	{
 		if (target != null && enabled) target.Press(pressed);
-	}
-
-	void OnDrag(Vector2 delta)
-	{
-		if (target != null && enabled) target.Drag();
-	}
-
-	void OnScroll(float delta)
-	{
-		if (target != null && enabled) target.Scroll(delta);
 	}
 }

@@ -28,8 +28,6 @@ public class UIWidget : UIRect
 
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 
-	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
-
 	/// <summary>Never below 2, NGUI's smallest widget size.</summary>
 	public int width { get { return mWidth; } set { mWidth = Mathf.Max(2, value); } }
 	public int height { get { return mHeight; } set { mHeight = Mathf.Max(2, value); } }

@@ -1,12 +1,5 @@
-// Stand-in for Unity namespaces that the files only name in using directives (UnityEngine.Analytics, Advertisements, Assertions, Scripting, Subsystems, XR.iOS, XR.iOS.Providers): each holds one internal empty class so the directive compiles.
+// Stand-in for Unity namespaces that the files only name in using directives (UnityEngine.Analytics, Assertions, Scripting, Subsystems, XR.iOS, XR.iOS.Providers): each holds one internal empty class so the directive compiles.
 namespace UnityEngine.Analytics
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}
-
-namespace UnityEngine.Advertisements
 {
     internal static class NamespaceAnchor
     {
