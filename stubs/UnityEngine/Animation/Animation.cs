@@ -29,7 +29,6 @@ namespace UnityEngine
         float m_Time;
         float m_Stamp;
         float m_Speed = 1f;
-        float m_Weight;
         WrapMode m_WrapMode;
 
         internal AnimationState(Animation owner, AnimationClip clip, string name)
@@ -50,20 +49,11 @@ namespace UnityEngine
             set { m_Time = value; m_Stamp = Time.time; }
         }
 
-        public float normalizedTime
-        {
-            get { float lLength = length; return lLength > 0f ? time / lLength : 0f; }
-            set { time = value * length; }
-        }
-
         public float speed
         {
             get { return m_Speed; }
             set { m_Time = RawTime; m_Stamp = Time.time; m_Speed = value; }
         }
-
-        public float weight { get { return m_Weight; } set { m_Weight = value; } }
-        public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
 
         /// <summary>True while the state plays.</summary>
         public bool enabled
@@ -89,7 +79,6 @@ namespace UnityEngine
             m_Time = m_Enabled ? m_Time + (stamp - m_Stamp) * m_Speed : m_Time;
             m_Stamp = stamp;
             m_Enabled = true;
-            m_Weight = 1f;
         }
 
         internal void StopAndRewind()
@@ -97,7 +86,6 @@ namespace UnityEngine
             m_Enabled = false;
             m_Time = 0f;
             m_Stamp = Time.time;
-            m_Weight = 0f;
         }
 
         /// <summary>For a clip that ends (Once, Clamp, Default), the game time at which it reaches its end; otherwise infinity.</summary>
@@ -182,8 +170,6 @@ namespace UnityEngine
                 m_Animations = lClips.ToArray();
             }
         }
-
-        public int GetClipCount() { return States.Count; }
 
         public bool isPlaying
         {

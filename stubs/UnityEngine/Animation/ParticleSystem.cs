@@ -36,15 +36,11 @@ namespace UnityEngine
 
         /// <summary>Seconds of one cycle (Unity sets it in the editor; settable here for the host and tests).</summary>
         public float duration { get { return m_Duration; } set { m_Duration = value; } }
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
         public Color startColor { get { return m_StartColor; } set { m_StartColor = value; } }
         public float startSpeed { get { return m_StartSpeed; } set { m_StartSpeed = value; } }
         public ParticleSystemSimulationSpace simulationSpace { get { return m_SimulationSpace; } set { m_SimulationSpace = value; } }
 
         public bool isPlaying { get { Advance(); return m_Playing; } }
-        public bool isPaused { get { Advance(); return m_Paused; } }
-        public bool isStopped { get { Advance(); return !m_Playing && !m_Paused; } }
 
         /// <summary>Playback position within the cycle.</summary>
         public float time
@@ -62,8 +58,6 @@ namespace UnityEngine
                 m_Stamp = Time.time;
             }
         }
-
-        public int particleCount { get { return m_Particles.Count; } }
 
         List<ParticleSystem> Systems(bool withChildren)
         {

@@ -24,12 +24,6 @@ namespace UnityEngine.Playables
             get { Advance(); return m_Playing ? PlayState.Playing : PlayState.Paused; }
         }
 
-        public double time
-        {
-            get { Advance(); return m_Playing ? m_Time + (Time.time - m_Stamp) : m_Time; }
-            set { Advance(); m_Time = value; m_Stamp = Time.time; }
-        }
-
         /// <summary>Starts (or goes on) from the current time.</summary>
         public void Play()
         {

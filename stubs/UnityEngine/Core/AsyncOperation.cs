@@ -14,12 +14,6 @@ namespace UnityEngine
             get { return m_IsDone; }
         }
 
-        // 0.9 while held back by allowSceneActivation = false, as Unity reports it.
-        public float progress
-        {
-            get { return m_IsDone ? 1f : (m_AllowSceneActivation ? 0f : 0.9f); }
-        }
-
         public bool allowSceneActivation
         {
             get { return m_AllowSceneActivation; }

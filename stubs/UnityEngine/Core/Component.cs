@@ -71,29 +71,14 @@ namespace UnityEngine
             m_GameObject.GetComponents(results);
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            return m_GameObject.GetComponents(type);
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return m_GameObject.GetComponentInChildren<T>(includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentInChildren(type, includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            m_GameObject.GetComponentsInChildren(includeInactive, results);
         }
 
         public T GetComponentInParent<T>()
@@ -126,16 +111,6 @@ namespace UnityEngine
             m_GameObject.SendMessageInternal(methodName, value, true, options);
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            m_GameObject.BroadcastMessageInternal(methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            m_GameObject.BroadcastMessageInternal(methodName, parameter, true, SendMessageOptions.RequireReceiver);
-        }
-
         public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
             m_GameObject.BroadcastMessageInternal(methodName, null, false, options);
@@ -144,26 +119,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
             m_GameObject.BroadcastMessageInternal(methodName, parameter, true, options);
-        }
-
-        public void SendMessageUpwards(string methodName)
-        {
-            m_GameObject.SendMessageUpwardsInternal(methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            m_GameObject.SendMessageUpwardsInternal(methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options)
-        {
-            m_GameObject.SendMessageUpwardsInternal(methodName, null, false, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            m_GameObject.SendMessageUpwardsInternal(methodName, value, true, options);
         }
     }
 

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's coroutine types (engine not shipped): Coroutine and the yield instructions that EngineLoop understands.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -79,36 +78,6 @@ namespace UnityEngine
 
         public virtual void Reset()
         {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_Predicate(); }
         }
     }
 

@@ -34,7 +34,6 @@ namespace UnityEngine
             public string name;
             public MethodInfo method;
             public double time;
-            public double repeatRate;
             public bool cancelled;
         }
 
@@ -763,9 +762,9 @@ namespace UnityEngine
 
         #region Invoke
 
-        internal static void AddInvoke(MonoBehaviour target, string name, MethodInfo method, float delay, float repeatRate)
+        internal static void AddInvoke(MonoBehaviour target, string name, MethodInfo method, float delay)
         {
-            s_Invokes.Add(new InvokeEntry { target = target, name = name, method = method, time = Time.s_Time + delay, repeatRate = repeatRate });
+            s_Invokes.Add(new InvokeEntry { target = target, name = name, method = method, time = Time.s_Time + delay });
         }
 
         internal static void CancelInvokes(MonoBehaviour target, string name)
@@ -778,18 +777,6 @@ namespace UnityEngine
                 }
             }
             s_Invokes.RemoveAll(e => e.cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string name)
-        {
-            foreach (InvokeEntry lEntry in s_Invokes)
-            {
-                if (lEntry.target == target && (name == null || lEntry.name == name))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         // Calls that are due, earliest first, on scaled time (so none while timeScale is 0); they run whether or not
@@ -809,15 +796,8 @@ namespace UnityEngine
                     s_Invokes.Remove(lEntry);
                     continue;
                 }
-                if (lEntry.repeatRate > 0.0)
-                {
-                    lEntry.time += lEntry.repeatRate;
-                }
-                else
-                {
-                    lEntry.cancelled = true;
-                    s_Invokes.Remove(lEntry);
-                }
+                lEntry.cancelled = true;
+                s_Invokes.Remove(lEntry);
                 EngineMessages.Call(lEntry.target, lEntry.method, null);
             }
         }

@@ -36,14 +36,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type lType in components)
-            {
-                AddComponent(lType);
-            }
-        }
-
         public Transform transform
         {
             get { return m_Transform; }
@@ -69,15 +61,6 @@ namespace UnityEngine
         {
             get { return m_Layer; }
             set { m_Layer = value; }
-        }
-
-        public Scene scene
-        {
-            get
-            {
-                Transform lRoot = m_Transform.root;
-                return new Scene(lRoot.m_GameObject.m_SceneHandle);
-            }
         }
 
         public bool activeSelf
@@ -480,26 +463,6 @@ namespace UnityEngine
             BroadcastMessageInternal(methodName, parameter, true, options);
         }
 
-        public void SendMessageUpwards(string methodName)
-        {
-            SendMessageUpwardsInternal(methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            SendMessageUpwardsInternal(methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options)
-        {
-            SendMessageUpwardsInternal(methodName, null, false, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            SendMessageUpwardsInternal(methodName, value, true, options);
-        }
-
         internal void SendMessageInternal(string methodName, object value, bool hasValue, SendMessageOptions options)
         {
             bool lReceived = activeInHierarchy && Deliver(methodName, value, hasValue);
@@ -515,22 +478,6 @@ namespace UnityEngine
             if (!lReceived && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        internal void SendMessageUpwardsInternal(string methodName, object value, bool hasValue, SendMessageOptions options)
-        {
-            bool lReceived = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (t.m_GameObject.activeInHierarchy && t.m_GameObject.Deliver(methodName, value, hasValue))
-                {
-                    lReceived = true;
-                }
-            }
-            if (!lReceived && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
 
@@ -609,31 +556,6 @@ namespace UnityEngine
                 t = t.m_Parent;
             }
             return !fromRoot || t == null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] lFound = FindGameObjectsWithTag(tag);
-            return lFound.Length > 0 ? lFound[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> lFound = new List<GameObject>();
-            foreach (Object lObject in s_Live.Values)
-            {
-                GameObject lGameObject = lObject as GameObject;
-                if (lGameObject != null && lGameObject.m_Tag == tag && lGameObject.activeInHierarchy)
-                {
-                    lFound.Add(lGameObject);
-                }
-            }
-            return lFound.ToArray();
         }
 
         #endregion

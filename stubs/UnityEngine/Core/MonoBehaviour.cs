@@ -212,38 +212,18 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            InvokeRepeating(methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
             MethodInfo lMethod = EngineMessages.Find(GetType(), methodName, 0);
             if (lMethod == null)
             {
                 Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
                 return;
             }
-            EngineLoop.AddInvoke(this, methodName, lMethod, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            EngineLoop.CancelInvokes(this, null);
+            EngineLoop.AddInvoke(this, methodName, lMethod, time);
         }
 
         public void CancelInvoke(string methodName)
         {
             EngineLoop.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return EngineLoop.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.IsInvoking(this, methodName);
         }
 
         #endregion

@@ -29,16 +29,6 @@ namespace UnityEngine.SceneManagement
             get { return m_Handle; }
         }
 
-        public string name
-        {
-            get { return Data != null ? Data.name : null; }
-        }
-
-        public int buildIndex
-        {
-            get { return Data != null ? Data.buildIndex : -1; }
-        }
-
         public bool isLoaded
         {
             get { return Data != null && Data.loaded; }
@@ -66,16 +56,6 @@ namespace UnityEngine.SceneManagement
                 }
             }
             return lRoots.ToArray();
-        }
-
-        public static bool operator ==(Scene lhs, Scene rhs)
-        {
-            return lhs.m_Handle == rhs.m_Handle;
-        }
-
-        public static bool operator !=(Scene lhs, Scene rhs)
-        {
-            return lhs.m_Handle != rhs.m_Handle;
         }
 
         public override bool Equals(object other)
@@ -174,27 +154,6 @@ namespace UnityEngine.SceneManagement
 
         #region Queries
 
-        public static int sceneCount
-        {
-            get { return s_Loaded.Count; }
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(s_ActiveHandle);
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            SceneData lData = GetData(scene.handle);
-            if (lData == null || !lData.loaded || lData.handle == kDontDestroyOnLoadHandle)
-            {
-                return false;
-            }
-            SetActive(lData.handle);
-            return true;
-        }
-
         public static Scene GetSceneByName(string name)
         {
             foreach (SceneData lData in s_Loaded)
@@ -207,19 +166,9 @@ namespace UnityEngine.SceneManagement
             return new Scene(0);
         }
 
-        public static Scene GetSceneAt(int index)
-        {
-            return new Scene(s_Loaded[index].handle);
-        }
-
         #endregion
 
         #region Loading
-
-        public static void LoadScene(string sceneName)
-        {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
@@ -236,47 +185,14 @@ namespace UnityEngine.SceneManagement
             Queue(FindByIndex(sceneBuildIndex), mode, null);
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             return Queue(FindByName(sceneName), mode, new AsyncOperation());
         }
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            return Queue(FindByIndex(sceneBuildIndex), mode, new AsyncOperation());
-        }
-
         public static AsyncOperation UnloadSceneAsync(string sceneName)
         {
             return QueueUnload(GetData(GetSceneByName(sceneName).handle));
-        }
-
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex)
-        {
-            foreach (SceneData lData in s_Loaded)
-            {
-                if (lData.buildIndex == sceneBuildIndex)
-                {
-                    return QueueUnload(lData);
-                }
-            }
-            return QueueUnload(null);
-        }
-
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            SceneData lData = GetData(scene.handle);
-            return QueueUnload(lData != null && lData.loaded && lData.handle != kDontDestroyOnLoadHandle ? lData : null);
         }
 
         static Registration FindByName(string sceneName)

@@ -37,31 +37,6 @@ namespace UnityEngine
             return lInstance;
         }
 
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (Assembly lAssembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type[] lTypes;
-                try
-                {
-                    lTypes = lAssembly.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    lTypes = e.Types;
-                }
-                foreach (Type lType in lTypes)
-                {
-                    if (lType != null && (lType.Name == className || lType.FullName == className) && typeof(ScriptableObject).IsAssignableFrom(lType))
-                    {
-                        return CreateInstance(lType);
-                    }
-                }
-            }
-            Debug.LogError("Instance of " + className + " couldn't be created because there is no script with that name.");
-            return null;
-        }
-
         // The object with its field initialisers run and the serializer's defaults, but no message sent yet (loading fills it first).
         internal static ScriptableObject CreateWithoutMessages(Type type)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's TextAsset (engine not shipped): the bytes of a text or binary file, as text (UTF-8) or bytes.
+// Stand-in for the Unity engine's TextAsset (engine not shipped): the bytes of a text or binary file, read as text (UTF-8).
 using System.Text;
 
 namespace UnityEngine
@@ -30,11 +30,6 @@ namespace UnityEngine
                 int lStart = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
                 return Encoding.UTF8.GetString(m_Bytes, lStart, m_Bytes.Length - lStart);
             }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
         }
 
         public override string ToString()

@@ -100,11 +100,6 @@ namespace UnityEngine
             get { return (float)s_Realtime; }
         }
 
-        public static float fixedTime
-        {
-            get { return (float)s_FixedTime; }
-        }
-
         public static float timeSinceLevelLoad
         {
             get { return (float)(s_Time - s_LevelLoadTime); }

@@ -89,12 +89,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = FromTo(Vector3.right, value); }
-        }
-
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
@@ -126,11 +120,6 @@ namespace UnityEngine
             }
         }
 
-        public Matrix4x4 worldToLocalMatrix
-        {
-            get { return localToWorldMatrix.inverse; }
-        }
-
         #endregion
 
         #region Space conversions
@@ -158,29 +147,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                vector = t.m_LocalRotation * Vector3.Scale(t.m_LocalScale, vector);
-            }
-            return vector;
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            if (m_Parent != null)
-            {
-                vector = m_Parent.InverseTransformVector(vector);
-            }
-            return DivideByScale(Quaternion.Inverse(m_LocalRotation) * vector, m_LocalScale);
-        }
-
         static Vector3 DivideByScale(Vector3 v, Vector3 scale)
         {
             return new Vector3(scale.x == 0f ? 0f : v.x / scale.x, scale.y == 0f ? 0f : v.y / scale.y, scale.z == 0f ? 0f : v.z / scale.z);
@@ -206,13 +172,6 @@ namespace UnityEngine
             {
                 rotation = lRotation * rotation;
             }
-        }
-
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion lRotation = Quaternion.AngleAxis(angle, axis);
-            position = point + lRotation * (position - point);
-            rotation = lRotation * rotation;
         }
 
         public void LookAt(Transform target)
@@ -247,11 +206,6 @@ namespace UnityEngine
         {
             get { return m_Parent; }
             set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -348,26 +302,6 @@ namespace UnityEngine
                 lCurrent = lFound;
             }
             return lCurrent;
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform lChild in m_Children.ToArray())
-            {
-                lChild.SetParent(null, true);
-            }
         }
 
         // Roots are ordered among the roots of their scene, in creation order.

@@ -102,9 +102,6 @@ namespace UnityEngine
     // The 2D colliders take part in no query here; NGUI and the UI only switch them and size them.
     public class Collider2D : Behaviour
     {
-        [SerializeField] Vector2 m_Offset;
-
-        public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
     }
 
     public class BoxCollider2D : Collider2D

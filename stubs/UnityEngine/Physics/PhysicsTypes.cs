@@ -27,21 +27,12 @@ namespace UnityEngine
         public Vector3 point { get { return m_Point; } set { m_Point = value; } }
         public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
         public float distance { get { return m_Distance; } set { m_Distance = value; } }
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
     }
 
     public struct ContactPoint
     {
         Vector3 m_Point;
         Vector3 m_Normal;
-
-        /// <summary>Stand-in only: the physics step simulates no contact points, so the host and tests make them.</summary>
-        public ContactPoint(Vector3 point, Vector3 normal)
-        {
-            m_Point = point;
-            m_Normal = normal;
-        }
 
         public Vector3 point { get { return m_Point; } }
         public Vector3 normal { get { return m_Normal; } }
@@ -65,8 +56,6 @@ namespace UnityEngine
         public Collider collider { get { return m_Collider; } }
         public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
         public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
         public ContactPoint[] contacts { get { return m_Contacts; } }
-        public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
     }
 }

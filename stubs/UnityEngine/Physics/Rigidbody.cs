@@ -32,7 +32,6 @@ namespace UnityEngine
         [SerializeField] bool m_UseGravity = true;
         [System.NonSerialized] Vector3 m_Velocity;
 
-        public float mass { get { return m_Mass; } set { m_Mass = value; } }
         public RigidbodyConstraints constraints { get { return m_Constraints; } set { m_Constraints = value; } }
         public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
         public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }

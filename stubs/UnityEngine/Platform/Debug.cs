@@ -23,7 +23,6 @@ namespace UnityEngine
         ILogHandler logHandler { get; set; }
         bool logEnabled { get; set; }
         LogType filterLogType { get; set; }
-        bool IsLogTypeAllowed(LogType logType);
         void Log(LogType logType, object message);
         void Log(LogType logType, object message, Object context);
     }

@@ -235,16 +235,6 @@ namespace UnityEngine
             return false;
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return s_Held.Contains(key);
-        }
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return s_Down.Contains(key);
-        }
-
         public static bool GetKeyUp(KeyCode key)
         {
             return s_Up.Contains(key);
@@ -255,34 +245,9 @@ namespace UnityEngine
             return s_Held.Contains(KeyCode.Mouse0 + button);
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return s_Down.Contains(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return s_Up.Contains(KeyCode.Mouse0 + button);
-        }
-
         public static Vector3 mousePosition
         {
             get { return s_MousePosition; }
-        }
-
-        public static int touchCount
-        {
-            get { return s_Touches.Count; }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return s_Touches[index];
-        }
-
-        public static Touch[] touches
-        {
-            get { return s_Touches.ToArray(); }
         }
 
         /// <summary>-1, 0 or 1 from the axis' keys (no smoothing); throws for a name Unity's default

@@ -244,11 +244,6 @@ namespace UnityEngine
             return new Vector3(position.x * lPixels.width + lPixels.x, position.y * lPixels.height + lPixels.y, position.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(ScreenToViewportPoint(position));
-        }
-
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             return ViewportToScreenPoint(WorldToViewportPoint(position));

@@ -43,17 +43,6 @@ namespace UnityEngine
 
         int m_Mask;
 
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask lMask = new LayerMask();
-            lMask.m_Mask = intVal;
-            return lMask;
-        }
-
         /// <summary>-1 for an unknown name, as Unity answers.</summary>
         public static int NameToLayer(string layerName)
         {
@@ -63,25 +52,6 @@ namespace UnityEngine
                     return i;
             }
             return -1;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= s_Names.Length || s_Names[layer] == null)
-                return string.Empty;
-            return s_Names[layer];
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int lMask = 0;
-            foreach (string lName in layerNames)
-            {
-                int lLayer = NameToLayer(lName);
-                if (lLayer >= 0)
-                    lMask |= 1 << lLayer;
-            }
-            return lMask;
         }
     }
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
             return fallback;
         }
 
-        public bool Has(int id) { return m_Values.ContainsKey(id); }
-
         public void Clear() { m_Values.Clear(); }
 
         public void CopyFrom(ShaderPropertyValues other)
@@ -66,12 +64,8 @@ namespace UnityEngine
         Dictionary<int, Vector2> Scales { get { if (m_TextureScales == null) m_TextureScales = new Dictionary<int, Vector2>(); return m_TextureScales; } }
         HashSet<string> Keywords { get { if (m_Keywords == null) m_Keywords = new HashSet<string>(); return m_Keywords; } }
 
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
-
         public Color color { get { return GetColor(s_ColorId); } set { SetColor(s_ColorId, value); } }
         public Texture mainTexture { get { return GetTexture(s_MainTexId); } set { SetTexture(s_MainTexId, value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset(s_MainTexId); } set { SetTextureOffset(s_MainTexId, value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale(s_MainTexId); } set { SetTextureScale(s_MainTexId, value); } }
 
         /// <summary>-1 (the default) means the shader's own queue, which is Geometry (2000) here.</summary>
         public int renderQueue
@@ -82,28 +76,9 @@ namespace UnityEngine
 
         public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
         public void SetColor(int nameID, Color value) { Values.Set(nameID, value); }
-        public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
         public Color GetColor(int nameID) { return Values.Get(nameID, new Color(0f, 0f, 0f, 0f)); }
 
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
-        public void SetFloat(int nameID, float value) { Values.Set(nameID, value); }
-        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
-        public float GetFloat(int nameID) { return Values.Get(nameID, 0f); }
-
-        // Unity keeps integer properties as floats.
-        public void SetInt(string name, int value) { SetFloat(name, value); }
-        public void SetInt(int nameID, int value) { SetFloat(nameID, value); }
-        public int GetInt(string name) { return (int)GetFloat(name); }
-        public int GetInt(int nameID) { return (int)GetFloat(nameID); }
-
-        public void SetVector(string name, Vector4 value) { SetVector(Shader.PropertyToID(name), value); }
-        public void SetVector(int nameID, Vector4 value) { Values.Set(nameID, value); }
-        public Vector4 GetVector(string name) { return GetVector(Shader.PropertyToID(name)); }
-        public Vector4 GetVector(int nameID) { return Values.Get(nameID, new Vector4(0f, 0f, 0f, 0f)); }
-
-        public void SetTexture(string name, Texture value) { SetTexture(Shader.PropertyToID(name), value); }
         public void SetTexture(int nameID, Texture value) { Values.Set(nameID, value); }
-        public Texture GetTexture(string name) { return GetTexture(Shader.PropertyToID(name)); }
         public Texture GetTexture(int nameID) { return Values.Get<Texture>(nameID, null); }
 
         public void SetTextureOffset(string name, Vector2 value) { SetTextureOffset(Shader.PropertyToID(name), value); }
@@ -114,22 +89,6 @@ namespace UnityEngine
             Vector2 lValue;
             return Offsets.TryGetValue(nameID, out lValue) ? lValue : Vector2.zero;
         }
-
-        public void SetTextureScale(string name, Vector2 value) { SetTextureScale(Shader.PropertyToID(name), value); }
-        public void SetTextureScale(int nameID, Vector2 value) { Scales[nameID] = value; }
-        public Vector2 GetTextureScale(string name) { return GetTextureScale(Shader.PropertyToID(name)); }
-        public Vector2 GetTextureScale(int nameID)
-        {
-            Vector2 lValue;
-            return Scales.TryGetValue(nameID, out lValue) ? lValue : Vector2.one;
-        }
-
-        /// <summary>No shader source ships, so a property counts as present once it has a value.</summary>
-        public bool HasProperty(string name) { return HasProperty(Shader.PropertyToID(name)); }
-        public bool HasProperty(int nameID) { return Values.Has(nameID) || Offsets.ContainsKey(nameID) || Scales.ContainsKey(nameID); }
-
-        public void EnableKeyword(string keyword) { Keywords.Add(keyword); }
-        public void DisableKeyword(string keyword) { Keywords.Remove(keyword); }
 
         /// <summary>Makes this material's pass current for the next draw in Unity; nothing is drawn here.</summary>
         public bool SetPass(int pass) { return true; }
@@ -155,7 +114,6 @@ namespace UnityEngine
 
         internal ShaderPropertyValues Values { get { return m_Values; } }
 
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public void SetFloat(int nameID, float value) { m_Values.Set(nameID, value); }
         public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
         public float GetFloat(int nameID) { return m_Values.Get(nameID, 0f); }
@@ -164,16 +122,6 @@ namespace UnityEngine
         public void SetColor(int nameID, Color value) { m_Values.Set(nameID, value); }
         public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
         public Color GetColor(int nameID) { return m_Values.Get(nameID, new Color(0f, 0f, 0f, 0f)); }
-
-        public void SetVector(string name, Vector4 value) { SetVector(Shader.PropertyToID(name), value); }
-        public void SetVector(int nameID, Vector4 value) { m_Values.Set(nameID, value); }
-        public Vector4 GetVector(string name) { return GetVector(Shader.PropertyToID(name)); }
-        public Vector4 GetVector(int nameID) { return m_Values.Get(nameID, new Vector4(0f, 0f, 0f, 0f)); }
-
-        public void SetTexture(string name, Texture value) { SetTexture(Shader.PropertyToID(name), value); }
-        public void SetTexture(int nameID, Texture value) { m_Values.Set(nameID, value); }
-        public Texture GetTexture(string name) { return GetTexture(Shader.PropertyToID(name)); }
-        public Texture GetTexture(int nameID) { return m_Values.Get<Texture>(nameID, null); }
 
         public void Clear() { m_Values.Clear(); }
     }

@@ -47,10 +47,7 @@ namespace UnityEngine
         }
 
         public int vertexCount { get { return m_Vertices.Length; } }
-        public Vector3[] normals { get { return Copy(m_Normals); } set { m_Normals = Copy(value); } }
         public Color[] colors { get { return Copy(m_Colors); } set { m_Colors = Copy(value); } }
-        public Vector2[] uv { get { return Copy(m_UV); } set { m_UV = Copy(value); } }
-        public Vector2[] uv2 { get { return Copy(m_UV2); } set { m_UV2 = Copy(value); } }
         public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
 
         /// <summary>False after UploadMeshData(true) threw the CPU copy away.</summary>
@@ -101,25 +98,12 @@ namespace UnityEngine
             RecalculateBounds();
         }
 
-        public void SetTriangles(List<int> triangles, int submesh) { SetTriangles(triangles.ToArray(), submesh); }
-
         public void MarkDynamic() { }
 
         public void UploadMeshData(bool markNoLongerReadable)
         {
             if (markNoLongerReadable)
                 m_Readable = false;
-        }
-
-        public void Clear()
-        {
-            m_Vertices = new Vector3[0];
-            m_Normals = new Vector3[0];
-            m_Colors = new Color[0];
-            m_UV = new Vector2[0];
-            m_UV2 = new Vector2[0];
-            m_SubMeshes = new List<int[]> { new int[0] };
-            m_Bounds = new Bounds();
         }
 
         public void RecalculateBounds()

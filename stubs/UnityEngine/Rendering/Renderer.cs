@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Renderer family (engine not shipped): materials (with Unity's per-renderer copies), property blocks, world bounds and settings; nothing is drawn.
+// Stand-in for the Unity engine's Renderer family (engine not shipped): materials (with Unity's per-renderer copies), property blocks and settings; nothing is drawn.
 using UnityEngine.Rendering;
 
 namespace UnityEngine
@@ -9,13 +9,9 @@ namespace UnityEngine
         Material[] m_SharedMaterials;
         MaterialPropertyBlock m_PropertyBlock;
 
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-
         /// <summary>Nothing is drawn, so an enabled renderer on an active object counts as seen.</summary>
         public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
         public bool useLightProbes { get; set; } = true;
 
@@ -92,21 +88,6 @@ namespace UnityEngine
             if (m_PropertyBlock != null)
                 dest.Values.CopyFrom(m_PropertyBlock.Values);
         }
-
-        // The local-space box that the world bounds are built from.
-        internal virtual Bounds LocalBounds
-        {
-            get
-            {
-                MeshFilter lFilter = GetComponent<MeshFilter>();
-                if (lFilter != null && lFilter.sharedMesh != null)
-                    return lFilter.sharedMesh.bounds;
-                return new Bounds(Vector3.zero, Vector3.zero);
-            }
-        }
-
-        /// <summary>The world-space box around the local bounds' eight corners.</summary>
-        public Bounds bounds { get { return WorldBounds.FromLocal(transform, LocalBounds); } }
     }
 
     public class MeshRenderer : Renderer
@@ -118,22 +99,11 @@ namespace UnityEngine
         public Mesh sharedMesh { get; set; }
         public Transform rootBone { get; set; }
         public Transform[] bones { get; set; }
-
-        internal override Bounds LocalBounds
-        {
-            get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero); }
-        }
     }
 
     public sealed class LineRenderer : Renderer
     {
         Vector3[] m_Positions = new Vector3[2];
-
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set { System.Array.Resize(ref m_Positions, System.Math.Max(0, value)); }
-        }
 
         /// <summary>Sets the first positionCount positions; positionCount itself does not change.</summary>
         public void SetPositions(Vector3[] positions)

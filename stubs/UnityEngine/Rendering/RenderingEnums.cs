@@ -42,14 +42,6 @@ namespace UnityEngine
         Trilinear = 2
     }
 
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1,
-        Mirror = 2,
-        MirrorOnce = 3
-    }
-
     public enum TextureFormat
     {
         Alpha8 = 1,

@@ -48,19 +48,13 @@ namespace UnityEngine
         }
 
         public static void SetGlobalFloat(int nameID, float value) { s_Globals[nameID] = value; }
-        public static void SetGlobalFloat(string name, float value) { SetGlobalFloat(PropertyToID(name), value); }
         public static void SetGlobalVector(int nameID, Vector4 value) { s_Globals[nameID] = value; }
         public static void SetGlobalVector(string name, Vector4 value) { SetGlobalVector(PropertyToID(name), value); }
         public static void SetGlobalColor(int nameID, Color value) { s_Globals[nameID] = value; }
-        public static void SetGlobalColor(string name, Color value) { SetGlobalColor(PropertyToID(name), value); }
         public static void SetGlobalTexture(int nameID, Texture value) { s_Globals[nameID] = value; }
-        public static void SetGlobalTexture(string name, Texture value) { SetGlobalTexture(PropertyToID(name), value); }
-        public static void SetGlobalMatrix(int nameID, Matrix4x4 value) { s_Globals[nameID] = value; }
-        public static void SetGlobalMatrix(string name, Matrix4x4 value) { SetGlobalMatrix(PropertyToID(name), value); }
 
         public static float GetGlobalFloat(string name) { object lValue; return s_Globals.TryGetValue(PropertyToID(name), out lValue) && lValue is float ? (float)lValue : 0f; }
         public static Vector4 GetGlobalVector(string name) { object lValue; return s_Globals.TryGetValue(PropertyToID(name), out lValue) && lValue is Vector4 ? (Vector4)lValue : Vector4.zero; }
-        public static Color GetGlobalColor(string name) { object lValue; return s_Globals.TryGetValue(PropertyToID(name), out lValue) && lValue is Color ? (Color)lValue : new Color(0f, 0f, 0f, 0f); }
         public static bool IsKeywordEnabled(string keyword) { return s_GlobalKeywords.Contains(keyword); }
 
         public static void EnableKeyword(string keyword) { s_GlobalKeywords.Add(keyword); }

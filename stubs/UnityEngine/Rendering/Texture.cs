@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Texture, Texture2D and RenderTexture (engine not shipped): sizes, settings and a plain pixel array; nothing is drawn.
+// Stand-in for the Unity engine's Texture, Texture2D and RenderTexture (engine not shipped): sizes and settings; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,15 +12,12 @@ namespace UnityEngine
 
         public virtual int width { get { return m_Width; } set { m_Width = value; } }
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
-        public TextureWrapMode wrapMode { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
     }
 
     public class Texture2D : Texture
     {
-        Color[] m_Pixels;
-
-        // The blank placeholder that stands for art that does not ship: one white pixel.
+        // The blank placeholder that stands for art that does not ship: one pixel.
         internal Texture2D() : this(1, 1) { }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
@@ -29,58 +26,7 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-            m_Pixels = NewPixels(width, height);
         }
-
-        static Color[] NewPixels(int width, int height)
-        {
-            Color[] lPixels = new Color[System.Math.Max(0, width) * System.Math.Max(0, height)];
-            for (int i = 0; i < lPixels.Length; i++)
-                lPixels[i] = Color.white;
-            return lPixels;
-        }
-
-        Color[] Pixels { get { if (m_Pixels == null) m_Pixels = NewPixels(m_Width, m_Height); return m_Pixels; } }
-
-        // Coordinates clamp to the edge or wrap, following wrapMode.
-        int Index(int x, int y)
-        {
-            if (wrapMode == TextureWrapMode.Repeat)
-            {
-                x = ((x % m_Width) + m_Width) % m_Width;
-                y = ((y % m_Height) + m_Height) % m_Height;
-            }
-            else
-            {
-                x = Mathf.Clamp(x, 0, m_Width - 1);
-                y = Mathf.Clamp(y, 0, m_Height - 1);
-            }
-            return y * m_Width + x;
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            if (m_Width <= 0 || m_Height <= 0)
-                return Color.white;
-            return Pixels[Index(x, y)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
-                return;
-            Pixels[y * m_Width + x] = color;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors.Length != Pixels.Length)
-                throw new System.ArgumentException("Array size must be at least width*height");
-            System.Array.Copy(colors, Pixels, colors.Length);
-        }
-
-        /// <summary>Uploads to the GPU in Unity; nothing to do here.</summary>
-        public void Apply() { }
     }
 
     public class RenderTexture : Texture
@@ -90,8 +36,6 @@ namespace UnityEngine
         bool m_Temporary;
 
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default, RenderTextureReadWrite.Default) { }
-
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth, format, RenderTextureReadWrite.Default) { }
 
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite)
         {
