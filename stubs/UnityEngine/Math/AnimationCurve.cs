@@ -61,44 +61,12 @@ namespace UnityEngine
             }
         }
 
-        public int length { get { return m_Keys.Count; } }
-        public Keyframe this[int index] { get { return m_Keys[index]; } }
-
         /// <summary>A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).</summary>
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
         }
-
-        /// <summary>Adds a key and returns its index, or -1 when a key already sits at that time.</summary>
-        public int AddKey(Keyframe key)
-        {
-            int index = 0;
-            while (index < m_Keys.Count && m_Keys[index].time < key.time) index++;
-            if (index < m_Keys.Count && m_Keys[index].time == key.time) return -1;
-            m_Keys.Insert(index, key);
-            return index;
-        }
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-        /// <summary>Replaces the key at index with key (re-sorting by time) and returns its new index.</summary>
-        public int MoveKey(int index, Keyframe key)
-        {
-            float oldTime = m_Keys[index].time;
-            m_Keys.RemoveAt(index);
-            int added = AddKey(key);
-            if (added < 0)
-            {
-                // Another key sits at that time: the moved key keeps its old time and place.
-                key.time = oldTime;
-                m_Keys.Insert(index, key);
-                return index;
-            }
-            return added;
-        }
-
-        public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
 
         /// <summary>
         /// Not a Unity member: what the game's PrecalculateArc calls after moving keys. Gives every key

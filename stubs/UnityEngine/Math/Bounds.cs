@@ -31,17 +31,6 @@ namespace UnityEngine
             Encapsulate(bounds.center + bounds.extents);
         }
 
-        /// <summary>Grows the size by amount on every axis (the extents by half of it).</summary>
-        public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
-        public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
-
-        /// <summary>True when the point is inside or on the surface.</summary>
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
         public bool Intersects(Bounds bounds)
         {
             Vector3 lo = min, hi = max, olo = bounds.min, ohi = bounds.max;
@@ -51,41 +40,6 @@ namespace UnityEngine
         /// <summary>The point of the box nearest to the given one (the point itself when inside).</summary>
         public Vector3 ClosestPoint(Vector3 point) { return Vector3.Min(Vector3.Max(point, min), max); }
         public float SqrDistance(Vector3 point) { return (ClosestPoint(point) - point).sqrMagnitude; }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
-        }
-
-        /// <summary>
-        /// Slab test. distance is how far along the ray it enters the box; a ray starting inside gives
-        /// the (negative) distance back to the entry point behind it and still hits.
-        /// </summary>
-        public bool IntersectRay(Ray ray, out float distance)
-        {
-            float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
-            Vector3 lo = min, hi = max, o = ray.origin, d = ray.direction;
-            for (int i = 0; i < 3; i++)
-            {
-                if (Math.Abs(d[i]) < 1E-12f)
-                {
-                    if (o[i] < lo[i] || o[i] > hi[i]) { distance = 0f; return false; }
-                    continue;
-                }
-                float t1 = (lo[i] - o[i]) / d[i];
-                float t2 = (hi[i] - o[i]) / d[i];
-                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
-                if (t1 > tNear) tNear = t1;
-                if (t2 < tFar) tFar = t2;
-                if (tNear > tFar || tFar < 0f) { distance = 0f; return false; }
-            }
-            distance = tNear;
-            return true;
-        }
-
-        public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
-        public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 
         public bool Equals(Bounds other) { return m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents); }
         public override bool Equals(object other) { return other is Bounds && Equals((Bounds)other); }

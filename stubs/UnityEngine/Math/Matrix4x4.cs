@@ -54,7 +54,6 @@ namespace UnityEngine
             }
         }
 
-        public static Matrix4x4 zero { get { return new Matrix4x4(); } }
         public static Matrix4x4 identity
         {
             get
@@ -66,11 +65,6 @@ namespace UnityEngine
         }
 
         public Vector4 GetColumn(int index) { return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]); }
-        public Vector4 GetRow(int index) { return new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]); }
-        public void SetColumn(int index, Vector4 column)
-        {
-            this[0, index] = column.x; this[1, index] = column.y; this[2, index] = column.z; this[3, index] = column.w;
-        }
 
         /// <summary>Translation * rotation * scale: scales, then rotates, then moves a point.</summary>
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
@@ -81,120 +75,6 @@ namespace UnityEngine
             return new Matrix4x4(new Vector4(c0.x, c0.y, c0.z, 0f), new Vector4(c1.x, c1.y, c1.z, 0f),
                 new Vector4(c2.x, c2.y, c2.z, 0f), new Vector4(pos.x, pos.y, pos.z, 1f));
         }
-        /// <summary>OpenGL-style perspective projection (camera looks down -z; depth maps to -1..1).</summary>
-        public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-        {
-            float cot = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
-            Matrix4x4 m = new Matrix4x4();
-            m.m00 = cot / aspect;
-            m.m11 = cot;
-            m.m22 = (zFar + zNear) / (zNear - zFar);
-            m.m23 = 2f * zFar * zNear / (zNear - zFar);
-            m.m32 = -1f;
-            return m;
-        }
-
-        /// <summary>OpenGL-style orthographic projection of the given box onto -1..1.</summary>
-        public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-        {
-            Matrix4x4 m = identity;
-            m.m00 = 2f / (right - left);
-            m.m11 = 2f / (top - bottom);
-            m.m22 = -2f / (zFar - zNear);
-            m.m03 = -(right + left) / (right - left);
-            m.m13 = -(top + bottom) / (top - bottom);
-            m.m23 = -(zFar + zNear) / (zFar - zNear);
-            return m;
-        }
-
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                Matrix4x4 t = new Matrix4x4();
-                for (int r = 0; r < 4; r++)
-                    for (int c = 0; c < 4; c++)
-                        t[r, c] = this[c, r];
-                return t;
-            }
-        }
-
-        /// <summary>The inverse matrix, or the zero matrix when this one cannot be inverted.</summary>
-        public Matrix4x4 inverse
-        {
-            get
-            {
-                return Invert(this);
-            }
-        }
-        static Matrix4x4 Invert(Matrix4x4 m)
-        {
-            // Cofactors by 2x2 sub-determinants of the top two and bottom two rows.
-            double a00 = m.m00, a01 = m.m01, a02 = m.m02, a03 = m.m03;
-            double a10 = m.m10, a11 = m.m11, a12 = m.m12, a13 = m.m13;
-            double a20 = m.m20, a21 = m.m21, a22 = m.m22, a23 = m.m23;
-            double a30 = m.m30, a31 = m.m31, a32 = m.m32, a33 = m.m33;
-
-            double s0 = a00 * a11 - a10 * a01, s1 = a00 * a12 - a10 * a02, s2 = a00 * a13 - a10 * a03;
-            double s3 = a01 * a12 - a11 * a02, s4 = a01 * a13 - a11 * a03, s5 = a02 * a13 - a12 * a03;
-            double c5 = a22 * a33 - a32 * a23, c4 = a21 * a33 - a31 * a23, c3 = a21 * a32 - a31 * a22;
-            double c2 = a20 * a33 - a30 * a23, c1 = a20 * a32 - a30 * a22, c0 = a20 * a31 - a30 * a21;
-
-            double det = s0 * c5 - s1 * c4 + s2 * c3 + s3 * c2 - s4 * c1 + s5 * c0;
-            if (det == 0.0) return zero;
-            double inv = 1.0 / det;
-
-            Matrix4x4 r = new Matrix4x4();
-            r.m00 = (float)((a11 * c5 - a12 * c4 + a13 * c3) * inv);
-            r.m01 = (float)((-a01 * c5 + a02 * c4 - a03 * c3) * inv);
-            r.m02 = (float)((a31 * s5 - a32 * s4 + a33 * s3) * inv);
-            r.m03 = (float)((-a21 * s5 + a22 * s4 - a23 * s3) * inv);
-
-            r.m10 = (float)((-a10 * c5 + a12 * c2 - a13 * c1) * inv);
-            r.m11 = (float)((a00 * c5 - a02 * c2 + a03 * c1) * inv);
-            r.m12 = (float)((-a30 * s5 + a32 * s2 - a33 * s1) * inv);
-            r.m13 = (float)((a20 * s5 - a22 * s2 + a23 * s1) * inv);
-
-            r.m20 = (float)((a10 * c4 - a11 * c2 + a13 * c0) * inv);
-            r.m21 = (float)((-a00 * c4 + a01 * c2 - a03 * c0) * inv);
-            r.m22 = (float)((a30 * s4 - a31 * s2 + a33 * s0) * inv);
-            r.m23 = (float)((-a20 * s4 + a21 * s2 - a23 * s0) * inv);
-
-            r.m30 = (float)((-a10 * c3 + a11 * c1 - a12 * c0) * inv);
-            r.m31 = (float)((a00 * c3 - a01 * c1 + a02 * c0) * inv);
-            r.m32 = (float)((-a30 * s3 + a31 * s1 - a32 * s0) * inv);
-            r.m33 = (float)((a20 * s3 - a21 * s1 + a22 * s0) * inv);
-            return r;
-        }
-
-        /// <summary>Transforms a position with the full matrix, dividing by the resulting w.</summary>
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
-            float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
-            float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
-            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            w = 1f / w;
-            return new Vector3(x * w, y * w, z * w);
-        }
-
-        /// <summary>Transforms a position by the rotation/scale part and the translation (no projection).</summary>
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(
-                m00 * p.x + m01 * p.y + m02 * p.z + m03,
-                m10 * p.x + m11 * p.y + m12 * p.z + m13,
-                m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
-
-        /// <summary>Transforms a direction (no translation).</summary>
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(
-                m00 * v.x + m01 * v.y + m02 * v.z,
-                m10 * v.x + m11 * v.y + m12 * v.z,
-                m20 * v.x + m21 * v.y + m22 * v.z);
-        }
 
         public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
         {
@@ -204,18 +84,6 @@ namespace UnityEngine
                     r[row, col] = lhs[row, 0] * rhs[0, col] + lhs[row, 1] * rhs[1, col] + lhs[row, 2] * rhs[2, col] + lhs[row, 3] * rhs[3, col];
             return r;
         }
-
-        public static Vector4 operator *(Matrix4x4 lhs, Vector4 v)
-        {
-            return new Vector4(
-                lhs.m00 * v.x + lhs.m01 * v.y + lhs.m02 * v.z + lhs.m03 * v.w,
-                lhs.m10 * v.x + lhs.m11 * v.y + lhs.m12 * v.z + lhs.m13 * v.w,
-                lhs.m20 * v.x + lhs.m21 * v.y + lhs.m22 * v.z + lhs.m23 * v.w,
-                lhs.m30 * v.x + lhs.m31 * v.y + lhs.m32 * v.z + lhs.m33 * v.w);
-        }
-
-        public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs) { return lhs.Equals(rhs); }
-        public static bool operator !=(Matrix4x4 lhs, Matrix4x4 rhs) { return !lhs.Equals(rhs); }
 
         public bool Equals(Matrix4x4 other)
         {

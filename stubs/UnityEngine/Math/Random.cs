@@ -51,8 +51,5 @@ namespace UnityEngine
 
         [Obsolete("Use Random.Range instead")]
         public static float RandomRange(float min, float max) { return Range(min, max); }
-
-        [Obsolete("Use Random.Range instead")]
-        public static int RandomRange(int min, int max) { return Range(min, max); }
     }
 }

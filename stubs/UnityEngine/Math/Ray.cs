@@ -15,8 +15,6 @@ namespace UnityEngine
         /// <summary>Always of unit length: a set value is normalised.</summary>
         public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
 
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
-
         public override string ToString() { return string.Format("Origin: {0}, Dir: {1}", m_Origin, m_Direction); }
     }
 }
