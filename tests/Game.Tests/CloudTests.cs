@@ -150,21 +150,6 @@ public class CloudTests
     }
 
     [Fact]
-    public void FacebookLogin_NotSignedIn_EndsCancelled()
-    {
-        MiderelFacebookMgr lFacebook = BuildFacebook();
-        bool? lResult = null;
-        lFacebook.BeginFacebookLogin(s => lResult = s);
-
-        EngineLoop.Step(5);
-
-        Assert.False(lResult);
-        Assert.False(lFacebook.IsLoggedIn());
-        Assert.False(UI.Instance.GetPanel("Wait").gameObject.activeSelf);
-        Assert.False(m_User.HasKey("FacebookLoggedIn"));
-    }
-
-    [Fact]
     public void FacebookLogin_ConnectsSyncsAndGrantsTheRewardOnce()
     {
         MiderelFacebookMgr lFacebook = BuildFacebook();

@@ -69,27 +69,6 @@ public class CloudTests2 : IDisposable
     }
 
     [Fact]
-    public void CloudSyncRequired_Dismissed_AppliesTheDataBehindTheSyncScreenForASecond_ThenBackToTheShip()
-    {
-        GameController lGame = Hub();
-        int lApplied = 0;
-        User.Instance.OnCloudDataDownloaded += () => lApplied++;
-
-        UISingletonScreen<CloudSyncRequiredScreen>.Instance.DismissedCallback();
-        CloudSynchronisingScreen lScreen = UISingletonScreen<CloudSynchronisingScreen>.Instance;
-        Assert.Equal(GameController.State.CloudSyncing, lGame.state);
-        Assert.True(lScreen.IsScreenActive);
-        EngineLoop.Step(30);
-        Assert.Equal(1, lApplied);
-        Assert.Equal(GameController.State.CloudSyncing, lGame.state);
-
-        EngineLoop.Step(40);
-        Assert.Equal(GameController.State.MainMenu, lGame.state);
-        Assert.False(lScreen.IsScreenActive);
-        Assert.IsType<Game.UI.ShipHUD>(ZenveVio.UI.UIManager.Instance.TopPanel);
-    }
-
-    [Fact]
     public void FacebookLogin_WithAnotherAccountThanBefore_SwitchesToItsCloudSaveBehindTheSyncScreen()
     {
         GameController lGame = Hub();

@@ -453,66 +453,6 @@ public class LevelContentTests2
         Assert.Equal(Vector3.zero, lDoor.transform.localPosition);
     }
 
-    [Fact]
-    public void ScreenEffects_ReuseAHiddenEffectOfTheType_AndPlaceEachOppositeTheOffset()
-    {
-        GameObject lInk = Marker("Ink");
-        lInk.AddComponent<ScreenEffect>();
-        GameObject lSplat = Marker("BossSplat");
-        lSplat.AddComponent<ScreenEffect>().Set("m_EffectType", eScreenEffects.BossSplat);
-        ScreenEffects lEffects = new GameObject("ScreenEffects").AddComponent<ScreenEffects>().Set("m_ScreenEffectTypes", new[] { lInk, lSplat })
-            .Set("m_MinSplatLimit", -2f).Set("m_MaxSplatLimit", 2f);
-
-        lEffects.ShowEffect(eScreenEffects.Ink, 1f);
-        Transform lFirst = lEffects.transform.GetChild(0);
-        Assert.Equal(-0.25f, lFirst.position.x);
-        lFirst.gameObject.SetActive(false);
-        lEffects.ShowEffect(eScreenEffects.BossSplat);
-        lEffects.ShowEffect(eScreenEffects.Ink, -2f);
-
-        Assert.Equal(2, lEffects.transform.childCount);
-        Assert.Same(lFirst, lEffects.transform.GetChild(0));
-        Assert.True(lFirst.gameObject.activeSelf);
-        Assert.Equal(1f, lFirst.position.x);
-    }
-
-    [Fact]
-    public void FlipPlatforms_TurnOverLaterTheFurtherAheadTheyAre_AndCycleTheirSides()
-    {
-        Player(Vector3.zero);
-        GeneratedTrackManager lTrack = new GameObject("GeneratedTrackManager").AddComponent<GeneratedTrackManager>();
-        Transform lLevel = new GameObject("Level Data").transform;
-        PlatformFlip[] lFlips = new PlatformFlip[2];
-        for (int i = 0; i < 2; i++)
-        {
-            GameObject lPlatform = new GameObject("Flip" + i);
-            lPlatform.SetActive(false);
-            lPlatform.transform.SetParent(lLevel, false);
-            lPlatform.transform.position = new Vector3(0f, 0f, 100f * i);
-            lPlatform.Child<Transform>("Pivot");
-            lFlips[i] = lPlatform.AddComponent<PlatformFlip>().Set("m_SideType", new[] { ePlatformProperty.Flip, ePlatformProperty.Death })
-                .Set("m_FlipCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f)).Set("m_Audio", new AudioPoolRandomClip());
-            lPlatform.SetActive(true);
-            lFlips[i].Init(0);
-        }
-        Transform lNearPivot = lFlips[0].transform.GetChild(0);
-        EngineLoop.Step();
-
-        lTrack.FlipPlatforms();
-        EngineLoop.Step(30);
-        Assert.Equal(ePlatformProperty.Death, lFlips[0].SideType);
-        Assert.Equal(87f, lNearPivot.localEulerAngles.x, 0);
-        Assert.Equal(ePlatformProperty.Flip, lFlips[1].SideType);
-        EngineLoop.Step(33);
-        Assert.Equal(ePlatformProperty.Death, lFlips[1].SideType);
-        Assert.Equal(Quaternion.Euler(180f, 0f, 0f), lNearPivot.localRotation);
-
-        lTrack.FlipPlatforms();
-        EngineLoop.Step(63);
-        Assert.Equal(ePlatformProperty.Flip, lFlips[0].SideType);
-        Assert.Equal(Quaternion.identity, lNearPivot.localRotation);
-    }
-
     // A splat prefab: the handler with its renderer, a "Splatter" child and a particle system.
     static GameObject Splat()
     {

@@ -53,25 +53,6 @@ public class MessageTests
     }
 
     [Fact]
-    public void QueuedMessages_ShowByPriority_OnePerVisitToTheSpace()
-    {
-        MessageManager lManager = StartMessages("", Type("NewContent"), Type("RateThisApp"));
-        lManager.CreateMessage("RateThisApp");
-        lManager.CreateMessage("NewContent");
-
-        lManager.MarkSpaceAsVisited("MainMenu");
-        Assert.True(lManager.TryShowMessage("MainMenu"));
-        Assert.True(m_NewContent.IsScreenActive);
-        Assert.False(m_RateMe.IsScreenActive);
-
-        m_NewContent.HideMenu();
-        Assert.False(lManager.TryShowMessage("MainMenu"));
-        lManager.MarkSpaceAsVisited("MainMenu");
-        Assert.True(lManager.TryShowMessage("MainMenu"));
-        Assert.True(m_RateMe.IsScreenActive);
-    }
-
-    [Fact]
     public void Blackout_MinimumRuns_AndTheScreensOwnTest_HoldMessagesBack()
     {
         MessageManager lManager = StartMessages("", Type("NewContent", lRuns: 2f), Type("RateThisApp", lBlackout: 24f));

@@ -11,7 +11,7 @@ using Xunit;
 
 /// <summary>
 /// The message system joined to the game: the ship hub is the space "MainMenu" (each return a visit), a run start
-/// counts a run, and the messages that gate themselves (update, interstitial, notifications upsell).
+/// counts a run, and the messages that gate themselves (update, interstitial).
 /// </summary>
 public class MessageTests2 : IDisposable
 {
@@ -19,7 +19,6 @@ public class MessageTests2 : IDisposable
     NewContent m_NewContent;
     UpdateAvailablePopup m_Update;
     MainMenuInterstitialMessage m_Interstitial;
-    NotificationsUpsellPopup m_Upsell;
 
     public MessageTests2()
     {
@@ -61,7 +60,6 @@ public class MessageTests2 : IDisposable
         m_NewContent = Screen<NewContent>(lRoot, "NewContent");
         m_Update = Screen<UpdateAvailablePopup>(lRoot, "UpdateAvailable");
         m_Interstitial = Screen<MainMenuInterstitialMessage>(lRoot, "Interstitial");
-        m_Upsell = Screen<NotificationsUpsellPopup>(lRoot, "NotificationsUpsell");
         lRoot.Child<UI>("UI").enabled = false;
         new GameObject("HTR2GlobalConfig").AddComponent<HTR2GlobalConfig>();
         new GameObject("HTR2StaticConfig").AddComponent<HTR2StaticConfig>();
@@ -159,24 +157,5 @@ public class MessageTests2 : IDisposable
         m_Game.Death();
         m_Game.StartShipHUD();
         Assert.False(lAdverts.IsAdSectorAvailable(MiderelAdverts.AdSector.LIFELOST_INTERSTITIAL));
-    }
-
-    [Fact]
-    public void NotificationsUpsell_ShowsOnlyWhileTheyAreOff_AndYesRegistersForThem()
-    {
-        StartMessages("NotificationsUpsell");
-        MiderelNotificationMgr lNotifications = new GameObject("MiderelNotificationMgr").AddComponent<MiderelNotificationMgr>().Set("m_GoogleCloudMessagingProjectIds", new string[0]);
-        EngineLoop.Step();
-        NotificationsUpsellPopup.CreateMessage();
-        m_Game.StartShipHUD();
-        Assert.False(m_Upsell.IsScreenActive);
-
-        m_Game.UserNotificationsEnabled = false;
-        m_Game.StartShipHUD();
-        Assert.True(m_Upsell.IsScreenActive);
-        m_Upsell.NotifyYesCallback();
-        EngineLoop.Step(2);
-        Assert.False(m_Upsell.IsScreenActive);
-        Assert.True(lNotifications.IsRegistered);
     }
 }

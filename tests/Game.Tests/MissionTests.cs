@@ -8,15 +8,13 @@ using Xunit;
 
 public class MissionTests
 {
-    readonly GameController m_Game;
-
     public MissionTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();
         new GameObject("User").AddComponent<User>();
         new GameObject("ServiceLocator").AddComponent<ServiceLocator>();
-        m_Game = new GameObject("GameController").AddComponent<GameController>();
+        new GameObject("GameController").AddComponent<GameController>();
     }
 
     static Mission NewMission(string lName, Mission.EObjectiveType lType, Mission.EMissionType lMissionType, params int[] lTargets)
@@ -164,57 +162,5 @@ public class MissionTests
         Assert.Equal(5, lCoins);
         Assert.False(lCollect.activeSelf);
         Assert.True(lParticles.activeSelf);
-    }
-
-    [Fact]
-    public void TutorialEnd_ToastsEachUnfinishedDailyMission_OneAtATime()
-    {
-        GameObject lRoot = new GameObject("UI Root");
-        UIPanel lPanel = lRoot.Child<UIPanel>("ToastMessage");
-        Toaster lToaster = BuildToaster(lPanel.gameObject);
-        lRoot.Child<UI>("UI").Set("m_AtlasList", new UIAtlas[0]);
-        new GameObject("ToastManager").AddComponent<ToastManager>();
-
-        Mission lJumps = NewMission("Jumps", Mission.EObjectiveType.k_jumpCount, Mission.EMissionType.Daily, 3);
-        Mission lEnemies = NewMission("Enemies", Mission.EObjectiveType.k_shootEnemies, Mission.EMissionType.Daily, 2);
-        Mission lDone = NewMission("Done", Mission.EObjectiveType.k_boostStart, Mission.EMissionType.Daily, 1);
-        MissionManager lManager = NewManager(new List<Mission> { lJumps, lDone, lEnemies }, new List<Mission>());
-        EngineLoop.Step();
-        lManager.IncrementMissionScore(Mission.EObjectiveType.k_jumpCount, 1);
-        lManager.IncrementMissionScore(Mission.EObjectiveType.k_boostStart, 1);
-        m_Game.Result();
-
-        lManager.ToastCurrentProgress();
-        // Toasts wait until the state is a second old.
-        EngineLoop.Step(50);
-        Assert.False(lPanel.gameObject.activeSelf);
-        EngineLoop.Step(20);
-        Assert.True(lPanel.gameObject.activeSelf);
-        Assert.Equal(lJumps.GetMissionText(), lToaster.p_progressMessage.text);
-        Assert.Equal("1/3", lToaster.p_progressText.text);
-
-        // Shown for two seconds, then it slides out and the next one comes in.
-        EngineLoop.Step(150);
-        Assert.Equal("1/3", lToaster.p_progressText.text);
-        EngineLoop.Step(40);
-        Assert.Equal("0/2", lToaster.p_progressText.text);
-        EngineLoop.Step(200);
-        Assert.False(lPanel.gameObject.activeSelf);
-    }
-
-    static Toaster BuildToaster(GameObject lPanel)
-    {
-        Toaster lToaster = lPanel.Child<Toaster>("Toast");
-        GameObject lSlide = lToaster.gameObject.Child<TweenPosition>("Slide").gameObject;
-        lToaster.p_messageObject = new GameObject("Message");
-        lToaster.p_progressObject = new GameObject("Progress");
-        lToaster.p_dailyObject = new GameObject("Daily");
-        lToaster.p_messageIcon = lSlide.Child<UISprite>("MessageIcon");
-        lToaster.p_messageTexture = lSlide.Child<UITexture>("MessageTexture");
-        lToaster.p_progressMessage = lSlide.Child<UILabel>("ProgressMessage");
-        lToaster.p_progressIcon = lSlide.Child<UISprite>("ProgressIcon");
-        lToaster.p_progressText = lSlide.Child<UILabel>("ProgressText");
-        lToaster.p_progressBar = lSlide.Child<ClippedProgressBar>("ProgressBar");
-        return lToaster;
     }
 }

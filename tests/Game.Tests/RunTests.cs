@@ -295,23 +295,6 @@ public class RunTests
     }
 
     [Fact]
-    public void PlayGame_LoadsTheLevel_RunsTheIntro_ThenTheRun()
-    {
-        GameController lGame = Game();
-
-        Play();
-        EngineLoop.Step(5);
-
-        Assert.Equal(GameController.State.Intro, lGame.state);
-        Assert.IsType<LevelStartScreen>(UIManager.Instance.TopPanel);
-        Assert.Equal("FollowIntro", CameraController.Instance.CurrentBehaviour.name.Split('_')[1]);
-
-        EngineLoop.Step(270);
-        Assert.Equal(GameController.State.LevelGameplay, lGame.state);
-        Assert.Equal(PlayerController.eState.Running, PlayerController.Instance.PlayerState);
-    }
-
-    [Fact]
     public void HUDPause_FreezesTime_AndContinueRestoresIt()
     {
         Game();

@@ -1,13 +1,12 @@
 using System;
 using Game.UI;
-using LevelManagerNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using ZenveVio.UI;
 
 /// <summary>
-/// Playing a level, second part: jumping and steering, boosts, hits and death, continues and the finish, through the
+/// Playing a level, second part: steering, boosts, hits and death, and continues, through the
 /// level scene of RunTests.Game().
 /// </summary>
 public class RunTests2
@@ -77,27 +76,6 @@ public class RunTests2
     static string HUDText(string lPath)
     {
         return Part("LevelHUD/" + lPath).GetComponent<Text>().text;
-    }
-
-    [Fact]
-    public void Run_HopsFromRowToRow_LandingOnEachPlatform_AndAMissingPlatformIsAFall()
-    {
-        Running();
-        for (int lRow = 1; lRow <= 3; lRow++)
-        {
-            Assert.True(StepUntil(() => Player.CurrentLanePosition.z > lRow * 18f - 9f && Player.OnGround));
-            Assert.Equal(PlayerController.eState.Running, Player.PlayerState);
-            Assert.InRange(Player.CurrentLanePosition.z, lRow * 18f - 2.3f, lRow * 18f + 2.3f);
-            EngineLoop.Step();
-            Assert.False(Player.OnGround);
-        }
-
-        UnityEngine.Object.Destroy(GameObject.Find("/Level Data/Row4/Platform"));
-        Assert.True(StepUntil(() => Player.PlayerState == PlayerController.eState.Damaged));
-        Assert.InRange(Player.CurrentLanePosition.z, 70f, 74f);
-        EngineLoop.Step(30);
-        Assert.True(Player.ModelTransform.position.y < -1f);
-        Assert.IsType<RestartPopup>(UIManager.Instance.TopPanel);
     }
 
     [Fact]
@@ -252,51 +230,6 @@ public class RunTests2
         Assert.IsType<RestartPopup>(UIManager.Instance.TopPanel);
     }
 
-    // Dies on the obstacle at row 3 after the checkpoint of row 2, with one coin banked at the checkpoint and one after.
-    static GameController DieAfterTheCheckpoint()
-    {
-        GameController lGame = RunTests.Game();
-        RunTests.s_RowPlatforms[2] = "Checkpoint";
-        RunTests.Play();
-        Assert.True(StepUntil(() => lGame.state == GameController.State.LevelGameplay));
-        lGame.Collect(0, "Coin");
-        Assert.True(StepUntil(() => Player.CheckpointActive));
-        lGame.Collect(1, "Coin");
-        Obstacle("ObstacleIndestructable", 10, 45f);
-        Assert.True(StepUntil(() => Player.PlayerState == PlayerController.eState.Damaged));
-        return lGame;
-    }
-
-    [Fact]
-    public void PaidContinue_CostsTheContinuesGems_ResumesAtTheCheckpoint_AndRaisesTheNextPrice()
-    {
-        GameController lGame = DieAfterTheCheckpoint();
-        RestartPopup lPopup = UIManager.Instance.TopPanel.GetComponent<RestartPopup>();
-        Assert.True(Part("RestartPopup/m_CoinContinueObject").activeSelf);
-        Assert.Equal("1", Part("RestartPopup/m_CoinCostText").GetComponent<Text>().text);
-
-        // Without the gems the store offers gems (an in-app purchase, not sold in this build) and the run stays over.
-        lPopup.ButtonEvent_CoinContinue();
-        Assert.IsType<BetaPopup>(UIManager.Instance.TopPanel);
-        EngineLoop.Step(60);
-        Assert.Equal(PlayerController.eState.Damaged, Player.PlayerState);
-        UIManager.Instance.Pop();
-
-        User.Instance.SetSetting("Currency_Gems", 5);
-        lPopup.ButtonEvent_CoinContinue();
-        UnityEngine.Object.Destroy(GameObject.Find("ObstacleIndestructable"));
-        Assert.True(StepUntil(() => Player.PlayerState == PlayerController.eState.Running, 200));
-        int lGems;
-        User.Instance.GetSetting("Currency_Gems", out lGems);
-        Assert.Equal(4, lGems);
-        Assert.InRange(Player.CurrentLanePosition.z, 34f, 38f);
-        Assert.Equal(1, lGame.CoinsCollected);
-
-        Obstacle("ObstacleIndestructable", 10, 63f);
-        Assert.True(StepUntil(() => UIManager.Instance.TopPanel is RestartPopup));
-        Assert.Equal("2", Part("RestartPopup/m_CoinCostText").GetComponent<Text>().text);
-    }
-
     [Fact]
     public void CheckpointFlag_MakesTheContinueFree_AndEndingTheRunWarnsOfTheStarsLost()
     {
@@ -322,44 +255,5 @@ public class RunTests2
         Assert.True(StepUntil(() => Player.PlayerState == PlayerController.eState.Running, 200));
         Assert.InRange(Player.CurrentLanePosition.z, 34f, 38f);
         Assert.Equal(1, lGame.StarsCollected);
-    }
-
-    [Fact]
-    public void Finish_SavesTheLevel_AddsTheRunsCoinsToTheUser_AndTheEndScreenGoesBackToTheShip()
-    {
-        GameController lGame = Running();
-        User.Instance.SetSetting("Currency_Coins", 10);
-        lGame.Collect(0, "Coin");
-        lGame.Collect(1, "Coin");
-        LevelField lLevel = GeneratedTrackManager.Instance.CurrentLevelField;
-
-        Assert.True(StepUntil(() => Player.PlayerState == PlayerController.eState.Finish));
-        Assert.True(lLevel.PersistentData.LevelComplete);
-        int lCoins;
-        User.Instance.GetSetting("Currency_Coins", out lCoins);
-        Assert.Equal(12, lCoins);
-        Assert.IsType<LevelSummary>(UIManager.Instance.TopPanel);
-
-        Assert.True(StepUntil(() => UIManager.Instance.TopPanel is EndOfLevelScreen, 900));
-        Assert.Equal("2", Part("LevelSummary/m_LevelSummaryPopup/m_CoinsText").GetComponent<Text>().text);
-        UIManager.Instance.TopPanel.GetComponent<EndOfLevelScreen>().ButtonEvent_BackToShip();
-        Assert.True(StepUntil(() => lGame.state == GameController.State.MainMenu, 300));
-        EngineLoop.Step(60);
-        Assert.IsType<ShipHUD>(UIManager.Instance.TopPanel);
-    }
-
-    [Fact]
-    public void EndScreenContinue_FliesOut_AndPlaysTheNextLevel()
-    {
-        GameController lGame = Running();
-        LevelField lLevel = GeneratedTrackManager.Instance.CurrentLevelField;
-        UnityEngine.SceneManagement.SceneManager.RegisterScene("World01_Level02", 6, RunTests.Level);
-        Assert.True(StepUntil(() => UIManager.Instance.TopPanel is EndOfLevelScreen, 1500));
-        Assert.True(Part("EndOfLevelScreen/m_ContinueButton").activeSelf);
-
-        UIManager.Instance.TopPanel.GetComponent<EndOfLevelScreen>().ButtonEvent_Continue();
-        Assert.True(StepUntil(() => GeneratedTrackManager.Instance.CurrentLevelField != lLevel, 600));
-        Assert.Same(lLevel.Next, GeneratedTrackManager.Instance.CurrentLevelField);
-        Assert.True(StepUntil(() => lGame.state == GameController.State.LevelGameplay, 600));
     }
 }

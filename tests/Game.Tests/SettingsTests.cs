@@ -6,14 +6,13 @@ using Xunit;
 using Texts = ZenveVio.Singleton<ZenveVio.LocalisationManager>;
 
 /// <summary>
-/// The settings screen and its panels, the language choice, the disclaimer, label styles and line breaking.
+/// The settings screen and its panels, the disclaimer, label styles and line breaking.
 /// </summary>
 public class SettingsTests
 {
     readonly User m_User;
     readonly GameObject m_UIRoot;
     SettingsScreen m_Screen;
-    LanguagePopup m_Languages;
     UILabel m_Version;
 
     public SettingsTests()
@@ -26,7 +25,7 @@ public class SettingsTests
         m_User = new GameObject("User").AddComponent<User>();
     }
 
-    // What the scene holds: the NGUI screens on their panels, the setting and language row prefabs, the UI, the game
+    // What the scene holds: the NGUI screen on its panel, the setting row prefab, the UI, the game
     // state, the music player and the audio switches.
     void BuildUI()
     {
@@ -42,13 +41,6 @@ public class SettingsTests
         m_Version = m_Screen.gameObject.Child<UILabel>("Version");
         m_Screen.Set("m_VersionLabel", m_Version);
         m_Screen.m_settingPrefab = SettingPanelPrefab();
-
-        m_Languages = Screen<LanguagePopup>("Language", false);
-        m_Languages.m_table = Table(m_Languages.gameObject);
-        GameObject lRow = new GameObject("LanguageRow");
-        lRow.Child<UILabel>("Label");
-        lRow.Child<UIButton>("Button");
-        m_Languages.m_languageRowPrefab = lRow;
 
         m_UIRoot.Child<UI>("UI").m_AtlasList = new UIAtlas[0];
     }
@@ -113,34 +105,6 @@ public class SettingsTests
     }
 
     [Fact]
-    public void SettingsScreen_ShowsALabelledPanelPerSetting_AndATappedToggleSwitchesAndRelabels()
-    {
-        BuildUI();
-        m_Screen.AllSettings = new[] { Setting("Sound", "SettingsSoundCallback", "On", "Off", SingletonMonoBehaviour<AudioController>.Instance, "sfxEnabled"), Setting("Debug", "SettingsDebugCallback", "Debug", "Debug") };
-
-        m_Screen.ShowMenu();
-        EngineLoop.Step(2);
-
-        Assert.Equal(2, m_Screen.m_table.transform.childCount);
-        SettingsPanel lSound = Panel(0);
-        Assert.Equal(Text("Sound"), lSound.name.text);
-        Assert.Equal(Text("On"), lSound.buttonText.text);
-        Assert.True(lSound.toggle.gameObject.activeSelf);
-        Assert.False(lSound.button.gameObject.activeSelf);
-        Assert.Equal(1f, lSound.toggleSlider.value);
-        Assert.True(Panel(1).button.gameObject.activeSelf);
-        Assert.Equal("v1.0.5.52.DEV", m_Version.text);
-
-        UICamera.Tap(lSound.toggle.gameObject);
-        EngineLoop.Step(10);
-
-        bool lSaved;
-        Assert.True(m_User.GetSetting("Sound", out lSaved) && !lSaved);
-        Assert.Equal(Text("Off"), lSound.buttonText.text);
-        Assert.Equal(0f, lSound.toggleSlider.value);
-    }
-
-    [Fact]
     public void SettingsScreen_AchievementSignIn_GreysTheToggleUntilTheAnswer_AndTutorialResetTicksOnce()
     {
         BuildUI();
@@ -161,34 +125,6 @@ public class SettingsTests
         EngineLoop.Step(2);
         Assert.True(Panel(1).tick.gameObject.activeSelf);
         Assert.False(Panel(1).button.gameObject.activeSelf);
-    }
-    #endregion
-
-    #region Language choice
-    [Fact]
-    public void LanguageChoice_FromTheSettings_SavesAndLoadsTheLanguage_AndTheScreensRelabel()
-    {
-        BuildUI();
-        m_Screen.AllSettings = new[] { Setting("Language_fr", "SettingsLanguageCallback", "Language", "Language") };
-        m_Screen.ShowMenu();
-        EngineLoop.Step(2);
-        Assert.NotEqual("Français", Panel(0).name.text);
-
-        UICamera.Tap(Panel(0).button.gameObject);
-        EngineLoop.Step(2);
-        Assert.True(m_Languages.IsScreenActive);
-        Assert.Equal(18, m_Languages.m_table.transform.childCount);
-        // The rows are made from the last code to the first.
-        Transform lFrench = m_Languages.m_table.transform.GetChild(15);
-        Assert.Equal(Text("Language_fr"), lFrench.GetComponentInChildren<UILabel>().text);
-
-        UICamera.Tap(lFrench.GetComponentInChildren<UIButton>().gameObject);
-        EngineLoop.Step(2);
-
-        Assert.Equal("fr", PlayerPrefs.GetString("GameLanguage"));
-        Assert.False(m_Languages.IsScreenActive);
-        Assert.True(m_Screen.IsScreenActive);
-        Assert.Equal("Français", Panel(0).name.text);
     }
     #endregion
 

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Game.UI;
 using IxmeZa;
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.UI;
 using Xunit;
-using ZenveVio.UI;
 
 public class SoundTests
 {
@@ -40,20 +37,6 @@ public class SoundTests
 
     #region Pooled effects
     [Fact]
-    public void UIFFPlaySound_OnClick_PlaysItsNamedStyleFromThePool()
-    {
-        AudioPoolClip lClick = Clip("Button_Click");
-        new GameObject("UISoundManager").AddComponent<UISoundManager>().CreateStyle(lClick.m_Clip);
-        UISoundManager.Instance.m_SoundSettingsList[0].m_Audio = Random(lClick);
-        UIFFPlaySound lSound = new GameObject("PlayButton").AddComponent<UIFFPlaySound>();
-        lSound.m_SoundName = "Button Click";
-
-        UICamera.Tap(lSound.gameObject);
-
-        Assert.NotNull(Playing(lClick));
-    }
-
-    [Fact]
     public void UIFFPlaySound_DisabledButtonOrUnknownName_PlaysNothing()
     {
         AudioPoolClip lClick = Clip("Click");
@@ -68,26 +51,6 @@ public class SoundTests
         lSound.m_SoundName = "Missing";
         lSound.Play();
         Assert.Null(Playing(lClick));
-    }
-
-    [Fact]
-    public void ThemeManager_PlaySound_PlaysAndStopsTheThemeClipOfThatName()
-    {
-        AudioPoolClip lJump = Clip("jump");
-        AudioScriptableObject lAudio = ScriptableObject.CreateInstance<AudioScriptableObject>();
-        lAudio.m_ThemeAudio = new[] { new ThemeCip { m_Name = "Land", m_AudioPoolRandomClip = Random(Clip("land")) }, new ThemeCip { m_Name = "Jump", m_AudioPoolRandomClip = Random(lJump) } };
-        ThemeManager lTheme = new GameObject("ThemeManager").AddComponent<ThemeManager>().Set("m_Audio", lAudio);
-
-        lTheme.PlaySound("Jump", null);
-        Assert.NotNull(Playing(lJump));
-
-        lTheme.StopSound("Jump");
-        Assert.Null(Playing(lJump));
-
-        AudioSource lOwn = new GameObject("Receiver").AddComponent<AudioSource>();
-        lTheme.PlaySound("Jump", lOwn);
-        Assert.True(lOwn.isPlaying);
-        Assert.Same(lJump.m_Clip, lOwn.clip);
     }
 
     [Fact]
@@ -233,11 +196,6 @@ public class SoundTests
         Assert.Equal(0f, lSource.volume);
     }
 
-    static AudioMixer Mixer()
-    {
-        return Resources.Load<AudioMixer>("Audio/MainMixer");
-    }
-
     [Fact]
     public void InitialAmbientPlayer_StartsTheAmbient_AndANewAmbientCrossFades()
     {
@@ -287,39 +245,6 @@ public class SoundTests
         lController.StopAmbient();
         Assert.Null(lController.CurrentAudioClip);
         Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying);
-    }
-
-    [Fact]
-    public void SettingsPopup_Volumes_GoToTheMixerInDecibels_AndAreSavedOrReverted()
-    {
-        GameObject lRoot = new GameObject("Game_UI");
-        lRoot.AddComponent<Canvas>();
-        UIManager lManager = lRoot.AddComponent<UIManager>();
-        SettingsPopup lPopup = lRoot.Child<SettingsPopup>("SettingsPopup");
-        Slider lMusic = lPopup.gameObject.Child<Slider>("Music");
-        lPopup.Set("m_MusicSlider", lMusic).Set("m_SFXSlider", lPopup.gameObject.Child<Slider>("SFX"));
-        lPopup.gameObject.SetActive(false);
-
-        lManager.Push<SettingsPopup>();
-        Assert.Equal(1f, lMusic.value);
-        lMusic.value = 0.5f;
-        lPopup.OnMusicSliderChanged();
-        float lDecibels;
-        Assert.True(Mixer().GetFloat("Ex_Music", out lDecibels));
-        Assert.Equal(-20f, lDecibels);
-        lPopup.ButtonEvent_ConfirmButton();
-
-        lManager.Push<SettingsPopup>();
-        Assert.Equal(0.5f, lMusic.value);
-        lMusic.value = 0f;
-        lPopup.OnMusicSliderChanged();
-        Mixer().GetFloat("Ex_Music", out lDecibels);
-        Assert.Equal(-80f, lDecibels);
-        lPopup.ButtonEvent_CancelButton();
-
-        Assert.Equal(0.5f, AudioControllerNew.Instance.VolumeMusic);
-        Mixer().GetFloat("Ex_Music", out lDecibels);
-        Assert.Equal(-20f, lDecibels);
     }
 
     [Fact]

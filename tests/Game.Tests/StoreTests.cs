@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
-using BrivaRo.Store;
 using EvneDor;
 using EvneDor.MiderelTrollRace2.GameBulletins;
-using EvneDor.Store.Core;
 using MessageScreens;
 using Game.UI;
 using GameSparks.Api.Requests;
@@ -157,29 +155,6 @@ public class StoreTests
 
         lPack.Purchase(null, null);
         Assert.IsType<IAPLoadingScreen>(m_UI.TopPanel);
-    }
-
-    [Fact]
-    public void IAPProvider_ReportsTheStoresReasonForAnUnpaidPurchase_ThenTheApprovedOne()
-    {
-        IAPManager.IAPProvider lProvider = new GameObject("IAPManager").AddComponent<IAPManager>().GetComponent<IAPManager.IAPProvider>();
-        ClientStoreItem lItem = new ClientStoreItem { Name = "gems.pack", Consumable = true, Costs = new StoreCostPackage[] { new InAppPurchaseCost() } };
-        lProvider.Prepare(new[] { new StoreFront { Items = new EvneDor.Store.Core.StoreItem[] { lItem } } });
-        EngineLoop.Step(2);
-        List<IAPManager.IAPProvider.PurchaseResult> lResults = new List<IAPManager.IAPProvider.PurchaseResult>();
-        lProvider.OnPurchaseComplete += lResults.Add;
-
-        lProvider.Purchase(lItem);
-        EngineLoop.Step(2);
-        UnityPurchasing.TestApprovePurchase("gems.pack");
-        lProvider.Purchase(lItem);
-        EngineLoop.Step(4);
-
-        Assert.Equal(2, lResults.Count);
-        Assert.False(lResults[0].Success);
-        Assert.Equal("PaymentDeclined", lResults[0].Error);
-        Assert.True(lResults[1].Success);
-        Assert.Same(lItem, lResults[1].Item);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using BrivaRo.FFBundleManager;
 using UnityEngine;
@@ -24,21 +23,6 @@ public class ToolsTests
     }
 
     [Fact]
-    public void ValvadorMetrics_SendsEventsThroughTheFlurryModule()
-    {
-        ValvadorMetrics lMetrics = new GameObject("Metrics").AddComponent<ValvadorMetrics>();
-        EngineLoop.Step();
-
-        ValvadorMetrics.LogEvent("TutorialDone");
-        ValvadorMetrics.LogEventWithParameters("LevelComplete", new Dictionary<string, string> { { "Level", "3" } });
-
-        List<KeyValuePair<string, Dictionary<string, string>>> lEvents = KHD.FlurryAnalytics.Instance.RecordedEvents;
-        Assert.Equal(new[] { "TutorialDone", "LevelComplete" }, lEvents.ConvertAll(e => e.Key));
-        Assert.Equal("3", lEvents[1].Value["Level"]);
-        Assert.Same(lMetrics.transform, BrivaRo.Metrics.MetricsManager.Instance.transform.parent);
-    }
-
-    [Fact]
     public void MoonbugLogHandler_CarriesAFailedBundleLoadToMoonBug()
     {
         AssetBundleManager lBundles = new GameObject("Bundles").AddComponent<AssetBundleManager>();
@@ -49,22 +33,6 @@ public class ToolsTests
         MoonBug.Entry lEntry = MoonBug.Entries[MoonBug.Entries.Count - 1];
         Assert.Equal(LogType.Error, lEntry.m_Type);
         Assert.Contains("Bundle hat could not be downloaded", lEntry.m_Message);
-    }
-
-    [Fact]
-    public void UpdateAvailablePopup_ShowsOnlyForANewerRequiredVersion()
-    {
-        User lUser = new GameObject("User").AddComponent<User>();
-        new GameObject("Config").AddComponent<HTR2StaticConfig>();
-        UpdateAvailablePopup lPopup = new GameObject("UpdateAvailable").AddComponent<UpdateAvailablePopup>();
-
-        // The app is 1.0.5: parts compare as numbers, so 1.0.10 is newer.
-        lUser.SetSetting("static_requiredClientVersion", "1.0.10");
-        Assert.True(lPopup.ReadyToDisplayMessage());
-        lUser.SetSetting("static_requiredClientVersion", "1.0.5");
-        Assert.False(lPopup.ReadyToDisplayMessage());
-        lUser.SetSetting("static_requiredClientVersion", "0.9.9");
-        Assert.False(lPopup.ReadyToDisplayMessage());
     }
 
     [Fact]

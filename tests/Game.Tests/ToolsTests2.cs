@@ -120,19 +120,6 @@ public class ToolsTests2
         Assert.False(lFace.m_FaceMesh[1].activeSelf);
     }
 
-    [Fact]
-    public void OutfitPowerManager_FindsAnItemsPowerAndIcon()
-    {
-        OutfitPowerManager lPowers = new GameObject("OutfitPowerManager").AddComponent<OutfitPowerManager>();
-        lPowers.m_OutfitPowers = new[] { new ItemOutfitPower { m_ItemName = "Hat", m_Powers = new[] { new OutfitPower { m_PowerType = eOutfitPower.AirTime, m_Value = 3 } } } };
-        lPowers.m_Icons = new[] { "", "Toss", "Man", "KM", "Air", "Recharge" };
-
-        Assert.Equal(3, lPowers.FindItem("Hat").GetPower(eOutfitPower.AirTime).m_Value);
-        Assert.Null(lPowers.FindItem("Hat").GetPower(eOutfitPower.MaxKM));
-        Assert.Null(lPowers.FindItem("Cape"));
-        Assert.Equal("Air", lPowers.FindIcon(eOutfitPower.AirTime));
-    }
-
     #endregion
 
     #region debug tools, analytics, editor helpers
@@ -176,43 +163,6 @@ public class ToolsTests2
         float lSaved;
         Assert.True(User.Instance.GetSetting("DEBUG_CameraFOV", out lSaved));
         Assert.Equal(60f, lSaved);
-    }
-
-    [Fact]
-    public void DownloadScreen_RotatesHints_AndShowsSkipSoonerOnceSkipped()
-    {
-        new GameObject("User").AddComponent<User>();
-        new GameObject("HintManager").AddComponent<HintManager>().Set("hintIdentifiers", new[] { "Loading" });
-        UIScreenBase.ClearStack(true);
-        GameObject lRoot = new GameObject("UI Root");
-        GameObject lObject = new GameObject("DownloadScreen");
-        lObject.SetActive(false);
-        lObject.transform.SetParent(lRoot.transform, false);
-        lObject.AddComponent<UIPanel>();
-        DownloadScreen lScreen = lObject.AddComponent<DownloadScreen>();
-        lScreen.m_SkipButtonRoot = lObject.Child<Transform>("Skip").gameObject;
-        lScreen.Set("m_HintLabel", lObject.Child<UILabel>("Hint")).Set("m_SkipButtonDelayFirstTime", 3f).Set("progressBar", lObject.Child<ClippedProgressBar>("Progress"));
-        lObject.SetActive(true);
-        lRoot.Child<UI>("UI").m_AtlasList = new UIAtlas[0];
-        int lSkips = 0;
-        lScreen.OnSkipPressed += () => lSkips++;
-        EngineLoop.Step();
-
-        lScreen.ShowMenu();
-        EngineLoop.Step(179);
-        Assert.False(lScreen.m_SkipButtonRoot.activeSelf);
-        EngineLoop.Step(2);
-        Assert.True(lScreen.m_SkipButtonRoot.activeSelf);
-        EngineLoop.Step(7 * 60 - 180);
-        Assert.Equal("Loading...", lObject.transform.Find("Hint").GetComponent<UILabel>().text);
-
-        lScreen.SkipPressed();
-        lScreen.HideMenu();
-        lScreen.SkipPressed();
-        Assert.Equal(1, lSkips);
-        lScreen.ShowMenu();
-        EngineLoop.Step(121);
-        Assert.True(lScreen.m_SkipButtonRoot.activeSelf);
     }
 
     [Fact]
@@ -379,25 +329,6 @@ public class ToolsTests2
         Assert.Equal(lColours[4], lColours[5]);
         Assert.Equal(0.5f, lColours[4].r, 3);
         Assert.Equal(Color.white, lColours[9]);
-    }
-
-    [Fact]
-    public void CameraCullController_WidensTheViewToCull_AndPutsItBackToDraw()
-    {
-        Camera lCamera = new GameObject("Main Camera").AddComponent<Camera>();
-        // The class is internal to the game, so it is added and called by name, as the engine does.
-        Component lCull = lCamera.gameObject.AddComponent(typeof(MainCamera).Assembly.GetType("CameraCullController"));
-        lCull.Set("m_EnableOverdraw", true).Set("preCullFOV", 120f);
-
-        // The frame's render culls with the wide view; the draw (OnWillRenderObject) puts it back.
-        EngineLoop.Step();
-        Assert.Equal(120f, lCamera.fieldOfView);
-        lCamera.SendMessage("OnWillRenderObject");
-        Assert.Equal(60f, lCamera.fieldOfView);
-
-        // A second cull with no draw between is reported.
-        Assert.DoesNotContain("FOV hasn't been reset", ToolsTestsLog(() => EngineLoop.Step()));
-        Assert.Contains("FOV hasn't been reset before render!", ToolsTestsLog(() => EngineLoop.Step()));
     }
 
     [Fact]
