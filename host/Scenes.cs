@@ -421,7 +421,7 @@ public static class Scenes
         Button(lLevelPopup, "PreviousCharacter", () => lLevelPopup.ButtonEvent_SwapCharacter(false));
 
         Build.Finish();
-        // The NGUI buttons (the sale popups' buy buttons, made by Finish) play the UI's click style when clicked.
+        // The NGUI buttons (the screens' handlers, the sale popups' buy buttons made by Finish) play the UI's click style.
         foreach (UIButton lButton in lUIRoot.GetComponentsInChildren<UIButton>(true))
         {
             Build.Add<UIFFPlaySound>(lButton.gameObject).m_SoundName = "Button Click";
