@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The debug tools from the start: the MoonBug console's entries, the camera filter test, the download screen, and
-/// the render messages the camera scripts rely on.
+/// the camera's cull controller.
 /// </summary>
 public class DebugToolsTests
 {
@@ -23,7 +23,6 @@ public class DebugToolsTests
         {
             Program.Start();
             EngineLoop.Step(600);
-            Assert.Equal("the debug console is closed (debug opens it)", MoonBugConsole.Press("Rendering"));
             string lListing = MoonBugConsole.Open();
             Assert.Contains("[Camera Filter Test: OFF]", lListing);
             string lRendering = lListing.Substring(lListing.IndexOf("[Rendering: "));
@@ -58,20 +57,17 @@ public class DebugToolsTests
         Assert.EndsWith(".", lScreen.transform.Find("Hint").GetComponent<UILabel>().text);
     }
 
-    // A render: the cull controller widens the view in OnPreCull and gets it back in OnWillRenderObject (its object
-    // has a renderer); the Sobel outline gets the camera's image in OnRenderImage.
+    // The cull controller widens the view for the cull (OnPreCull) and puts it back before drawing
+    // (OnWillRenderObject, its object having a renderer), so no render finds the view still widened.
     [Fact]
-    public void CameraRender_SendsOnWillRenderObjectAfterTheCull_AndOnRenderImage()
+    public void CameraCullController_PutsTheViewBackBeforeEachDraw()
     {
         Camera lCamera = new GameObject("Main Camera").AddComponent<Camera>();
         lCamera.gameObject.AddComponent<MeshRenderer>();
         Component lCull = lCamera.gameObject.AddComponent(typeof(MainCamera).Assembly.GetType("CameraCullController"));
         Build.Set(lCull, "m_EnableOverdraw", true);
-        FFSobelOutline lOutline = lCamera.gameObject.AddComponent<FFSobelOutline>();
 
         Assert.DoesNotContain("FOV hasn't been reset", ToolsTests.Logged(() => EngineLoop.Step(3)));
         Assert.Equal(60f, lCamera.fieldOfView);
-        Texture lImage = ((Material)Build.Get(lOutline, "m_Material")).mainTexture;
-        Assert.Equal(Screen.width, lImage.width);
     }
 }

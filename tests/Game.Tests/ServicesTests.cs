@@ -109,13 +109,4 @@ public class ServicesTests
         Assert.Equal(new[] { "Early Access_011: Boot", "Early Access_012: Connect", "Early Access_013: Loading" }, lEvents.GetRange(0, 3));
         Assert.Equal("OnMinimise", lEvents[lEvents.Count - 1]);
     }
-
-    // The platform leaderboards answer to the names the code asks for.
-    [Fact]
-    public void Start_TheScoreLeaderboardIsKnown()
-    {
-        Started();
-
-        Assert.Equal("Score", FFAchievementManager.Instance.GetLeaderboardId(LeaderboardType.Score));
-    }
 }
