@@ -212,6 +212,24 @@ public static class Prefabs
         });
     }
 
+    /// <summary>
+    /// A mission card: its collect button calls the card's Button_Collect, its progress is on its incomplete face; Finish
+    /// gives its other references bare children, so both buttons sit beside its goal label (tap GOAL/CollectButton).
+    /// </summary>
+    public static GameObject MissionCard()
+    {
+        return Template("MissionCard", lCard =>
+        {
+            MissionCard lMissionCard = Build.Add<MissionCard>(lCard);
+            GameObject lNormal = Build.Object("NormalCard", lMissionCard);
+            Build.Set(lMissionCard, "m_NormalCard", lNormal);
+            Build.Set(lMissionCard, "m_ProgressLabel", Build.Child<UILabel>(lNormal.transform, "ProgressLabel"));
+            UIButton lCollect = Build.Child<UIButton>(lMissionCard, "CollectButton");
+            lCollect.onClick.Add(new EventDelegate(lMissionCard, "Button_Collect"));
+            Build.Set(lMissionCard, "m_CollectButton", lCollect.gameObject);
+        });
+    }
+
     /// <summary>The planet menu's counter token and one number prefab per level index of the largest planet.</summary>
     public static GameObject Counter()
     {

@@ -340,6 +340,10 @@ public static class Scenes
         Build.Child<UIButton>(lLanguages.m_languageRowPrefab.transform, "Button");
         lLanguages.m_table = Build.Child<UITable>(lLanguages.GetComponentInChildren<UIPanel>(true), "Table");
         Build.Add<FFGrid>(lLanguages.m_table.gameObject);
+        // The missions list's grid and its card prefab.
+        MissionsScreen lMissionsScreen = lUIRoot.GetComponentInChildren<MissionsScreen>(true);
+        lMissionsScreen.m_Grid = Build.Child<UIGrid>(lMissionsScreen.GetComponentInChildren<UIPanel>(true), "Grid");
+        lMissionsScreen.m_MissionCardPrefab = Prefabs.MissionCard();
 
         // What a level run uses: the jump arcs by eArcType, and the theme with the platforms the code and the level
         // scenes name (its scrolling surface takes the level root's "SetSpeed").
