@@ -1,0 +1,65 @@
+using Game.UI;
+using UnityEngine;
+using Xunit;
+using UIManager = ZenveVio.UI.UIManager;
+
+/// <summary>The missions list, opened in the hub after the first level: its cards collect rewards and skip missions.</summary>
+public class MissionsListTests
+{
+    public MissionsListTests()
+    {
+        EngineLoop.Reset();
+        EvneDor.FuzzNetStandIn.Reset();
+        GameSparks.Core.GameSparksStandIn.Reset();
+    }
+
+    static int Setting(string lKey)
+    {
+        int lValue;
+        User.Instance.GetSetting(lKey, out lValue);
+        return lValue;
+    }
+
+    static void Tap(string lName)
+    {
+        Commands.Tap(lName);
+        EngineLoop.Step(3);
+    }
+
+    // The first level (no shot at its enemy) completes the jump mission: its card collects 50 coins once; the unshot
+    // enemy's mission is skipped only with its cost in blue coins, then collected.
+    [Fact]
+    public void Start_TheListCollectsACompletedMissionOnce_AndSkipsAnotherForItsBlueCoins()
+    {
+        Program.Start();
+        EngineLoop.Step(600);
+        foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
+        {
+            Commands.Tap(lName);
+            EngineLoop.Step(120);
+        }
+        EngineLoop.Step(1500);
+        Tap("BackToShip");
+        EngineLoop.Step(200);
+        Assert.True(Commands.Show("MissionsScreen"));
+        EngineLoop.Step(3);
+
+        Tap("Jump 10 times/CollectButton");
+        Tap("Jump 10 times/CollectButton");
+        Assert.Equal(50, Setting("Currency_Coins"));
+        MissionCard lJumps = System.Array.Find(MissionsScreen.Instance.m_Grid.GetComponentsInChildren<MissionCard>(), c => c.MissionData.m_Name == "DailyJumps");
+        Assert.False(lJumps.transform.Find("CollectButton").gameObject.activeSelf);
+
+        Mission lShoot = MissionManager.Instance.CurrentDoodlbeanMissions.Find(m => m.m_Name == "ShootEnemy");
+        Tap("Shoot 1 enemies/SkipButton");
+        Assert.IsType<BetaPopup>(UIManager.Instance.TopPanel);
+        Assert.Equal(1, lShoot.GetRemain());
+
+        User.Instance.SetSetting("Currency_Gems", 3);
+        Tap("Shoot 1 enemies/SkipButton");
+        Tap("Shoot 1 enemies/SkipButton");
+        Assert.Equal(3 - lShoot.GetSkipCost, Setting("Currency_Gems"));
+        Tap("Shoot 1 enemies/CollectButton");
+        Assert.Equal(100, Setting("Currency_Coins"));
+    }
+}
