@@ -288,8 +288,9 @@ public static class Scenes
         GameObject lFacebook = Build.Object("MiderelFacebookMgr");
         Build.Add<FacebookLoginManager>(lFacebook);
         Build.Add<MiderelFacebookMgr>(lFacebook);
-        // The local reminders (no push project ids).
-        Build.Add<MiderelNotificationMgr>(Build.Object("MiderelNotificationMgr"));
+        // The local reminders (no push project ids): the daily challenge's text, and an idle reminder on days 1 and 3.
+        JsonUtility.FromJsonOverwrite("{\"dailyChallengeTextIds\":[\"Notification_Challenge\"],\"idleNotificationData\":[{\"days\":[1,3],\"textIds\":[\"Notification_Idle\"]}]}",
+            Build.Add<MiderelNotificationMgr>(Build.Object("MiderelNotificationMgr")));
         Build.Add<NaughtyListHelper>(Build.Object("NaughtyListHelper"));
         Build.Add<BrivaRo.Adverts.WebViewCrashDetector>(Build.Object("WebViewCrashDetector"));
         Build.Add<AudioController>(Build.Object("AudioController"));
@@ -419,6 +420,8 @@ public static class Scenes
         LevelSelectedPopup lLevelPopup = lUIManager.GetComponentInChildren<LevelSelectedPopup>(true);
         Button(lLevelPopup, "NextCharacter", () => lLevelPopup.ButtonEvent_SwapCharacter(true));
         Button(lLevelPopup, "PreviousCharacter", () => lLevelPopup.ButtonEvent_SwapCharacter(false));
+        // The hub's sector reward graph (host/SectorRewards.cs) runs as the ship HUD shows.
+        Build.Add<SectorRewards>(lUIManager.GetComponentInChildren<ShipHUD>(true).gameObject);
 
         Build.Finish();
         // The NGUI buttons (the screens' handlers, the sale popups' buy buttons made by Finish) play the UI's click style.
