@@ -154,9 +154,10 @@ public class LocalisationTests
         Assert.Null(Texts.Instance.GetLocalisationSequence("NarrativeScreen", 3, 2));
     }
 
-    // The keys the code names (LocalisationEnum members and literal GetLocalisation keys in its sources), the text keys in
-    // the shipped data and those the scene gives the boosts, rooms and hints: each shipped table holds all of them, and
-    // French holds the same keys as English.
+    // The keys the code names (LocalisationEnum members and literal GetLocalisation keys in its sources), those it builds
+    // ("FacebookReward_" and the reward types it grants, "Store_" and the shipped store items' names), the text keys in
+    // the shipped data and those the scene gives the boosts, rooms, hints and reminders: each shipped table holds all of
+    // them, and French holds the same keys as English.
     [Fact]
     public void EveryKeyTheCodeAsksFor_IsInEachShippedTable()
     {
@@ -172,12 +173,18 @@ public class LocalisationTests
         {
             lKeys.Add((string)Build.Get(lRoom, "m_RoomName"));
         }
+        MiderelNotificationMgr lReminders = Object.FindObjectOfType<MiderelNotificationMgr>();
+        lKeys.UnionWith(lReminders.dailyChallengeTextIds);
+        foreach (object lIdle in (Array)Build.Get(lReminders, "idleNotificationData"))
+        {
+            lKeys.UnionWith((string[])lIdle.GetType().GetField("textIds").GetValue(lIdle));
+        }
         string lSources = Path.Combine(Resources.Roots[0], "..", "src");
         foreach (string lFile in Directory.GetFiles(lSources, "*.cs", SearchOption.AllDirectories).Concat(Directory.GetFiles(Resources.Roots[0], "*.json", SearchOption.AllDirectories)))
         {
-            foreach (Match lMatch in Regex.Matches(File.ReadAllText(lFile), "LocalisationEnum\\.(\\w+)|GetLocalisation\\(\"(\\w+)\"\\)|\"m_(?:Locali[sz]\\w*|RoomUpgrade\\w*)\"\\s*:\\s*\"(\\w+)\""))
+            foreach (Match lMatch in Regex.Matches(File.ReadAllText(lFile), "LocalisationEnum\\.(\\w+)|GetLocalisation\\(\"(\\w+)\"\\)|\"m_(?:Locali[sz]\\w*|RoomUpgrade\\w*)\"\\s*:\\s*\"(\\w+)\"|case ERewardType\\.(\\w+)|\"m_ItemName\"\\s*:\\s*\"([\\w ]+)\""))
             {
-                lKeys.Add(lMatch.Groups[1].Value + lMatch.Groups[2].Value + lMatch.Groups[3].Value);
+                lKeys.Add((lMatch.Groups[4].Success ? "FacebookReward_" : lMatch.Groups[5].Success ? "Store_" : "") + lMatch.Groups[1].Value + lMatch.Groups[2].Value + lMatch.Groups[3].Value + lMatch.Groups[4].Value + lMatch.Groups[5].Value);
             }
         }
 

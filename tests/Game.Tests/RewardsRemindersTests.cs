@@ -1,0 +1,74 @@
+using EvneDor;
+using Game.UI;
+using LevelManagerNamespace;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+using UIManager = ZenveVio.UI.UIManager;
+
+/// <summary>
+/// From the host's start: the reminders the scene's notification manager schedules on pause, and a finished sector's
+/// reward at the ship hub.
+/// </summary>
+public class RewardsRemindersTests
+{
+    public RewardsRemindersTests()
+    {
+        EngineLoop.Reset();
+        FuzzNetStandIn.Reset();
+        GameSparks.Core.GameSparksStandIn.Reset();
+    }
+
+    static string Text(string lKey)
+    {
+        return ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(lKey);
+    }
+
+    static int Coins()
+    {
+        int lCoins;
+        User.Instance.GetSetting("Currency_Coins", out lCoins);
+        return lCoins;
+    }
+
+    [Fact]
+    public void Pause_SchedulesTheDailyChallengeAndIdleReminders_WithTheirTexts()
+    {
+        Program.Start();
+        EngineLoop.Step(600);
+        FuzzNetStandIn.SetConnected(true);
+        EngineLoop.Step(3);
+
+        Commands.Pause(true);
+        string lSaved = PlayerPrefs.GetString("com.brivaro.localnotifications.notifications");
+        Assert.Contains(Text("Notification_Challenge"), lSaved);
+        Assert.Contains(Text("Notification_Idle"), lSaved);
+    }
+
+    [Fact]
+    public void FinishedSector_AtTheHub_ShowsItsRewardPopup_WhoseOkPaysOnce()
+    {
+        User lUser = new GameObject("User").AddComponent<User>();
+        LevelManager.Instance.BeginUpdateFromGS(null);
+        foreach (LevelField lLevel in LevelManager.Instance[0][0][0])
+        {
+            lLevel.PersistentData.LevelComplete = true;
+        }
+        Object.DestroyImmediate(lUser.gameObject);
+        Program.Start();
+        EngineLoop.Step(600);
+
+        SectorRewardPopup lPopup = Assert.IsType<SectorRewardPopup>(UIManager.Instance.TopPanel);
+        Assert.Equal(0, Coins());
+        Commands.Tap("OkButton");
+        EngineLoop.Step(3);
+        Assert.Equal(100, Coins());
+
+        // The next visit to the hub.
+        UIManager.Instance.ClearStack();
+        GameController.Instance.StartShipHUD();
+        EngineLoop.Step(3);
+        Assert.IsType<ShipHUD>(UIManager.Instance.TopPanel);
+        Assert.Equal(100, Coins());
+    }
+}
