@@ -119,6 +119,8 @@ public class PlanetMapTests2
     public void SectorReveal_FromTheStarMachine_UnlocksTheSectorBehindItsLockThenGivesTheControlsBack()
     {
         Start(0b111, 2);
+        // The finished sector's reward first.
+        Commands.Tap("OkButton");
         Commands.Tap("Navigation");
         EngineLoop.Step(120);
         Commands.Tap("StarMachine");
