@@ -134,6 +134,25 @@ public static class Prefabs
         });
     }
 
+    /// <summary>A coin ring: the ring pickup with a coin three units to each side; the coins fly to the runner who reaches it.</summary>
+    public static GameObject CoinRing()
+    {
+        BrivaRo.PickupManager.FFPickupDefinition lCoin = Pickup<PickupModelCoin, PickupCoin>("Coin").GetComponent<PickupModelCoin>().ModelType;
+        return Template("CoinRing", lRing =>
+        {
+            PickupCoinRing lType = ScriptableObject.CreateInstance<PickupCoinRing>();
+            lType.name = "CoinRing";
+            Build.Set(Build.Add<PickupModelCoinRing>(lRing), "m_ModelType", lType);
+            foreach (float lX in new[] { -3f, 3f })
+            {
+                GameObject lRingCoin = Build.Object("Coin", lRing.transform);
+                lRingCoin.transform.localPosition = new Vector3(lX, 0f, 0f);
+                Build.Add<PickupAttract>(lRingCoin);
+                Build.Set(Build.Add<PickupModelCoin>(lRingCoin), "m_ModelType", lCoin);
+            }
+        });
+    }
+
     /// <summary>A theme platform: a slab 4 units square round its origin, on the platform layer (15).</summary>
     public static GameObject Platform()
     {
@@ -156,6 +175,7 @@ public static class Prefabs
             PlatformFlip lFlip = Build.Add<PlatformFlip>(lPlatform);
             Build.Set(lFlip, "m_SideType", new[] { ePlatformProperty.Flip, ePlatformProperty.Flip });
             Build.Set(lFlip, "m_FlipCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+            Scenes.Sounds(lFlip, "m_Audio");
         });
         // It turns on its pivot, with no animation.
         Build.Set(lTemplate.GetComponent<PlatformFlip>(), "m_Animation", null);
@@ -187,6 +207,7 @@ public static class Prefabs
             ProjectileShot lProjectile = Build.Add<ProjectileShot>(lShot);
             Build.Set(lProjectile, "m_Mesh", Build.Object("Mesh", lShot.transform));
             Build.Set(lProjectile, "m_Velocity", 30f);
+            Scenes.Sounds(lProjectile, "m_AudioShoot", "m_AudioHit");
         });
     }
 
@@ -202,6 +223,7 @@ public static class Prefabs
             Build.Add<BoxCollider>(lEnemy).size = new Vector3(2f, 2f, 2f);
             EnemyHandler lHandler = Build.Add<EnemyHandler>(lEnemy);
             Build.Set(lHandler, "m_Object", Build.Object("Body", lEnemy.transform));
+            Scenes.Sounds(lHandler, "m_DeathSound");
             GameObject lLockOn = Build.Object("LockOn", lEnemy.transform);
             lLockOn.layer = 8;
             BoxCollider lZone = Build.Add<BoxCollider>(lLockOn);

@@ -360,11 +360,14 @@ public static class Scenes
             Platform("Normal", eArcType.Normal, ePlatformProperty.None, Prefabs.Platform()),
             Platform("Finish", eArcType.Finish, ePlatformProperty.Finish, Prefabs.Platform()),
             Platform("Flip", eArcType.Normal, ePlatformProperty.Flip, Prefabs.FlipPlatform()),
+            Platform("Checkpoint", eArcType.Normal, ePlatformProperty.Checkpoint, Prefabs.Platform()),
         };
         Build.Set(lTheme, "m_Platforms", lPlatforms);
-        // The collectables the levels place by name: the Doodle Bean and the Star, kept once collected (day and night).
+        // The collectables the levels place by name: the Doodle Bean, the Star and the blue coin, kept once collected, and
+        // the coin and the coin ring (day and night).
         CollectablesScriptableObject lCollectables = ScriptableObject.CreateInstance<CollectablesScriptableObject>();
-        lCollectables.m_CollectableDetails = new[] { Collectable("DoodleBean", Prefabs.Pickup<PickupModelDoodling, PickupDoodling>("DoodleBean")), Collectable("Star", Prefabs.Pickup<PickupModelStar, PickupStar>("Star")) };
+        lCollectables.m_CollectableDetails = new[] { Collectable("DoodleBean", Prefabs.Pickup<PickupModelDoodling, PickupDoodling>("DoodleBean"), true), Collectable("Star", Prefabs.Pickup<PickupModelStar, PickupStar>("Star"), true),
+            Collectable("BlueCoin", Prefabs.Pickup<PickupModelBlueCoin, PickupBlueCoin>("BlueCoin"), true), Collectable("Coin", Prefabs.Pickup<PickupModelCoin, PickupCoin>("Coin"), false), Collectable("CoinRing", Prefabs.CoinRing(), false) };
         Build.Set(lTheme, "m_Collectables", lCollectables);
         Assets(lTheme);
         // The theme's sounds by the names the code plays: the hop, the landing its platforms name, a purchase.
@@ -416,6 +419,12 @@ public static class Scenes
         // arrows swap the character forward and back.
         EndOfLevelScreen lEndOfLevel = lUIManager.GetComponentInChildren<EndOfLevelScreen>(true);
         Build.Set(lEndOfLevel, "m_ContinueButton", lEndOfLevel.transform.Find("Continue").gameObject);
+        // The restart popup's offers are its buttons, each shown only when offered.
+        RestartPopup lRestart = lUIManager.GetComponentInChildren<RestartPopup>(true);
+        foreach (string lOffer in new[] { "Restart", "CoinContinue", "FreeContinue" })
+        {
+            Build.Set(lRestart, "m_" + lOffer + "Object", lRestart.transform.Find(lOffer).gameObject);
+        }
         LevelSelectedPopup lLevelPopup = lUIManager.GetComponentInChildren<LevelSelectedPopup>(true);
         Button(lLevelPopup, "NextCharacter", () => lLevelPopup.ButtonEvent_SwapCharacter(true));
         Button(lLevelPopup, "PreviousCharacter", () => lLevelPopup.ButtonEvent_SwapCharacter(false));
@@ -498,13 +507,13 @@ public static class Scenes
         return lDetails;
     }
 
-    // A persistent collectable: its name and the pickup a CollectableReference of that name places.
-    static CollectableDetails Collectable(string lName, GameObject lPrefab)
+    // A collectable: its name, the pickup a CollectableReference of that name places, and whether it is kept once collected.
+    static CollectableDetails Collectable(string lName, GameObject lPrefab, bool lPersistent)
     {
         CollectableDetails lDetails = JsonUtility.FromJson<CollectableDetails>("{}");
         lDetails.m_ObjectName = lName;
         lDetails.m_ObjectPrefab = lPrefab;
-        lDetails.m_Persistent = true;
+        lDetails.m_Persistent = lPersistent;
         lDetails.m_Day = true;
         lDetails.m_Night = true;
         string lIdentifier = lDetails.IdentifierAllPlatforms;
@@ -588,12 +597,16 @@ public static class Scenes
         return Build.Child<T>(lController, "Camera_" + lKey);
     }
 
+    // A shake: a looping wave, half a unit across and up, at 4 and 5 waves a second.
     static CameraController.ShakeDetails[] ShakeDetails()
     {
         CameraController.ShakeDetails[] lDetails = new CameraController.ShakeDetails[Enum.GetValues(typeof(LevelType)).Length];
         for (int i = 0; i < lDetails.Length; i++)
         {
             lDetails[i] = JsonUtility.FromJson<CameraController.ShakeDetails>("{}");
+            lDetails[i].m_Shake = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.25f, 1f), new Keyframe(0.75f, -1f), new Keyframe(1f, 0f)) { postWrapMode = WrapMode.Loop };
+            lDetails[i].m_ShakeAmplify = new Vector3(0.5f, 0.5f, 0f);
+            lDetails[i].m_TimeAmplify = new Vector3(4f, 5f, 0f);
         }
         return lDetails;
     }
@@ -769,6 +782,9 @@ public static class Scenes
     // How high over a row's platform a pickup sits: where the runner lands.
     const float kPickupHeight = 1f;
 
+    // How high a pickup in the middle of a hop sits: where the runner passes.
+    const float kHopHeight = 3f;
+
     // A level: the root "Level Data" with the level's root component, and the roots the track manager looks for. A
     // general level is the level editor's manual rows 18 units apart, each with one platform reference: the start
     // line, normal platforms, the finish; over its normal rows, in the jump's path, the Doodle Beans and Stars its meta
@@ -794,7 +810,7 @@ public static class Scenes
                 Build.Add<LevelRoot>(lLevelData);
                 for (int i = 0; i < kRows; i++)
                 {
-                    string lPlatform = i == 0 ? "StartLine" : i == kRows - 1 ? "Finish" : i == kRows / 2 ? "Flip" : "Normal";
+                    string lPlatform = i == 0 ? "StartLine" : i == kRows - 1 ? "Finish" : i == kRows / 2 ? "Flip" : i == 3 ? "Checkpoint" : "Normal";
                     ManualRow lRow = Build.Child<ManualRow>(lLevelData.transform, string.Format("Rows {0:d2}", i));
                     lRow.transform.localPosition = new Vector3(0f, 0f, i * 18f);
                     Build.Set(Build.Child<PlatformReference>(lRow, lPlatform), "m_ReferencedTypeName", lPlatform);
@@ -810,6 +826,16 @@ public static class Scenes
                 EnemyReference lEnemy = Build.Child<EnemyReference>(lEnemies.transform, "Enemy");
                 lEnemy.transform.localPosition = new Vector3(0f, 6f, (kRows / 2 + 0.5f) * 18f);
                 Build.Set(lEnemy, "m_ReferencedTypeName", "Enemy");
+                // In the hops after rows 1 and 3, a coin and a coin ring; a chase: a blue coin on row 6 that hops on over rows
+                // 7 and 8 when the runner comes near. The level's ambient sound.
+                Pickup(lCollectables.transform, "Coin", new Vector3(0f, kHopHeight, 1.5f * 18f));
+                Pickup(lCollectables.transform, "CoinRing", new Vector3(0f, kHopHeight, 3.5f * 18f));
+                ChaseHandler lChase = Build.Child<ChaseHandler>(lCollectables.transform, "Chase");
+                lChase.transform.localPosition = new Vector3(0f, 0f, 6 * 18f);
+                Build.Set(lChase, "m_PathPoints", new[] { ChasePoint(7, eChaseActionType.Bounce), ChasePoint(8, eChaseActionType.Finish) });
+                Pickup(lChase, "BlueCoin-0", new Vector3(0f, kPickupHeight, 0f));
+                AudioClipScriptableObject lAmbient = ScriptableObject.CreateInstance<AudioClipScriptableObject>();
+                Build.Set(Build.Add<InitialAmbientPlayer>(Build.Object("InitialAmbientPlayer")), "m_AmbientSound", Build.Set(lAmbient, "m_AudioClip", Resources.Load<AudioClip>("Audio/Ambient")));
                 // The game's first level ends the tutorial over its third row.
                 if (lMeta.Name == ZenveVio.Singleton<LevelManager>.Instance[0][0][0][0].Meta.Name)
                 {
@@ -824,6 +850,20 @@ public static class Scenes
         }
         Build.Object("Decorations");
         Build.Finish();
+    }
+
+    // A CollectableReference named "<type>[-<index>]" at lPosition under lParent.
+    static void Pickup(Component lParent, string lName, Vector3 lPosition)
+    {
+        CollectableReference lPickup = Build.Child<CollectableReference>(lParent, lName);
+        lPickup.transform.localPosition = lPosition;
+        Build.Set(lPickup, "m_ReferencedTypeName", lName.Split('-')[0]);
+    }
+
+    // A chase's hop to the row's platform.
+    static ChaseData ChasePoint(int lRow, eChaseActionType lAction)
+    {
+        return Build.Set(new ChaseData { m_ActionType = lAction }, "m_HierarchyPath", string.Format("/Level Data/Rows {0:d2}", lRow));
     }
 
     #endregion
