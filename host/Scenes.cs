@@ -424,11 +424,16 @@ public static class Scenes
         // arrows swap the character forward and back.
         EndOfLevelScreen lEndOfLevel = lUIManager.GetComponentInChildren<EndOfLevelScreen>(true);
         Build.Set(lEndOfLevel, "m_ContinueButton", lEndOfLevel.transform.Find("Continue").gameObject);
-        // The restart popup's offers are its buttons, each shown only when offered.
+        // The restart and lost-rewards popups' offers are their buttons, each shown only when offered.
         RestartPopup lRestart = lUIManager.GetComponentInChildren<RestartPopup>(true);
         foreach (string lOffer in new[] { "Restart", "CoinContinue", "FreeContinue" })
         {
             Build.Set(lRestart, "m_" + lOffer + "Object", lRestart.transform.Find(lOffer).gameObject);
+        }
+        LostRewardsPopup lLostRewards = lUIManager.GetComponentInChildren<LostRewardsPopup>(true);
+        foreach (string lOffer in new[] { "CoinContinue", "FreeContinue", "PauseContinue" })
+        {
+            Build.Set(lLostRewards, "m_" + lOffer, lLostRewards.transform.Find(lOffer).gameObject);
         }
         LevelSelectedPopup lLevelPopup = lUIManager.GetComponentInChildren<LevelSelectedPopup>(true);
         Button(lLevelPopup, "NextCharacter", () => lLevelPopup.ButtonEvent_SwapCharacter(true));
