@@ -28,6 +28,11 @@ public static class Prefabs
 
         Character = MakeCharacter("Doodler", "DoodlerBasic", "Default");
         Astro = MakeCharacter("DoodlerAstro", "DoodlerSpace", "Astro");
+        // The arrow the narrative's ShowArrowAlert puts on the top panel: a blank image.
+        GameObject lArrow = Template("ArrowAlert");
+        lArrow.AddComponent<RectTransform>();
+        Build.Add<UnityEngine.UI.Image>(lArrow);
+        Resources.AddPrefab("ArrowAlert", lArrow);
 
         // The store's item and cost icons, at the Resources paths the store data names (Store/2D, Store/3D, Store/Cost).
         foreach (Match lPath in Regex.Matches(Resources.Load<TextAsset>("PreCache/meta.StaticData_StoreDataManager").text, "/Resources/(Store/[^\"]+)\\.prefab"))

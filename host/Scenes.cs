@@ -82,8 +82,8 @@ public static class Scenes
         // Its progress toasts fill a bar.
         Build.Set(lToaster.GetComponent<Toaster>(), "p_progressBar", Build.Child<ClippedProgressBar>(lToaster.transform, "ProgressBar"));
         Build.Object("BackButton", Build.Child<UIPanel>(lUIRoot.transform, "Wait"));
-        Screen<CloudSyncRequiredScreen>(lUIRoot, "CloudSyncRequired");
-        Screen<CloudClientUpdateRequiredScreen>(lUIRoot, "CloudClientUpdateRequired");
+        CloudSyncRequiredScreen lSyncRequired = Screen<CloudSyncRequiredScreen>(lUIRoot, "CloudSyncRequired");
+        CloudClientUpdateRequiredScreen lUpdateRequired = Screen<CloudClientUpdateRequiredScreen>(lUIRoot, "CloudClientUpdateRequired");
         Screen<CloudSyncScreens.CloudSynchronisingScreen>(lUIRoot, "CloudSynchronising");
         CloudConflictScreen lConflict = Screen<CloudConflictScreen>(lUIRoot, "CloudConflict");
         lConflict.m_LocalGrid = ConflictSide(lConflict, "Local");
@@ -91,13 +91,18 @@ public static class Scenes
         lConflict.m_DataPanel = Build.Object("DataPanel", lConflict);
         Build.Child<UISprite>(lConflict.m_DataPanel.transform, "Sprite");
         Build.Child<UILabel>(lConflict.m_DataPanel.transform, "Amount");
+        // Their buttons call their handlers.
+        foreach (UIScreen lCloud in new UIScreen[] { lSyncRequired, lUpdateRequired, lConflict })
+        {
+            ScreenButtons(lCloud, lCloud.GetComponent<UIPanel>());
+        }
         // The fade the ScreenFade tweens (its managed sprite), the sale popups (each showing a panel of its screen's
         // name) and the purchase tutorial (no steps: nothing to teach).
         Build.Child<TweenAlpha>(Build.Child<UIPanel>(lUIRoot.transform, "Fade"), "ManagedSprite Fade").gameObject.AddComponent<UISprite>();
         SalePopup<FlashSalePopup>(lUIRoot, "FlashSale");
         SalePopup<PushSalePopup>(lUIRoot, "PushSale");
         Screen<PurchaseTutorial>(lUIRoot, "PurchaseTutorial");
-        Screen<MainMenuInterstitialMessage>(lUIRoot, "Interstitial");
+        Build.Child<UIPanel>(Build.Child<MainMenuInterstitialMessage>(lUIRoot.transform, "Interstitial"), "Interstitial");
         // The download screen: its hint, its progress bar and the skip button it shows after 5 s.
         DownloadScreen lDownload = Screen<DownloadScreen>(lUIRoot, "DownloadScreen");
         Build.Set(lDownload, "m_HintLabel", Build.Child<UILabel>(lDownload, "Hint"));
@@ -153,6 +158,8 @@ public static class Scenes
         Build.Child<UILabel>(Build.Object("DescriptionAnchor", lRewards.m_FaceBookRewardLeft.transform).transform, "Description");
         Build.Child<UISprite>(Build.Object("Item", lRewards.m_FaceBookRewardLeft.transform).transform, "Sprite");
         lRewards.m_SpriteNames = Enum.GetNames(typeof(FacebookReward.ERewardType));
+        // It shows over the upsell that the login came from.
+        lRewards.m_Popup = true;
         foreach (UIScreen lScreen in new UIScreen[] { lRewards, lUIRoot.GetComponentInChildren<FacebookUpsellPopup>(true), lUIRoot.GetComponentInChildren<FacebookUpsellFullScreen>(true) })
         {
             Build.Set(lScreen, "m_Grid", Build.Child<UIGrid>(lScreen.GetComponentInChildren<UIPanel>(true), "Grid").gameObject);
@@ -230,6 +237,8 @@ public static class Scenes
         lCameraObject.tag = "MainCamera";
         Camera lCamera = Build.Add<Camera>(lCameraObject);
         Build.Add<AudioListenerItem>(lCameraObject);
+        // The debug console's Rendering entry swaps its shaders.
+        Build.Add<RenderDebug>(lCameraObject);
         Build.Set(Build.Add<MainCamera>(lCameraObject), "m_Camera", lCamera);
         CameraController lCameraController = Build.Add<CameraController>(Build.Object("CameraController"));
         Build.Set(lCameraController, "m_MainCamera", lCamera);
@@ -330,7 +339,8 @@ public static class Scenes
             Setting(lSettingsScreen, "GooglePlay_icon", "FFAchievementManagerCallback", "LogOut", "Login", SingletonMonoBehaviour<FFAchievementManager>.Instance, "LoggedIn"),
             Setting(lSettingsScreen, "Notifications", "SettingsNotificationsCallback", "On", "Off", SingletonMonoBehaviour<GameController>.Instance, "UserNotificationsEnabled"),
             Setting(lSettingsScreen, "RestorePurchases", "SettingsRestoreCallback", "RestorePurchases", "RestorePurchases", null, null),
-            Setting(lSettingsScreen, "TutorialReset", "SettingsTutorialCallback", "Reset", "Reset", null, null)
+            Setting(lSettingsScreen, "TutorialReset", "SettingsTutorialCallback", "Reset", "Reset", null, null),
+            Setting(lSettingsScreen, "Debug", "SettingsDebugCallback", "Debug", "Debug", null, null)
         };
         lSettingsScreen.m_table = Build.Child<UITable>(lSettingsScreen.GetComponentInChildren<UIPanel>(true), "Table");
         Build.Add<FFGrid>(lSettingsScreen.m_table.gameObject);
