@@ -233,7 +233,7 @@ public class FlowUnitTests
     {
         UIManager lManager = UI(typeof(TextAlertPopup));
         lManager.Push<TextAlertPopup>();
-        Resources.AddPrefab("ArrowAlert", new GameObject("ArrowAlert"));
+        Prefabs.Make();
         ShowArrowAlert lArrow = Define(new ShowArrowAlert());
         Value(new Vector2(40f, -25f), lArrow.Position);
         Node lAfter = Reached(lArrow.Exit);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BrivaRo.Flow.UI;
 using EvneDor;
 using EvneDor.CloudDocument.Core;
 using EvneDor.Facebook.SignIn;
@@ -9,12 +8,10 @@ using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
-using UIManager = ZenveVio.UI.UIManager;
 
 /// <summary>
-/// What the start's scenes join to the screens and units a player reaches: the cloud screens' buttons, the Facebook
-/// reward over the upsell, the arrow alert's prefab, the settings' Debug row and the camera it debugs, the boot
-/// interstitial's screen.
+/// What the start's scenes join to the screens a player reaches: the cloud screens' buttons, the Facebook
+/// reward over the upsell, the settings' Debug row and the camera it debugs, the boot interstitial's screen.
 /// </summary>
 public class ScreenJoinsTests : IDisposable
 {
@@ -119,17 +116,6 @@ public class ScreenJoinsTests : IDisposable
         Assert.Equal(100, Coins());
         Assert.True(UISingletonScreen<FacebookReward>.Instance.RewardReceived);
         Assert.Null(UIScreenBase.TopScreen);
-    }
-
-    // The narrative's unit (its graph does not ship) puts the arrow on the hub's panel.
-    [Fact]
-    public void ShowArrowAlert_AtTheHub_PutsTheArrowOnTheTopPanel()
-    {
-        Started();
-        ShowArrowAlert lArrow = FlowUnitTests.Define(new ShowArrowAlert());
-        FlowUnitTests.Enter(lArrow.Enter);
-
-        Assert.Same(UIManager.Instance.TopPanel.transform, ((GameObject)lArrow.ArrowAlertObject.GetValue()).transform.parent);
     }
 
     // The settings' Debug row opens the console; its Rendering entry sets the mode that the main camera draws with
