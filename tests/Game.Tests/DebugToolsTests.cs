@@ -26,8 +26,7 @@ public class DebugToolsTests
             Assert.Equal("the debug console is closed (debug opens it)", MoonBugConsole.Press("Rendering"));
             string lListing = MoonBugConsole.Open();
             Assert.Contains("[Camera Filter Test: OFF]", lListing);
-            string lRendering = lListing.Substring(lListing.IndexOf("[Rendering: "));
-            Assert.DoesNotContain(lRendering.Substring(0, lRendering.IndexOf(']')), MoonBugConsole.Press("Rendering"));
+            Assert.Contains("[Rendering: Decal]", MoonBugConsole.Press("Rendering"));
             Assert.Contains("[Camera Filter Test: ON]", MoonBugConsole.Press("camera filter"));
             Assert.True(UI.Instance.GetPanel("CameraFXDebug").gameObject.activeSelf);
 

@@ -130,7 +130,7 @@ public class ScreenJoinsTests : IDisposable
         Tap(ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation("Debug") + "/button");
         Assert.True(MoonBug.Visible);
 
-        Assert.Contains("[Rendering: Decal]", MoonBugConsole.Press("Rendering"));
+        MoonBugConsole.Press("Rendering");
         foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
         {
             Commands.Tap(lName);
