@@ -27,7 +27,8 @@ public class MissionsListTests
     }
 
     // The first level (no shot at its enemy) completes the jump mission: its card collects 50 coins once; the unshot
-    // enemy's mission is skipped only with its cost in blue coins, then collected.
+    // enemy's mission is skipped only with its cost in blue coins (none once the level's chased one is spent), then
+    // collected.
     [Fact]
     public void Start_TheListCollectsACompletedMissionOnce_AndSkipsAnotherForItsBlueCoins()
     {
@@ -43,14 +44,16 @@ public class MissionsListTests
         EngineLoop.Step(200);
         Assert.True(Commands.Show("MissionsScreen"));
         EngineLoop.Step(3);
+        int lCoins = Setting("Currency_Coins");
 
         Tap("Jump 10 times/CollectButton");
         Tap("Jump 10 times/CollectButton");
-        Assert.Equal(50, Setting("Currency_Coins"));
+        Assert.Equal(lCoins + 50, Setting("Currency_Coins"));
         MissionCard lJumps = System.Array.Find(MissionsScreen.Instance.m_Grid.GetComponentsInChildren<MissionCard>(), c => c.MissionData.m_Name == "DailyJumps");
         Assert.False(lJumps.transform.Find("CollectButton").gameObject.activeSelf);
 
         Mission lShoot = MissionManager.Instance.CurrentDoodlbeanMissions.Find(m => m.m_Name == "ShootEnemy");
+        User.Instance.SetSetting("Currency_Gems", 0);
         Tap("Shoot 1 enemies/SkipButton");
         Assert.IsType<BetaPopup>(UIManager.Instance.TopPanel);
         Assert.Equal(1, lShoot.GetRemain());
@@ -60,6 +63,6 @@ public class MissionsListTests
         Tap("Shoot 1 enemies/SkipButton");
         Assert.Equal(3 - lShoot.GetSkipCost, Setting("Currency_Gems"));
         Tap("Shoot 1 enemies/CollectButton");
-        Assert.Equal(100, Setting("Currency_Coins"));
+        Assert.Equal(lCoins + 100, Setting("Currency_Coins"));
     }
 }
