@@ -220,6 +220,10 @@ public static class Scenes
         }
         Build.Set(lPlayer, "m_ControlSettings", lControls);
         Sounds(lPlayer, "m_AudioCelebration", "m_AudioRevive");
+        // The rocket it rides in rocket levels, hidden until one starts.
+        GameObject lRocket = Build.Object("Rocket", lModel);
+        lRocket.SetActive(false);
+        Build.Set(lPlayer, "m_Rocket", lRocket);
         // The cannon a tap fires while running, a little over the model: the pool's shot, locking on within 20 units.
         ProjectileCannon lCannon = Build.Child<ProjectileCannon>(lModel, "ProjectileCannon");
         lCannon.transform.localPosition = new Vector3(0f, 1f, 0f);
@@ -773,7 +777,8 @@ public static class Scenes
     // general level is the level editor's manual rows 18 units apart, each with one platform reference: the start
     // line, normal platforms, the finish; over its normal rows, in the jump's path, the Doodle Beans and Stars its meta
     // counts, one a row, each a CollectableReference named "<type>-<index>" (the index is its bit in the level's save).
-    // A boss level is its root on an arena floor (platform layer) that the runner circles.
+    // A boss level is its root on an arena floor (platform layer) that the runner circles, and the boss fight; a rocket
+    // level is its root and an end trigger.
     static void BuildLevel(LevelMeta lMeta)
     {
         GameObject lLevelData = Build.Object("Level Data");
@@ -786,9 +791,42 @@ public static class Scenes
                 BoxCollider lArena = Build.Child<BoxCollider>(lLevelData.transform, "Arena");
                 lArena.gameObject.layer = 15;
                 lArena.size = new Vector3(40f, 0.5f, 40f);
+                // The fight, made asleep so its parts wake with their references set: the sea (its waves' shader values),
+                // the fluid, and the boss at the centre, which splashes the fluid as it emerges and bounces five 3 s
+                // clips between points round the arena; then the finish platform shows under the runner, whose landing
+                // on it ends the fight.
+                GameObject lFight = Build.Object("Boss Fight", lLevelData.transform);
+                lFight.SetActive(false);
+                Build.Set(Build.Child<BossWaveController>(lFight.transform, "Sea"), "m_Renderer", Build.Child<MeshRenderer>(lFight.transform, "SeaMesh"));
+                BossWave2 lFluid = Build.Child<BossWave2>(lFight.transform, "Fluid");
+                Build.Set(Build.Set(lFluid, "m_MeshFilter", Build.Add<MeshFilter>(lFluid.gameObject)), "m_Size", 16);
+                GameObject lBoss = Build.Object("Boss", lFight.transform);
+                Build.Set(Build.Add<BossWave2Object>(lBoss), "m_BossWave", lFluid);
+                Animation lBounce = Build.Add<Animation>(lBoss);
+                lBounce.clip = new AnimationClip { name = "Bounce", length = 3f };
+                Transform[] lPoints = new Transform[6];
+                for (int i = 0; i < lPoints.Length; i++)
+                {
+                    lPoints[i] = Build.Object("BouncePoint" + i, lFight.transform).transform;
+                    lPoints[i].localPosition = Quaternion.Euler(0f, i * 60f, 0f) * new Vector3(0f, 0f, 10f);
+                }
+                GameObject lEnd = Build.Object("End", lLevelData.transform);
+                lEnd.SetActive(false);
+                PlatformReference lFinish = Build.Child<PlatformReference>(lEnd.transform, "Finish");
+                lFinish.transform.localPosition = new Vector3(0f, 0.5f, -lLevelData.GetComponent<BossRoot>().LevelRadius);
+                Build.Set(lFinish, "m_ReferencedTypeName", "Finish");
+                Build.Set(Build.Set(Build.Set(Build.Add<BossBounceController>(lBoss), "m_Animation", lBounce), "m_BouncePoints", lPoints), "m_NextScene", lEnd);
+                lFight.SetActive(true);
                 break;
             case LevelType.Rocket:
-                Build.Add<RocketRoot>(lLevelData);
+                // The runner flies straight on, steering within 5 units of the middle, to the end trigger ten rows on.
+                Build.Set(Build.Add<RocketRoot>(lLevelData), "m_WorldWidth", 5f);
+                BoxCollider lEndLevel = Build.Child<BoxCollider>(lLevelData.transform, "EndLevel");
+                lEndLevel.gameObject.layer = 14;
+                lEndLevel.tag = "Trigger_EndLevel";
+                lEndLevel.isTrigger = true;
+                lEndLevel.size = new Vector3(12f, 6f, 1f);
+                lEndLevel.transform.localPosition = new Vector3(0f, 0f, kRows * 18f);
                 break;
             default:
                 Build.Add<LevelRoot>(lLevelData);
