@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using Game.UI;
+using UnityEngine;
+using Xunit;
+using static RunTests2;
+using UIManager = ZenveVio.UI.UIManager;
+
+// The boss level fought to its boss summary and the rocket level flown to its end, as the start plays them from a save
+// where every level is complete and every sector unlocked, each with no error logged.
+public class BossRocketTests
+{
+    readonly Errors m_Errors = new Errors();
+
+    public BossRocketTests()
+    {
+        EngineLoop.Reset();
+        EvneDor.FuzzNetStandIn.Reset();
+        GameSparks.Core.GameSparksStandIn.Reset();
+        Debug.unityLogger.logHandler = m_Errors;
+    }
+
+    sealed class Errors : ILogHandler
+    {
+        public readonly List<string> m_Lines = new List<string>();
+
+        public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args)
+        {
+            if (logType == LogType.Error || logType == LogType.Exception)
+            {
+                m_Lines.Add(string.Format(format, args));
+            }
+        }
+
+        public void LogException(Exception exception, UnityEngine.Object context)
+        {
+            m_Lines.Add(exception.ToString());
+        }
+    }
+
+    // A save where every level is complete and every sector unlocked, the map opened on the level's planet and sector,
+    // and the taps that play the level.
+    static void Play(int lPlanet, int lSector, string lLevel)
+    {
+        foreach (string lPlanetKey in new[] { "Planet:5a3f2c1e-0b6d-4e8a-9c71-2d4f6a8b0c01", "Planet:5a3f2c1e-0b6d-4e8a-9c71-2d4f6a8b0c02" })
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                PlayerPrefs.SetString(lPlanetKey + "Level:" + i, "{\"$version\":\"LevelUserData.v1\",\"m_LevelComplete\":true}");
+                PlayerPrefs.SetString(lPlanetKey + "Sector:" + i, "{\"$version\":\"SectorUserData.v1\",\"m_SectorUnlocked\":true}");
+            }
+        }
+        PlayerPrefs.SetInt("CurrentPlanetIndex", lPlanet);
+        PlayerPrefs.SetInt("CurrentSectorIndex", lSector);
+        Program.Start();
+        EngineLoop.Step(600);
+        foreach (string lName in new[] { "Cockpit", "NavigationMachine", lLevel, "Play" })
+        {
+            Commands.Tap(lName);
+            EngineLoop.Step(120);
+        }
+    }
+
+    [Fact]
+    public void BossLevel_TheBossBouncesRoundTheArena_ThenTheRunnerLandsOnTheFinish_AndTheBossSummaryLeadsToTheEndScreen()
+    {
+        Play(1, 0, "World02_Boss");
+
+        Assert.True(StepUntil(() => UIManager.Instance.TopPanel is BossSummary, 1800));
+        Assert.True(StepUntil(() => GameController.Instance.state == GameController.State.Result, 600));
+        Assert.Empty(m_Errors.m_Lines);
+    }
+
+    [Fact]
+    public void RocketLevel_TheRunnerRidesItsRocketToTheEndTrigger_ThenTheLevelSummary_AndBackToTheShip()
+    {
+        Play(0, 1, "World01_Rocket");
+
+        Assert.True(StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
+        Assert.True(((GameObject)Build.Get(PlayerController.Instance, "m_Rocket")).activeInHierarchy);
+        Assert.True(StepUntil(() => UIManager.Instance.TopPanel is LevelSummary, 900));
+        Assert.True(StepUntil(() => GameController.Instance.state == GameController.State.MainMenu, 600));
+        Assert.Empty(m_Errors.m_Lines);
+    }
+}
