@@ -249,7 +249,7 @@ public static class Scenes
         // The boss arena's camera hangs from the point it turns round the arena's centre.
         Transform lCirclePoint = Build.Object("CirclePoint", lCameraController).transform;
         Build.Child<CameraBehaviourFollowCircle>(lCirclePoint, "Camera_FollowCircle").CameraPoint = lCirclePoint;
-        CameraMode<CameraBehaviourFollowRocket>(lCameraController, "FollowRocket");
+        Build.Set(CameraMode<CameraBehaviourFollowRocket>(lCameraController, "FollowRocket"), "m_ControlsState", eControlState.Normal);
         Build.Set(lUI, "m_CutsceneCameraBehaviour", CameraMode<CameraBehaviourFollowCutscene>(lCameraController, "FollowCutscene"));
         CameraMode<CameraBehaviourFollowWaterDeath>(lCameraController, "FollowFall");
 

@@ -72,14 +72,18 @@ public class BossRocketTests
     }
 
     [Fact]
-    public void RocketLevel_TheRunnerRidesItsRocketToTheEndTrigger_ThenTheLevelSummary_AndBackToTheShip()
+    public void RocketLevel_TheRunnerRidesItsRocketToTheEndTrigger_ThenTheLevelSummary_AndTheNextLevel()
     {
-        Play(0, 1, "World01_Rocket");
+        Play(1, 0, "World02_Rocket");
 
         Assert.True(StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
         Assert.True(((GameObject)Build.Get(PlayerController.Instance, "m_Rocket")).activeInHierarchy);
+        // Tilted right, it steers right, as far as the level's width.
+        Input.QueueTilt(new Vector3(1f, 0f, 0f), 180);
+        EngineLoop.Step(180);
+        Assert.Equal(5f, PlayerController.Instance.TransformRoot.position.x, 3);
         Assert.True(StepUntil(() => UIManager.Instance.TopPanel is LevelSummary, 900));
-        Assert.True(StepUntil(() => GameController.Instance.state == GameController.State.MainMenu, 600));
+        Assert.True(StepUntil(() => GeneratedTrackManager.Instance.CurrentLevelField.Meta.Name == "World02_Boss", 600));
         Assert.Empty(m_Errors.m_Lines);
     }
 }
