@@ -791,23 +791,20 @@ public static class Scenes
                 BoxCollider lArena = Build.Child<BoxCollider>(lLevelData.transform, "Arena");
                 lArena.gameObject.layer = 15;
                 lArena.size = new Vector3(40f, 0.5f, 40f);
-                // The fight, made asleep so its parts wake with their references set: the sea (its waves' shader values),
-                // the fluid, and the boss at the centre, which splashes the fluid as it emerges and bounces five 3 s
-                // clips between points round the arena; then the finish platform shows under the runner, whose landing
-                // on it ends the fight.
-                GameObject lFight = Build.Object("Boss Fight", lLevelData.transform);
-                lFight.SetActive(false);
-                Build.Set(Build.Child<BossWaveController>(lFight.transform, "Sea"), "m_Renderer", Build.Child<MeshRenderer>(lFight.transform, "SeaMesh"));
-                BossWave2 lFluid = Build.Child<BossWave2>(lFight.transform, "Fluid");
+                // The fight: the sea (its waves' shader values), the fluid, and the boss at the centre, which splashes the
+                // fluid as it emerges and bounces five 3 s clips between points round the arena; then the finish platform
+                // shows under the runner, a little over the floor (so its landing finds it first), and ends the fight.
+                Build.Set(Build.Child<BossWaveController>(lLevelData.transform, "Sea"), "m_Renderer", Build.Child<MeshRenderer>(lLevelData.transform, "SeaMesh"));
+                BossWave2 lFluid = Build.Child<BossWave2>(lLevelData.transform, "Fluid");
                 Build.Set(Build.Set(lFluid, "m_MeshFilter", Build.Add<MeshFilter>(lFluid.gameObject)), "m_Size", 16);
-                GameObject lBoss = Build.Object("Boss", lFight.transform);
+                GameObject lBoss = Build.Object("Boss", lLevelData.transform);
                 Build.Set(Build.Add<BossWave2Object>(lBoss), "m_BossWave", lFluid);
                 Animation lBounce = Build.Add<Animation>(lBoss);
                 lBounce.clip = new AnimationClip { name = "Bounce", length = 3f };
                 Transform[] lPoints = new Transform[6];
                 for (int i = 0; i < lPoints.Length; i++)
                 {
-                    lPoints[i] = Build.Object("BouncePoint" + i, lFight.transform).transform;
+                    lPoints[i] = Build.Object("BouncePoint" + i, lLevelData.transform).transform;
                     lPoints[i].localPosition = Quaternion.Euler(0f, i * 60f, 0f) * new Vector3(0f, 0f, 10f);
                 }
                 GameObject lEnd = Build.Object("End", lLevelData.transform);
@@ -816,7 +813,6 @@ public static class Scenes
                 lFinish.transform.localPosition = new Vector3(0f, 0.5f, -lLevelData.GetComponent<BossRoot>().LevelRadius);
                 Build.Set(lFinish, "m_ReferencedTypeName", "Finish");
                 Build.Set(Build.Set(Build.Set(Build.Add<BossBounceController>(lBoss), "m_Animation", lBounce), "m_BouncePoints", lPoints), "m_NextScene", lEnd);
-                lFight.SetActive(true);
                 break;
             case LevelType.Rocket:
                 // The runner flies straight on, steering within 5 units of the middle, to the end trigger ten rows on.
