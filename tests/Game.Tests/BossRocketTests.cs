@@ -39,7 +39,7 @@ public class BossRocketTests
     }
 
     // A save where every level is complete and every sector unlocked, the map opened on the level's planet and sector,
-    // and the taps that play the level.
+    // and the taps that take the finished sector's reward and play the level.
     static void Play(int lPlanet, int lSector, string lLevel)
     {
         foreach (string lPlanetKey in new[] { "Planet:5a3f2c1e-0b6d-4e8a-9c71-2d4f6a8b0c01", "Planet:5a3f2c1e-0b6d-4e8a-9c71-2d4f6a8b0c02" })
@@ -54,7 +54,7 @@ public class BossRocketTests
         PlayerPrefs.SetInt("CurrentSectorIndex", lSector);
         Program.Start();
         EngineLoop.Step(600);
-        foreach (string lName in new[] { "Cockpit", "NavigationMachine", lLevel, "Play" })
+        foreach (string lName in new[] { "OkButton", "Cockpit", "NavigationMachine", lLevel, "Play" })
         {
             Commands.Tap(lName);
             EngineLoop.Step(120);
