@@ -813,10 +813,10 @@ public static class Scenes
 
     // A level: the root "Level Data" with the level's root component, and the roots the track manager looks for. A
     // general level is the level editor's manual rows 18 units apart, each with one platform reference: the start
-    // line, normal platforms, the finish; over its normal rows, in the jump's path, the Doodle Beans and Stars its meta
-    // counts, one a row, each a CollectableReference named "<type>-<index>" (the index is its bit in the level's save).
-    // A boss level is its root on an arena floor (platform layer) that the runner circles, and the boss fight; a rocket
-    // level is its root and an end trigger.
+    // line, normal platforms, a checkpoint (row 3), a flip platform (the middle row), the finish; over its normal rows,
+    // in the jump's path, the Doodle Beans and Stars its meta counts, one a row, each a CollectableReference named
+    // "<type>-<index>" (the index is its bit in the level's save). A boss level is its root on an arena floor (platform
+    // layer) that the runner circles, and the boss fight; a rocket level is its root and an end trigger.
     static void BuildLevel(LevelMeta lMeta)
     {
         GameObject lLevelData = Build.Object("Level Data");
