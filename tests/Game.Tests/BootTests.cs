@@ -2,6 +2,7 @@ using Game.UI;
 using UnityEngine;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
+using static RunTests2;
 
 public class BootTests
 {
@@ -53,11 +54,7 @@ public class BootTests
     {
         Program.Start();
         EngineLoop.Step(600);
-        foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
         EngineLoop.Step(300);
         Assert.Equal(GameController.State.LevelGameplay, GameController.Instance.state);
         Assert.Equal(PlayerController.eState.Running, PlayerController.Instance.PlayerState);
@@ -71,11 +68,7 @@ public class BootTests
         Assert.IsType<ShipHUD>(UIManager.Instance.TopPanel);
 
         Assert.Equal(5, User.Instance.PlayersCurrentDoodleBeans);
-        foreach (string lName in new[] { "Cockpit", "Cockpit/UpgradeMachine", "OkButton" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach("Cockpit", "Cockpit/UpgradeMachine", "OkButton");
         Assert.Equal("The Cockpit is now level 1!", ((UnityEngine.UI.Text)Build.Get(Assert.IsType<UpgradeResultPopup>(UIManager.Instance.TopPanel), "m_PopupText")).text);
         Assert.Equal(0, User.Instance.PlayersCurrentDoodleBeans);
     }

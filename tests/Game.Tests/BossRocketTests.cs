@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Game.UI;
 using UnityEngine;
 using Xunit;
@@ -10,32 +8,14 @@ using UIManager = ZenveVio.UI.UIManager;
 // where every level is complete and every sector unlocked, each with no error logged.
 public class BossRocketTests
 {
-    readonly Errors m_Errors = new Errors();
+    readonly GameLog m_Log = new GameLog();
 
     public BossRocketTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();
         GameSparks.Core.GameSparksStandIn.Reset();
-        Debug.unityLogger.logHandler = m_Errors;
-    }
-
-    sealed class Errors : ILogHandler
-    {
-        public readonly List<string> m_Lines = new List<string>();
-
-        public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args)
-        {
-            if (logType == LogType.Error || logType == LogType.Exception)
-            {
-                m_Lines.Add(string.Format(format, args));
-            }
-        }
-
-        public void LogException(Exception exception, UnityEngine.Object context)
-        {
-            m_Lines.Add(exception.ToString());
-        }
+        Debug.unityLogger.logHandler = m_Log;
     }
 
     // A save where every level is complete and every sector unlocked, the map opened on the level's planet and sector,
@@ -54,11 +34,7 @@ public class BossRocketTests
         PlayerPrefs.SetInt("CurrentSectorIndex", lSector);
         Program.Start();
         EngineLoop.Step(600);
-        foreach (string lName in new[] { "OkButton", "Cockpit", "NavigationMachine", lLevel, "Play" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach("OkButton", "Cockpit", "NavigationMachine", lLevel, "Play");
     }
 
     [Fact]
@@ -68,7 +44,7 @@ public class BossRocketTests
 
         Assert.True(StepUntil(() => UIManager.Instance.TopPanel is BossSummary, 1800));
         Assert.True(StepUntil(() => GameController.Instance.state == GameController.State.Result, 600));
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 
     [Fact]
@@ -84,6 +60,6 @@ public class BossRocketTests
         Assert.Equal(5f, PlayerController.Instance.TransformRoot.position.x, 3);
         Assert.True(StepUntil(() => UIManager.Instance.TopPanel is LevelSummary, 900));
         Assert.True(StepUntil(() => GeneratedTrackManager.Instance.CurrentLevelField.Meta.Name == "World02_Boss", 600));
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 }

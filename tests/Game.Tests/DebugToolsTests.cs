@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static RunTests2;
 
 /// <summary>
 /// The debug tools from the start: the MoonBug console's entries, the camera filter test, the download screen, and
@@ -29,11 +30,7 @@ public class DebugToolsTests
             Assert.Contains("[Camera Filter Test: ON]", MoonBugConsole.Press("camera filter"));
             Assert.True(UI.Instance.GetPanel("CameraFXDebug").gameObject.activeSelf);
 
-            foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
-            {
-                Commands.Tap(lName);
-                EngineLoop.Step(120);
-            }
+            TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
             Commands.Tap("NextFilter");
             Assert.True(Camera.main.GetComponent<CameraFilterPack_AAA_SuperHexagon>().enabled);
             Assert.False(Camera.main.GetComponent<CameraFilterPack_AAA_WaterDrop>().enabled);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Game.UI;
 using UnityEngine;
@@ -11,7 +10,7 @@ using UIManager = ZenveVio.UI.UIManager;
 // sounds, each with no exception logged.
 public class LevelContentJobsTests
 {
-    readonly Log m_Log = new Log();
+    readonly GameLog m_Log = new GameLog();
 
     public LevelContentJobsTests()
     {
@@ -21,23 +20,6 @@ public class LevelContentJobsTests
         Debug.unityLogger.logHandler = m_Log;
     }
 
-    // What the game logs, and its errors and exceptions.
-    sealed class Log : ILogHandler
-    {
-        public readonly List<string> m_Lines = new List<string>();
-        public readonly List<string> m_Errors = new List<string>();
-
-        public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args)
-        {
-            (logType == LogType.Error || logType == LogType.Exception ? m_Errors : m_Lines).Add(string.Format(format, args));
-        }
-
-        public void LogException(Exception exception, UnityEngine.Object context)
-        {
-            m_Errors.Add(exception.ToString());
-        }
-    }
-
     static PlayerController Player { get { return PlayerController.Instance; } }
 
     // The hub, the first level's popup (where the checkpoint flag boost is switched on if asked), then the run.
@@ -45,11 +27,7 @@ public class LevelContentJobsTests
     {
         Program.Start();
         EngineLoop.Step(600);
-        foreach (string lName in lCheckpointFlag ? new[] { "Cockpit", "NavigationMachine", "World01_Level01", "CheckpointFlagBoost", "ActivateBoost" } : new[] { "Cockpit", "NavigationMachine", "World01_Level01" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach(lCheckpointFlag ? new[] { "Cockpit", "NavigationMachine", "World01_Level01", "CheckpointFlagBoost", "ActivateBoost" } : new[] { "Cockpit", "NavigationMachine", "World01_Level01" });
         Commands.Tap("Play");
         Assert.True(StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
     }

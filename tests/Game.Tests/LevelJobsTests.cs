@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using Game.UI;
 using UnityEngine;
 using Xunit;
@@ -10,33 +8,14 @@ using UIManager = ZenveVio.UI.UIManager;
 // Continue, the character swap, the screen effects and the toasts, each with no exception logged.
 public class LevelJobsTests
 {
-    readonly Errors m_Errors = new Errors();
+    readonly GameLog m_Log = new GameLog();
 
     public LevelJobsTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();
         GameSparks.Core.GameSparksStandIn.Reset();
-        Debug.unityLogger.logHandler = m_Errors;
-    }
-
-    // The errors and exceptions the game logs.
-    sealed class Errors : ILogHandler
-    {
-        public readonly List<string> m_Lines = new List<string>();
-
-        public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args)
-        {
-            if (logType == LogType.Error || logType == LogType.Exception)
-            {
-                m_Lines.Add(string.Format(format, args));
-            }
-        }
-
-        public void LogException(Exception exception, UnityEngine.Object context)
-        {
-            m_Lines.Add(exception.ToString());
-        }
+        Debug.unityLogger.logHandler = m_Log;
     }
 
     // The hub, then the taps that open the first level's popup.
@@ -44,11 +23,7 @@ public class LevelJobsTests
     {
         Program.Start();
         EngineLoop.Step(600);
-        foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach("Cockpit", "NavigationMachine", "World01_Level01");
         return Assert.IsType<LevelSelectedPopup>(UIManager.Instance.TopPanel);
     }
 
@@ -73,7 +48,7 @@ public class LevelJobsTests
         Assert.True(StepUntil(() => (bool)Build.Get(CameraController.Instance, "m_UseShake"), 300));
         Assert.True(StepUntil(() => !(bool)Build.Get(CameraController.Instance, "m_UseShake"), 60));
         Assert.IsType<RestartPopup>(UIManager.Instance.TopPanel);
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 
     [Fact]
@@ -86,7 +61,7 @@ public class LevelJobsTests
         Assert.True(StepUntil(() => (int)Build.Get(lFlip, "m_FlipIndex") == 1, 600));
         EngineLoop.Step(70);
         Assert.Equal(Quaternion.Euler(180f, 0f, 0f), lPivot.localRotation);
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 
     [Fact]
@@ -101,7 +76,7 @@ public class LevelJobsTests
         // Level 2 ends its sector, and the next sector is locked.
         Assert.True(StepUntil(() => UIManager.Instance.TopPanel is EndOfLevelScreen, 1500));
         Assert.Null(GameObject.Find("Continue"));
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 
     [Fact]
@@ -118,7 +93,7 @@ public class LevelJobsTests
         Commands.Tap("NextCharacter");
         EngineLoop.Step(3);
         Assert.Equal("Space Doodler", CharacterName(lPopup));
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 
     [Fact]
@@ -130,7 +105,7 @@ public class LevelJobsTests
 
         Assert.Equal(2, ScreenEffects.Instance.transform.childCount);
         Assert.Equal(-0.25f, ScreenEffects.Instance.transform.GetChild(0).position.x);
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 
     // A progress toast fills its bar; the plain message after it (no texture) shows on the centred label.
@@ -147,7 +122,7 @@ public class LevelJobsTests
         Assert.Equal(0.75f, lToaster.p_progressBar.value);
         Assert.True(StepUntil(() => lToaster.p_messageCenter.text == "Done", 300));
         Assert.True(lToaster.p_messageCenter.gameObject.activeSelf);
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 
     // A label takes the reference font unless its font is one the localisation keeps.
@@ -160,6 +135,6 @@ public class LevelJobsTests
         lLabel.gameObject.AddComponent<UILocalisation>();
 
         Assert.Same(ZenveVio.LocalisationManager.Instance.referenceFont, lLabel.bitmapFont);
-        Assert.Empty(m_Errors.m_Lines);
+        Assert.Empty(m_Log.m_Errors);
     }
 }

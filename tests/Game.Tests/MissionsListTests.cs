@@ -2,6 +2,7 @@ using Game.UI;
 using UnityEngine;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
+using static RunTests2;
 
 /// <summary>The missions list, opened in the hub after the first level: its cards collect rewards and skip missions.</summary>
 public class MissionsListTests
@@ -34,11 +35,7 @@ public class MissionsListTests
     {
         Program.Start();
         EngineLoop.Step(600);
-        foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
         EngineLoop.Step(1500);
         Tap("BackToShip");
         EngineLoop.Step(200);

@@ -29,6 +29,16 @@ public class RunTests2
         return lCondition();
     }
 
+    // Taps each named object in turn, 2 s apart, as a player goes from screen to screen.
+    internal static void TapEach(params string[] lNames)
+    {
+        foreach (string lName in lNames)
+        {
+            Commands.Tap(lName);
+            EngineLoop.Step(120);
+        }
+    }
+
     // The level played up to the run.
     internal static GameController Running()
     {

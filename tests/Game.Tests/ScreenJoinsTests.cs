@@ -8,6 +8,7 @@ using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static RunTests2;
 
 /// <summary>
 /// What the start's scenes join to the screens a player reaches: the cloud screens' buttons, the Facebook
@@ -131,11 +132,7 @@ public class ScreenJoinsTests : IDisposable
         Assert.True(MoonBug.Visible);
 
         MoonBugConsole.Press("Rendering");
-        foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
         Assert.Equal("Hidden/FFRendering/Debug/Decal", ((Shader)Build.Get(Camera.main, "m_ReplacementShader")).name);
     }
 

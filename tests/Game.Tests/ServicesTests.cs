@@ -6,6 +6,7 @@ using Game.UI;
 using UnityEngine;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
+using static RunTests2;
 
 /// <summary>
 /// The services the start joins: the store's purchase provider, a cloud sync's end, the notification manager, the
@@ -76,11 +77,7 @@ public class ServicesTests
     public void SettingsPopup_TheMusicSliderMoved_ChangesTheVolume_AndConfirmSavesIt()
     {
         Started();
-        foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
         EngineLoop.Step(300);
         foreach (string lName in new[] { "Pause", "Settings" })
         {

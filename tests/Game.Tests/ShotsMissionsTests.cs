@@ -2,6 +2,7 @@ using Game.UI;
 using UnityEngine;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
+using static RunTests2;
 
 /// <summary>The runner's shots at a level's enemy, the missions a run counts toward, and the replicator's pod, from the start.</summary>
 public class ShotsMissionsTests
@@ -18,11 +19,7 @@ public class ShotsMissionsTests
     {
         Program.Start();
         EngineLoop.Step(600);
-        foreach (string lName in new[] { "Cockpit", "NavigationMachine", "World01_Level01", "Play" })
-        {
-            Commands.Tap(lName);
-            EngineLoop.Step(120);
-        }
+        TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
         EngineLoop.Step(lFrames);
     }
 

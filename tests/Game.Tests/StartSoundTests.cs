@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static RunTests2;
 
 public class StartSoundTests
 {
@@ -24,21 +25,13 @@ public class StartSoundTests
         {
             Program.Start();
             EngineLoop.Step(600);
-            foreach (string lName in new[] { "BuyButton", "Cockpit", "NavigationMachine" })
-            {
-                Commands.Tap(lName);
-                EngineLoop.Step(120);
-            }
+            TapEach("BuyButton", "Cockpit", "NavigationMachine");
             foreach (string lDirection in new[] { "left", "right" })
             {
                 Commands.Swipe(lDirection);
                 EngineLoop.Step(60);
             }
-            foreach (string lName in new[] { "World01_Level01", "Play" })
-            {
-                Commands.Tap(lName);
-                EngineLoop.Step(120);
-            }
+            TapEach("World01_Level01", "Play");
             EngineLoop.Step(1500);
         }
         finally
