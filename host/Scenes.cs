@@ -855,12 +855,7 @@ public static class Scenes
             case LevelType.Rocket:
                 // The runner flies straight on, steering within 5 units of the middle, to the end trigger ten rows on.
                 Build.Set(Build.Add<RocketRoot>(lLevelData), "m_WorldWidth", 5f);
-                BoxCollider lEndLevel = Build.Child<BoxCollider>(lLevelData.transform, "EndLevel");
-                lEndLevel.gameObject.layer = 14;
-                lEndLevel.tag = "Trigger_EndLevel";
-                lEndLevel.isTrigger = true;
-                lEndLevel.size = new Vector3(12f, 6f, 1f);
-                lEndLevel.transform.localPosition = new Vector3(0f, 0f, kRows * 18f);
+                Trigger(lLevelData, "EndLevel", "Trigger_EndLevel", 12f, kRows * 18f);
                 break;
             default:
                 Build.Add<LevelRoot>(lLevelData);
@@ -874,9 +869,7 @@ public static class Scenes
                 for (int i = 0; i < lMeta.DoodleBeanInLevel + lMeta.StarsInLevel; i++)
                 {
                     string lName = i < lMeta.DoodleBeanInLevel ? "DoodleBean-" + i : "Star-" + (i - lMeta.DoodleBeanInLevel);
-                    CollectableReference lPickup = Build.Child<CollectableReference>(lCollectables.transform, lName);
-                    lPickup.transform.localPosition = new Vector3(0f, kPickupHeight, (1 + i % (kRows - 2)) * 18f);
-                    Build.Set(lPickup, "m_ReferencedTypeName", lName.Split('-')[0]);
+                    Pickup(lCollectables.transform, lName, new Vector3(0f, kPickupHeight, (1 + i % (kRows - 2)) * 18f));
                 }
                 // An enemy hovers over the runner's path (above its hops), half a row past the middle row.
                 EnemyReference lEnemy = Build.Child<EnemyReference>(lEnemies.transform, "Enemy");
@@ -895,12 +888,7 @@ public static class Scenes
                 // The game's first level ends the tutorial over its third row.
                 if (lMeta.Name == ZenveVio.Singleton<LevelManager>.Instance[0][0][0][0].Meta.Name)
                 {
-                    BoxCollider lTutorialEnd = Build.Child<BoxCollider>(lLevelData.transform, "Tutorial_End");
-                    lTutorialEnd.gameObject.layer = 14;
-                    lTutorialEnd.tag = "Trigger_Tutorial";
-                    lTutorialEnd.isTrigger = true;
-                    lTutorialEnd.size = new Vector3(4f, 6f, 1f);
-                    lTutorialEnd.transform.localPosition = new Vector3(0f, 0f, 2.5f * 18f);
+                    Trigger(lLevelData, "Tutorial_End", "Trigger_Tutorial", 4f, 2.5f * 18f);
                 }
                 break;
         }
@@ -914,6 +902,17 @@ public static class Scenes
         CollectableReference lPickup = Build.Child<CollectableReference>(lParent, lName);
         lPickup.transform.localPosition = lPosition;
         Build.Set(lPickup, "m_ReferencedTypeName", lName.Split('-')[0]);
+    }
+
+    // A trigger across the track (layer 14, 6 units high) at lZ along it, tagged as the code looks for it.
+    static void Trigger(GameObject lLevelData, string lName, string lTag, float lWidth, float lZ)
+    {
+        BoxCollider lTrigger = Build.Child<BoxCollider>(lLevelData.transform, lName);
+        lTrigger.gameObject.layer = 14;
+        lTrigger.tag = lTag;
+        lTrigger.isTrigger = true;
+        lTrigger.size = new Vector3(lWidth, 6f, 1f);
+        lTrigger.transform.localPosition = new Vector3(0f, 0f, lZ);
     }
 
     // A chase's hop to the row's platform.
