@@ -12,6 +12,7 @@ using GameSparks.Api.Requests;
 using GameSparks.Core;
 using UnityEngine;
 using Xunit;
+using static RunTests2;
 
 /// <summary>
 /// The cloud sync screen and its jobs in the running game, the static config, the connection's indicator and
@@ -61,13 +62,6 @@ public class CloudTests2 : IDisposable
         return lGame;
     }
 
-    static int Coins()
-    {
-        int lCoins;
-        User.Instance.GetSetting("Currency_Coins", out lCoins);
-        return lCoins;
-    }
-
     [Fact]
     public void FacebookLogin_WithAnotherAccountThanBefore_SwitchesToItsCloudSaveBehindTheSyncScreen()
     {
@@ -93,7 +87,7 @@ public class CloudTests2 : IDisposable
 
         Assert.True(lResult);
         Assert.Equal(GameController.State.MainMenu, lGame.state);
-        Assert.Equal(40, Coins());
+        Assert.Equal(40, Setting("Currency_Coins"));
         Assert.Equal("42", PlayerPrefs.GetString("FacebookUserId"));
         Assert.True(lManager.IsLoggedIn());
     }

@@ -14,13 +14,6 @@ public class MissionsListTests
         GameSparks.Core.GameSparksStandIn.Reset();
     }
 
-    static int Setting(string lKey)
-    {
-        int lValue;
-        User.Instance.GetSetting(lKey, out lValue);
-        return lValue;
-    }
-
     static void Tap(string lName)
     {
         Commands.Tap(lName);

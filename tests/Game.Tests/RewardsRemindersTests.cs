@@ -5,6 +5,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 using UIManager = ZenveVio.UI.UIManager;
+using static RunTests2;
 
 /// <summary>
 /// From the host's start: the reminders the scene's notification manager schedules on pause, and a finished sector's
@@ -22,13 +23,6 @@ public class RewardsRemindersTests
     static string Text(string lKey)
     {
         return ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(lKey);
-    }
-
-    static int Coins()
-    {
-        int lCoins;
-        User.Instance.GetSetting("Currency_Coins", out lCoins);
-        return lCoins;
     }
 
     [Fact]
@@ -59,16 +53,16 @@ public class RewardsRemindersTests
         EngineLoop.Step(600);
 
         SectorRewardPopup lPopup = Assert.IsType<SectorRewardPopup>(UIManager.Instance.TopPanel);
-        Assert.Equal(0, Coins());
+        Assert.Equal(0, Setting("Currency_Coins"));
         Commands.Tap("OkButton");
         EngineLoop.Step(3);
-        Assert.Equal(100, Coins());
+        Assert.Equal(100, Setting("Currency_Coins"));
 
         // The next visit to the hub.
         UIManager.Instance.ClearStack();
         GameController.Instance.StartShipHUD();
         EngineLoop.Step(3);
         Assert.IsType<ShipHUD>(UIManager.Instance.TopPanel);
-        Assert.Equal(100, Coins());
+        Assert.Equal(100, Setting("Currency_Coins"));
     }
 }

@@ -29,6 +29,14 @@ public class RunTests2
         return lCondition();
     }
 
+    // A number the save holds.
+    internal static int Setting(string lKey)
+    {
+        int lValue;
+        User.Instance.GetSetting(lKey, out lValue);
+        return lValue;
+    }
+
     // Taps each named object in turn, 2 s apart, as a player goes from screen to screen.
     internal static void TapEach(params string[] lNames)
     {

@@ -48,13 +48,6 @@ public class ScreenJoinsTests : IDisposable
         return (UISingletonScreen<T>.Instance as UIScreenBase).IsScreenActive;
     }
 
-    static int Coins()
-    {
-        int lCoins;
-        User.Instance.GetSetting("Currency_Coins", out lCoins);
-        return lCoins;
-    }
-
     // The server holds another save (of layout lVersion) than the one the start makes: the settings screen shows the
     // conflict, and the cloud's copy is picked.
     static void CloudSaveChosen(int lVersion)
@@ -79,7 +72,7 @@ public class ScreenJoinsTests : IDisposable
         Tap("DismissedCallback");
         EngineLoop.Step(200);
         Assert.False(Shown<CloudSyncRequiredScreen>());
-        Assert.Equal(40, Coins());
+        Assert.Equal(40, Setting("Currency_Coins"));
     }
 
     [Fact]
@@ -114,7 +107,7 @@ public class ScreenJoinsTests : IDisposable
         Assert.True(Shown<FacebookReward>());
 
         Tap("ApplyRewards");
-        Assert.Equal(100, Coins());
+        Assert.Equal(100, Setting("Currency_Coins"));
         Assert.True(UISingletonScreen<FacebookReward>.Instance.RewardReceived);
         Assert.Null(UIScreenBase.TopScreen);
     }

@@ -24,13 +24,6 @@ public class StoreTests3
     static PlayerController Player { get { return PlayerController.Instance; } }
 
 
-    static int Setting(string lKey)
-    {
-        int lValue;
-        User.Instance.GetSetting(lKey, out lValue);
-        return lValue;
-    }
-
     static string Text(string lPath)
     {
         return UIManager.Instance.transform.Find(lPath).GetComponent<Text>().text;
