@@ -26,12 +26,6 @@ public class MissionsScreen : UISingletonScreen<MissionsScreen>
         base.ShowMenu();
     }
 
-    public override void HideMenu()
-    {
-        base.HideMenu();
-        Generic.DestroyChildren(m_Grid.gameObject);
-    }
-
     void AddCards(List<Mission> lMissions)
     {
         for (int i = 0; i < lMissions.Count; i++)
