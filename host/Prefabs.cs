@@ -70,6 +70,14 @@ public static class Prefabs
         return Build.Object(lName, s_Root);
     }
 
+    /// <summary>A new object under lParent that starts hidden.</summary>
+    static GameObject Hidden(string lName, Component lParent)
+    {
+        GameObject lObject = Build.Object(lName, lParent);
+        lObject.SetActive(false);
+        return lObject;
+    }
+
     /// <summary>The template made once under this name by lMake.</summary>
     public static GameObject Template(string lName, System.Action<GameObject> lMake)
     {
@@ -254,6 +262,9 @@ public static class Prefabs
             UIButton lCollect = Build.Child<UIButton>(lMissionCard, "CollectButton");
             lCollect.onClick.Add(new EventDelegate(lMissionCard, "Button_Collect"));
             Build.Set(lMissionCard, "m_CollectButton", lCollect.gameObject);
+            // The card shows its collect button and particles only when it switches them on.
+            lCollect.gameObject.SetActive(false);
+            Build.Set(lMissionCard, "m_Particles", Hidden("Particles", lMissionCard));
         });
     }
 
@@ -264,6 +275,11 @@ public static class Prefabs
         {
             CounterPrefab lPrefab = Build.Add<CounterPrefab>(lCounter);
             Build.Set(lPrefab, "m_CounterStars", new[] { Build.Child<MeshFilter>(lPrefab, "Star0"), Build.Child<MeshFilter>(lPrefab, "Star1"), Build.Child<MeshFilter>(lPrefab, "Star2") });
+            Build.Set(lPrefab, "m_ActiveStarMesh", new Mesh { name = "ActiveStarMesh" });
+            Build.Set(lPrefab, "m_InactiveStarMesh", new Mesh { name = "InactiveStarMesh" });
+            // It starts as a locked level's counter: of the tokens only the inactive one shows.
+            Build.Set(lPrefab, "m_ActiveToken", Hidden("ActiveToken", lPrefab));
+            Build.Set(lPrefab, "m_CompleteToken", Hidden("CompleteToken", lPrefab));
         });
     }
 

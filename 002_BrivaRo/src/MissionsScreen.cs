@@ -26,6 +26,13 @@ public class MissionsScreen : UISingletonScreen<MissionsScreen>
         base.ShowMenu();
     }
 
+    public override void HideMenu()
+    {
+        // A card's collect pays without redrawing the counts; the hub shows them once the list closes.
+        GameController.Instance.UpdateCurrencyUI();
+        base.HideMenu();
+    }
+
     void AddCards(List<Mission> lMissions)
     {
         for (int i = 0; i < lMissions.Count; i++)
@@ -55,6 +62,7 @@ public class MissionsScreen : UISingletonScreen<MissionsScreen>
         User.Instance.SetSettingCloud("Currency_Gems", lBlueCoins - lCost);
         GameController.Instance.UpdateCurrencyUI();
         lCard.MissionData.ForceComplete();
+        MissionManager.Instance.SaveMissions();
         // Set up again to redraw it: a complete mission's card hides its skip button.
         lCard.Init(lCard.MissionData, null);
     }

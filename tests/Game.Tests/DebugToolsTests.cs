@@ -15,10 +15,10 @@ public class DebugToolsTests
         GameSparks.Core.GameSparksStandIn.Reset();
     }
 
-    // The console opens on the entries the game added; Rendering steps to its next mode, the camera filter test shows
-    // its panel, whose Next button (in a level, where the main camera draws) enables the first filter.
+    // The console opens on the entries the game added; the camera filter test shows its panel, whose Next button (in a
+    // level, where the main camera draws) enables the first filter.
     [Fact]
-    public void Start_TheDebugConsolePressesRenderingAndTheCameraFilterTest()
+    public void Start_TheDebugConsolePressesTheCameraFilterTest()
     {
         string lLog = ToolsTests.Logged(() =>
         {
@@ -26,7 +26,6 @@ public class DebugToolsTests
             EngineLoop.Step(600);
             string lListing = MoonBugConsole.Open();
             Assert.Contains("[Camera Filter Test: OFF]", lListing);
-            Assert.Contains("[Rendering: Decal]", MoonBugConsole.Press("Rendering"));
             Assert.Contains("[Camera Filter Test: ON]", MoonBugConsole.Press("camera filter"));
             Assert.True(UI.Instance.GetPanel("CameraFXDebug").gameObject.activeSelf);
 

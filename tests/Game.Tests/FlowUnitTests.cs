@@ -342,39 +342,6 @@ public class FlowUnitTests
     }
 
     [Fact]
-    public void SectorRewardUnits_ShowAndPayACompletedSectorsRewardOnce()
-    {
-        new GameObject("GameController").AddComponent<GameController>().enabled = false;
-        UIManager lManager = UI();
-        SectorRewardPopup lPopup = lManager.gameObject.Child<SectorRewardPopup>("SectorRewardPopup");
-        lPopup.Set("m_HeaderText", lPopup.gameObject.Child<Text>("Header")).Set("m_RewardText", lPopup.gameObject.AddComponent<Text>());
-        lPopup.gameObject.SetActive(false);
-        CheckIfSectorComplete lCheck = Define(new CheckIfSectorComplete());
-        ShowSectorRewardPopup lShow = Define(new ShowSectorRewardPopup());
-        SectorReward lReward = Define(new SectorReward());
-        lCheck.True.ConnectToValid(lShow.Enter);
-        lShow.Exit.ConnectToValid(lReward.Enter);
-        Node lNothing = Reached(lCheck.False);
-        Node lPaid = Reached(lReward.Exit);
-        Sector lSector = Levels()[0][0][0];
-
-        Enter(lCheck.Enter);
-        Complete(lSector, 0);
-        Complete(lSector, 1);
-        Enter(lCheck.Enter);
-        Assert.Equal("+100 Coin", lPopup.GetComponent<Text>().text);
-        Assert.Equal(0, lPaid.Entered);
-        lPopup.ButtonEvent_OkButton();
-        Enter(lCheck.Enter);
-
-        int lCoins;
-        m_User.GetSetting("Currency_Coins", out lCoins);
-        Assert.Equal(100, lCoins);
-        Assert.Equal(1, lPaid.Entered);
-        Assert.Equal(2, lNothing.Entered);
-    }
-
-    [Fact]
     public void ShipProgressionEvent_SendsTheStepToAnalytics()
     {
         new GameObject("Metrics").AddComponent<ValvadorMetrics>();

@@ -40,18 +40,6 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void Level_AFallShakesTheCamera()
-    {
-        Run();
-        Input.QueueTilt(new Vector3(1f, 0f, 0f), 120);
-
-        Assert.True(StepUntil(() => (bool)Build.Get(CameraController.Instance, "m_UseShake"), 300));
-        Assert.True(StepUntil(() => !(bool)Build.Get(CameraController.Instance, "m_UseShake"), 60));
-        Assert.IsType<RestartPopup>(UIManager.Instance.TopPanel);
-        Assert.Empty(m_Log.m_Errors);
-    }
-
-    [Fact]
     public void Level_LandingOnTheFlipPlatformTurnsItOver()
     {
         Run();

@@ -92,11 +92,18 @@ public class PlanetMapTests2
     }
 
     [Fact]
-    public void PlanetMap_SwipesMoveBetweenSectorsAndPlanets_AndTheHUDShowsTheStarsASectorStillNeeds()
+    public void PlanetMap_ShowsEarnedStars_SwipesMoveBetweenSectorsAndPlanets_AndTheHUDShowsTheStarsASectorStillNeeds()
     {
         Start(0b1, 1);
         NavigationHUD lHUD = Map();
         Assert.True(Sees(Sector(0, 0)));
+        // The first level's counter lights its earned star; the locked sector's counters show only the locked token.
+        CounterPrefab lFirst = Sector(0, 0).GetComponentsInChildren<CounterPrefab>()[0];
+        Assert.Equal(new[] { "ActiveStarMesh", "InactiveStarMesh", "InactiveStarMesh" }, Array.ConvertAll(lFirst.GetComponentsInChildren<MeshFilter>(), f => f.sharedMesh.name));
+        foreach (CounterPrefab lLocked in Sector(0, 1).GetComponentsInChildren<CounterPrefab>())
+        {
+            Assert.Equal(new[] { false, true, false }, new[] { Shown(lLocked, "m_ActiveToken"), Shown(lLocked, "m_InactiveToken"), Shown(lLocked, "m_CompleteToken") });
+        }
 
         Swipe("left");
         Assert.True(Sees(Sector(0, 1)));

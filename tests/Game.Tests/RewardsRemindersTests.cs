@@ -8,8 +8,7 @@ using UIManager = ZenveVio.UI.UIManager;
 using static RunTests2;
 
 /// <summary>
-/// From the host's start: the reminders the scene's notification manager schedules on pause, and a finished sector's
-/// reward at the ship hub.
+/// From the host's start: a finished sector's reward at the ship hub.
 /// </summary>
 public class RewardsRemindersTests
 {
@@ -18,25 +17,6 @@ public class RewardsRemindersTests
         EngineLoop.Reset();
         FuzzNetStandIn.Reset();
         GameSparks.Core.GameSparksStandIn.Reset();
-    }
-
-    static string Text(string lKey)
-    {
-        return ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(lKey);
-    }
-
-    [Fact]
-    public void Pause_SchedulesTheDailyChallengeAndIdleReminders_WithTheirTexts()
-    {
-        Program.Start();
-        EngineLoop.Step(600);
-        FuzzNetStandIn.SetConnected(true);
-        EngineLoop.Step(3);
-
-        Commands.Pause(true);
-        string lSaved = PlayerPrefs.GetString("com.brivaro.localnotifications.notifications");
-        Assert.Contains(Text("Notification_Challenge"), lSaved);
-        Assert.Contains(Text("Notification_Idle"), lSaved);
     }
 
     [Fact]

@@ -47,6 +47,18 @@ public class RunTests2
         }
     }
 
+    // The program quit as the host quits it and started again from its save (which needs a save file: PlayerPrefs.FilePath).
+    internal static void Restart()
+    {
+        EngineLoop.SendApplicationMessage("OnApplicationQuit");
+        PlayerPrefs.Save();
+        string lFile = PlayerPrefs.FilePath;
+        EngineLoop.Reset();
+        PlayerPrefs.FilePath = lFile;
+        Program.Start();
+        EngineLoop.Step(600);
+    }
+
     // The level played up to the run.
     internal static GameController Running()
     {

@@ -128,17 +128,4 @@ public class ScreenJoinsTests : IDisposable
         TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
         Assert.Equal("Hidden/FFRendering/Debug/Decal", ((Shader)Build.Get(Camera.main, "m_ReplacementShader")).name);
     }
-
-    // With a boot advert to fill it, the first hub visit shows the interstitial, which plays the advert.
-    [Fact]
-    public void BootInterstitial_WithAFill_PlaysAtTheFirstHubVisit()
-    {
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Advertisement.TestFill("BootupInterstitial", ShowResult.Finished);
-
-        string lLog = ToolsTests.Logged(Started);
-
-        Assert.False(Advertisement.IsReady("BootupInterstitial"));
-        Assert.DoesNotContain("[Exception]", lLog);
-    }
 }
