@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using CloudSyncScreens;
 using EvneDor;
 using EvneDor.Bulletin.Core;
@@ -90,6 +91,36 @@ public class CloudTests2 : IDisposable
         Assert.Equal(40, Setting("Currency_Coins"));
         Assert.Equal("42", PlayerPrefs.GetString("FacebookUserId"));
         Assert.True(lManager.IsLoggedIn());
+    }
+
+    // The device keeps the cloud document between starts with the game's own save: after a restart, when the server
+    // holds another save, the conflict's local side shows the coins the last run saved.
+    [Fact]
+    public void CloudConflict_AfterARestart_ShowsTheCoinsTheLastRunSaved()
+    {
+        string lSave = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+        PlayerPrefs.FilePath = lSave;
+        Program.Start();
+        EngineLoop.Step(600);
+        User.Instance.SetSettingCloud("Currency_Coins", 30);
+        EngineLoop.SendApplicationMessage("OnApplicationQuit");
+
+        // The restart reads the saved file, then keeps its store in memory as the other tests do.
+        EngineLoop.Reset();
+        PlayerPrefs.FilePath = lSave;
+        PlayerPrefs.FilePath = null;
+        File.Delete(lSave);
+        CloudDocument lRemote = new CloudDocument { Timestamp = 1000, Version = 1 };
+        lRemote.Content["Currency_Coins"] = 40;
+        FuzzNetStandIn.SetAnswer<SynchroniseCloudDocument>(r => r.fuzznetResponse = new SynchroniseCloudDocumentResponse { Document = lRemote });
+        Program.Start();
+        EngineLoop.Step(600);
+        Commands.Show("SettingsScreen");
+        EngineLoop.Step(3);
+
+        CloudConflictScreen lConflict = UISingletonScreen<CloudConflictScreen>.Instance;
+        Assert.True(lConflict.IsScreenActive);
+        Assert.Equal("30", lConflict.m_LocalGrid.transform.GetChild(0).Find("Amount").GetComponent<UILabel>().text);
     }
 
     [Fact]
