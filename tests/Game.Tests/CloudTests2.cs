@@ -98,23 +98,14 @@ public class CloudTests2 : IDisposable
     [Fact]
     public void CloudConflict_AfterARestart_ShowsTheCoinsTheLastRunSaved()
     {
-        string lSave = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
-        PlayerPrefs.FilePath = lSave;
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Program.Start();
         EngineLoop.Step(600);
         User.Instance.SetSettingCloud("Currency_Coins", 30);
-        EngineLoop.SendApplicationMessage("OnApplicationQuit");
 
-        // The restart reads the saved file, then keeps its store in memory as the other tests do.
-        EngineLoop.Reset();
-        PlayerPrefs.FilePath = lSave;
-        PlayerPrefs.FilePath = null;
-        File.Delete(lSave);
         CloudDocument lRemote = new CloudDocument { Timestamp = 1000, Version = 1 };
         lRemote.Content["Currency_Coins"] = 40;
-        FuzzNetStandIn.SetAnswer<SynchroniseCloudDocument>(r => r.fuzznetResponse = new SynchroniseCloudDocumentResponse { Document = lRemote });
-        Program.Start();
-        EngineLoop.Step(600);
+        RunTests2.Restart(() => FuzzNetStandIn.SetAnswer<SynchroniseCloudDocument>(r => r.fuzznetResponse = new SynchroniseCloudDocumentResponse { Document = lRemote }));
         Commands.Show("SettingsScreen");
         EngineLoop.Step(3);
 

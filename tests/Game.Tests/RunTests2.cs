@@ -47,14 +47,18 @@ public class RunTests2
         }
     }
 
-    // The program quit as the host quits it and started again from its save (which needs a save file: PlayerPrefs.FilePath).
-    internal static void Restart()
+    // The program quit as the host quits it and started again from its save (a file set as PlayerPrefs.FilePath before
+    // the first start; read back, then deleted); lBeforeStart sets the new run's server answers.
+    internal static void Restart(Action lBeforeStart = null)
     {
         EngineLoop.SendApplicationMessage("OnApplicationQuit");
         PlayerPrefs.Save();
         string lFile = PlayerPrefs.FilePath;
         EngineLoop.Reset();
         PlayerPrefs.FilePath = lFile;
+        PlayerPrefs.FilePath = null;
+        System.IO.File.Delete(lFile);
+        lBeforeStart?.Invoke();
         Program.Start();
         EngineLoop.Step(600);
     }
