@@ -98,7 +98,13 @@ public static class Scenes
         }
         // The fade the ScreenFade tweens (its managed sprite), the sale popups (each showing a panel of its screen's
         // name) and the purchase tutorial (no steps: nothing to teach).
-        Build.Child<TweenAlpha>(Build.Child<UIPanel>(lUIRoot.transform, "Fade"), "ManagedSprite Fade").gameObject.AddComponent<UISprite>();
+        TweenAlpha lFade = Build.Child<TweenAlpha>(Build.Child<UIPanel>(lUIRoot.transform, "Fade"), "ManagedSprite Fade");
+        lFade.gameObject.AddComponent<UISprite>();
+        // The panel that ends a pause: each time it shows, its tween is replayed and brings the time scale from the
+        // pause's 0 back to 1 in a second of real time; then it hides.
+        UIPanel lResume = Build.Child<UIPanel>(lUIRoot.transform, "Resume");
+        Build.Add<ResetPanel>(lResume.gameObject);
+        Build.Add<TweenTime>(lResume.gameObject).from = 0f;
         SalePopup<FlashSalePopup>(lUIRoot, "FlashSale");
         SalePopup<PushSalePopup>(lUIRoot, "PushSale");
         Screen<PurchaseTutorial>(lUIRoot, "PurchaseTutorial");
@@ -168,6 +174,9 @@ public static class Scenes
         UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
         lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
         Build.Set(lUI, "m_dynamicFontCache", lFont);
+        EventDelegate lHideResume = new EventDelegate(lUI, "TutorialHide");
+        lHideResume.parameters[0].value = "Resume";
+        lResume.GetComponent<TweenTime>().onFinished.Add(lHideResume);
 
         // The stack's panels: every Game/UI panel, inactive until pushed.
         UIManager lUIManager = Build.Add<UIManager>(Canvas("UIManager"));
@@ -412,7 +421,8 @@ public static class Scenes
             Build.Set(lBoost, "m_BoostDescription", Build.Get(lBoost, "m_BoostName") + "Detail");
         }
         Build.Add<ZoneParticlesController>(Build.Object("ZoneParticlesController"));
-        Build.Add<ScreenFade>(Build.Object("ScreenFade"));
+        // The fade's tween tells the ScreenFade when it ends.
+        lFade.onFinished.Add(new EventDelegate(Build.Add<ScreenFade>(Build.Object("ScreenFade")), "FadeCallback"));
         // Its effects, by eScreenEffects; a splat lands up to one unit to the side.
         ScreenEffects lScreenEffects = Build.Add<ScreenEffects>(Build.Object("ScreenEffects"));
         Build.Set(lScreenEffects, "m_ScreenEffectTypes", Prefabs.ScreenEffects());

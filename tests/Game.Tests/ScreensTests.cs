@@ -75,6 +75,45 @@ public class ScreensTests
         Assert.False(Shown<PauseMenu>());
     }
 
+    // In a level, Back closes the pause menu and the game runs on, each time it is paused: the resume panel brings the
+    // time scale back to 1 over real time.
+    [Fact]
+    public void PauseMenu_InALevel_BackResumesTheRun_EachTime()
+    {
+        RunTests2.TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
+        Assert.True(RunTests2.StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
+        for (int i = 0; i < 2; i++)
+        {
+            Commands.Show("PauseMenu");
+            EngineLoop.Step(10);
+            Assert.Equal(0f, Time.timeScale);
+            float lZ = PlayerController.Instance.TransformRoot.position.z;
+
+            Input.QueueKey(KeyCode.Escape);
+            EngineLoop.Step(30);
+            Assert.InRange(Time.timeScale, 0.1f, 0.9f);
+            EngineLoop.Step(60);
+            Assert.Equal(1f, Time.timeScale);
+            EngineLoop.Step(30);
+            Assert.True(PlayerController.Instance.TransformRoot.position.z > lZ);
+        }
+    }
+
+    // In a level, the pause menu's quit, once confirmed, fades to black and goes back to the ship.
+    [Fact]
+    public void PauseMenu_InALevel_QuitYesFadesOutToTheShip()
+    {
+        RunTests2.TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
+        Assert.True(RunTests2.StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
+        Commands.Show("PauseMenu");
+        Tap("PauseMenuExitCallback", "OnTickPressed");
+
+        Assert.True(RunTests2.StepUntil(() => GameController.Instance.state == GameController.State.MainMenu));
+        EngineLoop.Step(60);
+        Assert.IsType<Game.UI.ShipHUD>(ZenveVio.UI.UIManager.Instance.TopPanel);
+        Assert.False(Shown<PauseMenu>());
+    }
+
     // The update-required screen's update button opens the store page that the rate-me screen holds.
     [Fact]
     public void CloudUpdateRequired_UpdateOpensTheStoreThroughTheRateMeScreen_AndCloses()
