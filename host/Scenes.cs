@@ -174,9 +174,7 @@ public static class Scenes
         UIFont lFont = Build.Child<UIFont>(lUI, "DynamicFont");
         lFont.dynamicFont = Resources.Load<Font>("Fonts/DynamicFont");
         Build.Set(lUI, "m_dynamicFontCache", lFont);
-        EventDelegate lHideResume = new EventDelegate(lUI, "TutorialHide");
-        lHideResume.parameters[0].value = "Resume";
-        lResume.GetComponent<TweenTime>().onFinished.Add(lHideResume);
+        lResume.GetComponent<TweenTime>().onFinished.Add(new EventDelegate(lUI, "DisablePanelCallback"));
 
         // The stack's panels: every Game/UI panel, inactive until pushed.
         UIManager lUIManager = Build.Add<UIManager>(Canvas("UIManager"));
