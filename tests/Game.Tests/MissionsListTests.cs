@@ -64,7 +64,7 @@ public class MissionsListTests
         Tap("Shoot 1 enemies/SkipButton");
         Assert.Equal(3 - lShoot.GetSkipCost, Setting("Currency_Gems"));
         Restart();
-        Assert.True(MissionManager.Instance.CurrentDoodlbeanMissions.Find(m => m.m_Name == "ShootEnemy").GetRemain() == 0);
+        Assert.Equal(0, MissionManager.Instance.CurrentDoodlbeanMissions.Find(m => m.m_Name == "ShootEnemy").GetRemain());
         Commands.Show("MissionsScreen");
         EngineLoop.Step(3);
         Tap("Shoot 1 enemies/CollectButton");
