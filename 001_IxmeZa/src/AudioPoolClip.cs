@@ -52,11 +52,11 @@ public class AudioPoolClip : BaseAudioPoolClip
                 lMixerGroup = m_AudioMixerGroup;
             }
 
-            // A delayed play returns the reserved source but does not store it, so Stop and
-            // IsPlaying on this clip see the previous source until a later undelayed play.
+            // A delayed play stores the reserved source as well, so Stop and
+            // IsPlaying on this clip reach the delayed sound.
             if (m_Delay > 0f)
             {
-                return AudioPoolManager.Instance.PlayClipTimed(this, lAudioSource, lMixerGroup, m_Delay);
+                return m_AudioSource = AudioPoolManager.Instance.PlayClipTimed(this, lAudioSource, lMixerGroup, m_Delay);
             }
             else
             {
@@ -79,7 +79,7 @@ public class AudioPoolClip : BaseAudioPoolClip
                 lMixerGroup = m_AudioMixerGroup;
             }
 
-            return AudioPoolManager.Instance.PlayClipTimed(this, lAudioSource, lMixerGroup, lTime);
+            return m_AudioSource = AudioPoolManager.Instance.PlayClipTimed(this, lAudioSource, lMixerGroup, lTime);
         }
 
         return null;
