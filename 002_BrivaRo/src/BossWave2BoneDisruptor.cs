@@ -73,7 +73,7 @@ public class BossWave2BoneDisruptor : MonoBehaviour
 			// the fluid's height has sign 1 and counts as below.
 			if(s1 * s2 == -1.0f)
 			{
-				float ratio = Mathf.Abs(v1.y - v2.y);
+				float ratio = v2.y - v1.y;
 				float pos = m_Fluid.transform.position.y - v1.y;
 				// If v1 is 1 below the surface and v2 is 3 above, this gives 1/4, a quarter of the
 				// way along the segment.
