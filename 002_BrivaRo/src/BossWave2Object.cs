@@ -29,6 +29,7 @@ public class BossWave2Object : MonoBehaviour
     private void OnEnable()
     {
         m_LastPosition = transform.position;
+        m_LastPosition.y = 0.0f;
         if (m_BossWave == null)
         {
             return;
