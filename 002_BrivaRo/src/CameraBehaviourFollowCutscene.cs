@@ -148,6 +148,7 @@ public class CameraBehaviourFollowCutscene : CameraBehaviour
             {
                 m_CameraFollowTransform     = lPos;
                 m_Offset                    = lOffset;
+                m_NewCameraTransform        = null;
             }
             else
             {
