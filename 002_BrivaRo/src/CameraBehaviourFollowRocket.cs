@@ -25,6 +25,7 @@ public class CameraBehaviourFollowRocket : CameraBehaviour
     private Vector3 m_tLaneOrientation = Vector3.zero;
 
     private float yVelocity;
+    private float m_SmoothedX;
 
     public CameraBehaviourFollowRocket()
     {
@@ -47,7 +48,8 @@ public class CameraBehaviourFollowRocket : CameraBehaviour
         m_tVector3 = SingletonMonoBehaviour<PlayerController>.Instance.CameraHeight;
         // Only x is smoothed; SmoothDamp starts from the last frame's x and keeps its speed in
         // yVelocity, so the field must live between frames.
-        m_tVector3.x = Mathf.SmoothDamp(m_Position.x, SingletonMonoBehaviour<PlayerController>.Instance.CameraHeight.x * m_XScale, ref yVelocity, m_LerpSpeed);
+        m_SmoothedX = Mathf.SmoothDamp(m_SmoothedX, SingletonMonoBehaviour<PlayerController>.Instance.CameraHeight.x * m_XScale, ref yVelocity, m_LerpSpeed);
+        m_tVector3.x = m_SmoothedX;
         m_tVector3.y += height;
 
         // Pull back by distance times the controller's aspect scale, so with distance 3 and scale
