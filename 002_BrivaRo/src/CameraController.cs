@@ -201,6 +201,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
                 {
                     this.InTransition = false;
                     this.m_TransitionWeight = 1f;
+                    this.m_LastBehaviour.EndUse();
                     // The new mode's BeginUse only runs once the blend ends, or at once when no
                     // blend is made.
                     this.m_CurrentBehaviour.BeginUse();
@@ -278,6 +279,14 @@ public class CameraController : SingletonMonoBehaviour<CameraController>
             if (!lTransition || null == this.m_LastBehaviour || m_CurrentBehaviour.transitionTime <= 0f)
             {
                 this.m_TransitionWeight = 1f;
+            }
+            if (!this.InTransition)
+            {
+                if (null != this.m_LastBehaviour)
+                {
+                    this.m_LastBehaviour.EndUse();
+                }
+                this.m_CurrentBehaviour.BeginUse();
             }
         }
     }
