@@ -176,7 +176,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
             {
                 // Set before ChangeOutfit so further presses are ignored until
                 // OnCharacterChangeComplete clears it.
-                m_CharacterChangePending = true;
+                m_CharacterChangePending = m_CurrentOutfit != m_CharacterList[i].GetDefaultOutfit;
                 m_CharacterIndex = i;
                 ChangeOutfit(m_CharacterList[m_CharacterIndex].GetDefaultOutfit, OnCharacterChangeComplete);
                 SingletonMonoBehaviour<ProjectileManager>.Instance.SetProjectile(m_CharacterList[m_CharacterIndex].GetProjectileUsed);
@@ -205,7 +205,7 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
 
             if ( isUnlocked || i == 0 )
             {
-                m_CharacterChangePending = true;
+                m_CharacterChangePending = m_CurrentOutfit != m_CharacterList[i].GetDefaultOutfit;
                 m_CharacterIndex = i;
                 ChangeOutfit(m_CharacterList[m_CharacterIndex].GetDefaultOutfit, OnCharacterChangeComplete);
                 SingletonMonoBehaviour<ProjectileManager>.Instance.SetProjectile(m_CharacterList[m_CharacterIndex].GetProjectileUsed);
@@ -451,8 +451,8 @@ public class CharacterManager : SingletonMonoBehaviour<CharacterManager>
     }
 
     /// <summary>
-    /// No-op when the name is unchanged, so the callback is then never invoked and a pending cycle
-    /// flag would stay set.
+    /// No-op when the name is unchanged, so the callback is then never invoked; Next/PreviousCharacter
+    /// then leave the pending flag clear.
     /// </summary>
     public void ChangeOutfit(string lName, CharacterHandler.CharacterCallback lCallback)
     {
