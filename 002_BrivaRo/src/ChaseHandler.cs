@@ -208,7 +208,7 @@ public class ChaseHandler : CollectablePath<ChaseData>
                         if (this.m_JumpDistance >= this.m_NodeDistance)
                         {
                             this.m_JumpDistance = this.m_NodeDistance;
-                            if (this.m_NextChaseData.m_LandTrigger != null)
+                            if (this.m_NextChaseData.m_LandTrigger != null && this.m_Index < this.GetPathPointCount() && this.m_ChaseType != eChaseActionType.Finish)
                             {
                                 this.m_NextPlatfrom.BroadcastMessage("DoTrigger", string.Empty, SendMessageOptions.DontRequireReceiver);
                             }
