@@ -161,7 +161,7 @@ public class CollectableReference : ObjectReference
 		// Stays inactive when there is no current level field or the collectable is a boss item;
 		// then nothing is spawned.
 		m_Active = false;
-		if (GeneratedTrackManager.Instance.CurrentLevelField != null && lDetails.m_Boss == false)
+		if (GeneratedTrackManager.Instance != null && GeneratedTrackManager.Instance.CurrentLevelField != null && lDetails.m_Boss == false)
 		{
 			// check whether the day/night settings match the current level settings
 			if ((GeneratedTrackManager.Instance.Day == true && lDetails.m_Day == true) || (GeneratedTrackManager.Instance.Day == false && lDetails.m_Night == true))
