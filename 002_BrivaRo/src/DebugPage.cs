@@ -170,7 +170,7 @@ public class DebugPage : UISingletonScreen<DebugPage>
 		m_DebugEntries[(int)eDebugTypes.CameraPitch].Init( m_CameraBehaviour.m_Pitch );
 
 		m_DebugEntries[(int)eDebugTypes.GameSensitivity].Init( SingletonMonoBehaviour<PlayerController>.Instance.TiltSensitivity );
-		m_DebugEntries[(int)eDebugTypes.GameMinV].Init( SingletonMonoBehaviour<PlayerController>.Instance.GameMinVelocity );
+		m_DebugEntries[(int)eDebugTypes.GameMinV].Init( SingletonMonoBehaviour<PlayerController>.Instance.DebugVelocity );
 
 		m_DebugEntries[(int)eDebugTypes.GameShotCooldown].Init( SingletonMonoBehaviour<ProjectileManager>.Instance.m_BasicShotReference.m_CoolDown );
 	}
@@ -255,7 +255,7 @@ public class DebugPage : UISingletonScreen<DebugPage>
 		m_CameraBehaviour.m_Distance = m_DebugEntries[(int)eDebugTypes.CameraDistance].Reset();
 		m_CameraBehaviour.m_Pitch = m_DebugEntries[(int)eDebugTypes.CameraPitch].Reset();
 
-		SingletonMonoBehaviour<PlayerController>.Instance.GameMinVelocity = m_DebugEntries[(int)eDebugTypes.GameMinV].Reset();
+		SingletonMonoBehaviour<PlayerController>.Instance.DebugVelocity = m_DebugEntries[(int)eDebugTypes.GameMinV].Reset();
 		SingletonMonoBehaviour<PlayerController>.Instance.TiltSensitivity = m_DebugEntries[(int)eDebugTypes.GameSensitivity].Reset();
 	}
 
@@ -279,7 +279,7 @@ public class DebugPage : UISingletonScreen<DebugPage>
 			float lOutput = 0.0f;
 			if ( SingletonMonoBehaviour<User>.Instance.GetSetting( m_DebugEntries[(int)eDebugTypes.GameMinV].m_SaveName, out lOutput ) )
 			{
-				SingletonMonoBehaviour<PlayerController>.Instance.GameMinVelocity = lOutput;
+				SingletonMonoBehaviour<PlayerController>.Instance.DebugVelocity = lOutput;
 				m_DebugEntries[(int)eDebugTypes.GameMinV].Force( lOutput );
 			}
 		}
@@ -310,7 +310,7 @@ public class DebugPage : UISingletonScreen<DebugPage>
 		SaveItem( eDebugTypes.CameraDistance, m_CameraBehaviour.m_Distance );
 		SaveItem( eDebugTypes.CameraPitch, m_CameraBehaviour.m_Pitch );
 
-		SaveItem( eDebugTypes.GameMinV, SingletonMonoBehaviour<PlayerController>.Instance.GameMinVelocity );
+		SaveItem( eDebugTypes.GameMinV, SingletonMonoBehaviour<PlayerController>.Instance.DebugVelocity );
 		SaveItem( eDebugTypes.GameSensitivity, SingletonMonoBehaviour<PlayerController>.Instance.TiltSensitivity );
 
 		SaveItem( eDebugTypes.GameShotCooldown, SingletonMonoBehaviour<ProjectileManager>.Instance.m_BasicShotReference.m_CoolDown );
@@ -341,7 +341,7 @@ public class DebugPage : UISingletonScreen<DebugPage>
 			if ( SingletonMonoBehaviour<PlayerController>.Instance.TiltSensitivity != m_DebugEntries[(int)eDebugTypes.GameSensitivity].Value )
 				lModified = true;
 
-			if ( SingletonMonoBehaviour<PlayerController>.Instance.GameMinVelocity != m_DebugEntries[(int)eDebugTypes.GameMinV].Value )
+			if ( SingletonMonoBehaviour<PlayerController>.Instance.DebugVelocity != m_DebugEntries[(int)eDebugTypes.GameMinV].Value )
 				lModified = true;
 
 			if ( SingletonMonoBehaviour<ProjectileManager>.Instance.m_BasicShotReference.m_CoolDown != m_DebugEntries[(int)eDebugTypes.GameShotCooldown].Value )
