@@ -110,7 +110,7 @@ public class EnemyHandler : TargetHandler
             if (m_ScaleIncrement != 0)
             {
                 m_LifeCounter--;
-                // Hits stack. The timer is extended, and m_EndScale is the current scale plus all
+                // Hits stack. The timer is extended, and m_EndScale is the start scale plus all
                 // increments so far, e.g. start 1 with increment 0.5 after two hits gives an end
                 // scale of 2.
                 if (m_LifeCounter >= 0)
@@ -122,7 +122,7 @@ public class EnemyHandler : TargetHandler
 
                     m_IncrementScale += Vector3.one * m_ScaleIncrement;
                     m_StartScale = m_Object.transform.localScale;
-                    m_EndScale = m_StartScale + m_IncrementScale;
+                    m_EndScale = Vector3.one * m_ScaleStart + m_IncrementScale;
                 }
             }
             else
