@@ -136,9 +136,8 @@ public class FFWindowManager : SingletonMonoBehaviour<FFWindowManager>
 		if (String.IsNullOrEmpty(lName))
 			lName = m_DefaultName;
 	
-		// Throws if the named pool exists but is empty. Returns null only when no such pool
-		// exists.
-		if (m_WindowsTransformStack.ContainsKey(lName)) 
+		// Returns null when no such pool exists or when the named pool is empty.
+		if (m_WindowsTransformStack.ContainsKey(lName) && m_WindowsTransformStack[lName].Count > 0)
 			return m_WindowsTransformStack[lName].Pop();
 		else
 			return null;
