@@ -339,6 +339,9 @@ public class FacebookLoginManager : MonoBehaviour
         }
         else
         {
+            UI.Instance.DisplayWaitPanelWithCancelButton(false);
+            UI.Instance.OnWaitBackButtonPressed -= cancelButtonCallback;
+
             FireFacebookLoginComplete(connectFacebook);
 
             if (onComplete != null)
