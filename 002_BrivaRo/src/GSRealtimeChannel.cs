@@ -214,7 +214,7 @@ public class GSRealtimeChannel : MonoBehaviour
 			UpdateAveragePing( lPing );
 
 			// Check that we can overwrite the ping
-			if ( Mathf.Approximately(ping, NO_PING) || !useAveragePingThreshold || averagePing < averagePingThreshold ) 
+			if ( Mathf.Approximately(ping, NO_PING) || !useAveragePingThreshold || Mathf.Approximately(averagePingThreshold, NO_AVERAGE_PING_THRESHOLD) || averagePing < averagePingThreshold ) 
 			{
 				// Update the ping with the new data
 				ping = lPing;
