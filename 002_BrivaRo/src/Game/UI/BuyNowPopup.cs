@@ -60,11 +60,14 @@ namespace Game.UI
 
 		public void InitialSetup(StoreManagerSystem.StoreItem lStoreItem, System.Action lButtonCallback, bool lCalledFromCostFail)
 		{
-			// On a null item only the error text is set; the callback and item stay as before, so
-			// the buttons act on stale or null state.
+			// On a null item the error text is set and the callback and item are cleared, so
+			// the buttons only close the popup.
 			if (lStoreItem == null)
 			{
 				Debug.LogError("[BuyNowPopup] Store item provided for setup is null.");
+				m_StoreItem = null;
+				m_ButtonCallback = null;
+				m_CalledFromCostFail = false;
 				SetPopupText(ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.Error_ProductUnavailable));
 				return;
 			}
