@@ -132,13 +132,13 @@ public class GeneratedTrackManager : SingletonMonoBehaviour<GeneratedTrackManage
 	}
 	
 	/// <summary>
-	/// This only ends when each call detaches the first child; a child not registered in the active
-	/// dictionary stays put and the loop never exits.
+	/// Walks the children from last to first; a child not registered in the active
+	/// dictionary stays put.
 	/// </summary>
 	public void ReturnAllPooledObject() {
-		while( m_ActiveTransform.childCount > 0 )
+		for( int lChildIndex = m_ActiveTransform.childCount - 1; lChildIndex >= 0; --lChildIndex )
 		{
-			ReturnPooledObject( m_ActiveTransform.GetChild(0).gameObject ) ;
+			ReturnPooledObject( m_ActiveTransform.GetChild(lChildIndex).gameObject ) ;
 		}
 	}
 
