@@ -5,7 +5,7 @@ public enum LayersEnum
 {
 	Default = 0,
 	TransparentFX = 1,
-	Ignore_Raycast = -1,
+	Ignore_Raycast = 2,
 	Water = 4,
 	UI = 5,
 	LockOn = 8,
