@@ -9,7 +9,7 @@ public enum LayersFlags
 {
 	Default = 1,
 	TransparentFX = 2,
-	Ignore_Raycast = int.MinValue,
+	Ignore_Raycast = 4,
 	Water = 0x10,
 	UI = 0x20,
 	LockOn = 0x100,
