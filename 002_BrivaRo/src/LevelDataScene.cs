@@ -47,8 +47,9 @@ public class LevelDataScene : MonoBehaviour
 	[SerializeField]
 	int 						m_DoodleBeanCount;
 	/// <summary>
-	/// Not serialized, so it stays null unless assigned elsewhere, and TotalStars then throws.
+	/// Serialized with the level asset, like the tier two stars.
 	/// </summary>
+	[SerializeField]
 	CollectablePhase[]			m_TierOneStars ;
 	[SerializeField]
 	CollectablePhase[]			m_TierTwoStars ;
