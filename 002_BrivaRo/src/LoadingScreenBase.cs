@@ -55,6 +55,7 @@ public class LoadingScreenBase<T> : UISingletonScreen<T> where T : UIScreen
     public void ResetLoadingProgress()
     {
         this.m_LastLoadProgress = 0f;
+        this.m_CurrentLoadProgress = 0f;
         this.progressBar.SetValue(0f, 0f);
         this.progressBar.ForceAnimationEnd();
     }
