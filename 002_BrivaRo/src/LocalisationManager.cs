@@ -128,7 +128,8 @@ public class LocalisationManager : SingletonMonoBehaviour<LocalisationManager>
 	{
 		// The language requested here decides the font and scale overrides below, even if the
 		// fallback table was the one loaded.
-		m_TempLanguage = GetLocalisationAs2CharCode();
+		if (String.IsNullOrEmpty(m_TempLanguage))
+			m_TempLanguage = GetLocalisationAs2CharCode();
 
 		LoadLocalisation(m_TempLanguage);
 		if(!m_Loaded)
@@ -162,6 +163,7 @@ public class LocalisationManager : SingletonMonoBehaviour<LocalisationManager>
 				}
 			}
 		}
+		m_TempLanguage = String.Empty;
 	}
 
 	//Each platforms needs to be able to return a 2 letter ISO code
