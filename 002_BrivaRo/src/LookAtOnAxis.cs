@@ -26,7 +26,10 @@ public class LookAtOnAxis : MonoBehaviour
 				lTargetOffset.z = 0;
 
 			Vector3 lTranformedTarget = transform.TransformPoint(lTargetOffset);
-			transform.LookAt(lTranformedTarget, transform.up);
+			if (m_Axis == Axis.Z)
+				transform.LookAt(transform.position + transform.forward, lTranformedTarget - transform.position);
+			else
+				transform.LookAt(lTranformedTarget, transform.up);
 		}
 	}
 }
