@@ -25,6 +25,14 @@ public class MainMenuInterstitialMessage : InterstitalMessage, MessageScreens.IM
 		GameController.Instance.OnDidExitState += OnGameControllerExitState;
 	}
 
+	private void OnDestroy()
+	{
+		if(GameController.Instance != null)
+		{
+			GameController.Instance.OnDidExitState -= OnGameControllerExitState;
+		}
+	}
+
 	private void OnGameControllerExitState(GameController.State pOldState, GameController.State pNewState)
 	{
 		if(pOldState == GameController.State.Result)
