@@ -578,6 +578,7 @@ namespace MessageScreens
 			}
 			
 			//Preempted or not allowed, recreate the message.
+			_activeMessages.Remove(msg);
 			CreateMessage(msg.messageTypeName, msg.messageData);
 		}
 
