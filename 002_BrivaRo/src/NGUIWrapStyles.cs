@@ -305,6 +305,7 @@ public class NGUIWrapStyles
       } else {
         // Symbols use their own advance, scaled by the font scale.
         advance = NGUIText.finalSpacingX + symbol.advance * NGUIText.fontScale;
+        i += symbol.sequence.Length - 1;
       }
 
       total += advance;
