@@ -95,15 +95,18 @@ public class PaintPlatformHandler : TargetHandler
             m_Collider.gameObject.layer = 15;
             m_Timer = m_Time;
 
-            // PaintSplat can return null when the pool is empty, and this line does not guard
-            // against that.
+            // PaintSplat can return null when the pool is empty, so the splat is placed only
+            // when one was given.
             m_SplatterObject = SingletonMonoBehaviour<PaintManager>.Instance.PaintSplat(m_Color, 0.1f);
-            m_SplatterObject.assetTransform.parent = transform;
-            m_SplatterObject.assetTransform.localRotation = Quaternion.Euler(-90, 0, 0);
-            m_SplatterObject.assetTransform.localPosition = Vector3.zero;
+            if (m_SplatterObject != null)
+            {
+                m_SplatterObject.assetTransform.parent = transform;
+                m_SplatterObject.assetTransform.localRotation = Quaternion.Euler(-90, 0, 0);
+                m_SplatterObject.assetTransform.localPosition = Vector3.zero;
 
 
-            m_SplatterObject.assetGameObject.SetActive(true);
+                m_SplatterObject.assetGameObject.SetActive(true);
+            }
 
             SingletonMonoBehaviour<PaintManager>.Instance.SplatterScatter(transform, m_Color, 3, 0.1f, 0.3f);
         }
