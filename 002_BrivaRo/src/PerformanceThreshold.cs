@@ -45,13 +45,17 @@ public class PerformanceThresholdData {
 	
 	public bool IsBelowThreshold()
 	{
-		if(PerformanceDetector.Instance.isComplete == false)
+		if(PerformanceDetector.Instance != null && PerformanceDetector.Instance.isComplete == false)
 		{
 			Debug.LogError("Performance Threshold expected to be evaluated only when PerformanceDetector has completed");
 		}
 		
 		#if UNITY_ANDROID || UNITY_EDITOR
 		if(!android) return true;
+		#endif
+		
+		#if UNITY_IOS || UNITY_IPHONE
+		if(!iPhone) return true;
 		#endif
 		
 		if(PerformanceDetector.Instance == null || minimumLevel > PerformanceDetector.Instance.performanceLevel)
