@@ -76,8 +76,8 @@ public class PlatformCompanion : MonoBehaviour
 
     /// <summary>
     /// Companions are only spawned when a PlatformReference sits on the same object; with edit mode
-    /// execution this also runs in the editor and adds another Companions root every time Start
-    /// runs.
+    /// execution this also runs in the editor, replacing any existing Companions root every time
+    /// Start runs.
     /// </summary>
     private void Start()
     {
@@ -91,6 +91,19 @@ public class PlatformCompanion : MonoBehaviour
 
     private void CreateObjects()
     {
+        Transform lExisting = transform.Find("Companions");
+        if (lExisting != null)
+        {
+            if (Application.isPlaying)
+            {
+                Destroy(lExisting.gameObject);
+            }
+            else
+            {
+                DestroyImmediate(lExisting.gameObject);
+            }
+        }
+
         aRootObject = new GameObject();
         aRootObject.transform.ObjectAttach(transform);
         aRootObject.name = "Companions";
