@@ -43,6 +43,11 @@ public class PlayPoolSFX : MonoBehaviour, ValidationUtility.IValidatable
     // Update is called once per frame
     void Update()
     {
+        if( m_AudioSource == null )
+        {
+            return;
+        }
+
         // Scaling by timeScale silences the sound while the game runs at timeScale 0.
         m_AudioSource.volume = m_Volume * Time.timeScale;
 
