@@ -62,8 +62,11 @@ public class PlayerActionTrack : MonoBehaviour
             lPos.x = Mathf.Lerp(m_StartPos.x, m_EndPos.x,m_SpeedCurve.Evaluate( lNorm));
             lPos.y = m_StartPos.y + Mathf.Lerp(0, m_YHeight, m_YCurve.Evaluate(lNorm));
             transform.position = lPos;
-            // The end triggers are fired on every frame of the move, not once.
-            ActivateTrigger(m_MoveEndTrigger);
+            // The end triggers are fired once, when the move ends.
+            if (m_MoveTimer <= 0)
+            {
+                ActivateTrigger(m_MoveEndTrigger);
+            }
         }
     }
     #endregion
