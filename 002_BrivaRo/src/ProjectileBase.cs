@@ -227,7 +227,10 @@ public abstract class ProjectileBase : MonoBehaviour
         // Hides the mesh and waits one second so the effect and sound can finish.
         if (m_HitEffect != null || m_AudioHit != null)
         {
-            m_Mesh.SetActive(false);
+            if (m_Mesh != null)
+            {
+                m_Mesh.SetActive(false);
+            }
             Invoke("ReturnToPool", 1.0f);
         }
         else
