@@ -156,6 +156,7 @@ public class ScreenFade : SingletonMonoBehaviour<ScreenFade>
                     m_FadePanelGameObject.SetActive(false);
                 }
             }
+            m_FadeSprite.color = lColor;
         }
         
         // Sets the tween's current alpha so the sprite starts from the chosen value before any
