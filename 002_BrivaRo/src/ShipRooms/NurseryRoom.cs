@@ -46,6 +46,7 @@ public class NurseryRoom : ShipRoomBase {
     /// </summary>
     public void ShowBeans() {
         ZenveVio.UnknowReceiverExtension.UnknownReceiver<ShipDoodleBeanActivator>(transform, (ShipDoodleBeanActivator lDoodleBeanObject) => {
+            if (lDoodleBeanObject is NurseryWarpIn) return;
             ActivateDoodleBeans(lDoodleBeanObject);
         }, true);
 
