@@ -199,9 +199,9 @@ public class StarChaseCollection : CollectablePath<ResolvableTransformReference>
                 // A hop with zero z length divides by zero here.
                 m_Pos.x = Mathf.Lerp(m_CurrentPlatfromPos.x, m_NextPlatfromPos.x, (1f / m_StarDistance) * m_ArcDistance);
                 m_Pos.y = m_CurrentPlatfromPos.y + m_JumpArc.EvaluateDistance(m_JumpArc.JumpDistance / m_StarDistance * m_ArcDistance);
-                // z moves by the full step, so on the frame that is clamped it can pass the target
-                // by up to one step.
-                m_Pos.z += lMove;
+                // z is measured from the hop's start, so on the frame that is clamped it lands on
+                // the target.
+                m_Pos.z = m_CurrentPlatfromPos.z + m_ArcDistance;
 
                 transform.position = m_Pos;
             break;
