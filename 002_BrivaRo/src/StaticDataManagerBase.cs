@@ -139,7 +139,11 @@ public abstract class StaticDataManagerBase<T, REP> : ZenveVio.Singleton<T>, ISe
 		}
 		// The bundled data is loaded first, so a baseline exists even when the stored copy is
 		// missing or rejected.
-		SetRuntimeData(DeserializeData(lBuiltInContent));
+		DataRepresentation lBuiltInData = DeserializeData(lBuiltInContent);
+		if (lBuiltInData != null)
+		{
+			SetRuntimeData(lBuiltInData);
+		}
 		
 		if(m_CurrentData == null)
 		{
@@ -258,9 +262,13 @@ public abstract class StaticDataManagerBase<T, REP> : ZenveVio.Singleton<T>, ISe
 		
 		try
 		{
-			// If this returns null, SetRuntimeData throws; the catch below still runs the
+			// If this returns null, the data in use is kept and the catch below still runs the
 			// callback, so the load finishes.
 			DataRepresentation dataRepresentation = DeserializeData(lRawJson);
+			if (dataRepresentation == null)
+			{
+				throw new Exception("deserialized data is null.");
+			}
 			
 			// WRITE THE NEW DATA TO PLAYERPREFS AND THE RUNTIME CACHE.
 			SetRuntimeData(dataRepresentation);
