@@ -474,15 +474,14 @@ public class StoreItemTile : MonoBehaviour
             if (items[i] is CoinRewardPackage)
 			{
 				CoinRewardPackage CoinReward = items[i] as CoinRewardPackage;
-				// Coin and gem texts replace the running text instead of joining it, so they only
-				// survive if they come last.
-				packageText = string.Format(Singleton<LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.IAP_Reward_Coins), string.Format("{0:n0}", CoinReward.decryptedCoins));
+				// Coin and gem texts join the running text like the other rewards.
+				packageText = string.Format(joinString, packageText, string.Format(Singleton<LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.IAP_Reward_Coins), string.Format("{0:n0}", CoinReward.decryptedCoins)));
 			}
 
 			else if (items[i] is GemRewardPackage)
 			{
 				GemRewardPackage GemReward = items[i] as GemRewardPackage;
-				packageText = string.Format(Singleton<LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.IAP_Reward_Gems), string.Format("{0:n0}", GemReward.decryptedGems));
+				packageText = string.Format(joinString, packageText, string.Format(Singleton<LocalisationManager>.Instance.GetLocalisation(LocalisationEnum.IAP_Reward_Gems), string.Format("{0:n0}", GemReward.decryptedGems)));
 			}
 
             else
