@@ -32,6 +32,10 @@ public class StoreProductItem : MonoBehaviour
 	UIButton _buyButton2;
 	UILabel _buyButton1Label;
 	UILabel _buyButton2Label;
+	UIButton _collectButton;
+	UILabel _collectButtonLabel;
+	UIButton _doubleButtonA;
+	UILabel _doubleButtonALabel;
 
 	/// <summary>
 	/// The button and label getters look up the first child UIButton or UILabel, including inactive
@@ -56,42 +60,41 @@ public class StoreProductItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This getter shares its cache with BuyButton and DoubleButtonA. Whichever of the three runs
-	/// first fills the cache, and the others return that same button.
+	/// This getter keeps its own cache, apart from BuyButton and DoubleButtonA.
 	/// </summary>
 	public UIButton CollectButton {
 		get {
-			if (_buyButton1 == null) {
-				_buyButton1 = m_CollectButtonRoot.GetComponentsInChildren<UIButton>(true)[0];
+			if (_collectButton == null) {
+				_collectButton = m_CollectButtonRoot.GetComponentsInChildren<UIButton>(true)[0];
 			}
-			return _buyButton1;
+			return _collectButton;
 		}
 	}
 
 	public UILabel CollectButtonLabel {
 		get {
-			if (_buyButton1Label == null) {
-				_buyButton1Label = CollectButton.GetComponentsInChildren<UILabel>(true)[0];
+			if (_collectButtonLabel == null) {
+				_collectButtonLabel = CollectButton.GetComponentsInChildren<UILabel>(true)[0];
 			}
-			return _buyButton1Label;
+			return _collectButtonLabel;
 		}
 	}
 
 	public UIButton DoubleButtonA {
 		get {
-			if (_buyButton1 == null) {
-				_buyButton1 = m_DoubleButtonRoot.transform.Find("ButtonA").GetComponentsInChildren<UIButton>(true)[0];
+			if (_doubleButtonA == null) {
+				_doubleButtonA = m_DoubleButtonRoot.transform.Find("ButtonA").GetComponentsInChildren<UIButton>(true)[0];
 			}
-			return _buyButton1;
+			return _doubleButtonA;
 		}
 	}
 
 	public UILabel DoubleButtonALabel {
 		get {
-			if (_buyButton1Label == null) {
-				_buyButton1Label = DoubleButtonA.GetComponentsInChildren<UILabel>(true)[0];
+			if (_doubleButtonALabel == null) {
+				_doubleButtonALabel = DoubleButtonA.GetComponentsInChildren<UILabel>(true)[0];
 			}
-			return _buyButton1Label;
+			return _doubleButtonALabel;
 		}
 	}
 
