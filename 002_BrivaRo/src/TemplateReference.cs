@@ -145,8 +145,8 @@ public class TemplateReference : BaseRow
 			lTemplateRows[i].transform.localPosition = lPos;
 		}
 
-		// Uses m_LoadedTemplate, which stays unset when no template was instantiated.
-		Transform lDecorations = m_LoadedTemplate.transform.Find("Decorations");
+		// With no template instantiated there are no decorations to mirror.
+		Transform lDecorations = m_LoadedTemplate != null ? m_LoadedTemplate.transform.Find("Decorations") : null;
 
 		if (lDecorations != null)
 		{
