@@ -23,7 +23,7 @@ public class TimedAlternator : MonoBehaviour
 		// A while loop is used so that a long frame advances several steps. With TimePerObject at
 		// 0.5 and a 1.2 second frame, it runs twice and 0.2 carries over. The first object appears
 		// only after the first interval.
-		while (m_timeAggregator >= TimePerObject)
+		while (TimePerObject > 0f && m_timeAggregator >= TimePerObject)
 		{
 			m_timeAggregator -= TimePerObject;
 
