@@ -41,6 +41,11 @@ public class Transporter : SingletonMonoBehaviour<Transporter>
 	// Use this for initialization
 	void Start () 
 	{
+		m_AudioSource = GetComponent<AudioSource>();
+		if( m_AudioSource == null )
+		{
+			m_AudioSource = gameObject.AddComponent<AudioSource>();
+		}
 		m_Model.SetActive(false);
 	}
 	
@@ -71,7 +76,7 @@ public class Transporter : SingletonMonoBehaviour<Transporter>
 	// At any time
 	public void HideGameObject()
 	{
-		// m_AudioSource is never assigned here, so every audio call is guarded against null.
+		// m_AudioSource is set in Start; a call before Start skips the sound.
 		if( m_AudioSource != null )
 		{
 			m_AudioSource.Stop();

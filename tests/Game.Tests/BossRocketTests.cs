@@ -42,6 +42,8 @@ public class BossRocketTests
     {
         Play(1, 0, "World02_Boss");
 
+        // The transporter that brings the runner in plays its sound.
+        Assert.True(StepUntil(() => m_Log.m_Lines.Exists(l => l.StartsWith("Playing ") && l.Contains(" on Transporter "))));
         Assert.True(StepUntil(() => UIManager.Instance.TopPanel is BossSummary, 1800));
         Assert.True(StepUntil(() => GameController.Instance.state == GameController.State.Result, 600));
         Assert.Empty(m_Log.m_Errors);
