@@ -442,17 +442,19 @@ public class TriggerReceiver
                 {
                     case eAnimationAction.Play:
                         bool lPlay = false;
-                        // Reads the component's default clip, not the clip now playing, so the
-                        // stored value is overwritten on every call.
-                        m_AnimationClipNamePlaying = lAnim.GetAnimation.clip.name;
+                        // Clears the stored clip once it has stopped playing.
+                        if (string.IsNullOrEmpty(m_AnimationClipNamePlaying) || !lAnim.GetAnimation.IsPlaying(m_AnimationClipNamePlaying))
+                        {
+                            m_AnimationClipNamePlaying = "None";
+                        }
                         if (m_AnimationClipNamePlaying == "None")
                         {
                             lPlay = true;
                         }
                         else
                         {
-                            // The configured clip is started only if it differs from that default
-                            // clip.
+                            // The configured clip is started only if it differs from the clip
+                            // still playing.
                             if (m_AnimationClipNamePlaying != m_AnimationClipName)
                             {
                                 lPlay = true;
