@@ -194,19 +194,21 @@ public class UIBase<T> : SingletonMonoBehaviour<T> where T : UIBase<T>
             lPanel.gameObject.SetActive(lShow);
 
             // Call events
-            if (lShow && OnPanelEnabled != null)
+            if (lShow)
             {
                 // Guards against firing OnPanelEnabled twice for a panel that is already tracked
                 // as shown.
                 if (!m_ActivePanelList.Contains(lName))
                 {
-                    OnPanelEnabled(lPanel);
+                    if (OnPanelEnabled != null)
+                        OnPanelEnabled(lPanel);
                     m_ActivePanelList.Add(lName);
                 }
             }
-            else if (!lShow && OnPanelDisabled != null)
+            else
             {
-                OnPanelDisabled(lPanel);
+                if (OnPanelDisabled != null)
+                    OnPanelDisabled(lPanel);
                 m_ActivePanelList.Remove(lName);
             }
         }
