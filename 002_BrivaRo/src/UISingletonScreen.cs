@@ -15,7 +15,7 @@ public class UISingletonScreen<T> : UIScreen where T : class
     {
         get
         {
-            if(m_Instance==null)
+            if((m_Instance as UnityEngine.Object)==null)
             {
                 GameObject lUIRoot = GameObject.Find("UI Root");
                 if(lUIRoot!=null)
@@ -37,7 +37,7 @@ public class UISingletonScreen<T> : UIScreen where T : class
         base.Awake();
 
         // A second instance logs a warning and skips setup, but is not destroyed.
-        if (m_Instance != null)
+        if ((m_Instance as UnityEngine.Object) != null)
         {
             if (this as T != m_Instance)
             {
