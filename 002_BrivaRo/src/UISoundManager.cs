@@ -29,8 +29,7 @@ public class UISoundManager : SingletonMonoBehaviour<UISoundManager>
         {
             List<string> names = new List<string>();
             names.Add("No Audio");
-            // Reads m_SoundList, not m_SoundSettingsList, so styles created by CreateStyle appear
-            // here only if m_SoundList holds them as well.
+            m_SoundList = m_SoundSettingsList != null ? m_SoundSettingsList.ToArray() : new UISoundSettings[0];
             for(int i = 0; i < m_SoundList.Length; i++)
             {
                 names.Add( m_SoundList[i].m_SoundName );
