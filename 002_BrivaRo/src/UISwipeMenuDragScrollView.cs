@@ -47,7 +47,7 @@ public class UISwipeMenuDragScrollView : MonoBehaviour
 			
 			while(lT != null)
 			{
-				if(lT == m_SwipePanel.transform)
+				if(m_SwipePanel != null && lT == m_SwipePanel.transform)
 				{
 					lFound = true;
 					break;
@@ -240,7 +240,7 @@ public class UISwipeMenuDragScrollView : MonoBehaviour
 			break;
 			
 			case AutoDetect.SiblingsOnly:
-				lC = GetComponentInChildren <T>() ;
+				lC = GetComponentInSiblings <T>() ;
 			break;
 			
 			case AutoDetect.ParentThenSiblings:
@@ -248,12 +248,12 @@ public class UISwipeMenuDragScrollView : MonoBehaviour
 				
 				if(lC == null)
 				{
-					lC = GetComponentInChildren <T>() ;
+					lC = GetComponentInSiblings <T>() ;
 				}
 			break;
 			
 			case AutoDetect.SiblingsThenParent:
-				lC = GetComponentInChildren <T>() ;
+				lC = GetComponentInSiblings <T>() ;
 				
 				if(lC == null)
 				{
