@@ -135,6 +135,8 @@ public static class UIUtil
         public TimedScoreUpdate(float duration, T currentScore)
         {
             _currentScore = currentScore;
+            _startScore = currentScore;
+            _scoreTarget = currentScore;
             _timerDuration = duration;
         }
 
