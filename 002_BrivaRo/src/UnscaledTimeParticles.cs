@@ -18,7 +18,7 @@ public class UnscaledTimeParticles : MonoBehaviour {
         for (int i = 0; i < systems.Length; i++)
         {
             // Simulate with restart false advances the systems by the frame time times speed.
-            systems[i].Simulate(Time.unscaledDeltaTime * speed,true,false);
+            systems[i].Simulate(Time.unscaledDeltaTime * speed,false,false);
         }
 	}
 }
