@@ -96,8 +96,8 @@ namespace ZenveVio
 
         public string ForceLanguage
         {
-            // Only stored; it takes effect if FindLanguage runs after this, and that method
-            // replaces the value with the detected language first.
+            // Only stored; it takes effect if FindLanguage runs after this, in place of the
+            // detected language.
             set
             {
                 m_TempLanguage = value;
@@ -148,8 +148,8 @@ namespace ZenveVio
 
         public void FindLanguage()
         {
-            // Find the system language
-            m_TempLanguage = GetLocalisationAs2CharCode();
+            // Find the system language unless one was forced
+            if (string.IsNullOrEmpty(m_TempLanguage)) m_TempLanguage = GetLocalisationAs2CharCode();
 
             // Attempt to Load Localisation from the stored language & otherwise load fallback
             LoadLocalisation(m_TempLanguage);
@@ -196,6 +196,7 @@ namespace ZenveVio
                     }
                 }
             }
+            m_TempLanguage = string.Empty;
         }
 
         public string GetLocalisationAs2CharCode()
