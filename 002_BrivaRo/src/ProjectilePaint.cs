@@ -44,12 +44,15 @@ public class ProjectilePaint : ProjectileBase
                 {
                     AssetToken lToken = PaintManager.Instance.PaintSplat(m_Color, 0.25f);
 
-                    // Parented to the hit object so the splat moves with it.
-                    lToken.assetTransform.parent = lCollision.transform;
-                    lToken.assetTransform.position = lHit.point;
-                    lToken.assetTransform.rotation = Quaternion.LookRotation(lHit.normal);
+                    // Parented to the hit object so the splat moves with it; an empty pool gives none.
+                    if (lToken != null)
+                    {
+                        lToken.assetTransform.parent = lCollision.transform;
+                        lToken.assetTransform.position = lHit.point;
+                        lToken.assetTransform.rotation = Quaternion.LookRotation(lHit.normal);
 
-                    lToken.assetGameObject.SetActive(true);
+                        lToken.assetGameObject.SetActive(true);
+                    }
                 }
             }
         }
