@@ -348,7 +348,7 @@ public class ShopBaseSingleton<T> : ShopBase where T : class
     {
         get
         {
-            if (m_Instance == null)
+            if ((m_Instance as UnityEngine.Object) == null)
             {
                 // The first instance is looked up among inactive objects as well under the UI
                 // root's parent; if none exists this throws instead of returning null.
@@ -366,7 +366,7 @@ public class ShopBaseSingleton<T> : ShopBase where T : class
     {
         base.Awake();
         // A second copy keeps the first as the instance and skips its own setup.
-        if(m_Instance != null && (this as T) != m_Instance)
+        if((m_Instance as UnityEngine.Object) != null && (this as T) != m_Instance)
         {
             Debug.LogWarning(string.Format("[Singleton]{0}.Awake DEFINED", GetType().Name));
             return;
