@@ -11,7 +11,7 @@ public class SingletonUIPanel<T> : MonoBehaviour where T : class
 	{
 		get
 		{
-			if (m_Instance == null)
+			if ((m_Instance as UnityEngine.Object) == null)
 			{
 				// Falls back to looking the panel up by the type's name, so the panel must be
 				// registered under exactly that name.
@@ -35,7 +35,7 @@ public class SingletonUIPanel<T> : MonoBehaviour where T : class
 		
 		// A second copy keeps running but does not take over the instance and never caches its
 		// transform or game object, so Show and Hide on it would hit null fields.
-		if(m_Instance != null && this as T  != m_Instance)
+		if((m_Instance as UnityEngine.Object) != null && this as T  != m_Instance)
 		{
 			Debug.LogWarning(string.Format("[Singleton]{0}.Awake DEFINED", GetType().Name));
 			return;
