@@ -80,7 +80,7 @@ public class AudioPoolRandomClip : BaseAudioPoolClip
 
             m_CurrentClip = m_Clips[UnityEngine.Random.Range(0, m_Clips.Length)];
 
-            return m_CurrentClip.PlayClipTimed(lTime, lAudioSource, lMixerGroup);
+            return m_AudioSource = m_CurrentClip.PlayClipTimed(lTime, lAudioSource, lMixerGroup);
         }
 
         return null;
