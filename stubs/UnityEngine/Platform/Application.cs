@@ -71,7 +71,7 @@ namespace UnityEngine
             get { return s_Root + "/Data"; }
         }
 
-        /// <summary>The folder 002_BrivaRo/StreamingAssets that ships beside Resources (the first Resources root's sibling).</summary>
+        /// <summary>The folder StreamingAssets that ships beside Resources (the first Resources root's sibling).</summary>
         public static string streamingAssetsPath
         {
             get { return Resources.Roots.Count > 0 ? Path.Combine(Path.GetDirectoryName(Resources.Roots[0]), "StreamingAssets").Replace('\\', '/') : s_Root + "/Data/StreamingAssets"; }
