@@ -60,23 +60,23 @@ public class FuzzNetGlobalConfig<T> : SingletonMonoBehaviour<T> where T : Single
 		GetGenericConfiguration getGenericConfiguration = new GetGenericConfiguration();
 		getGenericConfiguration.fuzznetRequestCompleteCallback = delegate(FuzzNetRequest request)
 		{
-			GetGenericConfigurationResponse getGenericConfigurationResponse = request.fuzznetResponse as GetGenericConfigurationResponse;
-			if (getGenericConfigurationResponse == null || request.fuzznetError is FuzznetNetworkAccessError)
+			GetGenericConfigurationResponse lResponse = request.fuzznetResponse as GetGenericConfigurationResponse;
+			if (lResponse == null || request.fuzznetError is FuzznetNetworkAccessError)
 			{
 				Debug.LogWarning("Could not load server data for global config");
 			}
 			else
 			{
 				// The response must carry a "$timestamp" of type long, or this cast throws.
-				long num = (long)getGenericConfigurationResponse.Elements["$timestamp"];
-				if (num > p_CurrentTimestamp)
+				long lTimestamp = (long)lResponse.Elements["$timestamp"];
+				if (lTimestamp > p_CurrentTimestamp)
 				{
 					// Caches the whole response so the next start loads it without waiting for the
 					// server.
-					string value = global::BrivaRo.MiniJSON.Json.Serialize(getGenericConfigurationResponse.Elements);
+					string value = global::BrivaRo.MiniJSON.Json.Serialize(lResponse.Elements);
 					SingletonMonoBehaviour<User>.Instance.SetSetting("CachedGenericConfiguration", value);
-					p_CurrentTimestamp = num;
-					ConfigKeyValues = getGenericConfigurationResponse.Elements;
+					p_CurrentTimestamp = lTimestamp;
+					ConfigKeyValues = lResponse.Elements;
 					Debug.Log("[FuzzNetGlobalConfig] Found update to global config.");
 					OnConfigKeyValuesUpdated();
 				}
@@ -90,13 +90,13 @@ public class FuzzNetGlobalConfig<T> : SingletonMonoBehaviour<T> where T : Single
 
 	private void UnpackJson(string lJson)
 	{
-		Dictionary<string, object> dictionary = (Dictionary<string, object>)global::BrivaRo.MiniJSON.Json.Deserialize(lJson);
+		Dictionary<string, object> lConfig = (Dictionary<string, object>)global::BrivaRo.MiniJSON.Json.Deserialize(lJson);
 		// Cached and bundled JSON must also carry "$timestamp"; older or equal data is ignored.
-		long num = (long)dictionary["$timestamp"];
-		if (num > p_CurrentTimestamp)
+		long lTimestamp = (long)lConfig["$timestamp"];
+		if (lTimestamp > p_CurrentTimestamp)
 		{
-			p_CurrentTimestamp = num;
-			ConfigKeyValues = dictionary;
+			p_CurrentTimestamp = lTimestamp;
+			ConfigKeyValues = lConfig;
 			OnConfigKeyValuesUpdated();
 		}
 	}
