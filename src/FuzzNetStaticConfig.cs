@@ -95,20 +95,20 @@ public class FuzzNetStaticConfig<T> : SingletonMonoBehaviour<T> where T : Single
 		string lSetting = null;
 		if (SingletonMonoBehaviour<User>.Instance.GetSetting("static_staticConfigCache", out lSetting))
 		{
-			Dictionary<string, object> dictionary = global::BrivaRo.MiniJSON.Json.Deserialize(lSetting) as Dictionary<string, object>;
+			Dictionary<string, object> lConfig = global::BrivaRo.MiniJSON.Json.Deserialize(lSetting) as Dictionary<string, object>;
 			// The document must carry these keys with these types, or the casts throw.
-			requiredServerVersion = (string)dictionary["$RequiredClientVersionAndroid"];
-			updateUrl = (string)dictionary["$UpdatePathAndroid"];
-			Dictionary<string, object> dictionary2 = (Dictionary<string, object>)dictionary["$Localisation"];
+			requiredServerVersion = (string)lConfig["$RequiredClientVersionAndroid"];
+			updateUrl = (string)lConfig["$UpdatePathAndroid"];
+			Dictionary<string, object> lLocalisations = (Dictionary<string, object>)lConfig["$Localisation"];
 			// Falls back to "en" when the current language is missing; if "en" is missing too,
 			// p_Loca keeps its earlier value.
-			if (!dictionary2.ContainsKey(currentLanguage))
+			if (!lLocalisations.ContainsKey(currentLanguage))
 			{
 				currentLanguage = "en";
 			}
-			if (dictionary2.ContainsKey(currentLanguage))
+			if (lLocalisations.ContainsKey(currentLanguage))
 			{
-				p_Loca = (Dictionary<string, object>)dictionary2[currentLanguage];
+				p_Loca = (Dictionary<string, object>)lLocalisations[currentLanguage];
 			}
 		}
 		else
