@@ -290,10 +290,10 @@ public class ChaseHandler : CollectablePath<ChaseData>
 
     private void RefreshPosition()
     {
-        int num = this.m_Index - 1;
-        if (num >= 0)
+        int lPreviousIndex = this.m_Index - 1;
+        if (lPreviousIndex >= 0)
         {
-            this.m_Pos = this.GetPathPoint(num).position;
+            this.m_Pos = this.GetPathPoint(lPreviousIndex).position;
             base.transform.position = this.m_Pos;
         }
     }
