@@ -64,12 +64,12 @@ public class CollectableStore
 		{
 			if ((bool)m_Persistent)
 			{
-				int num = 0;
+				int lCount = 0;
 				for (int i = 0; i < 64; i++)
 				{
-					num += ((((long)m_BitStore & (1L << i)) != 0L) ? 1 : 0);
+					lCount += ((((long)m_BitStore & (1L << i)) != 0L) ? 1 : 0);
 				}
-				return num;
+				return lCount;
 			}
 			return 0;
 		}
@@ -91,32 +91,32 @@ public class CollectableStore
 
 	public void Collect(FFPickupModel lPickup)
 	{
-		int num = 0;
+		int lAmount = 0;
 		if (lPickup != null)
 		{
 			// A level of 0 marks an indexed collectable that sets its bit and adds 1; any other
 			// level is added to the total as an amount.
-			num = lPickup.ModelType.GetCurrentUpgradeLevel().m_Value;
-			if (num == 0)
+			lAmount = lPickup.ModelType.GetCurrentUpgradeLevel().m_Value;
+			if (lAmount == 0)
 			{
-				CollectableReference componentInParent = lPickup.GetComponentInParent<CollectableReference>();
-				if (componentInParent != null)
+				CollectableReference lReference = lPickup.GetComponentInParent<CollectableReference>();
+				if (lReference != null)
 				{
 					// The shift uses only the low six bits of the index, so index 64 lands on bit
 					// 0 again.
-					m_BitStore |= (long)(1L << (int)componentInParent.Index);
+					m_BitStore |= (long)(1L << (int)lReference.Index);
 				}
 				m_Value = ((int)m_Value + 1);
 			}
 			else
 			{
-				m_Value = ((int)m_Value + num);
+				m_Value = ((int)m_Value + lAmount);
 			}
 		}
 		if (m_UpdateCallback != null)
 		{
 			// Called even when the pickup is null, with an addition of 0.
-			m_UpdateCallback(num);
+			m_UpdateCallback(lAmount);
 		}
 	}
 
