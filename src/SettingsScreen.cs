@@ -89,12 +89,12 @@ public class SettingsScreen : UISingletonScreen<SettingsScreen> {
     }
 
     int GetNumPanelsEnabled() {
-        int num = 0;
+        int lCount = 0;
         for(int i = 0; i < AllSettings.Length; ++i) {
             if(AllSettings[i].enabled == true)
-                num++;
+                lCount++;
         }
-        return num;
+        return lCount;
     }
 
     public void UpdateSettingsPanels(bool rebuild)
