@@ -73,12 +73,12 @@ public class FollowManager : SingletonMonoBehaviour<FollowManager>
 	{
 		// Starts with the stretch from the player to the newest point, which is not yet stored as
 		// a segment.
-		float num = Vector3.Distance(SingletonMonoBehaviour<PlayerController>.Instance.ModelTransform.position, m_FollowList[0].m_Position);
+		float lDistance = Vector3.Distance(SingletonMonoBehaviour<PlayerController>.Instance.ModelTransform.position, m_FollowList[0].m_Position);
 		float t = 0f;
 		for (int i = 0; i < m_FollowList.Count; i++)
 		{
-			num += m_FollowList[i].m_Distance;
-			if (!(num > lNewDistance))
+			lDistance += m_FollowList[i].m_Distance;
+			if (!(lDistance > lNewDistance))
 			{
 				continue;
 			}
@@ -87,17 +87,17 @@ public class FollowManager : SingletonMonoBehaviour<FollowManager>
 			{
 				return;
 			}
-			num -= m_FollowList[i].m_Distance;
+			lDistance -= m_FollowList[i].m_Distance;
 			// Fraction along segment i, e.g. segment 4, 2 still needed: t = 0.25 * 2 = 0.5.
-			t = 1f / m_FollowList[i].m_Distance * (lNewDistance - num);
+			t = 1f / m_FollowList[i].m_Distance * (lNewDistance - lDistance);
 			lTransfrom.localPosition = Vector3.Lerp(m_FollowList[i].m_Position, m_FollowList[i + 1].m_Position, t);
-			Vector3 vector = m_FollowList[i].m_Position - lTransfrom.localPosition;
+			Vector3 lDirection = m_FollowList[i].m_Position - lTransfrom.localPosition;
 			// LookRotation needs a non-zero direction; the rotation eases 10% of the way each
 			// call.
-			if (vector.sqrMagnitude != 0f)
+			if (lDirection.sqrMagnitude != 0f)
 			{
-				Quaternion b = Quaternion.LookRotation(vector);
-				lTransfrom.localRotation = Quaternion.Lerp(lTransfrom.localRotation, b, 0.1f);
+				Quaternion lTargetRotation = Quaternion.LookRotation(lDirection);
+				lTransfrom.localRotation = Quaternion.Lerp(lTransfrom.localRotation, lTargetRotation, 0.1f);
 			}
 			break;
 		}
