@@ -41,12 +41,12 @@ public class WebViewCrashDetector : SingletonMonoBehaviour<WebViewCrashDetector>
 
         Debug.Log("WebViewCrashDetector: LocalTriggerIndex is " + _localTriggerIndex);
 
-        bool flag = false;
+        bool checkFlag = false;
         // If the flag was still true at startup, the last check never reached its delayed clear.
         // That run is treated as a crash, and providers are limited to the whitelist.
-        if (User.Instance.GetSetting(CHECK_FLAG_KEY, out flag))
+        if (User.Instance.GetSetting(CHECK_FLAG_KEY, out checkFlag))
         {
-            if (flag)
+            if (checkFlag)
             {
                 Debug.Log("WebViewCrashDetector: Check flag is still set. Crash detected. Hold on to your hats! She's going down!");
                 _whitelistActive = true;
