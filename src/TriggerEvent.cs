@@ -72,7 +72,7 @@ public class TriggerEvent : MonoBehaviour
 			// again.
 			m_Triggered = !m_MultiTrigger;
 			int i = 0;
-			for (int num = m_Receivers.Length; i < num; i++)
+			for (int lCount = m_Receivers.Length; i < lCount; i++)
 			{
 				TriggerReceiver triggerReceiver = m_Receivers[i];
 				if (triggerReceiver != null)
