@@ -67,22 +67,22 @@ public class FacebookReward : UISingletonScreen<FacebookReward>
 	public void ApplyRewards()
 	{
 		HideMenu();
-		FacebookSigninRewards[] array = HTR2GlobalConfig.Instance.FacebookRewards();
-		for (int i = 0; i < array.Length; i++)
+		FacebookSigninRewards[] lRewards = HTR2GlobalConfig.Instance.FacebookRewards();
+		for (int i = 0; i < lRewards.Length; i++)
 		{
-			switch (array[i].rewardType)
+			switch (lRewards[i].rewardType)
 			{
 			case ERewardType.kRewardCoins:
-				User.Instance.IncrementSettingCloud("Currency_Coins", array[i].quantity);
+				User.Instance.IncrementSettingCloud("Currency_Coins", lRewards[i].quantity);
 				break;
 			case ERewardType.kRewardGems:
-				User.Instance.IncrementSettingCloud("Currency_Gems", array[i].quantity);
+				User.Instance.IncrementSettingCloud("Currency_Gems", lRewards[i].quantity);
 				break;
 			case ERewardType.kRewardBoostStart:
-				User.Instance.IncrementSettingCloud("Boost_BoostStart", array[i].quantity);
+				User.Instance.IncrementSettingCloud("Boost_BoostStart", lRewards[i].quantity);
 				break;
 			case ERewardType.kRewardScoreBoost:
-				User.Instance.IncrementSettingCloud("Boost_BoostScore", array[i].quantity);
+				User.Instance.IncrementSettingCloud("Boost_BoostScore", lRewards[i].quantity);
 				break;
 			}
 		}
@@ -95,7 +95,7 @@ public class FacebookReward : UISingletonScreen<FacebookReward>
 	{
 		// Rewards that are not gems, coins or boost starts still become entries, with type
 		// kRewardCoins and quantity 0.
-		FacebookSigninRewards[] array = new FacebookSigninRewards[lStoreItem.Rewards.Length];
+		FacebookSigninRewards[] lRewards = new FacebookSigninRewards[lStoreItem.Rewards.Length];
 		for (int i = 0; i < lStoreItem.Rewards.Length; i++)
 		{
 			FacebookSigninRewards facebookSigninRewards = new FacebookSigninRewards();
@@ -116,10 +116,10 @@ public class FacebookReward : UISingletonScreen<FacebookReward>
 			}
 			if (facebookSigninRewards != null)
 			{
-				array[i] = facebookSigninRewards;
+				lRewards[i] = facebookSigninRewards;
 			}
 		}
-		PopulateGrid(lGrid, array, lRewardTile, lPromo);
+		PopulateGrid(lGrid, lRewards, lRewardTile, lPromo);
 	}
 
 	public void PopulateGrid(GameObject lGrid, FacebookSigninRewards[] lFacebookLoginRewards, GameObject lRewardTile, string lPromo)
