@@ -61,16 +61,16 @@ public static class GameObject_GetInterfacesInChildren {
     public static T GetInterface<T>(this UnityEngine.GameObject source) where T : class
     {
         // retrieve all runtime scripts
-        UnityEngine.Component[] array = source.GetComponents(typeof(UnityEngine.MonoBehaviour));
+        UnityEngine.Component[] components = source.GetComponents(typeof(UnityEngine.MonoBehaviour));
         T retInterface = null;
-        for (int i = 0; i < array.Length; ++i)
+        for (int i = 0; i < components.Length; ++i)
         {
             // Components whose script is missing show up as null entries, and casting them would
             // add nothing.
-            if (array[i] == null)
+            if (components[i] == null)
                 continue;
 
-            retInterface = array[i] as T;
+            retInterface = components[i] as T;
             if (retInterface != null)
                 return retInterface;
         }
