@@ -242,11 +242,11 @@ public class MiderelNotificationMgr : NotificationMgr<MiderelNotificationMgr>
 
         public string GetNextTextLocalised()
         {
-            string text = GetNextTextId();
-            if (text == null)
+            string textId = GetNextTextId();
+            if (textId == null)
                 return null;
 
-            return ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(text);
+            return ZenveVio.Singleton<ZenveVio.LocalisationManager>.Instance.GetLocalisation(textId);
         }
     }
 }
