@@ -349,7 +349,7 @@ public class MissionManager : SingletonMonoBehaviour<MissionManager>
 	public List <Mission> GetCompletedLastRun()
 	{
 		// Returns a new empty list when nothing was recorded, so callers never get null.
-		if ((object) m_CompletedThisRun == null)
+		if (m_CompletedThisRun == null)
 			return new List<Mission> ();
 		return m_CompletedThisRun;
 	}
