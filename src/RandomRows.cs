@@ -201,7 +201,7 @@ public class RandomRows : BaseRow
 			lMaxValue += lPlatformOverrides[i].m_Weight;
 		}
 
-		int lRandom = (int)FFRandom.RandomRange(lIndex, lMaxValue, lSeed, 0, lMaxValue + 1);
+		int lRandom = FFRandom.RandomRange(lIndex, lMaxValue, lSeed, 0, lMaxValue + 1);
 
 		for (i = 0; i < lPlatformOverrides.Length; ++i)
 		{
