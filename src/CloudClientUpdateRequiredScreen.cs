@@ -40,7 +40,7 @@ public class CloudClientUpdateRequiredScreen : UISingletonScreen<CloudClientUpda
     {
         base.HideMenu();
         // The dismissal time is the reference that HasShownRecently measures against.
-        m_LastTimeShownUTC = (long)FuzzNetTime.DateTimeToEpoch(FuzzNetTime.UtcNow, false);
+        m_LastTimeShownUTC = FuzzNetTime.DateTimeToEpoch(FuzzNetTime.UtcNow, false);
 
         if(OnScreenDismissed != null)
         {
