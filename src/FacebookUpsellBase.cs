@@ -53,12 +53,12 @@ public abstract class FacebookUpsellBase<T> : UISingletonScreen<T>, MessageScree
     /// </summary>
     public void Update()
     {
-        if (UIScreenBase.TopScreen != (UIScreenBase) this)
+        if (UIScreenBase.TopScreen != this)
         {
             return;
         }
         SingletonMonoBehaviour<User>.Instance.HandleCloudAction();
-        if (UIScreenBase.TopScreen == (UIScreenBase) this && m_PendingClose)
+        if (UIScreenBase.TopScreen == this && m_PendingClose)
         {
             HideMenu();
         }

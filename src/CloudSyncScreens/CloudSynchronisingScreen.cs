@@ -142,7 +142,7 @@ namespace CloudSyncScreens
             {
                 // The job advances only while this screen is on top, so an overlaid popup pauses
                 // it.
-                if (m_SyncJob != null && UIScreenBase.TopScreen == (UIScreenBase)this)
+                if (m_SyncJob != null && UIScreenBase.TopScreen == this)
                 {
                     if (!m_SyncJob.Update())
                     {
@@ -151,7 +151,7 @@ namespace CloudSyncScreens
                 }
                 // The screen stays up at least one second after showing, so a quick job does not
                 // just flash it.
-                if (m_SyncJob == null && UIScreenBase.TopScreen == (UIScreenBase)this && (Time.realtimeSinceStartup - m_ShownTime) > 1f)
+                if (m_SyncJob == null && UIScreenBase.TopScreen == this && (Time.realtimeSinceStartup - m_ShownTime) > 1f)
                 {
                     GameController.Instance.EndCloudSync();
                 }
