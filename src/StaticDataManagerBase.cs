@@ -90,8 +90,7 @@ public abstract class StaticDataManagerBase<T, REP> : ZenveVio.Singleton<T>, ISe
 				vs[i] = n.ToString("000");
 			}
 			
-			int v = int.Parse(vs[0].ToString() + vs[1].ToString() + vs[2].ToString());
-			return v;
+			return int.Parse(vs[0] + vs[1] + vs[2]);
 		}
 	}
 	
