@@ -91,7 +91,7 @@ public class CollectableReference : ObjectReference
 								m_Index += info.m_BitOffset;
 
 								// if the bit is set then this thing has already been collected, don't create it
-								if (GeneratedTrackManager.Instance.CurrentLevelField != null && (GeneratedTrackManager.Instance.CurrentLevelField.PersistentData.RawStarsCollected & ((long)1) << m_Index) == 0)
+								if (GeneratedTrackManager.Instance.CurrentLevelField != null && (GeneratedTrackManager.Instance.CurrentLevelField.PersistentData.RawStarsCollected & 1L << m_Index) == 0)
 								{
 									AddCollectable(info);
 								}
@@ -104,7 +104,7 @@ public class CollectableReference : ObjectReference
 							{
 								// Same bit test against the doodle bean mask, without a bit
 								// offset.
-								if (GeneratedTrackManager.Instance.CurrentLevelField != null && (GeneratedTrackManager.Instance.CurrentLevelField.PersistentData.RawDoodleBeansCollected & ((long)1) << m_Index) == 0)
+								if (GeneratedTrackManager.Instance.CurrentLevelField != null && (GeneratedTrackManager.Instance.CurrentLevelField.PersistentData.RawDoodleBeansCollected & 1L << m_Index) == 0)
 								{
 									AddCollectable(info);
 								}

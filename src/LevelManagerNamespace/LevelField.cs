@@ -139,7 +139,7 @@ namespace LevelManagerNamespace {
 				for (int i = 0; i < sizeof(long) * 8; ++i) {
 					// Counts set bits across all 64 bits, the sign bit included. For example, a
 					// mask of 0b1011 gives 3.
-					m_DoodleBeansCollectedCount += ((m_RawDoodleBeansCollected & ((long)1 << i)) != 0) ? 1 : 0;
+					m_DoodleBeansCollectedCount += ((m_RawDoodleBeansCollected & (1L << i)) != 0) ? 1 : 0;
 				}
 			}
 
@@ -147,7 +147,7 @@ namespace LevelManagerNamespace {
 				m_RawStarsCollected = lStarsCollected;
 				m_StarsCollectedCount = 0;
 				for (int i = 0; i < sizeof(long) * 8; ++i) {
-					m_StarsCollectedCount += ((m_RawStarsCollected & ((long)1 << i)) != 0) ? 1 : 0;
+					m_StarsCollectedCount += ((m_RawStarsCollected & (1L << i)) != 0) ? 1 : 0;
 				}
 			}
 		}
