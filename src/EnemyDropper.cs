@@ -189,7 +189,7 @@ public class EnemyDropper : MonoBehaviour
 			RaycastHit v_Ray = new RaycastHit();
 			// Casts up to 20 units straight down, filtered by the given layer mask; with no hit,
 			// the drop is abandoned and the counter does not advance.
-			if (Physics.Raycast(new Ray() { origin = transform.position, direction = -transform.up }, out v_Ray, 20f, 32768))
+			if (Physics.Raycast(new Ray() { origin = transform.position, direction = -transform.up }, out v_Ray, 20f, (int)LayersFlags.Platforms))
 			{
 				// m_DropCount indexes m_ObjectList, so each object is dropped at most once and
 				// drops stop once the list runs out.

@@ -88,11 +88,11 @@ public class PaintPlatformHandler : TargetHandler
     {
         // Layer 11 marks a platform that has not been hit. Moving it to layer 15 makes the hit
         // happen only once.
-        if (m_Collider.gameObject.layer == 11)
+        if (m_Collider.gameObject.layer == (int)LayersEnum.Enemy)
         {
             m_HitSound.PlayClip(m_AudioSource);
 
-            m_Collider.gameObject.layer = 15;
+            m_Collider.gameObject.layer = (int)LayersEnum.Platforms;
             m_Timer = m_Time;
 
             // PaintSplat can return null when the pool is empty, so the splat is placed only

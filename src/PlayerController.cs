@@ -1030,7 +1030,7 @@ public class PlayerController : FFEndlessRunnerBase<PlayerController, DoodleCont
 			CalculateCapsuleCollision(oldHeight);
 			// The capsule lies along the track, from the ray origin to m_WalkableLenght ahead, and
 			// is swept straight down.
-			m_RaycastHitList = Physics.CapsuleCastAll(m_RaycastOffset1, m_RaycastOffset2, m_CurrentControlSettings.m_WalkableSphereRadius, Vector3.down, m_TRayLength, 34816);
+			m_RaycastHitList = Physics.CapsuleCastAll(m_RaycastOffset1, m_RaycastOffset2, m_CurrentControlSettings.m_WalkableSphereRadius, Vector3.down, m_TRayLength, (int)(LayersFlags.Platforms | LayersFlags.Enemy));
 
 			// Landing is tested when something is under the capsule, or when the arc has reached
 			// its end height even with no hit. In the second case the fall branch below fires.
@@ -1082,7 +1082,7 @@ public class PlayerController : FFEndlessRunnerBase<PlayerController, DoodleCont
 
 						// Only colliders on this layer count as platforms and start a new jump
 						// from that platform. Any other walkable hit becomes a bounce in place.
-						if (hitCollider.gameObject.layer == 15)
+						if (hitCollider.gameObject.layer == (int)LayersEnum.Platforms)
 						{
 							float platformHeight = hitCollider.transform.position.y;
 							// This applies only when the character crossed the platform top
@@ -1242,7 +1242,7 @@ public class PlayerController : FFEndlessRunnerBase<PlayerController, DoodleCont
 	private void UpdateCollisionObsticle()
 	{
 		// A fixed layer mask picks which layers count as obstacles for the forward sweep.
-		m_TFlags = 150528;
+		m_TFlags = (int)(LayersFlags.EnemyProjectile | LayersFlags.Triggers | LayersFlags.Enemy | LayersFlags.Track);
 		m_RaycastHitList = Physics.CapsuleCastAll(
 			m_ModelTransform.position + m_ModelTransform.rotation * m_CurrentControlSettings.m_CC_RootTransform.localPosition,
 			m_ModelTransform.position + m_ModelTransform.rotation * m_CurrentControlSettings.m_CC_StandTransform.localPosition,
@@ -1332,7 +1332,7 @@ public class PlayerController : FFEndlessRunnerBase<PlayerController, DoodleCont
 			direction = Vector3.right;
 		}
 
-		bool hit = Physics.SphereCast(m_ModelTransform.position + m_CurrentControlSettings.m_LaneChangePosition, m_CurrentControlSettings.m_LaneChangeRadius, m_ModelTransform.rotation * direction, out m_RaycastHit, Mathf.Abs(lStart - lEnd), 32768);
+		bool hit = Physics.SphereCast(m_ModelTransform.position + m_CurrentControlSettings.m_LaneChangePosition, m_CurrentControlSettings.m_LaneChangeRadius, m_ModelTransform.rotation * direction, out m_RaycastHit, Mathf.Abs(lStart - lEnd), (int)LayersFlags.Platforms);
 		if (hit)
 		{
 			// Atan2 of the hit point around the arena centre gives its angle. The 180 degrees
@@ -1377,7 +1377,7 @@ public class PlayerController : FFEndlessRunnerBase<PlayerController, DoodleCont
 			direction = Vector3.left;
 		}
 
-		bool hit = Physics.SphereCast(m_ModelTransform.position + m_CurrentControlSettings.m_LaneChangePosition, m_CurrentControlSettings.m_LaneChangeRadius, m_ModelTransform.rotation * direction, out m_RaycastHit, Mathf.Abs(lStart - lEnd) + m_CurrentControlSettings.m_LaneChangeLength, 33792);
+		bool hit = Physics.SphereCast(m_ModelTransform.position + m_CurrentControlSettings.m_LaneChangePosition, m_CurrentControlSettings.m_LaneChangeRadius, m_ModelTransform.rotation * direction, out m_RaycastHit, Mathf.Abs(lStart - lEnd) + m_CurrentControlSettings.m_LaneChangeLength, (int)(LayersFlags.Platforms | LayersFlags.Track));
 		if (hit)
 		{
 			lEnd = m_RaycastHit.point.x;

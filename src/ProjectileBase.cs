@@ -195,7 +195,7 @@ public abstract class ProjectileBase : MonoBehaviour
     public void OnCollisionEnter(Collision lCollision)
     {
         // Layer 20 never stops a shot.
-        if(!m_NoCollision && lCollision.gameObject.layer != 20)
+        if(!m_NoCollision && lCollision.gameObject.layer != (int)LayersEnum.Player)
         {
             if (!m_Hit)
             {

@@ -118,7 +118,7 @@ public class ProjectileCannon : MonoBehaviour
 
         // Sweeps a sphere along the fire direction over layers 8, 10 and 15; only hits with a
         // LockOnHandler give a target.
-        if (Physics.SphereCast(transform.position, m_CurrentProjectileData.LockonRadius, GetFireForward(), out lHit, m_CurrentProjectileData.LockonDistance, 1 << 15 | 1 << 10 | 1 << 8))
+        if (Physics.SphereCast(transform.position, m_CurrentProjectileData.LockonRadius, GetFireForward(), out lHit, m_CurrentProjectileData.LockonDistance, (int)(LayersFlags.Platforms | LayersFlags.Track | LayersFlags.LockOn)))
         {
             LockOnHandler lLockOn = lHit.collider.gameObject.GetComponent<LockOnHandler>();
             if (lLockOn != null)

@@ -94,7 +94,7 @@ public class TargetHandler : MonoBehaviour
     public virtual void OnCollisionEnter(Collision lCollider)
     {
         // Only objects on layers 9 and 17 count as projectiles.
-        if(lCollider.gameObject.layer == 9 || lCollider.gameObject.layer == 17)
+        if(lCollider.gameObject.layer == (int)LayersEnum.Projectile || lCollider.gameObject.layer == (int)LayersEnum.EnemyProjectile)
         {
             ProjectileBase lProjectile = lCollider.gameObject.GetComponent<ProjectileBase>();
 

@@ -61,7 +61,7 @@ public class TriggerRenderTransition : MonoBehaviour, ValidationUtility.IValidat
 	public void RunValidation()
 	{
 		// Layer 14 is the layer the message calls Triggers; any other layer fails validation.
-		if (gameObject.layer != 14)
+		if (gameObject.layer != (int)LayersEnum.Triggers)
 		{
 			throw new ValidationException("Expected RenderTransition object to be on Triggers layer to work", gameObject);
 		}

@@ -264,7 +264,7 @@ namespace FFLevelEditorHelpers
 				lBranchPath.AddComponent<BranchPath>();
 				// Branch paths sit on layer 14 with a trigger volume 40 wide, 20 tall and 5 deep,
 				// centred 8 units up so it spans y 2 to 18.
-				lBranchPath.layer = 14;
+				lBranchPath.layer = (int)LayersEnum.Triggers;
 				lBranchPath.name = string.Format("Branch Path {0}", lParent.transform.childCount.ToString("d2"));
 				Generic.ObjectAttach(lBranchPath.transform, lParent);
 				BoxCollider trigger = lBranchPath.AddComponent<BoxCollider>();
