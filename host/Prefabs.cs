@@ -166,7 +166,7 @@ public static class Prefabs
         });
     }
 
-    /// <summary>A theme platform: a slab 4 units square round its origin, on the platform layer (15).</summary>
+    /// <summary>A theme platform: a slab 4 units square round its origin, on the Platforms layer.</summary>
     public static GameObject Platform()
     {
         return Template("Platform", Slab);
@@ -174,7 +174,7 @@ public static class Prefabs
 
     static void Slab(GameObject lPlatform)
     {
-        lPlatform.layer = 15;
+        lPlatform.layer = (int)LayersEnum.Platforms;
         Build.Add<BoxCollider>(lPlatform).size = new Vector3(4f, 0.5f, 4f);
     }
 
@@ -208,13 +208,13 @@ public static class Prefabs
 
     /// <summary>
     /// The runner's shot (the projectile pool's prefab): a body that flies by its velocity without gravity, a small
-    /// collider on the projectile layer (9) and its mesh.
+    /// collider on the Projectile layer and its mesh.
     /// </summary>
     public static GameObject Shot()
     {
         return Template("Shot", lShot =>
         {
-            lShot.layer = 9;
+            lShot.layer = (int)LayersEnum.Projectile;
             Build.Add<Rigidbody>(lShot).useGravity = false;
             Build.Add<SphereCollider>(lShot).radius = 0.25f;
             ProjectileShot lProjectile = Build.Add<ProjectileShot>(lShot);
@@ -225,20 +225,20 @@ public static class Prefabs
     }
 
     /// <summary>
-    /// A theme enemy: its body on the enemy layer (11; untagged, so running into it does no harm) that a shot kills, and
-    /// its lock-on point, whose trigger on the lock-on layer (8) hangs below it, where the cannon's sweep finds it.
+    /// A theme enemy: its body on the Enemy layer (untagged, so running into it does no harm) that a shot kills, and
+    /// its lock-on point, whose trigger on the LockOn layer hangs below it, where the cannon's sweep finds it.
     /// </summary>
     public static GameObject Enemy()
     {
         return Template("Enemy", lEnemy =>
         {
-            lEnemy.layer = 11;
+            lEnemy.layer = (int)LayersEnum.Enemy;
             Build.Add<BoxCollider>(lEnemy).size = new Vector3(2f, 2f, 2f);
             EnemyHandler lHandler = Build.Add<EnemyHandler>(lEnemy);
             Build.Set(lHandler, "m_Object", Build.Object("Body", lEnemy.transform));
             Scenes.Sounds(lHandler, "m_DeathSound");
             GameObject lLockOn = Build.Object("LockOn", lEnemy.transform);
-            lLockOn.layer = 8;
+            lLockOn.layer = (int)LayersEnum.LockOn;
             BoxCollider lZone = Build.Add<BoxCollider>(lLockOn);
             lZone.isTrigger = true;
             lZone.center = new Vector3(0f, -3f, 0f);

@@ -835,7 +835,7 @@ public static class Scenes
             case LevelType.Boss:
                 Build.Add<BossRoot>(lLevelData);
                 BoxCollider lArena = Build.Child<BoxCollider>(lLevelData.transform, "Arena");
-                lArena.gameObject.layer = 15;
+                lArena.gameObject.layer = (int)LayersEnum.Platforms;
                 lArena.size = new Vector3(40f, 0.5f, 40f);
                 // The fight: the sea (its waves' shader values), the fluid, and the boss at the centre, which splashes the
                 // fluid as it emerges and bounces five 3 s clips between points round the arena; then the finish platform
@@ -912,11 +912,11 @@ public static class Scenes
         Build.Set(lPickup, "m_ReferencedTypeName", lName.Split('-')[0]);
     }
 
-    // A trigger across the track (layer 14, 6 units high) at lZ along it, tagged as the code looks for it.
+    // A trigger across the track (Triggers layer, 6 units high) at lZ along it, tagged as the code looks for it.
     static void Trigger(GameObject lLevelData, string lName, string lTag, float lWidth, float lZ)
     {
         BoxCollider lTrigger = Build.Child<BoxCollider>(lLevelData.transform, lName);
-        lTrigger.gameObject.layer = 14;
+        lTrigger.gameObject.layer = (int)LayersEnum.Triggers;
         lTrigger.tag = lTag;
         lTrigger.isTrigger = true;
         lTrigger.size = new Vector3(lWidth, 6f, 1f);
