@@ -10,40 +10,38 @@ public static class Matrix44_GetRotation {
     public static UnityEngine.Quaternion GetRotation(this UnityEngine.Matrix4x4 m) {
         float m00 = m.m00, m11 = m.m11, m22 = m.m22;
 
-        float traceValue, x, y, z;
-        float trace = (float)(m00 + m11) + m22;
-        if ((double)trace > 0) {
+        float w, x, y, z;
+        float trace = m00 + m11 + m22;
+        if (trace > 0) {
             // When trace > 0, w is the largest component. For the identity matrix, trace = 3, t =
             // 4, w = 1 and x = y = z = 0.
-            float t = (float)UnityEngine.Mathf.Sqrt(trace + 1f) * 2f;
-            traceValue = 0.25f * t;
-            x = (float)((m.m21 - m.m12) / t);
-            y = (float)((m.m02 - m.m20) / t);
-            z = (float)((m.m10 - m.m01) / t);
+            float t = UnityEngine.Mathf.Sqrt(trace + 1f) * 2f;
+            w = 0.25f * t;
+            x = (m.m21 - m.m12) / t;
+            y = (m.m02 - m.m20) / t;
+            z = (m.m10 - m.m01) / t;
         } else if ((m00 > m11) && (m00 > m22)) {
-            float t = (float)UnityEngine.Mathf.Sqrt(1.0f + m00 - m11 - m22) * 2f;
-            traceValue = (float)((m.m21 - m.m12) / t);
+            float t = UnityEngine.Mathf.Sqrt(1.0f + m00 - m11 - m22) * 2f;
+            w = (m.m21 - m.m12) / t;
             x = 0.25f * t;
-            y = (float)((m.m01 + m.m10) / t);
-            z = (float)((m.m02 + m.m20) / t);
+            y = (m.m01 + m.m10) / t;
+            z = (m.m02 + m.m20) / t;
         } else if (m11 > m22) {
-            float t = (float)UnityEngine.Mathf.Sqrt(1.0f + m11 - m00 - m22) * 2f;
-            traceValue = (float)((m.m02 - m.m20) / t);
-            x = (float)((m.m01 + m.m10) / t);
+            float t = UnityEngine.Mathf.Sqrt(1.0f + m11 - m00 - m22) * 2f;
+            w = (m.m02 - m.m20) / t;
+            x = (m.m01 + m.m10) / t;
             y = 0.25f * t;
-            z = (float)((m.m12 + m.m21) / t);
+            z = (m.m12 + m.m21) / t;
         } else {
-            float t = (float)UnityEngine.Mathf.Sqrt(1.0f + m22 - m00 - m11) * 2f;
-            traceValue = (float)((m.m10 - m.m01) / t);
-            x = (float)((m.m02 + m.m20) / t);
-            y = (float)((m.m12 + m.m21) / t);
+            float t = UnityEngine.Mathf.Sqrt(1.0f + m22 - m00 - m11) * 2f;
+            w = (m.m10 - m.m01) / t;
+            x = (m.m02 + m.m20) / t;
+            y = (m.m12 + m.m21) / t;
             z = 0.25f * t;
         }
 
-        // The Quaternion constructor takes its arguments as (x, y, z, w), so traceValue goes last
-        // as w.
-        UnityEngine.Quaternion ret = new UnityEngine.Quaternion(x, y, z, traceValue);
-        return ret;
+        // The Quaternion constructor takes its arguments as (x, y, z, w), so w goes last.
+        return new UnityEngine.Quaternion(x, y, z, w);
     }
 
     /// <summary>
