@@ -12,11 +12,11 @@ public class FFRandom
 	/// </summary>
 	private static float Random(int x, int z, int lSeed)
 	{
-		int num = mix(x, lSeed, z);
-		num = mix(x, num, z);
+		int lHash = mix(x, lSeed, z);
+		lHash = mix(x, lHash, z);
 		// Scales the mixed integer to a fraction of int.MaxValue and takes its absolute value, so
 		// the result is about 0..1.
-		return Mathf.Abs(num / (float)int.MaxValue);
+		return Mathf.Abs(lHash / (float)int.MaxValue);
 	}
 
 	/// <summary>Gets a random number in the range.</summary>
@@ -25,9 +25,9 @@ public class FFRandom
 	/// <returns>A random number between min and max.</returns>
 	public static float RandomRange(int x, int z, int lSeed, float lMin, float lMax)
 	{
-		float single = lMax - lMin;
-		float single1 = Random(x, z, lSeed);
-		return ((single1 * single) + lMin);
+		float lRange = lMax - lMin;
+		float lRoll = Random(x, z, lSeed);
+		return ((lRoll * lRange) + lMin);
 	}
 
 	/// <summary>Gets a random number in the range.</summary>
@@ -36,11 +36,11 @@ public class FFRandom
 	/// <returns>A random number between min and max.</returns>
 	public static int RandomRange(int x, int z, int lSeed, int lMin, int lMax)
 	{
-		float single = lMax - lMin;
-		float single1 = Random(x, z, lSeed);
+		float lRange = lMax - lMin;
+		float lRoll = Random(x, z, lSeed);
 		// The cast truncates, so lMax is reached only when the raw value is exactly 1; with 0..10
 		// a raw value of 0.95 gives 9.
-		return (int)(single1 * single + lMin);
+		return (int)(lRoll * lRange + lMin);
 	}
 
 	/// <summary>
