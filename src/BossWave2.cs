@@ -234,21 +234,21 @@ public class BossWave2 : MonoBehaviour
 
         // The index range spans the squares around both ends, so it covers the whole swept
         // segment.
-        int n0 = Mathf.Min((int)vStart1.x, (int)vEnd1.x);
-        int n2 = Mathf.Min((int)vStart2.x, (int)vEnd2.x);
-        int xStart = Mathf.Min(n0, n2);
+        int xStartLow = Mathf.Min((int)vStart1.x, (int)vEnd1.x);
+        int xStartHigh = Mathf.Min((int)vStart2.x, (int)vEnd2.x);
+        int xStart = Mathf.Min(xStartLow, xStartHigh);
 
-        int x0 = Mathf.Max(Mathf.CeilToInt(vStart1.x), Mathf.CeilToInt(vEnd1.x));
-        int x2 = Mathf.Max(Mathf.CeilToInt(vStart2.x), Mathf.CeilToInt(vEnd2.x));
-        int xEnd = Mathf.Max(x0, x2) + 1;
+        int xEndLow = Mathf.Max(Mathf.CeilToInt(vStart1.x), Mathf.CeilToInt(vEnd1.x));
+        int xEndHigh = Mathf.Max(Mathf.CeilToInt(vStart2.x), Mathf.CeilToInt(vEnd2.x));
+        int xEnd = Mathf.Max(xEndLow, xEndHigh) + 1;
 
-        int n1Z = Mathf.Min((int)vStart1.z, (int)vEnd1.z);
-        int n3 = Mathf.Min((int)vStart2.z, (int)vEnd2.z);
-        int yStart = Mathf.Min(n1Z, n3);
+        int yStartLow = Mathf.Min((int)vStart1.z, (int)vEnd1.z);
+        int yStartHigh = Mathf.Min((int)vStart2.z, (int)vEnd2.z);
+        int yStart = Mathf.Min(yStartLow, yStartHigh);
 
-        int z0 = Mathf.Max(Mathf.CeilToInt(vStart1.z), Mathf.CeilToInt(vEnd1.z));
-        int z1 = Mathf.Max(Mathf.CeilToInt(vStart2.z), Mathf.CeilToInt(vEnd2.z));
-        int yEnd = Mathf.Max(z0, z1) + 1;
+        int yEndLow = Mathf.Max(Mathf.CeilToInt(vStart1.z), Mathf.CeilToInt(vEnd1.z));
+        int yEndHigh = Mathf.Max(Mathf.CeilToInt(vStart2.z), Mathf.CeilToInt(vEnd2.z));
+        int yEnd = Mathf.Max(yEndLow, yEndHigh) + 1;
 
         int xS = Mathf.Max(0, xStart);
         int xE = Mathf.Min(m_Size, xEnd);
