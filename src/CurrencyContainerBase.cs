@@ -39,7 +39,7 @@ public abstract class CurrencyContainerBase : MonoBehaviour
 			_timeRemain -= Time.deltaTime;
 			// Elapsed fraction of the 2-second animation; e.g. start 100, target 300, 0.5s left
 			// gives (2-0.5)/2 = 0.75, showing 250.
-			_currentCoins = (int)Mathf.Lerp((float)_startCoins, (float)_coinsTarget, (2f - _timeRemain) / 2f);
+			_currentCoins = (int)Mathf.Lerp(_startCoins, _coinsTarget, (CoinIncrementTime - _timeRemain) / CoinIncrementTime);
 			m_coins.text = _currentCoins.ToString();
 			if (_timeRemain <= 0f)
 			{
@@ -57,12 +57,12 @@ public abstract class CurrencyContainerBase : MonoBehaviour
 		m_coins.text = lValue.ToString();
 	}
 
-	public void IncrementCoinCount(int i)
+	public void IncrementCoinCount(int lAmount)
 	{
 		// Starts from the currently shown value, so a second increment mid-animation continues
 		// smoothly and stacks onto the target.
-		_timeRemain = 2f;
-		_coinsTarget += i;
+		_timeRemain = CoinIncrementTime;
+		_coinsTarget += lAmount;
 		_startCoins = _currentCoins;
 	}
 
