@@ -198,10 +198,10 @@ public class FxMath
     }
 
     int v1 = (F * 35);
-    v1 = ((v1 - 599880) >> 12) * F;
-    v1 = ((v1 + 1420468) >> 12) * F;
-    v1 = ((v1 - 3592413) >> 12) * F;
-    v1 = (v1 + 26353447) >> 12;
+    v1 = ((v1 - 599880) >> SHIFT) * F;
+    v1 = ((v1 + 1420468) >> SHIFT) * F;
+    v1 = ((v1 - 3592413) >> SHIFT) * F;
+    v1 = (v1 + 26353447) >> SHIFT;
 
     int result = PI_Half - FxMath.Mul(FxMath.Sqrt(One - F), v1);
 
