@@ -225,9 +225,9 @@ public class BossWave2 : MonoBehaviour
         Vector3 vOffset = new Vector3(offset, 0.0f, offset);
         Vector3 vStart1 = transform.InverseTransformPoint(new Vector3(lStart.x - lRadius, 0, lStart.y - lRadius)); // world-space min -> local space
         vStart1 -= vOffset;
-        Vector3 vEnd1 = transform.InverseTransformPoint(new Vector3(lEnd.x - lRadius, 0, lEnd.y - lRadius)); // world-space max -> local space
+        Vector3 vEnd1 = transform.InverseTransformPoint(new Vector3(lEnd.x - lRadius, 0, lEnd.y - lRadius)); // world-space min -> local space
         vEnd1 -= vOffset;
-        Vector3 vStart2 = transform.InverseTransformPoint(new Vector3(lStart.x + lRadius, 0, lStart.y + lRadius)); // world-space min -> local space
+        Vector3 vStart2 = transform.InverseTransformPoint(new Vector3(lStart.x + lRadius, 0, lStart.y + lRadius)); // world-space max -> local space
         vStart2 -= vOffset;
         Vector3 vEnd2 = transform.InverseTransformPoint(new Vector3(lEnd.x + lRadius, 0, lEnd.y + lRadius)); // world-space max -> local space
         vEnd2 -= vOffset;
