@@ -2,7 +2,7 @@ using Game.UI;
 using UnityEngine;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 public class BootTests
 {

@@ -1,7 +1,7 @@
 using Game.UI;
 using UnityEngine;
 using Xunit;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 using UIManager = ZenveVio.UI.UIManager;
 
 // The boss level fought to its boss summary and the rocket level flown to its end, as the start plays them from a save

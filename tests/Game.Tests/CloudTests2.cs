@@ -13,7 +13,7 @@ using GameSparks.Api.Requests;
 using GameSparks.Core;
 using UnityEngine;
 using Xunit;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 /// <summary>
 /// The cloud sync screen and its jobs in the running game, the static config, the connection's indicator and
@@ -105,7 +105,7 @@ public class CloudTests2 : IDisposable
 
         CloudDocument lRemote = new CloudDocument { Timestamp = 1000, Version = 1 };
         lRemote.Content["Currency_Coins"] = 40;
-        RunTests2.Restart(() => FuzzNetStandIn.SetAnswer<SynchroniseCloudDocument>(r => r.fuzznetResponse = new SynchroniseCloudDocumentResponse { Document = lRemote }));
+        RunDeathsAndBoostsTests.Restart(() => FuzzNetStandIn.SetAnswer<SynchroniseCloudDocument>(r => r.fuzznetResponse = new SynchroniseCloudDocumentResponse { Document = lRemote }));
         Commands.Show("SettingsScreen");
         EngineLoop.Step(3);
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Xunit;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 /// <summary>
 /// The debug tools from the start: the MoonBug console's entries, the camera filter test, the download screen, and

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Game.UI;
 using UnityEngine;
 using Xunit;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 using UIManager = ZenveVio.UI.UIManager;
 
 // What the general levels hold, as the start plays the first one from a fresh or seeded save: the checkpoint row and

@@ -1,7 +1,7 @@
 using Game.UI;
 using UnityEngine;
 using Xunit;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 using UIManager = ZenveVio.UI.UIManager;
 
 // A level's parts as the start plays them from a fresh save: the camera shake, the flip platform, the end screen's

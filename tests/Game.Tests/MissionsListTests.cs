@@ -2,7 +2,7 @@ using Game.UI;
 using UnityEngine;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 /// <summary>The missions list, opened in the hub after the first level: its cards collect rewards and skip missions.</summary>
 public class MissionsListTests

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 using UIManager = ZenveVio.UI.UIManager;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 /// <summary>
 /// From the host's start: a finished sector's reward at the ship hub.

@@ -8,7 +8,7 @@ using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 /// <summary>
 /// What the start's scenes join to the screens a player reaches: the cloud screens' buttons, the Facebook

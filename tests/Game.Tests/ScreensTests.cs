@@ -80,8 +80,8 @@ public class ScreensTests
     [Fact]
     public void PauseMenu_InALevel_BackResumesTheRun_EachTime()
     {
-        RunTests2.TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
-        Assert.True(RunTests2.StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
+        RunDeathsAndBoostsTests.TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
+        Assert.True(RunDeathsAndBoostsTests.StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
         for (int i = 0; i < 2; i++)
         {
             Commands.Show("PauseMenu");
@@ -103,12 +103,12 @@ public class ScreensTests
     [Fact]
     public void PauseMenu_InALevel_QuitYesFadesOutToTheShip()
     {
-        RunTests2.TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
-        Assert.True(RunTests2.StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
+        RunDeathsAndBoostsTests.TapEach("Cockpit", "NavigationMachine", "World01_Level01", "Play");
+        Assert.True(RunDeathsAndBoostsTests.StepUntil(() => GameController.Instance.state == GameController.State.LevelGameplay));
         Commands.Show("PauseMenu");
         Tap("PauseMenuExitCallback", "OnTickPressed");
 
-        Assert.True(RunTests2.StepUntil(() => GameController.Instance.state == GameController.State.MainMenu));
+        Assert.True(RunDeathsAndBoostsTests.StepUntil(() => GameController.Instance.state == GameController.State.MainMenu));
         EngineLoop.Step(60);
         Assert.IsType<Game.UI.ShipHUD>(ZenveVio.UI.UIManager.Instance.TopPanel);
         Assert.False(Shown<PauseMenu>());

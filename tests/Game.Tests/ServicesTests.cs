@@ -6,7 +6,7 @@ using Game.UI;
 using UnityEngine;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 /// <summary>
 /// The services the start joins: the store's purchase provider, a cloud sync's end, the notification manager, the

@@ -2,7 +2,7 @@ using Game.UI;
 using UnityEngine;
 using Xunit;
 using UIManager = ZenveVio.UI.UIManager;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 /// <summary>The runner's shots at a level's enemy, the missions a run counts toward, and the replicator's pod, from the start.</summary>
 public class ShotsMissionsTests

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 
 public class StartSoundTests
 {

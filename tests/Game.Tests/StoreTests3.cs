@@ -4,7 +4,7 @@ using LevelManagerNamespace;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using static RunTests2;
+using static RunDeathsAndBoostsTests;
 using Xunit;
 using ZenveVio.UI;
 

@@ -9,9 +9,9 @@ using ZenveVio.UI;
 /// Playing a level, second part: steering, boosts, hits and death, and continues, through the
 /// level scene of RunTests.Game().
 /// </summary>
-public class RunTests2
+public class RunDeathsAndBoostsTests
 {
-    public RunTests2()
+    public RunDeathsAndBoostsTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();
