@@ -5,9 +5,9 @@ using Xunit;
 /// <summary>
 /// What a level holds, fourth part: the star that runs ahead of the player along its path points.
 /// </summary>
-public class LevelContentTests4
+public class LevelStarChaseTests
 {
-    public LevelContentTests4()
+    public LevelStarChaseTests()
     {
         EngineLoop.Reset();
     }

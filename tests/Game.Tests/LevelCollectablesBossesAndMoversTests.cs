@@ -11,9 +11,9 @@ using ZenveVio.UI;
 /// What a level holds, second part: collectables, drops and ammo, bosses, sequences, followers, movers, splats, chasers
 /// on paths, decoration palettes and snap rules.
 /// </summary>
-public class LevelContentTests2
+public class LevelCollectablesBossesAndMoversTests
 {
-    public LevelContentTests2()
+    public LevelCollectablesBossesAndMoversTests()
     {
         EngineLoop.Reset();
     }

@@ -15,9 +15,9 @@ using ZenveVio.UI;
 /// buttons, the death screen and the revive, the level's saved collectables, the jetpack outro and a boss level's
 /// start, through the level scene of RunTests.Game().
 /// </summary>
-public class RunTests3
+public class RunCameraInputAndScreensTests
 {
-    public RunTests3()
+    public RunCameraInputAndScreensTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();

@@ -13,9 +13,9 @@ using Object = UnityEngine.Object;
 /// player, the trigger network's other actions, shots hitting targets, bouncing and waking enemies, template rows,
 /// object references and companions, the reset components of pooled objects, paint platforms and star chases.
 /// </summary>
-public class LevelContentTests3
+public class LevelScreensEnemiesAndReferencesTests
 {
-    public LevelContentTests3()
+    public LevelScreensEnemiesAndReferencesTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();
