@@ -14,7 +14,7 @@ using Texts = ZenveVio.Singleton<ZenveVio.LocalisationManager>;
 /// The settings screen's entries (language font and scale, Facebook, restore purchases, notifications, debug) and
 /// placeholder labels.
 /// </summary>
-public class SettingsTests2
+public class SettingsEntriesTests
 {
     readonly User m_User;
     readonly GameObject m_UIRoot;
@@ -23,7 +23,7 @@ public class SettingsTests2
     LanguagePopup m_Languages;
     UILabel m_MessageText;
 
-    public SettingsTests2()
+    public SettingsEntriesTests()
     {
         EngineLoop.Reset();
         FuzzNetStandIn.Reset();

@@ -19,11 +19,11 @@ using static RunDeathsAndBoostsTests;
 /// The cloud sync screen and its jobs in the running game, the static config, the connection's indicator and
 /// buttons, bulletins on resume and their sales, and the GameSparks realtime channel, teams and quest event.
 /// </summary>
-public class CloudTests2 : IDisposable
+public class OnlineInGameTests : IDisposable
 {
     readonly ILogHandler m_LogHandler = Debug.unityLogger.logHandler;
 
-    public CloudTests2()
+    public OnlineInGameTests()
     {
         EngineLoop.Reset();
         FuzzNetStandIn.Reset();

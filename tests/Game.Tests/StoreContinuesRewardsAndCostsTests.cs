@@ -12,9 +12,9 @@ using ZenveVio.UI;
 /// The store, third part: continues bought with blue coins in a run, rewards of every kind, costs in the ship's
 /// resources, the ship hub's currency buttons and the boosts' lock.
 /// </summary>
-public class StoreTests3
+public class StoreContinuesRewardsAndCostsTests
 {
-    public StoreTests3()
+    public StoreContinuesRewardsAndCostsTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();

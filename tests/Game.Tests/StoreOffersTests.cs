@@ -15,12 +15,12 @@ using ZenveVio.UI;
 /// <summary>
 /// Offers: sales from the server's bulletins, shown at the ship hub by the message manager; store-item discounts.
 /// </summary>
-public class StoreTests2
+public class StoreOffersTests
 {
     readonly GameController m_Game;
     readonly GameObject m_UIRoot;
 
-    public StoreTests2()
+    public StoreOffersTests()
     {
         EngineLoop.Reset();
         FuzzNetStandIn.Reset();

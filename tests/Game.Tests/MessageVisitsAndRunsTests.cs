@@ -13,14 +13,14 @@ using Xunit;
 /// The message system joined to the game: the ship hub is the space "MainMenu" (each return a visit), a run start
 /// counts a run, and the messages that gate themselves (update, interstitial).
 /// </summary>
-public class MessageTests2 : IDisposable
+public class MessageVisitsAndRunsTests : IDisposable
 {
     GameController m_Game;
     NewContent m_NewContent;
     UpdateAvailablePopup m_Update;
     MainMenuInterstitialMessage m_Interstitial;
 
-    public MessageTests2()
+    public MessageVisitsAndRunsTests()
     {
         EngineLoop.Reset();
         FuzzNetStandIn.Reset();
