@@ -19,9 +19,9 @@ using UIManager = ZenveVio.UI.UIManager;
 /// The narrative's flow-graph units that work on the ship hub and the planet map, run on the objects the host's start
 /// builds, once the player is at the hub.
 /// </summary>
-public class FlowUnitTests2
+public class ShipAndMapFlowUnitTests
 {
-    public FlowUnitTests2()
+    public ShipAndMapFlowUnitTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();

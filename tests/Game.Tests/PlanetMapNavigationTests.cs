@@ -14,9 +14,9 @@ using UIManager = ZenveVio.UI.UIManager;
 /// The planet map as the player reaches it from the host's start: swipes between planets and sectors, the sector
 /// reveal after the star machine, level select up to the level's start, and the map's HUD.
 /// </summary>
-public class PlanetMapTests2
+public class PlanetMapNavigationTests
 {
-    public PlanetMapTests2()
+    public PlanetMapNavigationTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();

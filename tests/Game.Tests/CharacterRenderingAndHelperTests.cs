@@ -8,9 +8,9 @@ using Xunit;
 /// Character cycling and outfits, the debug pages, the rendering helpers' state and shader globals, and the pure
 /// helpers the jobs use.
 /// </summary>
-public class ToolsTests2
+public class CharacterRenderingAndHelperTests
 {
-    public ToolsTests2()
+    public CharacterRenderingAndHelperTests()
     {
         EngineLoop.Reset();
         EvneDor.FuzzNetStandIn.Reset();
