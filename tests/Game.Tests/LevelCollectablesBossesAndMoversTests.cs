@@ -8,7 +8,7 @@ using Xunit;
 using ZenveVio.UI;
 
 /// <summary>
-/// What a level holds, second part: collectables, drops and ammo, bosses, sequences, followers, movers, splats, chasers
+/// What a level holds: collectables, drops and ammo, bosses, sequences, followers, movers, splats, chasers
 /// on paths, decoration palettes and snap rules.
 /// </summary>
 public class LevelCollectablesBossesAndMoversTests

@@ -9,9 +9,9 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// What a level holds, third part: the screen fade, the boss name screen on boss levels, followers of a running
+/// What a level holds: the screen fade, the boss name screen on boss levels, followers of a running
 /// player, the trigger network's other actions, shots hitting targets, bouncing and waking enemies, template rows,
-/// object references and companions, the reset components of pooled objects, paint platforms and star chases.
+/// object references and companions, the reset components of pooled objects and paint platforms.
 /// </summary>
 public class LevelScreensEnemiesAndReferencesTests
 {

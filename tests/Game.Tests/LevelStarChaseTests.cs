@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// What a level holds, fourth part: the star that runs ahead of the player along its path points.
+/// What a level holds: the star that runs ahead of the player along its path points.
 /// </summary>
 public class LevelStarChaseTests
 {

@@ -11,7 +11,7 @@ using Xunit;
 using ZenveVio.UI;
 
 /// <summary>
-/// Playing a level, third part: the camera following the run, touch input, enemy shots, the pause popup's other
+/// Playing a level: the camera following the run, touch input, enemy shots, the pause popup's other
 /// buttons, the death screen and the revive, the level's saved collectables, the jetpack outro and a boss level's
 /// start, through the level scene of RunTests.Game().
 /// </summary>

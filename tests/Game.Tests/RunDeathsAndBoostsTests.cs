@@ -6,7 +6,7 @@ using Xunit;
 using ZenveVio.UI;
 
 /// <summary>
-/// Playing a level, second part: steering, boosts, hits and death, and continues, through the
+/// Playing a level: steering, boosts, hits and death, and continues, through the
 /// level scene of RunTests.Game().
 /// </summary>
 public class RunDeathsAndBoostsTests

@@ -9,7 +9,7 @@ using Xunit;
 using ZenveVio.UI;
 
 /// <summary>
-/// The store, third part: continues bought with blue coins in a run, rewards of every kind, costs in the ship's
+/// The store: continues bought with blue coins in a run, rewards of every kind, costs in the ship's
 /// resources, the ship hub's currency buttons and the boosts' lock.
 /// </summary>
 public class StoreContinuesRewardsAndCostsTests
