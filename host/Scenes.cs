@@ -432,6 +432,7 @@ public static class Scenes
         Build.Add<PaintManager>(Build.Object("PaintManager"));
         // The intro and outro vehicles.
         Transporter lTransporter = Build.Add<Transporter>(Build.Object("Transporter"));
+        Build.Add<AudioSource>(lTransporter.gameObject);
         Animator lTransporterModel = Build.Child<Animator>(lTransporter, "Model");
         Build.Set(lTransporter, "m_Model", lTransporterModel.gameObject);
         Build.Set(lTransporter, "m_TransportAnim", lTransporterModel);

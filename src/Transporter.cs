@@ -42,10 +42,6 @@ public class Transporter : SingletonMonoBehaviour<Transporter>
 	void Start () 
 	{
 		m_AudioSource = GetComponent<AudioSource>();
-		if( m_AudioSource == null )
-		{
-			m_AudioSource = gameObject.AddComponent<AudioSource>();
-		}
 		m_Model.SetActive(false);
 	}
 	
@@ -76,7 +72,7 @@ public class Transporter : SingletonMonoBehaviour<Transporter>
 	// At any time
 	public void HideGameObject()
 	{
-		// m_AudioSource is set in Start; a call before Start skips the sound.
+		// m_AudioSource is the object's AudioSource, found in Start; without one the sound is skipped.
 		if( m_AudioSource != null )
 		{
 			m_AudioSource.Stop();
