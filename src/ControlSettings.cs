@@ -62,11 +62,11 @@ public class ControlSettings
 
     public float SwitchLaneSpeedAir(float lProgress)
     {
-        return Mathf.Lerp(m_SwitchLaneSpeedGroundMin, m_SwitchLaneSpeedAirMax, m_SwitchLaneVelocityCurve.Evaluate(lProgress));
+        return Mathf.Lerp(m_SwitchLaneSpeedAirMin, m_SwitchLaneSpeedAirMax, m_SwitchLaneVelocityCurve.Evaluate(lProgress));
     }
 
     public float SwitchLaneSpeedGround(float lProgress)
     {
-        return Mathf.Lerp(m_SwitchLaneSpeedAirMin, m_SwitchLaneSpeedAirMax, m_SwitchLaneVelocityCurve.Evaluate(lProgress));
+        return Mathf.Lerp(m_SwitchLaneSpeedGroundMin, m_SwitchLaneSpeedGroundMax, m_SwitchLaneVelocityCurve.Evaluate(lProgress));
     }
 }

@@ -93,11 +93,10 @@ public class FacebookLoginOperation
 			Finish(false);
 			return;
 		}
-		// On error the state stays at FacebookLogin, so Update never returns false and the
-		// complete handler is not called.
 		if (lResult == eResult.Error)
 		{
 			Debug.Log("[Facebook] ConnectFacebookRequest failed.");
+			Finish(false);
 			return;
 		}
 		SingletonMonoBehaviour<UI>.Instance.DisplayPanel("Wait", true);

@@ -220,7 +220,7 @@ public class FxMath
       return 0;
     }
 
-    int tempAtan = FxMath.Div(F1, F2);
+    int tempAtan = F2 == 0 ? 0 : FxMath.Div(F1, F2);
     int result = 0;
     if (F2 > 0)
     {

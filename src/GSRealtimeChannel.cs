@@ -152,12 +152,12 @@ public class GSRealtimeChannel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// With the default of 0 the timer is stopped, because Update only counts down while
-	/// m_SyncTimer is above 0. Pass a small positive value to send a sync on the next frames.
+	/// Sends a sync after lTimeToSyncSecs; with the default of 0, on the next frame (Update only
+	/// counts down while m_SyncTimer is above 0).
 	/// </summary>
 	public void ForceTimeSync( float lTimeToSyncSecs = 0.0f )
 	{
-		m_SyncTimer = lTimeToSyncSecs;
+		m_SyncTimer = Mathf.Max( lTimeToSyncSecs, float.Epsilon );
 	}
 
 	public void DisableAveragePingThreshold()

@@ -7,8 +7,7 @@ using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
 
 /// <summary>
-/// Keeps a client-side list of the player's team ids alongside the GameSparks team requests. The
-/// list can hold duplicates, since adds never check for existing ids.
+/// Keeps a client-side list of the player's team ids alongside the GameSparks team requests.
 /// </summary>
 public class GSTeam : MonoBehaviour
 {
@@ -62,13 +61,13 @@ public class GSTeam : MonoBehaviour
 			lRequest.SetTeamTypes( lTypesFilter );
 		}
 
-		// Ids are appended and never reset, so each fetch repeats the ids already held.
+		// Ids already held are not added again.
 		lRequest.Send( delegate( GetMyTeamsResponse lResponse ) {
 			if( !lResponse.HasErrors )
 			{
 				foreach( GetMyTeamsResponse._Team lTeam in lResponse.Teams )
 				{
-					TeamIds.Add( lTeam.TeamId );
+					if( !TeamIds.Contains( lTeam.TeamId ) ) TeamIds.Add( lTeam.TeamId );
 				}
 			}
 			lCallback( lResponse );

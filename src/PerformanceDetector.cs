@@ -281,7 +281,6 @@ public class PerformanceDetector : SingletonMonoBehaviour<PerformanceDetector>
 		if((_outstandingSettings & (int)setting) != 0)
 		{
 			_outstandingSettings &= ~((int)setting);
-			isComplete = (_outstandingSettings == 0);
 			switch(setting)
 			{
 			case PerformanceSetting.PERFORMANCE_LEVEL:
@@ -308,6 +307,7 @@ public class PerformanceDetector : SingletonMonoBehaviour<PerformanceDetector>
 			QualitySettings.SetQualityLevel(qualityLevel);
 			QualitySettings.lodBias = lodBias;
 			Application.targetFrameRate = targetFPS;
+			isComplete = (_outstandingSettings == 0);
 		}
 	}
 

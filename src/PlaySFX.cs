@@ -104,7 +104,7 @@ public class PlaySFX : MonoBehaviour, ValidationUtility.IValidatable
     {
         // A chanceToPlay of 1 always plays, and lower values play proportionally often.
         float val = Random.Range( 0.0f, 1.0f );
-        if( val <= chanceToPlay )
+        if( val <= chanceToPlay && ObstacleSFX.Length > 0 )
         {
             _audioSource.clip = ObstacleSFX[Random.Range( 0, ObstacleSFX.Length )];
             if( !loopingAudio )

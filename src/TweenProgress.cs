@@ -87,9 +87,9 @@ public class TweenProgress : UITweener
 	/// Start the tweening operation.
 	/// </summary>
 
-	static public TweenFill Begin (GameObject go, float duration, float alpha)
+	static public TweenProgress Begin (GameObject go, float duration, float alpha)
 	{
-		TweenFill comp = UITweener.Begin<TweenFill>(go, duration);
+		TweenProgress comp = UITweener.Begin<TweenProgress>(go, duration);
 		comp.from = comp.value;
 		comp.to = alpha;
 

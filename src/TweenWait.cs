@@ -16,11 +16,9 @@ public class TweenWait : UITweener
     {
     }
 
-    static public TweenTime Begin (GameObject go, float duration, float lTime)
+    static public TweenWait Begin (GameObject go, float duration, float lTime)
     {
-        TweenTime comp = Begin<TweenTime>(go, duration, 0f);
-        comp.from = comp.value;
-        comp.to = lTime;
+        TweenWait comp = Begin<TweenWait>(go, duration, 0f);
 
         // A zero or negative duration jumps straight to the end value and disables the component,
         // so no per-frame update follows.

@@ -104,8 +104,7 @@ public class UIStyleManager : SingletonMonoBehaviour<UIStyleManager>
     /// </summary>
     public void CheckSimilarStyles()
     {
-        // Removing items while indexing forward shifts the later items down, so the item after a
-        // removed one is not checked in that pass.
+        // A removal steps the indices back, so the item after a removed one is checked too.
         for (int S = 0; S < m_LabelStylesList.Count; S++)
         {
             for (int i = 0; i < m_LabelStylesList.Count; i++)
@@ -121,6 +120,8 @@ public class UIStyleManager : SingletonMonoBehaviour<UIStyleManager>
                         if (m_LabelStylesList[S].m_StyleName != m_LabelStylesList[i].m_StyleName)
                         {
                             m_LabelStylesList.Remove(m_LabelStylesList[i]);
+                            if (i < S) S--;
+                            i--;
                         }
                     }
                 }
@@ -134,6 +135,8 @@ public class UIStyleManager : SingletonMonoBehaviour<UIStyleManager>
                         if (m_LabelStylesList[S].m_StyleName != m_LabelStylesList[i].m_StyleName)
                         {
                             m_LabelStylesList.Remove(m_LabelStylesList[i]);
+                            if (i < S) S--;
+                            i--;
                         }
                     }
                 }

@@ -39,10 +39,14 @@ public class PerformanceTests
             {""filters"":[{""specs"":{""PLATFORM"":""Android"",""ANDROID_YEAR_CLASS"":2013}}],
              ""settings"":{""PERFORMANCE_LEVEL"":""MEDIUM"",""QUALITY_LEVEL"":2,""LOD_BIAS"":0.5,""TARGET_FRAMERATE"":30}},
             {""filters"":[{""specs"":{}}], ""settings"":{""PERFORMANCE_LEVEL"":""LOW""}}]}");
+        float lLodBiasWhenComplete = -1f;
+        m_Detector.onDetectionComplete += () => lLodBiasWhenComplete = QualitySettings.lodBias;
         m_Detector.calculatePerformanceLevel();
         EngineLoop.Step(2);
 
         Assert.True(m_Detector.isComplete);
+        // The last setting is applied before completion is told.
+        Assert.Equal(0.5f, lLodBiasWhenComplete);
         Assert.Equal(Level.MEDIUM, m_Detector.performanceLevel);
         Assert.Equal("MEDIUM", PlayerPrefs.GetString("PERFORMANCE_LEVEL"));
         Assert.Equal(2, PlayerPrefs.GetInt("QUALITY_LEVEL"));

@@ -187,7 +187,12 @@ public class SettingsEntriesTests
         Assert.False(m_Screen.SignedInToFacebook);
         Assert.Equal(Text("Off"), lPanel.buttonText.text);
 
+        // A connect the server fails ends that login, so the next tap signs in.
         FacebookStandIn.SetLoginAnswer("42", "token");
+        UICamera.Tap(lPanel.toggle.gameObject);
+        EngineLoop.Step(8);
+        Assert.False(m_Screen.SignedInToFacebook);
+
         FuzzNetStandIn.SetAnswer<ConnectFacebook>(r => r.fuzznetResponse = new ConnectFacebookResponse { DisplayName = "Ann", NewAccessToken = "fuzznet-token" });
         UICamera.Tap(lPanel.toggle.gameObject);
         EngineLoop.Step(8);

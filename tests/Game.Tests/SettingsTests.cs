@@ -156,7 +156,7 @@ public class SettingsTests
     {
         UIStyleManager lStyles = new GameObject("UIStyleManager").AddComponent<UIStyleManager>();
         Func<string, Color, UIStyleManager.UILabelStyleSettings> lStyle = (n, c) => new UIStyleManager.UILabelStyleSettings { m_StyleName = n, m_Gradient = true, m_GradientTop = c };
-        lStyles.m_LabelStylesList = new List<UIStyleManager.UILabelStyleSettings> { lStyle("Red", Color.red), lStyle("AlmostRed", new Color(1f, 2f / 255f, 0f)), lStyle("Blue", Color.blue) };
+        lStyles.m_LabelStylesList = new List<UIStyleManager.UILabelStyleSettings> { lStyle("Red", Color.red), lStyle("AlmostRed", new Color(1f, 2f / 255f, 0f)), lStyle("NearlyRed", new Color(1f, 1f / 255f, 0f)), lStyle("Blue", Color.blue) };
 
         lStyles.CheckSimilarStyles();
 
