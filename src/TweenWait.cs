@@ -20,8 +20,8 @@ public class TweenWait : UITweener
     {
         TweenWait comp = Begin<TweenWait>(go, duration, 0f);
 
-        // A zero or negative duration jumps straight to the end value and disables the component,
-        // so no per-frame update follows.
+        // A zero or negative duration ends the wait at once and disables the component, so no
+        // per-frame update follows.
         if (duration <= 0f)
         {
             comp.Sample(1f, true);
